@@ -1,0 +1,9 @@
+namespace Cymevio.Analytics.Dashboard.Core.Logic
+{
+    /// <summary>
+    /// Placeholder class with no members.
+    /// </summary>
+    public class DashboardItemManager
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using Cymevio.Business.Framework;
+using Cymevio.Database.Provider;
+using Cymevio.Dashboard.Core.Expression;
+using Cymevio.Language.Expression;
+
+namespace Cymevio.Dashboard.Core.Logic
+{
+    public class ExpressionManager
+    {
+        /// <summary>
+        /// Returns the original text when evaluation gives null.
+        /// </summary>
+        public static string RunExpression(IDashboardService ids, IProjectService ips, DatabaseProvider provider, string text)
+        {
+            // The context always gets a null data provider, so the Ds function fails on a null
+            // reference when called from here.
+            DataProvider dp = null;
+
+            Cymevio.Language.Expression.Expression exp
+                = new Cymevio.Language.Expression.Expression(text, new DashboardExpressionContext(dp, ips, provider));
+
+            object expValue = exp.Eval();
+
+            if (expValue == null)
+            {
+                return text;
+            }
+
+            return expValue.ToString();
+        }
+    }
+}

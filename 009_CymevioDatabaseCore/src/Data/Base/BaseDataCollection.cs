@@ -1,0 +1,12 @@
+namespace Cymevio.Database.Core.Data.Base
+{
+    /// <summary>
+    /// Has only a parameterless constructor and no members.
+    /// </summary>
+    public class BaseDataCollection
+    {
+        public BaseDataCollection()
+        {
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using Cymevio.Business.Dashboards;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Framework;
+using Cymevio.Business.Logic.Json;
+using Cymevio.Business.Logic.Sql;
+using Cymevio.Common.Framework.Services;
+using Cymevio.Common.Object;
+using Cymevio.Common.Stub;
+using Cymevio.Common.Utility;
+using Cymevio.Dashboard.Controls;
+using Cymevio.Dashboard.Controls.ViewModel;
+using Cymevio.Dashboard.Core.Data;
+using Cymevio.Dashboard.Core.Extentions;
+using Cymevio.Dax.Parsers;
+using Cymevio.Data.Calculated;
+using Cymevio.Data.Tabular;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using Cymevio.Database.Provider.Builder;
+using Cymevio.Framework.Data;
+using Cymevio.Framework.Dialogs;
+using Cymevio.Framework.Services;
+using Cymevio.Framework.Util;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+
+namespace Cymevio.Business.Logic.Dashboard
+{
+    public class DashboardManager : Base.BaseManager, IProgressService
+    {
+        public DashboardManager(IMainService mainService, IProjectService projectService, IMessageService ims)
+        : base(mainService, projectService, ims)
+        {
+        }
+
+        public void DesignDashboard(IProjectService ips, IFrameworkServiceProvider ifsp, ProjectItem pitem, bool edit)
+        {
+            // Data is parsed from the stream only when it is not already an NDashboard and the
+            // stream is non-empty.
+            if (pitem.Data == null || pitem.Data.GetType() != typeof(NDashboard))
+            {
+                if (pitem.DataAsStream != null && pitem.DataAsStream.Length > 0)
+                {
+                    pitem.Data = NDashboard.Load(pitem.DataAsStream);
+                }
+            }
+            // If Data was null and the stream was empty, dboard is null here and setting Name
+            // throws before the try block is entered.
+            var dboard = (NDashboard)pitem.Data;
+            // The item name becomes the dashboard name and is also used later as the save key.
+            dboard.Name = pitem.Name;
+            try
+            {
+                var dpwindow = new ICSharpCode.XamlDesigner.MainWindow();
+
+                dpwindow.Init(ICSharpCode.XamlDesigner.DesignerType.Dashboard, ips, ifsp);
+
+                // The save handler writes the file under the name captured when the designer
+                // opened, not under any name carried by dboard2, and stores the preview image next
+                // to it.
+                dpwindow.OnSave += (object source, NDashboard dboard2) =>
+                {
+                    ips.SaveFile("Dashboards", dboard.Name, dboard2.Save(), dboard.Name + DashboardModule.subFileExtensin, dboard2.PreviewImage);
+                };
+                dpwindow.Open(dboard);
+
+                // Show does not block, so this method returns while the designer is still open,
+                // and saves happen later through OnSave.
+                dpwindow.Show();
+            }
+            catch (Exception ex)
+            {
+                ims.ShowErrorDialog(ex);
+            }
+        }
+
+        public void Cancel()
+        {
+        }
+    }
+}

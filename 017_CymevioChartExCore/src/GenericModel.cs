@@ -1,0 +1,3 @@
+namespace Cymevio.ChartEx.Core
+{
+}

@@ -1,0 +1,33 @@
+namespace Cymevio.Common.Data.Editor
+{
+    using global::MongoDB.Bson;
+    using System;
+    using System.Globalization;
+    using System.Windows.Data;
+
+    public class Int32Converter : IValueConverter
+    {
+        
+
+        #region IValueConverter Members
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // The cell's value must be a BsonValue holding an Int32; AsInt32 throws for other BSON
+            // types.
+            var bsonValue = (BsonValue)value;
+            return bsonValue.AsInt32;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Wraps the edited value back into a BsonInt32 for storage in the document.
+            BsonValue bsonValue = BsonInt32.Create(value);
+            return bsonValue;
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,55 @@
+using System.Text;
+using System.Data;
+
+using RDotNet;
+
+namespace Cymevio.Language.Extensions
+{
+	public class RStaExtension2 : ISqlExtension
+	{
+		REngine engine;
+		private StringBuilder sb = new StringBuilder();
+
+		public RStaExtension2()
+		{
+
+		}
+		public string FullName()
+		{
+			return "R";
+		}
+		public void Cancel()
+		{
+		}
+		public void Clear()
+		{
+			this.sb.Clear();
+		}
+		public void Set(string set)
+		{
+			this.sb.AppendLine(set);
+		}
+
+		public object EvaluateAsList(DataTable table, string statement)
+		{
+			var ret = engine.Evaluate(statement).AsList();
+			return ret;
+		}
+		public object EvaluateAsNumeric(DataTable table, string statement)
+		{
+			var ret = engine.Evaluate(statement).AsNumeric();
+			return ret;
+		}
+		public object EvaluateAsDataFrame(DataTable table, string statement)
+		{
+			var ret = engine.Evaluate(statement).AsDataFrame();
+			return ret;
+		}
+		public object EvaluateAsInteger(DataTable table, string statement)
+		{
+			var ret = engine.Evaluate(statement).AsInteger();
+			return ret;
+		}
+
+	}
+}

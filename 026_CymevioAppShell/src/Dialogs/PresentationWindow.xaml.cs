@@ -1,0 +1,135 @@
+using Cymevio.Business.Data.Base;
+using MahApps.Metro.Controls;
+using Cymevio.Common.Framework.Controls;
+using Cymevio.Business.Framework;
+using Cymevio.Framework.Services;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Collections.ObjectModel;
+using AvalonDock.Layout;
+
+namespace Cymevio.App.Shell.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for PresentationWindow.xaml
+    /// </summary>
+    public partial class PresentationWindow : System.Windows.Window, Cymevio.Business.Framework.Controls.IControlBar
+    {
+        private IMainService mainService;
+
+        public PresentationWindow(IMainService mainService)
+        {
+            InitializeComponent();
+            this.mainService = mainService;
+        }
+
+        private void MainWindowKeyHandler(object sender, KeyEventArgs e)
+        {
+        }
+
+        private ObservableCollection<LayoutContent> _children = new ObservableCollection<LayoutContent>();
+
+        #region IControlBar Members
+
+        public ObservableCollection<LayoutContent> BarItems
+        {
+            get { return _children; }
+        }
+
+        private LayoutDocumentPane _parent;
+
+        /// <summary>
+        /// Keeps FlipView1st.Items and _children in the same order. BringIntoView depends on that
+        /// to turn a tab into a FlipView index. The new item is shown at once.
+        /// </summary>
+        public void AddControl(IDockContainerItem docItem, IBaseWorkControl workControlWpf)
+        {
+            FlipView1st.Items.Add(workControlWpf);
+            FlipView1st.SelectedIndex = FlipView1st.Items.Count - 1;
+
+            _children.Add((LayoutContent)docItem);
+        }
+
+        /// <summary>
+        /// This only removes the item from _children, and the FlipView keeps the control. Indexes
+        /// of later items then no longer line up.
+        /// </summary>
+        public void RemoveControl(IDockContainerItem docItem)
+        {
+            _children.Remove((LayoutContent)docItem);
+        }
+
+        /// <summary>
+        /// index is not used. The position in _children becomes the FlipView selection, and an
+        /// unknown item leaves the selection unchanged.
+        /// </summary>
+        public void BringIntoView(IDockContainerItem docItem, int index)
+        {
+            LayoutContent ttt = (LayoutContent)docItem;
+            int i = 0;
+            foreach (LayoutContent doc in _children)
+            {
+                if (doc == ttt)
+                {
+                    FlipView1st.SelectedIndex = i;
+                    return;
+                }
+                i++;
+            }
+        }
+
+        /// <summary>
+        /// FlipView holds work controls, not dock items, so this cast works only when the control
+        /// itself implements IDockContainerItem.
+        /// </summary>
+        public IDockContainerItem GetSelectedItem()
+        {
+            return (IDockContainerItem)FlipView1st.SelectedItem;
+        }
+
+        #endregion IControlBar Members
+
+        #region Presentation
+
+        private void FlipView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            FlipView fv = (FlipView)sender;
+        }
+
+        #endregion Presentation
+
+        #region StartUp
+
+        /// <summary>
+        /// Runs the chosen project item through the main service. A selected item that is not a
+        /// ProjectItem is passed on as null.
+        /// </summary>
+        private void lvItems_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (lvItems.SelectedItem == null)
+            {
+                return;
+            }
+            var pitem = lvItems.SelectedItem as ProjectItem;
+            mainService.ExecuteItem(pitem, null);
+        }
+        private void openProject_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// A single selection runs the item as well, so a double click also runs it again through
+        /// the handler above.
+        /// </summary>
+        private void lvItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (lvItems.SelectedItem == null)
+            {
+                return;
+            }
+            var pitem = lvItems.SelectedItem as ProjectItem;
+            mainService.ExecuteItem(pitem, null);
+        }
+        #endregion StartUp
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cymevio.App.Shell.Logic
+{
+    /// <summary>
+    /// Class with no members.
+    /// </summary>
+    class BrightDataHelper
+    {
+    }
+}

@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.CodeDom.Compiler;
+using Microsoft.CSharp;
+using System.Xml.Serialization;
+
+namespace Cymevio.Business.Data.Project
+{
+    /// <summary>
+    /// Compiles the embedded source in mainCode2 into a standalone browser executable and starts
+    /// it.
+    /// </summary>
+    public class AppBuilder
+    {
+        public const string compilerVersion = "v4.0";
+        /// <summary>
+        /// The filter argument is not read here. Any failure, whether a compile error or a failed
+        /// launch, is caught and discarded below, so the caller never learns that it failed.
+        /// </summary>
+        public void BuildApp(string filter, string ProjectName)
+        {
+            try
+            {
+                Dictionary<string, string> providerOptions = new Dictionary<string, string>();
+                providerOptions.Clear();
+
+                // Picks the v4.0 C# compiler, which must be present on the machine.
+                providerOptions.Add("CompilerVersion", AppBuilder.compilerVersion);
+                
+                CompilerParameters compilerParams = new CompilerParameters();
+                // /main must name the Program class declared inside mainCode2. /platform:x86
+                // forces a 32-bit process, so every referenced native dependency must also be
+                // 32-bit.
+                compilerParams.CompilerOptions= "/main:Cymevio.App.Browser.Program /unsafe /target:winexe /platform:x86 /optimize";
+                compilerParams.GenerateExecutable = true;
+                compilerParams.IncludeDebugInformation = false;
+                
+                // The output path is fixed, so the directory must exist and be writable, and
+                // ProjectName must form a valid file name.
+                compilerParams.OutputAssembly = @"D:\Net\Cymevio Software\Bin\" + ProjectName + ".exe";
+                
+                List<string> usedAssemblies = this.InitAssemblies();
+                compilerParams.ReferencedAssemblies.AddRange(usedAssemblies.ToArray()); 
+
+                CSharpCodeProvider cprovider = new CSharpCodeProvider(providerOptions);
+
+                List<string> files = new List<string>();
+                files.Add(this.mainCode2);
+
+                CompilerResults result = cprovider.CompileAssemblyFromSource(compilerParams, files.ToArray());
+                
+                // This also counts warnings, so a warning alone stops the launch. Only the first
+                // message is kept.
+                if (result.Errors.Count > 0)
+                {
+                    throw new Exception(result.Errors[0].ErrorText);
+                }
+                
+                System.Diagnostics.Process.Start(compilerParams.OutputAssembly);
+            }
+            catch (Exception) 
+            { 
+            
+            }
+        }
+
+        /// <summary>
+        /// Framework assemblies are resolved by name, and the rest come from this assembly's
+        /// directory, so those files must sit next to it. The list contains repeated entries.
+        /// </summary>
+        public List<string> InitAssemblies()
+        {
+            List<string> files = new List<string>();
+            string appPath = System.IO.Path.GetDirectoryName(this.GetType().Assembly.Location) +"\\" ;
+            
+            files.Add("System.dll");
+            files.Add("System.Data.dll");
+            files.Add("System.Core.dll");
+            files.Add("System.Xml.dll");
+            files.Add("System.Drawing.dll");
+            files.Add("System.Xml.Linq.dll");
+            files.Add("System.Windows.Forms.dll");
+            files.Add(appPath + "DevComponents.DotNetBar2.dll");
+            files.Add("System.Data.Linq.dll");
+            files.Add("System.Runtime.Serialization.dll");
+            files.Add(appPath + "Cymevio.Database.Provider.dll");
+            files.Add(appPath + "Cymevio.Common.Framework.dll");
+            files.Add(appPath + "Cymevio.Common.Framework.dll");
+            files.Add(appPath + "Cymevio.Business.Data.dll");
+            files.Add(appPath + "Cymevio.Business.Framework.dll");
+            files.Add(appPath + "Cymevio.Common.Framework.dll");
+            files.Add(appPath + "Cymevio.Database.Provider.dll");
+            
+            files.Add(appPath + "Cymevio.App.Shell.dll");
+            files.Add(appPath + "Cymevio.Dashboard.Win.dll");
+            files.Add(appPath + "Cymevio.Database.Core.dll");
+            files.Add(appPath + "Cymevio.Database.Shared.dll");
+            files.Add(appPath + "Cymevio.Database.Shared.Win.dll");
+            files.Add(appPath + "Cymevio.Common.Utility.dll");
+            files.Add(appPath + "Cymevio.Common.Utility.dll");
+            
+            return files;
+        }
+
+        /// <summary>
+        /// The source must keep its assembly attributes and the using directive that follows them
+        /// compiling, and must define Cymevio.App.Browser.Program to match /main.
+        /// </summary>
+        [XmlIgnore]
+        public string mainCode2 = @"
+using System;
+using System.Reflection;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Threading;
+using Cymevio.Dashboard.Win.Dialogs;
+using Cymevio.DatabaseMaster.Main.Dialogs;
+using Cymevio.Common.Framework;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Resources;
+
+[assembly: AssemblyCompany(""Cymevio Software"")]
+[assembly: AssemblyCopyright(""Copyright © 2007-2016 Cymevio Software. All rights reserved."")]
+//[assembly: AssemblyTrademark("""")]
+//[assembly: AssemblyCulture("""")]
+//[assembly: AssemblyConfiguration("""")]
+
+[assembly: ComVisible(false)]
+[assembly: AssemblyDelaySign(false)]
+
+[assembly: AssemblyVersion(""1.0.0.0"")]
+[assembly: AssemblyFileVersion(""1.0.0.0"")]
+[assembly: NeutralResourcesLanguageAttribute(""en"")]
+
+using Cymevio.Common.Framework.Services;
+
+namespace Cymevio.App.Browser
+{
+    public static class Program
+    {
+        [STAThread]
+        static void Main(string[] args)
+        {           
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(_UnhandledException);
+            
+            AppBrowser dbViewer = new AppBrowser();
+            Application.Run(dbViewer);
+            Application.DoEvents();
+        }
+        
+        static void _UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            if (e.ExceptionObject != null && e.ExceptionObject is Exception)
+            {
+                _HandleException((Exception)e.ExceptionObject);
+            }
+            else
+            {
+                _HandleException(new Exception(""Unknown Exception!""));
+            }
+        }
+
+        static void _HandleException(Exception exp)
+        {
+            string info = """";
+            string appName = ""App"";
+            UnhandledExceptionDialog ued = new UnhandledExceptionDialog(""App"", exp, appName, info);
+            if (ued.ShowDialog() == DialogResult.Yes)
+            {
+                Application.Exit();
+            }
+        }
+    }
+}
+";
+        
+    }
+}

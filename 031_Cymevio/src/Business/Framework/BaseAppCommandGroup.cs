@@ -1,0 +1,18 @@
+using Cymevio.Business.Data;
+using Cymevio.Common.Process;
+
+namespace Cymevio.Business.Framework
+{
+    /// <summary>
+    /// Summary description for BaseAppCommandGroup.
+    /// </summary>
+    internal class BaseAppCommandGroup
+    {
+        /// <summary>
+        /// Internal and empty; construction has no effect.
+        /// </summary>
+        public BaseAppCommandGroup()
+        {
+        }
+    }
+}

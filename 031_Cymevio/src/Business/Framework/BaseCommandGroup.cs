@@ -1,0 +1,13 @@
+namespace Cymevio.Business.Framework
+{
+    /// <summary>
+    /// Has no members beyond an empty constructor.
+    /// </summary>
+    class BaseCommandGroup
+    {
+        public BaseCommandGroup()
+        {
+            
+        }
+    }
+}

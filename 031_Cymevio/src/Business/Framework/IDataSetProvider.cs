@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Data;
+using Cymevio.Business.Data.Base;
+
+namespace Cymevio.Business.Framework
+{
+
+	/// <summary>
+	/// How strongly an item depends on a data source.
+	/// </summary>
+	public enum DataSourceOption
+	{
+		OnlyConnection = 0,
+		ItemAndActiveConnection = 1,
+		Required = 2,
+		Optional = 3,
+		NotRequired = 4
+	}
+
+	/// <summary>
+	/// The kind of object a data source refers to.
+	/// </summary>
+	public enum DataSourceType
+	{
+		DbConnection = 0,
+		DataItem = 1,
+		Script = 2,
+		DataSet = 3
+	}
+
+	/// <summary>
+	/// Supplies data sets to project items by binding or data source name, with string parameters.
+	/// </summary>
+	public interface IDataSetProvider
+	{
+		object GetData(string binding, Dictionary<string, string> paramsDic);
+
+		List<DataSet> GetDataSetList(ProjectItem pitem, string dataSourceName, Dictionary<string, string> paramsDic);
+
+		DataSet GetDefaultDataSet(string dataSourceName, Dictionary<string, string> paramsDic);
+
+		IProjectService ProjectService { get; set; }
+
+	}
+
+    /// <summary>
+    /// Runs a project item and returns the data sets it produces.
+    /// </summary>
+    public interface IItemExecuter
+    {
+        List<DataSet> ExecuteItem(ProjectItem pitem);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cymevio.Database.Provider.OleDb
+{
+    public class CodeBaseProvider : OleDbProvider
+    {
+        public CodeBaseProvider()
+        {
+        }
+    }
+}

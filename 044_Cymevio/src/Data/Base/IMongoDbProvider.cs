@@ -1,0 +1,8 @@
+namespace Cymevio.Data.Base
+{
+    public interface IMongoDbProvider : IDbClient
+    {
+        object Server { get; }
+        object Database { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Cymevio.Database.Data.Mapping
+{
+    public class RequiredAttribute :Attribute
+    {
+        public RequiredAttribute()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cymevio.Database.Data.Mapping
+{
+    public enum Storage
+    {
+        Default,
+        Blob
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Cymevio.Database.Objects
+{
+    public interface IEntity
+    {
+        Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,57 @@
+using Cymevio.Common.Data;
+using Cymevio.Common.Data.Db.Provider;
+using Cymevio.Common.Controls.Database;
+using Cymevio.Database.Objects.Connection;
+using Scripting;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Cymevio.Database.Provider;
+using Cymevio.Database.Provider.Controls;
+using Cymevio.Database.Provider.Controls.Connection;
+
+namespace Cymevio.Business.Framework.Connection
+{
+    public class ConnectionManager 
+    {
+        public string ProjectPath = String.Empty;
+
+        public ConnectionData AddConnection(Control parent, List<ProviderType> Providers)
+        {
+
+            // The dialog writes directly into data. It is returned only when the user confirms
+            // with OK, and null is returned otherwise.
+            ConnectionData data = ConnectionData.NewConnectionData();
+           
+            ConnectionSetupFormWpf frm =new ConnectionSetupFormWpf(parent,Providers,ProjectPath,false);
+            frm.ProjectPath = ProjectPath;
+            frm.EditData(data, 0);
+            frm.ShowDialog();
+            if (frm.DialogResult == true)
+                return data;
+            else
+                return null;
+            
+        }
+        public void EditConnection(Control parent, ConnectionData data, List<ProviderType> Providers)
+        {
+            ConnectionSetupFormWpf frm = new ConnectionSetupFormWpf(parent, Providers,ProjectPath,true);
+            frm.ProjectPath = ProjectPath;
+            var oldData = (data.DeepClone()) as ConnectionData;
+            frm.EditData(data, 0);
+            frm.ShowDialog();
+            // Assigning oldData changes only the local parameter. The caller's object keeps any
+            // changes made by the dialog, including those made by Test Connection.
+            if (frm.DialogResult == false && oldData!=null) // reset
+            {
+                data = oldData;
+            }
+        }
+        private void RemoveConnection()
+        {
+
+        }
+
+
+    }
+}

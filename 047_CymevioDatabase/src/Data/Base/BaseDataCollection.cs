@@ -1,0 +1,12 @@
+namespace Cymevio.Database.Data.Base
+{
+    /// <summary>
+    /// Empty base type with no members or behaviour of its own.
+    /// </summary>
+    public class BaseDataCollection
+    {
+        public BaseDataCollection()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Cymevio.Database.Main.Data.Settings
+{
+    /// <summary>
+    /// Empty import settings type with no settings yet.
+    /// </summary>
+    public class ImportSettings
+    {
+        public ImportSettings()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Cymevio.Database.Provider;
+
+namespace Cymevio.Database.Logic.GridFS
+{
+    public class GFSEngine
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Cymevio.Database.Logic.Host {
+    public class OleDbInfoManager {
+        public Dictionary<string, string> HostInfo = new Dictionary<string, string>();
+
+        public void GetHostInfo() {
+            // Add throws on a second call, because the keys already exist.
+            HostInfo.Add( "Host", "" );
+            HostInfo.Add( "Version", "" );
+        }
+    }
+}

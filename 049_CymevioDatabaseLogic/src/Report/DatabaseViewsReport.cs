@@ -1,0 +1,24 @@
+using System.Data;
+using Cymevio.Database.Logic;
+using Cymevio.Database.Provider;
+
+namespace Cymevio.Database.Logic.Report
+{
+    /// <summary>
+    /// Reports only view rows. The table rows come first, with Print false.
+    /// </summary>
+    public class DatabaseViewsReport : DatabaseDescReport
+    {
+        public DatabaseViewsReport()
+        {
+            ReportName = "Database Views Report";
+            Description = "Reports database views";
+            ReportFileName = "ViewsReport.mrt";
+        }
+
+        public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj)
+        {
+            return GetDataSet(provider, ObjectsToReport.Views);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cymevio.Database.Base
+{
+    using Cymevio.Database.Provider.Data.Common;
+    using Cymevio.Database.Objects.Connection;
+    using Cymevio.Database.Network;
+
+}

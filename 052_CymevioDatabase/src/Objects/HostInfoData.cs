@@ -1,0 +1,9 @@
+namespace Cymevio.Database.Objects
+{
+    public class HostInfoData
+    {
+        public HostInfoData()
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Cymevio.Database.Provider.Data.Common{
+    using Cymevio.Database.Objects.Connection;
+using Cymevio.Database.Objects;
+}

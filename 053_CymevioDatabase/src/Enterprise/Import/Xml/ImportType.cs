@@ -1,0 +1,7 @@
+namespace Cymevio.Database.Enterprise.Import.Xml
+{
+    /// <summary>
+    /// Xml is 0, so an unset ImportType reads as Xml.
+    /// </summary>
+    public enum ImportType { Xml, CSv, Json };
+}

@@ -1,0 +1,35 @@
+#region Using directive
+
+
+#endregion
+
+using Cymevio.Business.Framework;
+using Cymevio.Common;
+using Cymevio.Database.Shared.QueryBuilder;
+
+namespace Cymevio.Database.Main
+{
+    public class JsonQueryBuilder : BaseAppCommand
+    {
+        public JsonQueryBuilder()
+        {
+            Name = "JsonQueryBuilder";
+            Title = "Builder";
+            Tooltip = "JSON Query Builder";
+            ItemIcon = ImageLib.JsonBuilder16;
+
+        }
+
+        /// <summary>
+        /// The free-version check runs first. The builder page receives the string "JSON" as its
+        /// data.
+        /// </summary>
+        public override void OnClick(object sender, object obj)
+        {
+            if (iapp.CheckFreeVersion())
+                return;
+         mainService.AddWorkbenchControl<QueryBuilderControl>(Connection, ItemIcon, Name, Title, false,"JSON");
+        }
+
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+
+namespace Cymevio.Database.Data.Property.Table.Index
+{
+    /// <summary>
+    /// Does not derive from BasePropertyContainer, unlike IndexPropertyContainer.
+    /// </summary>
+    public class MySQLIndexPropertyContainer
+    {
+        public MySQLIndexPropertyContainer()
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Data;
+using Cymevio.Database.Provider;
+
+namespace Cymevio.Database.Logic.Report.FireBird
+{
+    public class MemoryUsageStatementReport : ReportData
+    {
+        public MemoryUsageStatementReport()
+        {
+            ReportName = "Active Statements Report";
+            Description = "Reports statements that are currently active";
+        }
+
+        #region Overrides
+
+        public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj)
+        {
+            // Skips this tool's own attachment and keeps only statements with MON$STATE 1.
+            // Firebird uses that state for statements that are currently running.
+            string sql = "SELECT ATT.MON$USER, ATT.MON$REMOTE_ADDRESS, STMT.MON$SQL_TEXT, STMT.MON$TIMESTAMP " +
+                "FROM MON$ATTACHMENTS ATT " +
+                 "JOIN MON$STATEMENTS STMT ON ATT.MON$ATTACHMENT_ID = STMT.MON$ATTACHMENT_ID " +
+                "WHERE ATT.MON$ATTACHMENT_ID <> CURRENT_CONNECTION AND STMT.MON$STATE = 1 ";
+            return FireBirdReportHelper.GetReportDataSet(provider, sql);
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,70 @@
+namespace Cymevio.Database.Core.SQL
+{
+	using System;
+	using Objects;
+
+	public class SQLServerParser : SqlParser
+	{
+		private const string exec = "EXEC";
+		private const string go = "GO";
+		private const string explain = "EXPLAIN";
+
+		public SQLServerParser()
+		{
+			// GO also closes procedure bodies, so a CREATE PROCEDURE batch ends at GO.
+			procedureEndTokens = new[] { go,"END;", "END" };
+		}
+
+		protected override bool CustomCommand(string[] sqlToken, string firstToken, string sqlText, string sqlCmd, BaseQueryInfo qdata)
+		{
+			if (firstToken.StartsWith(exec, StringComparison.OrdinalIgnoreCase))
+			{
+				qdata.QueryType = QueryCommandType.Query;
+				qdata.Query = sqlCmd;
+				return true;
+			}
+			return false;
+		}
+
+		protected override int IndexOf(string sqlText, int start)
+		{
+			// Only upper-case GO is found here. Otherwise the base delimiter search is used.
+			int index = sqlText.IndexOf(go, start);
+			if (index == -1)
+				index = base.IndexOf(sqlText, start);
+			return index;
+		}
+
+		protected override int CustomCommand(string sqlText, int start)
+		{
+			int index = sqlText.IndexOf(';', start);
+			if (index != -1)
+			{
+				string str = sqlText.Substring(index + 1).Trim();
+				// When ";" is followed by GO, the split point moves past the GO so it is not left
+				// behind as a statement of its own. For "SELECT 1; GO" the index ends just after
+				// "GO".
+				if (str.StartsWith(go, StringComparison.OrdinalIgnoreCase))
+				{
+					int foundGo = sqlText.IndexOf(go, index, StringComparison.OrdinalIgnoreCase);
+					index = foundGo + 2;
+				}
+			}
+			return index;
+		}
+
+		protected override string ReplaceDelimeters(string sqlText)
+		{
+			string result = sqlText.Replace(go, ";");
+			return result;
+		}
+
+		protected override string RemoveCommands(string sqlText)
+		{
+			// A trailing GO in any case is cut off, which is 2 characters.
+			if (sqlText.EndsWith(go, StringComparison.OrdinalIgnoreCase))
+				return sqlText.Substring(0, sqlText.Length - 2);
+			return sqlText;
+		}
+	}
+}

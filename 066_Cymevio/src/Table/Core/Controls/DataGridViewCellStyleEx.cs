@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+namespace Cymevio.Table.Core.Controls
+{
+    public class DataGridViewCellStyleEx : DataGridViewCellStyle
+    {
+        public DataGridViewCellStyleEx() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cymevio.Table.Core.Data
+{
+    public class ColumnCondition : DataFieldCondition
+    {
+        public ColumnCondition()
+        {
+        }
+    }
+}
