@@ -1,0 +1,24 @@
+using Cymevio.Common.XmlClient;
+using Xunit;
+
+namespace Cymevio.Tests.Core
+{
+    public class XmlClientTests
+    {
+        [Fact]
+        public void CreateTableStatementGivesTableAndColumns()
+        {
+            var parser = new ParseCreateSql("CREATE TABLE [Person] (Id int, Name varchar)");
+
+            Assert.Equal("Person", parser.TableName);
+            Assert.Equal(2, parser.Fields.Count);
+            Assert.Equal(new[] { "Name", "varchar" }, parser.Fields[1]);
+        }
+
+        [Fact]
+        public void StatementWithoutTableIsRefused()
+        {
+            Assert.Throws<XmlDbParseSqlException>(() => new ParseCreateSql("SELECT 1"));
+        }
+    }
+}
