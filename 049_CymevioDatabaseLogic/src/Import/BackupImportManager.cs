@@ -20,7 +20,7 @@ namespace Cymevio.Database.Logic.Import
     /// <summary>
     /// Import Manager
     /// </summary>
-    public class BackupImportManager : BaseIEManager, IDisposable, IDbLogService
+    public partial class BackupImportManager : BaseIEManager, IDisposable, IDbLogService
     {
         /// <summary>
         /// Running totals for the whole restore; reset at the start of each run and written to the

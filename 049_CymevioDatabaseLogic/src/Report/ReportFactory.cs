@@ -14,7 +14,7 @@ namespace Cymevio.Database.Logic.Report
     /// <summary>
     /// Maps provider types and object types to report instances and embedded report layouts.
     /// </summary>
-    public class ReportFactory
+    public partial class ReportFactory
     {
         /// <summary>
         /// Builds a new collection on each call; CodeStoreDB, DB2 and unlisted types start with an

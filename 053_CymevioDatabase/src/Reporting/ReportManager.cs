@@ -16,7 +16,7 @@ namespace Cymevio.Database.Reporting
     ///     Contains all methods and enumerations needed for report related operations
     ///     uses Stimulsoft services
     /// </summary>
-    public class ReportManager
+    public partial class ReportManager
     {
         /// <summary>
         /// One converter is shared by every export and view call on this instance.

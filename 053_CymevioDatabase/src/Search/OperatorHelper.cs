@@ -7,6 +7,7 @@ using Cymevio.Common.SystemX;
 
 namespace Cymevio.Database.Search
 {
+#if false // SearchFunction.cs and EditOperator.cs declare these
     public enum SearchFunction
     {
         None,
@@ -30,6 +31,7 @@ namespace Cymevio.Database.Search
         TrimEnd,
         Remove
     }
+#endif
 
     public enum EditBinaryOperator
     {
@@ -42,6 +44,7 @@ namespace Cymevio.Database.Search
         BytesContains
     };
 
+#if false // declared in SearchOperator.cs
     public enum SearchOperator
     {
         Equals,
@@ -73,6 +76,7 @@ namespace Cymevio.Database.Search
 
         Length
     };
+#endif
 
         public enum SearchBinaryOperator {
         Equals,

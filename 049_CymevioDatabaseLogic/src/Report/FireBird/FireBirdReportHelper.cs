@@ -76,6 +76,7 @@ namespace Cymevio.Database.Logic.Report.FireBird
         }
         #endregion
         #region CopyDataTable
+        public static void CopyDataTable(DataTable fromdt, DataTable todt) { CopyDataTable(null, fromdt, todt); }
         public static void CopyDataTable(DatabaseProvider provider, DataTable fromdt, DataTable todt)
         {
             // Columns are built only when the counts differ. With a fresh table, every column

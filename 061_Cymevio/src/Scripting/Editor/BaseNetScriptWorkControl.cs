@@ -36,7 +36,7 @@ namespace Cymevio.Scripting.Editor
     /// <summary>
     /// The BaseNetScriptWorkControl
     /// </summary>
-    public class BaseNetScriptWorkControl : Cymevio.Database.Query.Editor.BaseScriptWorkControl, Cymevio.Database.Shared.Win.Editor.IQueryEditor
+    public partial class BaseNetScriptWorkControl : Cymevio.Database.Query.Editor.BaseScriptWorkControl, Cymevio.Database.Shared.Win.Editor.IQueryEditor
     {
         public ScriptLanguageManager queryEngine;
         bool totalResult = true;

@@ -448,8 +448,7 @@ namespace Cymevio.Scripting.Engine
             tnc.Add("System.Drawing.dll");
             tnc.Add("System.Windows.Forms.dll");
             tnc.Add("Microsoft.CSharp.dll");
-            tnc.Add("Cymevio.Database.Base.dll");
-            tnc.Add("Cymevio.Database.Provider.dll");
+            tnc.Add("Cymevio.Language.Extensions.dll");
             tnc.Add("Cymevio.Common.Framework.dll");
 
 

@@ -585,7 +585,7 @@ namespace Cymevio.Database.Query.Engine.Linq {
 		    addList.Add("System.Data.Entity.dll");
 		    addList.Add("System.Data.Linq.dll");
 		    addList.Add("System.Runtime.Serialization.dll");
-		    addList.Add("Cymevio.Database.Provider.dll");
+		    addList.Add("Cymevio.Language.Extensions.dll");
 		    addList.Add("Cymevio.Common.Framework.dll");
 
 		    addList.Add("MongoDB.Bson.dll");

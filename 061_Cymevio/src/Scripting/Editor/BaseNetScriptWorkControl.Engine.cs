@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using Cymevio.Database.Provider;
+using Cymevio.Scripting.Engine;
+
+namespace Cymevio.Scripting.Editor
+{
+    // Members of 060's copy of this control that 060's editors use.
+    public partial class BaseNetScriptWorkControl
+    {
+        public Cymevio.Scripting.Engine.IScriptEngine ScriptEngine;
+
+        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.ScriptEngineType engineType, Cymevio.Scripting.Framework.Language lang, DatabaseProvider provider, bool initQueryEngine)
+        {
+            ScriptEngine = ScriptEngineFactory.CreateEngine(engineType, lang, mainService, projectService, provider);
+            InitScriptEngine(ScriptEngine, lang, initQueryEngine);
+        }
+
+        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.IScriptEngine scriptEngine, Cymevio.Scripting.Framework.Language lang, bool initQueryEngine)
+        {
+            ScriptEngine = scriptEngine;
+            ScriptEngine.OnWorkEvent += lingEngine_OnWorkEvent;
+            ScriptEngine.OnFinishedEvent += scriptEngine_OnFinishedEvent;
+        }
+
+        void scriptEngine_OnFinishedEvent(object source, string msg, Exception exp)
+        {
+            var ns = ScriptEngine as NetScriptingEngine;
+            if (exp == null && ns != null && File.Exists(ns.AssemblyPath))
+                textEditor.AddAssembly(ns.AssemblyPath);
+            if (exp != null)
+            {
+                outputViewer.AddLog("Error", exp.Message);
+                StatusErrorInfo(100, exp.Message);
+            }
+            else
+            {
+                outputViewer.AddLog("Info", msg);
+                StatusInfo(100, "");
+            }
+            ButtonAllEnabler2(true);
+        }
+    }
+}
