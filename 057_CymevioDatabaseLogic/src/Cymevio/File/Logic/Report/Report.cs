@@ -7,7 +7,7 @@ namespace Cymevio.File.Logic.Report
     /// <summary>
     /// Abstraction of report, highhest degree of abstraction is Dataset
     /// </summary>
-    public class ReportData
+    public partial class ReportData
     {
 
         /// <summary>
