@@ -25,6 +25,7 @@ namespace Cymevio.Database.Logic.Backup
             SQL,
             File,
             JSON,
+            JQL,
         }
 
         private DbBackupType _backupType = DbBackupType.SQL;

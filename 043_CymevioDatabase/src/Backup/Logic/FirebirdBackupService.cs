@@ -1,7 +1,6 @@
 using FirebirdSql.Data.FirebirdClient;
 using FirebirdSql.Data.Services;
 using Cymevio.Database.Logic.Backup;
-using Cymevio.Database.Logic.Backup.Definition;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;
 using Cymevio.Database.Shared;

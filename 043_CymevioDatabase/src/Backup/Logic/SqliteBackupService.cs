@@ -1,7 +1,6 @@
 using System.IO;
 using Cymevio.Common.IO;
 using Cymevio.Database.Logic.Backup;
-using Cymevio.Database.Policy;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;
 using Cymevio.Database.Shared;

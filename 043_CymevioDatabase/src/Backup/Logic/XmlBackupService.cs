@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using Cymevio.Common.IO;
 using Cymevio.Database.Logic.Backup;
-using Cymevio.Database.Policy;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;
 using Cymevio.Database.Shared;
@@ -12,7 +11,6 @@ using Cymevio.Database.Shared.Settings;
 using Npgsql;
 using System.Data.SQLite;
 using Ionic.Zip;
-using Cymevio.Database.Logic.Backup.Definition;
 
 namespace Cymevio.Database.Backup.Logic
 {

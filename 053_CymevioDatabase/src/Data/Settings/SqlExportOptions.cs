@@ -122,7 +122,10 @@ namespace Cymevio.Database.Data.Settings
             /// <summary>
             /// Will drop the database first (DROP DATABASE {0}) and then create it using a CREATE DATABASE statement.
             /// </summary>
-            DropFirstDb
+            DropFirstDb,
+
+            // Names 054's SQLExportDialog uses.
+            OnlyCreate = CreateDb, CreateIfNecessary = CreateDbIfNotExist, FirstDrop = DropFirstDb
         }
 
 
@@ -133,7 +136,8 @@ namespace Cymevio.Database.Data.Settings
         {
             Data,
             Structure,
-            Both
+            Both,
+            DataOnly = Data, TableOnly = Structure, DataAndTable = Both
         }
 
         /// <summary>
@@ -154,7 +158,8 @@ namespace Cymevio.Database.Data.Settings
             /// <summary>
             /// Wille create a DROP TABLE {0} statement before the create table sql statement is generated.
             /// </summary>
-            DropFirst
+            DropFirst,
+            OnlyCreate = Create, CreateIfNecessary = CreateIfNotExist, FirstDrop = DropFirst
         }
     }
 }

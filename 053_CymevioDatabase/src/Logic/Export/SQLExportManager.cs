@@ -138,7 +138,7 @@ namespace Cymevio.Database.Logic.Export
             // captured in the constructor.
             SqlThreadInfo sqlThread = new SqlThreadInfo
                 {
-                    cultureInfo = setting.exportCultureInfo,
+                    cultureInfo = setting.ExportCultureInfo,
                     dbName = dbName,
                     tableList = tableList,
                     setting = setting

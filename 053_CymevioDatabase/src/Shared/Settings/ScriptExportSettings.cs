@@ -68,7 +68,8 @@ namespace Cymevio.Database.Shared.Settings
         {
             Data,
             Structure,
-            Both
+            Both,
+            DATA_ONLY = Data, TABLESTRUCTURE = Structure, DATA_AND_STRUCTURE = Both
         }
 
         public bool AddComments { get; set; }
@@ -110,7 +111,8 @@ namespace Cymevio.Database.Shared.Settings
         {
             CreateDb = 0,
             CreateDbIfNotExist = 1,
-            DropFirstDb = 2
+            DropFirstDb = 2,
+            CREATE_DB = CreateDb, IF_NECESSARY = CreateDbIfNotExist, FIRST_DROP_DB = DropFirstDb
         }
 
         /// <summary>
@@ -120,7 +122,8 @@ namespace Cymevio.Database.Shared.Settings
         {
             Create = 0,
             CreateIfNotExist = 1,
-            DropFirst = 2
+            DropFirst = 2,
+            CREATE_TABLE = Create, IF_NECESSARY = CreateIfNotExist, FIRST_DROP_TABLE = DropFirst
         }
 
         public DbOptions DbExportOptions
