@@ -57,6 +57,7 @@ namespace Cymevio.Database.Reporting
         ImageSvg,
         ImageSvgz,
         Html5,
+        Tsv,
 
     }
 }

@@ -26,7 +26,6 @@ using System.Threading.Tasks;
 using System.Runtime.Serialization.Formatters.Binary;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Framework.Data;
-using static Cymevio.Database.Shared.LengthCache;
 
 namespace Cymevio.Database.Logic.Import
 {
