@@ -7,6 +7,7 @@ namespace Cymevio.Database.Provider.Data.Database
     using System.Xml.Serialization;
 
     using Cymevio.Database.Provider.Data.Trigger;
+    using Cymevio.Database.Provider.SQLite.Data;
 
     using System.ComponentModel;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Cymevio.Framework.Data;
+using Cymevio.Common.Framework.Data;
 using Cymevio.Database.Main.Data.Project.SQL;
 
 namespace Cymevio.Database.Main.Data.Project

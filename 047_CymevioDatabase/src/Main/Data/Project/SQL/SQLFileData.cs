@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Cymevio.Framework.Data;
+using Cymevio.Common.Framework.Data;
 
 namespace Cymevio.Database.Main.Data.Project.SQL
 {
