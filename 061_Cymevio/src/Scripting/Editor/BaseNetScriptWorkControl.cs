@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
 using DevComponents.DotNetBar;
+using Cymevio.Common.Framework;
 using Cymevio.Database.Query.Editor;
 using Cymevio.Language.Controls.Editor;
 using Cymevio.Database.Shared.Base;

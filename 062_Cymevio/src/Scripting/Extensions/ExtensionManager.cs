@@ -33,6 +33,8 @@ namespace Cymevio.Scripting.Extensions
         private readonly List<ExtensionClass> _Extensions = new List<ExtensionClass>();
         public List<Binding> _ExtensionBindings = new List<Binding>();
 
+        public ExtensionManager() : this(null, null) { }
+
         public ExtensionManager(IProjectService projectService, IOutputService outputService)
         {
             this.projectService = projectService;

@@ -67,6 +67,8 @@ namespace Cymevio.Scripting.Extensions
         {
         }
 
+        public ExpressionData(string extensionExpression) { Parse(extensionExpression); }
+
         public void Parse(string extensionExpression)
         {
             if (extensionExpression != "")

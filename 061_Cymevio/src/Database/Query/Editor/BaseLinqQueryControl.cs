@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Cymevio.Common.Framework;
 using Cymevio.Framework.Query;
 using Cymevio.Framework.Services;
 using Cymevio.Database.Provider;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Cymevio.Common.Framework;
 using Cymevio.Common;
 using Cymevio.Database.Provider;
 using Cymevio.Language.Framework;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
 using Cymevio.Framework.Services.Extension;

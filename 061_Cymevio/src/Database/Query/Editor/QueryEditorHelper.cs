@@ -7,6 +7,7 @@ namespace Cymevio.Database.Query.Editor
     using Framework.Query;
     using Framework.Services;
     using Logic.Gui.Snippet.Dialogs;
+    using Cymevio.Common.Framework;
     using Cymevio.Plugins.Editor;
     using Cymevio.Plugins.Model;
     using Cymevio.Database.Shared.Win.Editor;

@@ -11,7 +11,7 @@ namespace Cymevio.Database.Query.Engine
     using System.Linq;
     using System.Text;
 
-    public class ExtensionEngine
+    public partial class ExtensionEngine
     {
         private readonly ExtensionManager extManager = new ExtensionManager();
 
