@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Scripting.Engine.Net.Builder;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.FSharp.Compiler.CodeDom;

@@ -1,6 +1,6 @@
 using Cymevio.Database.Provider;
 
-namespace Cymevio.Database.Query.Engine.Linq {
+namespace Cymevio.Scripting.Engine.Net.Builder {
     /// <summary>
     /// Base template builder. Every hook here is a no-op or returns empty text.
     /// </summary>

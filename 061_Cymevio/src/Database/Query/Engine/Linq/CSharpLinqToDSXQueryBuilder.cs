@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace Cymevio.Database.Query.Engine.Linq
+namespace Cymevio.Scripting.Engine.Net.Builder
 {
     using Cymevio.Common.Framework;
 

@@ -1,4 +1,5 @@
 using System.Text;
+using Cymevio.Scripting.Engine.Net.Builder;
 
 
 

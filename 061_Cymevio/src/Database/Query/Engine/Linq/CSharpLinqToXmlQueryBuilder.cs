@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Xml.XPath;
 
-namespace Cymevio.Database.Query.Engine.Linq {
+namespace Cymevio.Scripting.Engine.Net.Builder {
     /// <summary>
     /// The user query goes inside Main, after the lines that fetch iout and provider. Query and the
     /// helpers are then members of ScriptEngine, whose name matches engineClassName.

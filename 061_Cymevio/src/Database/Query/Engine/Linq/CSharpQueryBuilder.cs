@@ -1,4 +1,4 @@
-namespace Cymevio.Database.Query.Engine.Linq
+namespace Cymevio.Scripting.Engine.Net.Builder
 {
     public class CSharpQueryBuilder : BaseScriptBuilder
     {

@@ -1,6 +1,7 @@
 #region
 
 using System.Collections.Generic;
+using Cymevio.Scripting.Engine.Net.Builder;
 using System.ComponentModel;
 using DevComponents.DotNetBar;
 using Cymevio.Database.Provider;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace Cymevio.Database.Query.Engine.Linq {
+namespace Cymevio.Scripting.Engine.Net.Builder {
     /// <summary>
     /// Builds an F# module whose ScriptEngine.Main holds the user code as a begin…end block.
     /// </summary>

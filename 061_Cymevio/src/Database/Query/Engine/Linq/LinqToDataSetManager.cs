@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cymevio.Scripting.Engine.Net.Builder;
 using System.ComponentModel;
 
 using Cymevio.Interface;

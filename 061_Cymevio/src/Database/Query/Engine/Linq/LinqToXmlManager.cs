@@ -1,4 +1,5 @@
 using System.CodeDom.Compiler;
+using Cymevio.Scripting.Engine.Net.Builder;
 using Cymevio.Interface;
 using Cymevio.Database.Provider;
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace Cymevio.Database.Query.Engine.Linq {
+namespace Cymevio.Scripting.Engine.Net.Builder {
     public class VBNetCommonScriptBuilder : BaseScriptBuilder {
         private string Query = string.Empty;
 

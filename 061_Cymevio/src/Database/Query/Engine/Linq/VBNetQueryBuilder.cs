@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Scripting.Engine.Net.Builder;
 
 namespace Cymevio.Database.Query.Engine.Linq {
     public class VBNetQueryBuilder : BaseScriptBuilder {
