@@ -1,4 +1,5 @@
 using System.Data;
+using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Logic.Report
 {
@@ -8,6 +9,25 @@ namespace Cymevio.Database.Logic.Report
     /// </summary>
     public class ReportData : Cymevio.File.Logic.Report.ReportData
     {
+        private readonly string sql;
+
+        public ReportData()
+        {
+        }
+
+        // A report that only runs one SQL statement (the resource-driven Oracle reports).
+        public ReportData(string reportName, string description, string sql)
+        {
+            ReportName = reportName;
+            Description = description;
+            this.sql = sql;
+        }
+
+        public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj)
+        {
+            return sql == null ? base.GetReportDataSet(provider, hintobj) : GetReportDataSetBySql(provider, sql);
+        }
+
         // The report's name is also its name in the explorer list.
         public new string ReportName
         {

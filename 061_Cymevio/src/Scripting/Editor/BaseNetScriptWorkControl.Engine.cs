@@ -23,6 +23,11 @@ namespace Cymevio.Scripting.Editor
             ScriptEngine.OnFinishedEvent += scriptEngine_OnFinishedEvent;
         }
 
+        void Cymevio.Database.Shared.Win.Editor.IQueryEditor.OnConnection(DatabaseProvider provider)
+        {
+            OnConnection(provider.ConnectionData);
+        }
+
         void scriptEngine_OnFinishedEvent(object source, string msg, Exception exp)
         {
             var ns = ScriptEngine as NetScriptingEngine;
