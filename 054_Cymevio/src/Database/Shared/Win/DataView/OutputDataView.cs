@@ -1,5 +1,4 @@
 using System.Data;
-using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Framework.Services;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.Editor;

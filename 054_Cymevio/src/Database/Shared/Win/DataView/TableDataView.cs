@@ -3,8 +3,9 @@ using System.Data;
 using System.Windows.Forms;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Common.Framework;
+using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Framework.Services;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cymevio.Common.Framework;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Shared.Win.DataView
