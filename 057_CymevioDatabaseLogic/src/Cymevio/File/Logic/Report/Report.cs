@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using Cymevio.Database.Provider;
 
-namespace Cymevio.File.Logic.Report
+namespace Cymevio.Database.Logic.Report
 {
     /// <summary>
     /// Abstraction of report, highhest degree of abstraction is Dataset
@@ -33,7 +33,7 @@ namespace Cymevio.File.Logic.Report
         public string ReportName
         {
             get {return reportName;}
-            set { reportName = value; }
+            set { reportName = value; Name = value; }
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Cymevio.File.Logic.Report
         {
             // The base version always returns null, so callers must handle null from reports that
             // do not override this.
-            return null;
+            return sql == null ? null : GetReportDataSetBySql(provider, sql);
         }
 
         /// <summary>
@@ -97,6 +97,7 @@ namespace Cymevio.File.Logic.Report
         }
     }
 
+#if false // 049's ReportCollection is built
     /// <summary>
     /// Collection of reports
     /// </summary>
@@ -110,5 +111,6 @@ namespace Cymevio.File.Logic.Report
         }
 
     }
+#endif
 
 }
