@@ -21,8 +21,8 @@ namespace Cymevio.Shared.Wpf.Controls
         {
             var panel = new FrameworkElementFactory(typeof(StackPanel));
             panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
-            var image = new FrameworkElementFactory(typeof(Image));
-            image.SetBinding(Image.SourceProperty, FromButton(ImageProperty));
+            var image = new FrameworkElementFactory(typeof(System.Windows.Controls.Image));
+            image.SetBinding(System.Windows.Controls.Image.SourceProperty, FromButton(ImageProperty));
             image.SetBinding(WidthProperty, FromButton(ImageWidthProperty));
             image.SetBinding(HeightProperty, FromButton(ImageHeightProperty));
             var content = new FrameworkElementFactory(typeof(ContentPresenter));
