@@ -5,11 +5,8 @@ using Cymevio.Common.Framework.Base;
 using Cymevio.Database.Provider;
 using System.ComponentModel;
 using Cymevio.Database.Objects;
-using Cymevio.Common.Util.OS;
 using Cymevio.Common.IO;
 using Cymevio.Database.Enterprise.Package;
-using Cymevio.Common.Util.Zip;
-using Cymevio.Common.Compression;
 
 namespace Cymevio.Database.Enterprise
 {

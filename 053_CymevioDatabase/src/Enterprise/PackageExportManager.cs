@@ -6,8 +6,6 @@ using Cymevio.Database.Provider;
 using System.ComponentModel;
 using Cymevio.Common.IO;
 using Cymevio.Common.Util;
-using Cymevio.Common.Compression;
-using Cymevio.Common.Util.Zip;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Enterprise.Package;
 using Cymevio.Database.Enterprise;

@@ -6,11 +6,8 @@ using Cymevio.Database.Provider;
 using System.ComponentModel;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Util;
-using Cymevio.Common.Util.OS;
-using Cymevio.Common.Compression;
 using Cymevio.Common.IO;
 using Cymevio.Database.Enterprise.Package;
-using Cymevio.Common.Util.Zip;
 
 namespace Cymevio.Database.Enterprise
 {

@@ -2,7 +2,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Metadata.Services;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Scripting.Engine.Utils;
 
 namespace Cymevio.Scripting.Controls
 {

@@ -1,5 +1,4 @@
 using Cymevio.Common.IO;
-using Cymevio.Common.Utility.ResourceWrapper;
 using Cymevio.Database.Logic.Backup;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;

@@ -1,8 +1,5 @@
 using System;
-using Cymevio.Common.Framework.Interface;
-using Cymevio.Common.Framework.Xml;
 using Cymevio.Database.Shared.Report;
-using Cymevio.Common.Framework.Utility;
 using System.Data;
 using Cymevio.Database.Provider;
 

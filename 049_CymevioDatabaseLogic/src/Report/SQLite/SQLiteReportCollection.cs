@@ -1,8 +1,5 @@
-using Cymevio.Common.Framework.Interface;
-using Cymevio.Common.Framework.Xml;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Shared.Report;
-using Cymevio.Common.Framework.Utility;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Logic.Report.SQLite

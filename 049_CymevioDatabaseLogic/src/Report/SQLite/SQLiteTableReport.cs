@@ -1,6 +1,3 @@
-using Cymevio.Common.Framework.Interface;
-using Cymevio.Common.Framework.Utility;
-using Cymevio.Common.Framework.Xml;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Report;
 using System;

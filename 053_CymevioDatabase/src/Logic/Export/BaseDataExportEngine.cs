@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Cymevio.Database.Shared.Export;
 using Cymevio.Database.Provider.Util;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.Generators;
 using Cymevio.Database.Objects;
 
 namespace Cymevio.Database.Logic.Export

@@ -1,5 +1,4 @@
 using Cymevio.Database.Provider;
-using Cymevio.Database.Types;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -15,7 +15,6 @@ using System.Xml.Serialization;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Framework.Data;
 using Newtonsoft.Json;
-using Cymevio.Common.Defines;
 
 namespace Cymevio.Database.Logic.Export
 {

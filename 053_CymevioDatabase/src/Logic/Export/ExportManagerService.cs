@@ -1,4 +1,3 @@
-using Cymevio.Database.Models;
 using Cymevio.Database.Provider.Util;
 using Cymevio.Common.IO;
 using Cymevio.Database.Provider;

@@ -10,7 +10,6 @@ using Cymevio.Common.Util;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Dictionary;
 using Stimulsoft.Report.Export;
-using Cymevio.Common.Defines;
 using Cymevio.Database.Shared.Export;
 using Cymevio.Database.Shared;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using System.Text;
 using MongoDB.Bson.IO;
 using Newtonsoft.Json;
 using MongoDB.Bson;
-using Cymevio.Database.Models;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;

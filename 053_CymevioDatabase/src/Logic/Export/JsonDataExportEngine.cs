@@ -1,6 +1,5 @@
 namespace Cymevio.Database.Logic.Export
 {
-    using Cymevio.Database.Models;
     using Cymevio.Database.Objects;
     using Cymevio.Database.Provider;
     using Cymevio.Database.Provider.Util;

@@ -20,7 +20,6 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
-using Cymevio.Common.Framework.Support;
 using Cymevio.Database.Shared;
 using System.Threading.Tasks;
 using System.Runtime.Serialization.Formatters.Binary;

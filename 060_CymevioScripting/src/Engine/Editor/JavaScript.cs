@@ -1,4 +1,3 @@
-using Cymevio.Scripting.Engine.Data;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Cymevio.Database.Provider;

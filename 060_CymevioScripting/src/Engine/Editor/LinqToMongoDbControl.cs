@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Scripting.Editor;
-using Cymevio.Scripting.Engine.Data;
 using Cymevio.Scripting.Framework;
 using DevComponents.DotNetBar;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cymevio.Scripting.Editor;
-using Cymevio.Scripting.Engine.Data;
 using Cymevio.Scripting.Framework;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;

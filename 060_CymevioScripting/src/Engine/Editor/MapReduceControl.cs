@@ -1,5 +1,4 @@
 using Cymevio.Scripting.Editor;
-using Cymevio.Scripting.Engine.Data;
 using Cymevio.Scripting.Framework;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;

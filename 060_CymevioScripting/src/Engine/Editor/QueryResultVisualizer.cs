@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cymevio.Common.Framework.Charting;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Data.Microsoft;
 using Cymevio.Database.Logic.Win.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Query;
@@ -10,7 +9,6 @@ using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Framework.Services;
 using DevComponents.DotNetBar;
 using Cymevio.Database.Provider;
-using Cymevio.Data.Database;
 using TabControl = DevComponents.DotNetBar.TabControl;
 
 namespace Cymevio.Scripting.Engine.Editor

@@ -1,6 +1,5 @@
 using DevComponents.DotNetBar.Controls;
 using Cymevio.Common.Framework;
-using Cymevio.Common.Framework.Filters;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Helpers.Attributes;
 using Cymevio.Database.Objects;
@@ -12,7 +11,6 @@ using Cymevio.Framework;
 using Cymevio.Framework.Resources;
 using Cymevio.Framework.Resources.Runner;
 using Cymevio.Framework.Services;
-using Cymevio.Scripting.Engine.Utils;
 using Cymevio.Scripting.Extensions;
 using Cymevio.Scripting.Framework;
 using System;

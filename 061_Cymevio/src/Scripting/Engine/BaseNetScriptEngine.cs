@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using System.Data.Common;
 using Cymevio.Scripting.Framework;
 using Cymevio.Scripting.Engine.Net.Builder;
-using Cymevio.Database.Utility;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Provider;
 using System.Data.Entity.Design.PluralizationServices;

@@ -8,7 +8,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data.Query;
 using Cymevio.Database.Provider.Parser;
 using Cymevio.Database.Query;
-using Cymevio.Database.Query.Controls;
 using Cymevio.Framework.Services;
 using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Engine.Net.Builder;

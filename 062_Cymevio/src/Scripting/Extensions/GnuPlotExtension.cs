@@ -1,4 +1,3 @@
-using Cymevio.Common.Core;
 using Cymevio.Common.Utility;
 using Cymevio.Core;
 using Cymevio.Database.Base;

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 
 using Cymevio.Business.Logic;
-using Cymevio.Common.Core;
 using Cymevio.Core;
 using Cymevio.Base;
 

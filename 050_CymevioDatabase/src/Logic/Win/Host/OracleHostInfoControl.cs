@@ -12,7 +12,6 @@ using Cymevio.Framework.Services;
 using Cymevio.Common.Services.Views;
 using Cymevio.Common.Events.Payloads;
 using Cymevio.Database.Provider;
-using Cymevio.Database.CommonCtrl;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Logic.Host;
 using Cymevio.Database.Main.Controls.Host;

@@ -5,7 +5,6 @@ namespace Cymevio.Database.Logic.Export.Data
     using System.IO;
     using Cymevio.Database.Objects;
     using Cymevio.Database.Provider;
-    using Cymevio.Database.Provider.Advantage;
     using Cymevio.Database.Reporting;
     using Cymevio.Database.Enterprise.Converter.NetDataSet;
     using Cymevio.Common.Framework;

@@ -14,7 +14,6 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Query.Engine.Algorithm;
 
 namespace Cymevio.Database.Core.Linq
 {

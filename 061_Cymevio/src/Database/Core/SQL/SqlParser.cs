@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Cymevio.Workfolder;
 using Cymevio.Language;
 using System.Text;
 using Cymevio.Common;
@@ -10,9 +9,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Shared;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Parser;
-using Cymevio.Database.Language;
-using Cymevio.Data.Info;
-using Cymevio.Database.Utility;
 
 namespace Cymevio.Database.Core.SQL
 {

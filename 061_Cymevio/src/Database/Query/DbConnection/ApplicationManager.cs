@@ -4,7 +4,6 @@ using Cymevio.Database.Shared.Win.Properties;
 using Cymevio.Database.Objects;
 using Cymevio.Language.Framework;
 using Cymevio.Common.Utility;
-using Cymevio.Database.Shared.Win.Utility;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Query.DbConnection

@@ -6,8 +6,6 @@ using Cymevio.Framework.Query;
 using Cymevio.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.Editor;
-using Cymevio.Database.Logic.Win.Docking;
-using Cymevio.Framework.Utility;
 
 namespace Cymevio.Database.Query.Editor
 {

@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Cymevio.Database.Provider;
-using Cymevio.Language.Editor;
 using Cymevio.Scripting.Editor;
-using Cymevio.Scripting.Editor.Services;
 using Cymevio.Database.Shared.Win;
 using es = Cymevio.Scripting.Editor;
 using Cymevio.Database.Query.Engine;

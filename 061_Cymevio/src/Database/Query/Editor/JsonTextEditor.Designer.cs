@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Cymevio.Framework.Utility;
 using DevComponents.DotNetBar;
 using Cymevio.Framework.Services;
-using Cymevio.Framework.Services.Extension;
 using Cymevio.Console.Shared.Editor;
 using Cymevio.Console.Shared.DataView;
 using Cymevio.Console.Shared.View;

@@ -7,7 +7,6 @@ using Cymevio.Database.Shared.Win;
 using es = Cymevio.Scripting.Editor.Services;
 using se = Cymevio.Scripting.Editor;
 using Cymevio.Database.Query.Engine;
-using Cymevio.Language.Editor;
 using Cymevio.Database.Query.Engine.Linq;
 
 namespace Cymevio.Database.Query.Editor

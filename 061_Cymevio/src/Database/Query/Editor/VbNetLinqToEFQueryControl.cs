@@ -1,5 +1,4 @@
 using Cymevio.Database.Query.Engine.Linq;
-using Cymevio.Database.Query.Engine.Script;
 using Cymevio.Database.Shared.Win.Editor;
 using System;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.FSharp.Compiler.CodeDom;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;
-using Cymevio.Interface;
 using Cymevio.Database.Provider;
 using System.CodeDom.Compiler;
 using System.Reflection;

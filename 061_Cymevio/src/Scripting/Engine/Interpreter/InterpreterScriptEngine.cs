@@ -12,7 +12,6 @@ using Cymevio.Database.Provider.Parser;
 using Cymevio.Database.Query;
 using Cymevio.Framework.Services;
 using Cymevio.Scripting.Engine.Net;
-using Cymevio.Scripting.Engine.SRLab;
 using Cymevio.Scripting.Extensions;
 using Cymevio.Scripting.Framework;
 

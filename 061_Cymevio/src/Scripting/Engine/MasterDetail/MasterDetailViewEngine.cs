@@ -1,5 +1,4 @@
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Framework.ViewConfig;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data.Query;

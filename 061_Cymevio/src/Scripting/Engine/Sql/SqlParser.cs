@@ -5,7 +5,6 @@ using System.Text;
 
 using Cymevio.Database.Provider;
 using Cymevio.Database.Objects;
-using Cymevio.Database.Exceptions;
 using Cymevio.Database.Provider.Parser;
 using Cymevio.Common.Utility;
 

@@ -10,8 +10,6 @@ using Cymevio.Common.Util;
 using Cymevio.Database.Base;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.Commands;
-using Cymevio.Database.Provider.Interfaces;
 using Cymevio.Database.Shared.Win.Controls;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Shared.Win.Properties;

@@ -1,7 +1,6 @@
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Charting;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Broker;
 using Cymevio.Database.Logic.Win.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;

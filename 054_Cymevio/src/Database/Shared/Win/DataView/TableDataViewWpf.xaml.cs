@@ -9,21 +9,17 @@ using DevComponents.Editors;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Logic.Shared;
-using Cymevio.Common.Shared.Binding;
 using Cymevio.Common.Framework;
-using Cymevio.Common.Framework.Binding;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Office;
 using Cymevio.Common.Shared.Win;
-using Cymevio.Database.Logic.Frontend;
 using Cymevio.Database.Logic.Win.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Framework.Services;
 using Cymevio.Database.Shared.Win.Visualzer;
 using StimulsoftReport = Stimulsoft.Report.StiReport;
 using Cymevio.Framework.Data;
-using Cymevio.Scripting.Shared;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Shared.Win.DataView

@@ -24,7 +24,6 @@ using Microsoft.Win32;
 using Cymevio;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework;
-using Cymevio.Common.Framework.Config;
 using Cymevio.Common.Framework.Log;
 using Cymevio.Common.Framework.Serialization.Xml;
 using Cymevio.Common.Framework.Data;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cymevio.Scripting.Engine.Net.Builder;
 using System.ComponentModel;
 
-using Cymevio.Interface;
 using Cymevio.Database.Provider;
 using Cymevio.Table;
 using System.CodeDom.Compiler;

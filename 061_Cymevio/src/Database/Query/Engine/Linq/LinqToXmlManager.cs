@@ -1,6 +1,5 @@
 using System.CodeDom.Compiler;
 using Cymevio.Scripting.Engine.Net.Builder;
-using Cymevio.Interface;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Query.Engine.Linq
