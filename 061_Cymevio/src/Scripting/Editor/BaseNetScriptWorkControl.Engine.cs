@@ -10,13 +10,13 @@ namespace Cymevio.Scripting.Editor
     {
         public Cymevio.Scripting.Engine.IScriptEngine ScriptEngine;
 
-        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.ScriptEngineType engineType, Cymevio.Scripting.Framework.Language lang, DatabaseProvider provider, bool initQueryEngine)
+        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.ScriptEngineType engineType, Cymevio.Language.Framework.Language lang, DatabaseProvider provider, bool initQueryEngine)
         {
             ScriptEngine = ScriptEngineFactory.CreateEngine(engineType, lang, mainService, projectService, provider);
             InitScriptEngine(ScriptEngine, lang, initQueryEngine);
         }
 
-        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.IScriptEngine scriptEngine, Cymevio.Scripting.Framework.Language lang, bool initQueryEngine)
+        public virtual void InitScriptEngine(Cymevio.Scripting.Engine.IScriptEngine scriptEngine, Cymevio.Language.Framework.Language lang, bool initQueryEngine)
         {
             ScriptEngine = scriptEngine;
             ScriptEngine.OnWorkEvent += lingEngine_OnWorkEvent;

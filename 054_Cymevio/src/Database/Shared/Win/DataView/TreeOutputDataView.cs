@@ -36,13 +36,13 @@ namespace Cymevio.Database.Shared.Win.DataView
             }
             treeView.BeginUpdate();
             treeView.Nodes.Clear();
-            TreeNode root = treeView.Nodes.Add(string.IsNullOrEmpty(text) ? data.DataSetName : text);
+            System.Windows.Forms.TreeNode root = treeView.Nodes.Add(string.IsNullOrEmpty(text) ? data.DataSetName : text);
             foreach (DataTable table in data.Tables)
             {
-                TreeNode tableNode = root.Nodes.Add(table.TableName + " (" + table.Rows.Count + ")");
+                System.Windows.Forms.TreeNode tableNode = root.Nodes.Add(table.TableName + " (" + table.Rows.Count + ")");
                 for (int r = 0; r < table.Rows.Count; r++)
                 {
-                    TreeNode rowNode = tableNode.Nodes.Add("[" + r + "]");
+                    System.Windows.Forms.TreeNode rowNode = tableNode.Nodes.Add("[" + r + "]");
                     foreach (DataColumn col in table.Columns)
                         rowNode.Nodes.Add(col.ColumnName + ": " + Convert.ToString(table.Rows[r][col]));
                 }
