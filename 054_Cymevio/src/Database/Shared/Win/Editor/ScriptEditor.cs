@@ -134,6 +134,12 @@ namespace Cymevio.Database.Shared.Win.Editor
             InitEditor(parent, iapp, provider == null ? null : provider.ConnectionData, editorSettings, queryEditor);
         }
 
+        // A viewer-only editor (JSON, CSV, XML views of a data view).
+        public void InitEditor(Enum language)
+        {
+            InitLanguage(language);
+        }
+
         public void InitLanguage(Enum language)
         {
             Language = language.ToString();
