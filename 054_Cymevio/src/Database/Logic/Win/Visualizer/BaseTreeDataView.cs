@@ -191,14 +191,18 @@ namespace Cymevio.Database.Logic.Win.Visualizer
         private readonly TreeFilterSettings filterSettings = new TreeFilterSettings();
 
         /// <summary>
-        /// Keeps the tree nodes whose text contains the search text; an empty text shows all again.
+        /// Selects the first top-level node whose text contains the search text.
         /// </summary>
         public void SearchData(string text)
         {
-            if (tree == null)
+            if (tree == null || string.IsNullOrEmpty(text))
                 return;
             foreach (Node node in tree.Nodes)
-                node.Visible = string.IsNullOrEmpty(text) || NodeText(node).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+                if (NodeText(node).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    tree.SelectedNode = node;
+                    return;
+                }
         }
 
         public void ReportData(DataTable dt)
