@@ -27,6 +27,7 @@ namespace Cymevio.Database.Query.Engine
         public TotalEventArgs totalInfo;
     }
      
+#if false // the same enums stand in Cymevio.Database.Query (052), which this namespace sees
     /// <summary>
     /// Specifies the process status.
     /// </summary>
@@ -59,6 +60,7 @@ namespace Cymevio.Database.Query.Engine
         Error,
         None
     }
+#endif
 
     /// <summary>
     /// A structure to save the query result.
@@ -81,6 +83,7 @@ namespace Cymevio.Database.Query.Engine
         public int Line;
     }
 
+#if false // Cymevio.Database.Query.VisualizerType (052) is the same type
     /// <summary>
     /// Specifies the result visualizer type.
     /// </summary>
@@ -93,4 +96,5 @@ namespace Cymevio.Database.Query.Engine
         Text,
         Default
     }
+#endif
 }
