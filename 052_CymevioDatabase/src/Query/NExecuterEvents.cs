@@ -26,6 +26,10 @@ namespace Cymevio.Database.Query{
         None = 5,
         Summary = 6,
         Log = 7,
+        // Names the script engines and editors (060/061) use.
+        PENDING = 8, Executing = 9, Scanning = 10, Cancel = 11, Ready = 12, CompilerError = 13,
+        OK = Success, Ok = Success, Successful = Success, Completed = Success, Finished = Success, Executed = Success,
+        ERROR = Error, Failed = Error, InvalidQuery = Error, WARNING = Warning, StepInfo = Info,
     }
 
     /// <summary>
