@@ -89,6 +89,7 @@ namespace Cymevio.Scripting.Engine
             // NullReferenceException.
             switch(setype)
             {
+                case ScriptEngineType.LinqToMongoDB:
                 case ScriptEngineType.CSharpCommon:
                     engine = new NetScriptingEngine(slang, provider);
                     break;
