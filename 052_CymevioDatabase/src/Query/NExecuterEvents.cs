@@ -6,12 +6,16 @@ namespace Cymevio.Database.Query{
     {
         Start = 0,
         Finished = 1,
+        // Names the engines and import managers (049/060/061) use.
+        Executing = 2, Procesing = 3, Displaying = 4,
+        Begin = Start, Started = Start, Done = Finished, Ended = Finished, End = Finished, OperationFinished = Finished, Stop = Finished,
     }
 
     public enum QueryResultType
     {
         QueryResult = 0,
         TotalEvent = 1,
+        Added = 2, RowInfo = 3, Query = QueryResult, Total = TotalEvent,
     }
 
     /// <summary>
