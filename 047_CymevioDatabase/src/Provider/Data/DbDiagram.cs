@@ -1,4 +1,5 @@
 using Cymevio.Database.Provider;
+using Cymevio.Database.Objects;
 
 namespace Cymevio.Database.Provider.Data
 {

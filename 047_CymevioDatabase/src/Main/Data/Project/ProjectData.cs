@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Cymevio.Framework.Data;
 using Cymevio.Common.Framework.Data;
+using Cymevio.Database.Provider;
 using Cymevio.Database.Main.Data.Project.SQL;
 
 namespace Cymevio.Database.Main.Data.Project
