@@ -10,6 +10,7 @@ using System.Windows.Shapes;
 using System.Xml.Linq;
 using Cymevio.Database.Core.Schema;
 using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.DiagramDesigner
 {
@@ -130,7 +131,7 @@ namespace Cymevio.Database.DiagramDesigner
 
         public void AddConnection(RelationData rel)
         {
-            if (items.TryGetValue(rel.ChildTable, out DesignerItem child) && items.TryGetValue(rel.ParentTable, out DesignerItem parent)
+            if (items.TryGetValue(Convert.ToString(rel.ChildTable), out DesignerItem child) && items.TryGetValue(Convert.ToString(rel.ParentTable), out DesignerItem parent)
                 && !connections.Any(c => c.Item1 == child && c.Item2 == parent))
                 Connect(child, parent);
         }
