@@ -1436,7 +1436,7 @@ namespace Cymevio.Database.Query.Editor
 
         private void btnSnippets_Click(object sender, EventArgs e)
         {
-            Cymevio.Database.Shared.Win.Editor.QueryEditorHelper.Snippets(this,ScriptName,textEditor, QueryType.LINQ, editorService, ScriptExtension);
+            QueryEditorHelper.Snippets(this,ScriptName,textEditor, QueryType.LINQ, editorService, ScriptExtension);
         }
 
         public void AddSelectionToSnippet(bool onlySelection)
@@ -1446,7 +1446,7 @@ namespace Cymevio.Database.Query.Editor
             if (onlySelection)
                 qr = this.textEditor.SelectedText;
 
-            Cymevio.Database.Shared.Win.Editor.QueryEditorHelper.AddToSnippet(this,ScriptName,this.ims,QueryType.LINQ, editorService, qr, ScriptExtension);
+            QueryEditorHelper.AddToSnippet(this,ScriptName,this.ims,QueryType.LINQ, editorService, qr, ScriptExtension);
         }
 
         private void btnGenerate_Click(object sender, EventArgs e)
