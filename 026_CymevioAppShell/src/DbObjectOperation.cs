@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Logic;

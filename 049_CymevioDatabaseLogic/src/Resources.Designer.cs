@@ -142,5 +142,55 @@ namespace Cymevio.Database.Logic {
                 return ResourceManager.GetString("Oracle_Waits", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] DatabaseDescription {
+            get {
+                object obj = ResourceManager.GetObject("DatabaseDescription", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] MongoDbDatabaseDescription {
+            get {
+                object obj = ResourceManager.GetObject("MongoDbDatabaseDescription", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] ProceduresReport {
+            get {
+                object obj = ResourceManager.GetObject("ProceduresReport", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] RelationsReport {
+            get {
+                object obj = ResourceManager.GetObject("RelationsReport", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] ViewsReport {
+            get {
+                object obj = ResourceManager.GetObject("ViewsReport", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
     }
 }

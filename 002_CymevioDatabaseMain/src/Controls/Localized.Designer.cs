@@ -171,5 +171,29 @@ namespace Cymevio.Database.Main.Controls
                 return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
+
+        internal static string Information
+        {
+            get
+            {
+                return ResourceManager.GetString("Information", resourceCulture);
+            }
+        }
+
+        internal static string Maintenance
+        {
+            get
+            {
+                return ResourceManager.GetString("Maintenance", resourceCulture);
+            }
+        }
+
+        internal static string NoReportFileMsg
+        {
+            get
+            {
+                return ResourceManager.GetString("NoReportFileMsg", resourceCulture);
+            }
+        }
     }
 }

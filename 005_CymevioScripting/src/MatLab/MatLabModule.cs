@@ -5,7 +5,7 @@ using System.Data;
 using System.ComponentModel.Composition;
 
 using Cymevio.Common;
-using Cymevio.Common.ImageLib;
+using static Cymevio.Common.ImageLib;
 
 using Cymevio.Common.Framework.Services;
 

@@ -13,6 +13,7 @@ using Cymevio.Business.Data.Project;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Logic;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;

@@ -83,7 +83,7 @@ namespace Cymevio.App.Shell.Controls
         {
             base.InitBaseControl(parentForm, cd, docItem, ifsp, null, hint);
             resourceDictionary = new ResourceDictionary();
-            resourceDictionary.Source = new Uri("pack://application:,,,/Cymevio.Database.Shared.Win;component/Controls/AppleStyle.xaml", UriKind.RelativeOrAbsolute);
+            resourceDictionary.Source = new Uri("pack://application:,,,/Cymevio.Common.Framework;component/Controls/AppleStyle.xaml", UriKind.RelativeOrAbsolute);
             CurrentFolder = basemodule.ModuleName;
 
             cmdManager = new AppCommandManager(base.iapp, base.locProvider, ifsp, base.projectService, base.mainService, base.ims);

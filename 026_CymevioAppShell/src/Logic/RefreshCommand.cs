@@ -1,6 +1,7 @@
 using Cymevio.Business.Framework;
 using Cymevio.App.Shell.ViewModels;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Objects;
 using System.Windows;

@@ -11,7 +11,7 @@ using Cymevio.Business.Logic;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.ImageLib;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;

@@ -13,6 +13,7 @@ using Cymevio.Business.Framework;
 using Cymevio.Business.Framework.Util;
 using Cymevio.Business.Logic;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Controls.Forms.Database;

@@ -11,6 +11,7 @@ using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Shared.Win.View;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Framework.Data;
 using Cymevio.Language.Framework;
 using Cymevio.Database.Query.Editor;
