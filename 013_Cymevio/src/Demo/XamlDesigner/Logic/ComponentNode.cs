@@ -31,7 +31,7 @@ namespace Demo.XamlDesigner.Logic
 		/// <summary>
 		/// Used when no other path is set.
 		/// </summary>
-		public string ImagePath { get; set; } = "pack://application:,,,/Resources/Chart16.png";
+		public string ImagePath { get; set; } = "pack://application:,,,/Cymevio.Dashboard.Main;component/Resources/Chart16.png";
 		public string ModuleName { get; set; }
 		public string Name { get; set; }
 
