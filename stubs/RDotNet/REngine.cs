@@ -73,7 +73,7 @@ options(device = function(...) pdf(NULL))";
             }
             catch (Exception ex)
             {
-                throw new RException("R could not be started: " + ex.Message);
+                throw new InvalidOperationException("R could not be started: " + ex.Message, ex);
             }
             Directory.CreateDirectory(dir);
             process.StandardInput.NewLine = "\n";
@@ -97,7 +97,7 @@ options(device = function(...) pdf(NULL))";
             }
             var lines = File.ReadAllLines(output, Encoding.UTF8);
             if (lines[0] == "ERR")
-                throw new RException(string.Join(Environment.NewLine, lines.Skip(1)));
+                throw new EvaluationException(string.Join(Environment.NewLine, lines.Skip(1)));
             var expr = ".rn$" + name;
             switch (lines[1])
             {
@@ -142,7 +142,7 @@ options(device = function(...) pdf(NULL))";
         List<int> Run(string code, string marker)
         {
             if (!IsRunning)
-                throw new RException("R is not running.");
+                throw new InvalidOperationException("R is not running.");
             process.StandardInput.WriteLine(code);
             process.StandardInput.WriteLine($"cat('\\001', {marker}, '\\n')");
             process.StandardInput.Flush();
@@ -153,7 +153,7 @@ options(device = function(...) pdf(NULL))";
                     return text.Substring(1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
                 Console.WriteLine(text);
             }
-            throw new RException("R has stopped.");
+            throw new InvalidOperationException("R has stopped.");
         }
 
         static string R(string s)
@@ -191,9 +191,10 @@ options(device = function(...) pdf(NULL))";
         }
     }
 
-    public class RException : Exception
+    // An error R raised while evaluating.
+    public class EvaluationException : Exception
     {
-        public RException(string message) : base(message)
+        public EvaluationException(string message) : base(message)
         {
         }
     }

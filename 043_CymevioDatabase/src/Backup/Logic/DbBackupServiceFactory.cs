@@ -10,6 +10,7 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
 using System.IO.Compression;
+using ZipFile = Ionic.Zip.ZipFile;
 using System.Security.Cryptography;
 using System.Text;
 

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Text;
 using MongoDB.Bson.IO;
 using Newtonsoft.Json;
+using JsonConvert = Newtonsoft.Json.JsonConvert;
 using MongoDB.Bson;
 using Cymevio.Database.Models;
 using Cymevio.Database.Objects;

@@ -8,6 +8,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Settings;
 using Newtonsoft.Json;
+using JsonConvert = Newtonsoft.Json.JsonConvert;
 using System.ComponentModel;
 using System.Text;
 using System.Globalization;

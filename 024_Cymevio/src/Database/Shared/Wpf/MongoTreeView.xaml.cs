@@ -146,7 +146,7 @@ namespace Cymevio.Database.Shared.Wpf
 				// Save always sends the whole top-level record, never only the clicked
 				// sub-document.
 				TreeViewItem top = this.GetTopItem(btn);
-				BsonElement elem = top.Header as BsonElement;
+				BsonElement elem = (BsonElement)top.Header;
 				// Top-level values are the BsonDocuments from dataList, so this cast holds for
 				// every top-level item.
 				BsonDocument bd = (BsonDocument)elem.Value;
@@ -164,7 +164,7 @@ namespace Cymevio.Database.Shared.Wpf
 			{
 				Button btn = (Button)sender;
 				TreeViewItem top = this.GetTopItem(btn);
-				BsonElement elem = top.Header as BsonElement;
+				BsonElement elem = (BsonElement)top.Header;
 				BsonDocument bd = (BsonDocument)elem.Value;
                 if (btn.Name == "btnAdd")
                 {
@@ -216,7 +216,8 @@ namespace Cymevio.Database.Shared.Wpf
 						Byte[] bnData = File.ReadAllBytes(path);
 						// This replaces the value in memory only; the record reaches the database
 						// when Save on its top-level item runs.
-						elem.Value = new BsonBinaryData(bnData);
+						// BsonElement is a read-only struct in the 2.x driver, so the value is replaced in the document that holds it.
+						((BsonDocument)ItemsControl.ItemsControlFromItemContainer(ItemsControl.ContainerFromElement(null, btn)).ItemsSource)[elem.Name] = new BsonBinaryData(bnData);
 					}
 				}
 			}
