@@ -7,7 +7,7 @@ namespace Oracle.ManagedDataAccess.Client
     public class OracleParameter : DbParameter
     {
         public override DbType DbType { get; set; }
-        public override ParameterDirection Direction { get; set; }
+        public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
         public override bool IsNullable { get; set; }
         public override string ParameterName { get; set; }
         public override int Size { get; set; }
