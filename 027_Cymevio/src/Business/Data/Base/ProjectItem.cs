@@ -1,0 +1,124 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Xml.Serialization;
+using Cymevio.Base.Controls.Wpf;
+using Cymevio.Common.Framework.Controls;
+using Cymevio.Database.Objects;
+
+namespace Cymevio.Business.Data.Base
+{
+    /// <summary>
+    /// A file of the project. The item itself is written into Project.xml with
+    /// NProjectDefinition.Items; its content is an entry of the project archive, named
+    /// ModuleName (or DirectoryPath) plus Name, and is held in DataAsStream or Data once loaded.
+    /// </summary>
+    [Serializable]
+    public class ProjectItem : DbObject
+    {
+        public enum Status
+        {
+            None,
+            New
+        }
+
+        public ProjectItem()
+        {
+            DbObjectType = DbObjectType.File;
+        }
+
+        /// <summary>
+        /// Path in the project ("..\Module\Name") or, for a linked file, the file on disk.
+        /// </summary>
+        public string FilePath { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Path of the file on disk: a linked file, or a temporary copy of the content.
+        /// </summary>
+        public string FullPath { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Folder of the item inside its module; empty means the module root.
+        /// </summary>
+        public string DirectoryPath { get; set; } = string.Empty;
+
+        public string Extension { get; set; } = string.Empty;
+
+        /// <summary>
+        /// True when the item only points at FullPath and its content is not stored in the project.
+        /// </summary>
+        public bool FileLink { get; set; }
+
+        [XmlIgnore]
+        public Status ItemStatus { get; set; }
+
+        /// <summary>
+        /// The loaded content: text, or an object of the owning command's data type.
+        /// </summary>
+        [XmlIgnore]
+        public object Data { get; set; }
+
+        [XmlIgnore]
+        public Stream DataAsStream { get; set; }
+
+        [XmlIgnore]
+        public Image PreviewImage { get; set; }
+
+        [XmlIgnore]
+        public BaseWorkControlWin Control { get; set; }
+
+        [XmlIgnore]
+        public BaseWorkControlWpf WpfControl { get; set; }
+
+        /// <summary>
+        /// Name of the preview entry stored beside the item, e.g. "Sales.dash_Preview.png".
+        /// </summary>
+        public string PreviewName
+        {
+            get { return string.Format("{0}_Preview.png", Name); }
+        }
+
+        /// <summary>
+        /// Preview file beside FullPath; empty while the item has no file on disk.
+        /// </summary>
+        public string PreviewPath
+        {
+            get { return string.IsNullOrEmpty(FullPath) ? string.Empty : string.Format("{0}_Preview.png", FullPath); }
+        }
+
+        /// <summary>
+        /// Reads the loaded content (DataAsStream) as XML of the given type.
+        /// </summary>
+        public object Deserialize(Type type)
+        {
+            DataAsStream.Position = 0;
+            return new XmlSerializer(type).Deserialize(DataAsStream);
+        }
+
+        public T Deserialize<T>()
+        {
+            return (T)Deserialize(typeof(T));
+        }
+
+        /// <summary>
+        /// Writes Data as XML of type T, rewound for reading.
+        /// </summary>
+        public override MemoryStream Serialize<T>()
+        {
+            var stream = new MemoryStream();
+            new XmlSerializer(typeof(T)).Serialize(stream, Data);
+            stream.Position = 0;
+            return stream;
+        }
+
+        public override string GetExecuteStatement()
+        {
+            return string.Empty;
+        }
+
+        public override string GetCreateStatement(bool refresh = false)
+        {
+            return string.Empty;
+        }
+    }
+}
