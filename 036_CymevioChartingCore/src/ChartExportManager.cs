@@ -4,6 +4,7 @@ using Cymevio.Database.Provider;
 using System.Collections.Generic;
 using System.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace Cymevio.Charting.Core 

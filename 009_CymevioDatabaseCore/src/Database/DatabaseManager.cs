@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Core.Database
 {

@@ -1,5 +1,6 @@
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Core.Database
 {

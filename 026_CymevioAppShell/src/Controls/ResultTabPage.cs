@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.App.Shell.Controls
 {

@@ -4,6 +4,7 @@ using Cymevio.Common.Util;
 using Cymevio.Database.Data.User.MySQL;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Logic.User
 {

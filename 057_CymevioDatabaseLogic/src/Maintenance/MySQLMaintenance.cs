@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Data;
 
 using Cymevio.Framework.Services;
+
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Util;
 using Cymevio.Common.SQL;

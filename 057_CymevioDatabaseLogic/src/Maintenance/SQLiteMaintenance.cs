@@ -3,6 +3,7 @@ namespace Cymevio.Database.Logic.Maintenance
     using System;
     using Database.Provider;
     using Cymevio.Framework.Services;
+    using Cymevio.Common.Framework.Services;
 
     /// <summary>
     /// Class that represents the maintenance for SQLite database.

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Core.Database.Index
 {

@@ -1,5 +1,6 @@
 using System;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Core.Database.Procedure

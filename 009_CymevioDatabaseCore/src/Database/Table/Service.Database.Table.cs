@@ -8,6 +8,7 @@ using Cymevio.Database.Core.Table;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Core.Database.Table
 {

@@ -1,6 +1,7 @@
 using System;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Core.Database.View
 {

@@ -6,6 +6,7 @@ using System.IO;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Gui;
 using Cymevio.Business.Framework;

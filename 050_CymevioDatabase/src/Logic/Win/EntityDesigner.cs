@@ -17,6 +17,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Mongo.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using DiagramDesigner;
 using Cymevio.Database.Logic.Win.Table;
 using Cymevio.Database.Logic.Win.UI;

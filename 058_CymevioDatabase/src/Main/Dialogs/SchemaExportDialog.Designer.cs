@@ -106,7 +106,7 @@ namespace Cymevio.Database.Main.Dialogs {
         private DevComponents.DotNetBar.ButtonX btnCancel;
         public string fileName = string.Empty;
         private DevComponents.DotNetBar.Controls.TextBoxX tbFileName;
-        private Cymevio.Framework.Services.IMessageService ims;
+        private Cymevio.Common.Framework.Services.IMessageService ims;
         private string dbName = string.Empty;
         private Cymevio.Common.Controls.LineSperator lineSperator1;
         private Cymevio.Database.Provider.DatabaseProvider provider;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Cymevio.Database.Main.Dialogs {
     public partial class SchemaExportDialog : Form {
-        public SchemaExportDialog(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Framework.Services.IMessageService ims, string dbName) {
+        public SchemaExportDialog(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Common.Framework.Services.IMessageService ims, string dbName) {
             InitializeComponent();
             this.ims = ims;
             // The title gets ":" plus the database name appended.
@@ -17,7 +17,7 @@ namespace Cymevio.Database.Main.Dialogs {
         /// <summary>
         /// ShowDialog does not dispose the form on close, so the using block releases it.
         /// </summary>
-        public static void Show(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Framework.Services.IMessageService ims, string dbName) {
+        public static void Show(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Common.Framework.Services.IMessageService ims, string dbName) {
             using (SchemaExportDialog dialog = new SchemaExportDialog(provider, ims, dbName)) {
                 dialog.ShowDialog();
             }

@@ -5,9 +5,9 @@ namespace Cymevio.Database.Main.Dialogs {
     public partial class TableCopyDialog : Form {
         private Cymevio.Database.Provider.Data.Database.TableData tableData;
         private Cymevio.Database.Core.Database.Table.TableManager tableManager;
-        private Cymevio.Framework.Services.IMessageService ims;
+        private Cymevio.Common.Framework.Services.IMessageService ims;
 
-        public TableCopyDialog(Cymevio.Database.Provider.Data.Database.TableData tableData, Cymevio.Database.Core.Database.Table.TableManager tableManager, Cymevio.Framework.Services.IMessageService ims) {
+        public TableCopyDialog(Cymevio.Database.Provider.Data.Database.TableData tableData, Cymevio.Database.Core.Database.Table.TableManager tableManager, Cymevio.Common.Framework.Services.IMessageService ims) {
             InitializeComponent();
             this.tableData = tableData;
             this.tableManager = tableManager;

@@ -17,6 +17,7 @@ using Cymevio.Database.Core.Base;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
 using Cymevio.Database.Query.Editor.Core;

@@ -10,6 +10,7 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Core;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 using Cymevio.Framework.Query;
 

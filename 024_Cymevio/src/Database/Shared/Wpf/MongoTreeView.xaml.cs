@@ -24,9 +24,9 @@ namespace Cymevio.Database.Shared.Wpf
 		/// <summary>
 		/// composites
 		/// </summary>
-		private Cymevio.Framework.Services.IMessageService ims = null;
+		private Cymevio.Common.Framework.Services.IMessageService ims = null;
 		private Cymevio.Database.Provider.MongoProvider mongoProvider = null;
-		private Cymevio.Framework.Services.IFrameworkServiceProvider isp  = null;
+		private Cymevio.Common.Framework.Services.IFrameworkServiceProvider isp  = null;
 
 		private string colName = string.Empty;
 
@@ -43,7 +43,7 @@ namespace Cymevio.Database.Shared.Wpf
 		/// </summary>
 		/// <param name="provider"></param>
 		/// <param name="serviceProvider"></param>
-		public void InitControl(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Framework.Services.IFrameworkServiceProvider serviceProvider)
+		public void InitControl(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Common.Framework.Services.IFrameworkServiceProvider serviceProvider)
 		{
 			isp = serviceProvider;
 			// The provider must be a MongoProvider; any other DatabaseProvider makes this cast
@@ -51,7 +51,7 @@ namespace Cymevio.Database.Shared.Wpf
 			mongoProvider = (Cymevio.Database.Provider.MongoProvider)provider;
 			// Every click handler reports failures through ims, so InitControl must run before the
 			// tree can be clicked.
-			ims = isp.GetService<Cymevio.Framework.Services.IMessageService>();
+			ims = isp.GetService<Cymevio.Common.Framework.Services.IMessageService>();
 		}
 
 		/// <summary>

@@ -12,6 +12,7 @@ namespace Cymevio.Common.Framework.Controls
     using Cymevio.Database.Handlers.Oracle.Xml;
     using Cymevio.Framework.Data;
     using Cymevio.Framework.Services;
+    using Cymevio.Common.Framework.Services;
     using Cymevio.Framework.Utility;
     using Cymevio.Business.Base;
     using Cymevio.Business.Data.Base;

@@ -13,6 +13,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Shared.Win.Export;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Controls;
 using Cymevio.Common.Gui;
 using Cymevio.Common.IO;

@@ -15,6 +15,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Shared.Win.Import;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Application = System.Windows.Forms.Application;
 
 #endregion Imports

@@ -5,10 +5,10 @@ using DevComponents.DotNetBar.Controls;
 
 namespace Cymevio.Database.Main.Dialogs
 {
-	public class SQLExportDialog : DevComponents.DotNetBar.OfficeForm, Framework.Services.IProgressService
+	public class SQLExportDialog : DevComponents.DotNetBar.OfficeForm, Common.Framework.Services.IProgressService
 	{
 		private readonly EventHandler idleHandler;
-		private readonly Framework.Services.IMessageService ims;
+		private readonly Common.Framework.Services.IMessageService ims;
 		private readonly Database.Provider.DatabaseProvider provider;
 		private readonly Enterprise.Settings.SqlExportSettings settings;
 		private Common.Framework.Dialogs.ProgressBarDialog pbar;
@@ -109,7 +109,7 @@ namespace Cymevio.Database.Main.Dialogs
 		private readonly string					dbName = string.Empty;
 		private string							filePath = string.Empty;
 
-		public SQLExportDialog(Framework.Services.IMessageService ims, Database.Provider.DatabaseProvider provider, Objects.DbObjectCollection<Objects.DbObject> tableList, Enterprise.Settings.SqlExportSettings settings, string ext)
+		public SQLExportDialog(Common.Framework.Services.IMessageService ims, Database.Provider.DatabaseProvider provider, Objects.DbObjectCollection<Objects.DbObject> tableList, Enterprise.Settings.SqlExportSettings settings, string ext)
 		{
 			InitializeComponent();
 
@@ -209,7 +209,7 @@ namespace Cymevio.Database.Main.Dialogs
 		public static void Show(
 			System.Windows.Forms.Form parent,
 			Database.Provider.DatabaseProvider dialect,
-			Framework.Services.IMessageService ims,
+			Common.Framework.Services.IMessageService ims,
 			Enterprise.Settings.SqlExportSettings settings,
 			string ext)
 		{

@@ -8,6 +8,7 @@ using Cymevio.Database.Core.Database.Table;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data.Database;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Logic.Win.Table;
 

@@ -8,6 +8,7 @@ namespace Cymevio.Database.Logic.Win.UI
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
     using Cymevio.Framework.Services;
+    using Cymevio.Common.Framework.Services;
     using Cymevio.Database.Core.Database.Table;
     using Cymevio.Database.Core.Provider;
     using Cymevio.Common.Controls;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cymevio.Framework.Query;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Logic.Win.Docking;
@@ -67,7 +68,7 @@ namespace Cymevio.Database.Query.Editor
         private System.Windows.Forms.DataGridViewTextBoxColumn colType;
         private System.Windows.Forms.DataGridViewTextBoxColumn colInfo;
         private System.Windows.Forms.DataGridViewTextBoxColumn colLine;
-        private Cymevio.Framework.Services.IProgressBarService ips;
+        private Cymevio.Common.Framework.Services.IProgressBarService ips;
         private Cymevio.Common.Framework.Settings.EditorSettings editorSettings; 
         private System.ComponentModel.BackgroundWorker queryWorker;
         

@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 
 using Cymevio.Framework.Services;
+
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
 

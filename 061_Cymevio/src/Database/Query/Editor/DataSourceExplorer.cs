@@ -11,6 +11,7 @@ using Cymevio.Database.Query.DbConnection;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Scripting.Editor;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using Cymevio.Common;
 using Cymevio.Database.Provider;
 using Cymevio.Language.Framework;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Database.Query.Editor
 {

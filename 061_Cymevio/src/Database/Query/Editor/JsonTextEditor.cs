@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Services.Extension;
 using Cymevio.Framework.Business;
 using Cymevio.Database.Shared.Win.DataView;

@@ -21,7 +21,7 @@ namespace Cymevio.Database.Query.Editor
 
         //Add Result
         public DevComponents.DotNetBar.TabItem AddResultData(DevComponents.DotNetBar.TabControl resultTabControl, DatabaseProvider provider, 
-            global::Cymevio.Framework.Services.IFrameworkServiceProvider ifsp, global::Cymevio.Framework.Services.IMainService mainService,
+            global::Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, global::Cymevio.Framework.Services.IMainService mainService,
             BaseQueryInfo result, bool select, bool textOutput)
         {
             // The next result number, used for the tab name; the counter itself only advances

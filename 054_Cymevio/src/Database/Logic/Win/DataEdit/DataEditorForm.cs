@@ -4,6 +4,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Controls;
 using Cymevio.Common.SystemX;

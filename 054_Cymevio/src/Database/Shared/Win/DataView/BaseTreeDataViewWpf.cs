@@ -3,6 +3,7 @@ namespace Cymevio.Database.Shared.Win.DataView
     using Cymevio.Database.Objects;
     using Cymevio.Database.Provider;
     using Cymevio.Framework.Services;
+    using Cymevio.Common.Framework.Services;
     using System.Windows.Controls;
 
     /// <summary>

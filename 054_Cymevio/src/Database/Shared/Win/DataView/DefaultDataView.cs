@@ -15,6 +15,7 @@ using Cymevio.Common.Office.Excel;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Common.Report;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Language.Framework;
 using Cymevio.Database.Provider.Data;

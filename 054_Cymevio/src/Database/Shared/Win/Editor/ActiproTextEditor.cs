@@ -14,6 +14,8 @@ using NQuery.UI;
 
 using Cymevio.Framework.Services;
 
+using Cymevio.Common.Framework.Services;
+
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.WinUICore;
 using Cymevio.Common.Utility;

@@ -1,4 +1,5 @@
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Gui;
 using Cymevio.Common.Serialization;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Logic.Gui.Snippet.Dialogs;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Core.Database;
