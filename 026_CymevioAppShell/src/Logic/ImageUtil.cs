@@ -1,10 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
 
-namespace Cymevio.App.Shell.Logic
+namespace Cymevio.Common.Utility
 {
 	[global::System.ComponentModel.LicenseProvider(typeof(h.s))]
-	public class ImageUtil
+	public partial class ImageUtil
 	{
 		public ImageUtil()
 		{

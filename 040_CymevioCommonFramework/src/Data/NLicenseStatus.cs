@@ -9,6 +9,12 @@ namespace Cymevio.Common.Framework.Data
         Trial = 1,
         Freemium = 2,
         LicenseRequired = 3,
-        Freeware = 4
+        Freeware = 4,
+        TrialMode = 5,
+        Expired = 6,
+        TimeOutCrackAttempt = 7,
+        Basic = 8,
+        Free = 9,
+        Commercial = 10
     }
 }

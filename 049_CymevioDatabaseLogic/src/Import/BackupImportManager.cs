@@ -11,7 +11,7 @@ using Cymevio.Database.Logic.Backup.Import;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
-using Cymevio.Framework.Base;
+using Cymevio.Common.Framework.Base;
 
 #endregion
 

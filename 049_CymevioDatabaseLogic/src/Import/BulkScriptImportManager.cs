@@ -6,7 +6,7 @@ using Cymevio.Common.IO;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
-using Cymevio.Framework.Base;
+using Cymevio.Common.Framework.Base;
 using Cymevio.Scripting.Engine;
 using System.Collections.Generic;
 

@@ -9,7 +9,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Database.Query.Engine;
-using Cymevio.Framework.Base;
+using Cymevio.Common.Framework.Base;
 
 #endregion
 

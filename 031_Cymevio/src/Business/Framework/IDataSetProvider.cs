@@ -14,7 +14,9 @@ namespace Cymevio.Business.Framework
 		ItemAndActiveConnection = 1,
 		Required = 2,
 		Optional = 3,
-		NotRequired = 4
+		NotRequired = 4,
+		Connection = 5,
+		Never = 6
 	}
 
 	/// <summary>

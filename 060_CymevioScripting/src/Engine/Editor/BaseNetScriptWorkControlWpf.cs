@@ -7,6 +7,7 @@ using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Common.Gui;
 using Cymevio.Common.Wpf;
+using GuiUtil = Cymevio.Common.Wpf.GuiUtil;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Database.Shared.Win.DataView;

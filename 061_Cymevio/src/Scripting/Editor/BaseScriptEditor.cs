@@ -12,7 +12,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
 
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 
 using Cymevio.Database.Provider.Data;
 

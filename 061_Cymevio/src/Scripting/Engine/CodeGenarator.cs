@@ -1,6 +1,7 @@
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Provider;
+using Cymevio.Database.Scripting.Engine;
 using System;
 using System.Collections.Generic;
 using System.Linq;

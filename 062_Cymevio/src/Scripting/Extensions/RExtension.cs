@@ -7,7 +7,7 @@ using Microsoft.Win32;
 using System.IO;
 using RDotNet;
 using RDotNet.Graphics;
-using Cymevio.Common.Framework.Drawing;
+using Cymevio.Scripting.Engine;
 
 namespace Cymevio.Scripting.Extensions
 {

@@ -1,3 +1,4 @@
+using Cymevio.Business.Framework.Project;
 using Ionic.Zip;
 using Cymevio.Business.Data.Project;
 using Cymevio.Common.Framework;

@@ -7,7 +7,7 @@ using System.Text;
 using System.Xml;
 using Cymevio.Common.IO;
 using Cymevio.Database.Provider;
-using Cymevio.Framework.Compress;
+using Cymevio.Common.Framework.Compress;
 
 #endregion
 

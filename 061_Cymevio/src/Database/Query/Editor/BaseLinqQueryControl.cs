@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;

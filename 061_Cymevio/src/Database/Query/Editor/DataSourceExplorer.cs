@@ -1,6 +1,6 @@
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using Cymevio.Common.Framework.Connection;
+using Cymevio.Business.Framework.Connection;
 using Cymevio.Database.Logic.Win.Dialogs;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;

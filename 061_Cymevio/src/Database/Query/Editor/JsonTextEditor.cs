@@ -22,7 +22,7 @@ using Cymevio.Framework.Dialogs;
 using Cymevio.Language.Lib;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 
 namespace Cymevio.Database.Query.Editor
 {

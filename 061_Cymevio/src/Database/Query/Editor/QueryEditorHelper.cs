@@ -4,8 +4,9 @@ namespace Cymevio.Database.Query.Editor
     using System.IO;
     using System.Windows.Forms;
     using ICSharpCode.AvalonEdit.Document;
-    using Framework.Query;
+    using Cymevio.Common.Framework.Query;
     using Framework.Services;
+    using Cymevio.Common.Framework.Services;
     using Logic.Gui.Snippet.Dialogs;
     using Cymevio.Plugins.Editor;
     using Cymevio.Plugins.Model;

@@ -2,13 +2,14 @@ namespace Cymevio.Database.Query.Editor {
     using System;
     using DevComponents.DotNetBar;
     using Framework.Services;
+    using Cymevio.Common.Framework.Services;
     using Cymevio.Common.Framework;
     using Cymevio.Common.Framework.Settings;
     using Cymevio.Common.Shell;
     using System.ComponentModel;
     using Cymevio.Common.Utility;
     using Cymevio.Database.Provider;
-    using Cymevio.Framework.Query;
+    using Cymevio.Common.Framework.Query;
     using Cymevio.Language.Framework;
     using Cymevio.Language.Extensions;
     using Cymevio.Common.Database;

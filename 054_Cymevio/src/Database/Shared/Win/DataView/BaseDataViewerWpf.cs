@@ -13,6 +13,7 @@ namespace Cymevio.Database.Shared.Win.DataView
     using Cymevio.Common.Gui.Win.QueryForm;
     using Cymevio.Common.Util;
     using Cymevio.Common.Wpf;
+    using GuiUtil = Cymevio.Common.Wpf.GuiUtil;
     using Cymevio.Database.Logic.Win.Controls;
     using Cymevio.Database.Logic.Win.Visualizer;
     using Cymevio.Database.Objects;
