@@ -1,4 +1,4 @@
-namespace Cymevio.File.Provider
+namespace Cymevio.Common.FileDataProvider
 {
     /// <summary>
     /// The list of possible features.
