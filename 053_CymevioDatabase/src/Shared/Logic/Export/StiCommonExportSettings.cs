@@ -1,3 +1,4 @@
+using Stimulsoft.Report;
 using Stimulsoft.Report.Export;
 
 namespace Cymevio.Database.Shared.Logic.Export
