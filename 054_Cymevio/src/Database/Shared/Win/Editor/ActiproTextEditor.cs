@@ -25,6 +25,7 @@ using Cymevio.Common.Framework.Settings;
 namespace Cymevio.Database.Shared.Win.Editor
 {
     using Language = Cymevio.Language.Framework.Language;
+    using Query = NQuery.Query;
 
     public partial class ActiproTextEditor : BaseQueryEditor
     {
