@@ -30,7 +30,7 @@ namespace ActiproSoftware.SyntaxEditor
     {
         private readonly SyntaxEditor ed;
         internal Caret(SyntaxEditor ed) { this.ed = ed; }
-        public int Offset { get => ed.SelectionStart + ed.SelectionLength; set => ed.Select(Math.Min(value, ed.TextLength), 0); }
+        public int Offset { get => ed.SelectionStart + ed.SelectedText.Length; set => ed.Select(Math.Min(value, ed.TextLength), 0); }
         public DocumentPosition DocumentPosition
         {
             get { int line = ed.SelectedView.LineOf(Offset); return new DocumentPosition(line, Offset - ed.SelectedView.LineStart(line)); }
@@ -42,9 +42,9 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly SyntaxEditor ed;
         internal Selection(SyntaxEditor ed) { this.ed = ed; }
         public int StartOffset { get => ed.SelectionStart; set { int end = EndOffset; ed.Select(Math.Min(value, end), Math.Abs(end - value)); } }
-        public int EndOffset => ed.SelectionStart + ed.SelectionLength;
+        public int EndOffset => ed.SelectionStart + ed.SelectedText.Length;
         public int FirstOffset => ed.SelectionStart;
-        public int Length => ed.SelectionLength;
+        public int Length => ed.SelectedText.Length;
         public void SelectAll() => ed.SelectAll();
     }
 

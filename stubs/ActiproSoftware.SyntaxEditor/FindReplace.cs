@@ -1,8 +1,6 @@
 // Stand-in for ActiproSoftware.SyntaxEditor.FindReplaceForm and FindReplaceOptions: a plain find/replace dialog.
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -75,7 +73,7 @@ namespace ActiproSoftware.SyntaxEditor
             if (options.FindText.Length == 0) return;
             Status(FindReplaceStatusChangeType.Find);
             string text = editor.Document.Text;
-            var m = options.SearchUp ? rx.Match(text, 0, editor.SelectionStart) : rx.Match(text, editor.SelectionStart + editor.SelectionLength);
+            var m = options.SearchUp ? rx.Match(text, 0, editor.SelectionStart) : rx.Match(text, editor.SelectionStart + editor.SelectedText.Length);
             if (!m.Success)
             {
                 Status(FindReplaceStatusChangeType.PastDocumentEnd);
@@ -89,7 +87,7 @@ namespace ActiproSoftware.SyntaxEditor
         void Replace()
         {
             var rx = Pattern();
-            if (editor.SelectionLength > 0 && rx.Match(editor.SelectedText) is Match m && m.Success && m.Length == editor.SelectionLength)
+            if (rx.Match(editor.SelectedText) is Match m && m.Success && m.Length == editor.SelectedText.Length && m.Length > 0)
             {
                 Status(FindReplaceStatusChangeType.Replace);
                 editor.SelectedView.Type(options.ReplaceText);

@@ -1,7 +1,6 @@
 // Stand-in for Stimulsoft.Base (licence key, settings file, grid alignment, drawing types, localization).
 using System;
 using System.Drawing;
-using System.IO;
 using System.Reflection;
 using System.Xml.Linq;
 namespace Stimulsoft.Report

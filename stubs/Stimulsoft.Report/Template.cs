@@ -1,7 +1,6 @@
 // Stand-in for Stimulsoft's template (.mrt) serializer: the report model as plain XML, written and read by reflection.
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
