@@ -1,6 +1,6 @@
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using Cymevio.Common.Framework.Connection;
+using Cymevio.Business.Framework.Connection;
 using Cymevio.Database.Logic.Win.Dialogs;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
@@ -11,6 +11,7 @@ using Cymevio.Database.Query.DbConnection;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Scripting.Editor;
 using System;
 using System.Collections.Generic;
