@@ -24,9 +24,9 @@ namespace Cymevio.Database.Shared.Wpf
 		/// <summary>
 		/// composites
 		/// </summary>
-		private Cymevio.Framework.Services.IMessageService ims = null;
+		private Cymevio.Common.Framework.Services.IMessageService ims = null;
 		private Cymevio.Database.Provider.MongoProvider mongoProvider = null;
-		private Cymevio.Framework.Services.IFrameworkServiceProvider isp  = null;
+		private Cymevio.Common.Framework.Services.IFrameworkServiceProvider isp  = null;
 
 		private string colName = string.Empty;
 
@@ -43,7 +43,7 @@ namespace Cymevio.Database.Shared.Wpf
 		/// </summary>
 		/// <param name="provider"></param>
 		/// <param name="serviceProvider"></param>
-		public void InitControl(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Framework.Services.IFrameworkServiceProvider serviceProvider)
+		public void InitControl(Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Common.Framework.Services.IFrameworkServiceProvider serviceProvider)
 		{
 			isp = serviceProvider;
 			// The provider must be a MongoProvider; any other DatabaseProvider makes this cast
@@ -51,7 +51,7 @@ namespace Cymevio.Database.Shared.Wpf
 			mongoProvider = (Cymevio.Database.Provider.MongoProvider)provider;
 			// Every click handler reports failures through ims, so InitControl must run before the
 			// tree can be clicked.
-			ims = isp.GetService<Cymevio.Framework.Services.IMessageService>();
+			ims = isp.GetService<Cymevio.Common.Framework.Services.IMessageService>();
 		}
 
 		/// <summary>
@@ -146,7 +146,7 @@ namespace Cymevio.Database.Shared.Wpf
 				// Save always sends the whole top-level record, never only the clicked
 				// sub-document.
 				TreeViewItem top = this.GetTopItem(btn);
-				BsonElement elem = top.Header as BsonElement;
+				BsonElement elem = (BsonElement)top.Header;
 				// Top-level values are the BsonDocuments from dataList, so this cast holds for
 				// every top-level item.
 				BsonDocument bd = (BsonDocument)elem.Value;
@@ -164,7 +164,7 @@ namespace Cymevio.Database.Shared.Wpf
 			{
 				Button btn = (Button)sender;
 				TreeViewItem top = this.GetTopItem(btn);
-				BsonElement elem = top.Header as BsonElement;
+				BsonElement elem = (BsonElement)top.Header;
 				BsonDocument bd = (BsonDocument)elem.Value;
                 if (btn.Name == "btnAdd")
                 {
@@ -216,7 +216,8 @@ namespace Cymevio.Database.Shared.Wpf
 						Byte[] bnData = File.ReadAllBytes(path);
 						// This replaces the value in memory only; the record reaches the database
 						// when Save on its top-level item runs.
-						elem.Value = new BsonBinaryData(bnData);
+						// BsonElement is a read-only struct in the 2.x driver, so the value is replaced in the document that holds it.
+						((BsonDocument)ItemsControl.ItemsControlFromItemContainer(ItemsControl.ContainerFromElement(null, btn)).ItemsSource)[elem.Name] = new BsonBinaryData(bnData);
 					}
 				}
 			}

@@ -14,6 +14,8 @@ using NQuery.UI;
 
 using Cymevio.Framework.Services;
 
+using Cymevio.Common.Framework.Services;
+
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.WinUICore;
 using Cymevio.Common.Utility;
@@ -25,6 +27,7 @@ using Cymevio.Common.Framework.Settings;
 namespace Cymevio.Database.Shared.Win.Editor
 {
     using Language = Cymevio.Language.Framework.Language;
+    using Query = NQuery.Query;
 
     public partial class ActiproTextEditor : BaseQueryEditor
     {
