@@ -76,7 +76,7 @@ namespace Cymevio.Business.Statistics
 
       // Maps by enum name, ignoring case. Enum.Parse throws if the name in pview.GridLines is not
       // a GridLines name.
-      this.superGrid.PrimaryGrid.GridLines = (GridLines)Enum.Parse(typeof(GridLines), pview.GridLines.ToString(), true);
+      this.superGrid.PrimaryGrid.GridLines = (DevComponents.DotNetBar.SuperGrid.GridLines)Enum.Parse(typeof(DevComponents.DotNetBar.SuperGrid.GridLines), pview.GridLines.ToString(), true);
 
       this.table = table;
 

@@ -86,7 +86,7 @@ namespace Cymevio.Table.Core.Controls
                 this.superGrid.PrimaryGrid.Footer.Visible = pview.FooterVisible;
                 // Converted by name, ignoring case. A pview value with no same-named SuperGrid
                 // GridLines member makes Enum.Parse throw ArgumentException.
-                this.superGrid.PrimaryGrid.GridLines = (GridLines)Enum.Parse(typeof(GridLines), pview.GridLines.ToString(), true);
+                this.superGrid.PrimaryGrid.GridLines = (DevComponents.DotNetBar.SuperGrid.GridLines)Enum.Parse(typeof(DevComponents.DotNetBar.SuperGrid.GridLines), pview.GridLines.ToString(), true);
                 // Column order follows the table, not pview.Columns. Table columns with no
                 // matching ColumnInfo (compared ignoring case) are left out. Each matching entry
                 // adds one grid column, so a repeated FieldName adds the column twice.

@@ -19,6 +19,7 @@ using Cymevio.Table.Core.Dialogs;
 using Cymevio.Database.Data;
 using DevComponents.Editors.Events;
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 
 
 
