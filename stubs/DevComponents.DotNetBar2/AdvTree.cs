@@ -16,7 +16,7 @@ namespace DevComponents.AdvTree
     /// columns after the first.
     /// </summary>
     [ToolboxItem(false)]
-    public class AdvTree : TreeView
+    public class AdvTree : TreeView, ISupportInitialize
     {
         public AdvTree()
         {
@@ -90,6 +90,10 @@ namespace DevComponents.AdvTree
             }
             return node.Cells[0];
         }
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         protected override void OnAfterSelect(TreeViewEventArgs e)
         {

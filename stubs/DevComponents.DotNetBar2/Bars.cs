@@ -31,8 +31,9 @@ namespace DevComponents.DotNetBar
             };
             Controls.Add(strip);
             Dock = DockStyle.Top;
-            Height = strip.PreferredSize.Height;
         }
+
+        protected override Size DefaultSize => new Size(200, 27);
 
         public Bar(string text) : this() { Text = text; }
 
@@ -346,6 +347,8 @@ namespace DevComponents.DotNetBar
             Controls.Add(strip);
         }
 
+        protected override Size DefaultSize => new Size(200, 200);
+
         public SubItemsCollection Items { get; } = new SubItemsCollection();
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool ContainerControlProcessDialogKey { get; set; }
@@ -379,6 +382,8 @@ namespace DevComponents.DotNetBar
             Panels.Changed += Rebuild;
             Controls.Add(strip);
         }
+
+        protected override Size DefaultSize => new Size(150, 200);
 
         public SubItemsCollection Panels { get; } = new SubItemsCollection();
         public eBorderType BorderStyle { get; set; }

@@ -94,9 +94,13 @@ namespace DevComponents.DotNetBar
 
     /// <summary>The property grid of DotNetBar, on the WinForms one.</summary>
     [ToolboxItem(false)]
-    public class AdvPropertyGrid : PropertyGrid
+    public class AdvPropertyGrid : PropertyGrid, ISupportInitialize
     {
         public Color GridLinesColor { get; set; }
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         public new ePropertySort PropertySort
         {

@@ -94,10 +94,12 @@ namespace DevComponents.Editors.DateTimeAdv
         public InputButtonSettings ButtonDropDown { get; } = new InputButtonSettings();
         public InputButtonSettings ButtonFreeText { get; } = new InputButtonSettings();
 
+        private static readonly DateTimePickerFormat[] formats = { DateTimePickerFormat.Long, DateTimePickerFormat.Short, DateTimePickerFormat.Time, DateTimePickerFormat.Custom };
+
         public new eDateTimePickerFormat Format
         {
-            get => (eDateTimePickerFormat)base.Format - 1;
-            set => base.Format = (DateTimePickerFormat)(value + 1);
+            get => (eDateTimePickerFormat)Array.IndexOf(formats, base.Format);
+            set => base.Format = formats[(int)value];
         }
     }
 

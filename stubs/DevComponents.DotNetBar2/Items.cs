@@ -127,11 +127,21 @@ namespace DevComponents.DotNetBar
             get => view?.Width ?? 0;
             set
             {
-                if (View == null)
-                    return;
-                view.AutoSize = false;
-                view.Width = value;
+                if (View is ToolStripControlHost host)
+                    SetWidth(host, value);
+                else if (view != null)
+                {
+                    view.AutoSize = false;
+                    view.Width = value;
+                }
             }
+        }
+
+        /// <summary>Sizes a hosted control; Mono's ToolStrip only keeps the width through MinimumSize.</summary>
+        internal static void SetWidth(ToolStripControlHost host, int width)
+        {
+            host.Control.MinimumSize = new Size(width, 0);
+            host.Width = width;
         }
 
         public void RaiseClick() => OnClick(EventArgs.Empty);
@@ -352,12 +362,13 @@ namespace DevComponents.DotNetBar
         public int TextBoxWidth
         {
             get => TextBox.Width;
-            set => TextBox.Width = value;
+            set => SetWidth(TextBox, value);
         }
 
         internal override ToolStripItem CreateView()
         {
             var t = new ToolStripTextBox();
+            SetWidth(t, 100);
             t.TextChanged += (s, e) => TextChanged?.Invoke(this, e);
             return t;
         }
@@ -375,7 +386,7 @@ namespace DevComponents.DotNetBar
         public ComboBox.ObjectCollection Items => ComboBoxEx.Items;
         public int ItemHeight { get => ComboBoxEx.ItemHeight; set => ComboBoxEx.ItemHeight = value; }
         public int DropDownHeight { get => ComboBoxEx.DropDownHeight; set => ComboBoxEx.DropDownHeight = value; }
-        public int ComboWidth { get => View.Width; set => View.Width = value; }
+        public int ComboWidth { get => View.Width; set => SetWidth((ToolStripControlHost)View, value); }
         public int SelectedIndex { get => ComboBoxEx.SelectedIndex; set => ComboBoxEx.SelectedIndex = value; }
         public object SelectedItem { get => ComboBoxEx.SelectedItem; set => ComboBoxEx.SelectedItem = value; }
 
@@ -422,7 +433,9 @@ namespace DevComponents.DotNetBar
         {
             var t = new TrackBar { AutoSize = false, Height = 22, TickStyle = TickStyle.None, Maximum = 100 };
             t.ValueChanged += (s, e) => ValueChanged?.Invoke(this, e);
-            return new ToolStripControlHost(t);
+            var host = new ToolStripControlHost(t);
+            SetWidth(host, 100);
+            return host;
         }
     }
 

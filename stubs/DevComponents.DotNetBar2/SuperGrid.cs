@@ -29,6 +29,8 @@ namespace DevComponents.DotNetBar.SuperGrid
             Controls.Add(view);
         }
 
+        protected override Size DefaultSize => new Size(200, 150);
+
         public GridPanel PrimaryGrid { get; }
         public FilterExprColors FilterExprColors { get; } = new FilterExprColors();
         public string LicenseKey { get; set; }

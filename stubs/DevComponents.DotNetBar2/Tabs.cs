@@ -13,7 +13,7 @@ namespace DevComponents.DotNetBar
     /// Attached controls are children of the host (callers add them to Controls themselves).
     /// </summary>
     [ToolboxItem(false)]
-    public abstract class TabHost : Control, IItemHost
+    public abstract class TabHost : Control, IItemHost, ISupportInitialize
     {
         private readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
         private readonly HashSet<Control> pages = new HashSet<Control>();
@@ -24,6 +24,8 @@ namespace DevComponents.DotNetBar
         {
             Controls.Add(strip);
         }
+
+        protected override Size DefaultSize => new Size(200, 150);
 
         internal abstract IList<BaseItem> TabItems { get; }
 
@@ -82,6 +84,10 @@ namespace DevComponents.DotNetBar
             strip.SendToBack();
             rebuilding = false;
         }
+
+        public void BeginInit() { }
+
+        public void EndInit() => Rebuild();
 
         protected override void OnControlAdded(ControlEventArgs e)
         {
