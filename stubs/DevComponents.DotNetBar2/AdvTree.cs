@@ -206,7 +206,7 @@ namespace DevComponents.AdvTree
         public string DataKeyString { get; set; }
         public int ImageExpandedIndex { get; set; } = -1;
         public Node Parent => Of(view.Parent);
-        public AdvTree TreeControl => view.TreeView as AdvTree;
+        internal AdvTree TreeControl => view.TreeView as AdvTree;
         public bool HasChildNodes => Nodes.Count > 0;
         public int Level => view.Level;
         public int Index => view.Index;
@@ -344,7 +344,6 @@ namespace DevComponents.AdvTree
 
         public Node Parent { get; internal set; }
         public string Tooltip { get; set; }
-        public object Tag { get; set; }
 
         public string Text
         {
@@ -392,9 +391,6 @@ namespace DevComponents.AdvTree
 
     public class ColumnHeader
     {
-        public ColumnHeader() { }
-        public ColumnHeader(string text) { Text = text; }
-
         public string Name { get; set; }
         public string Text { get; set; }
         public ColumnWidth Width { get; } = new ColumnWidth();

@@ -35,8 +35,6 @@ namespace DevComponents.DotNetBar
 
         protected override Size DefaultSize => new Size(200, 27);
 
-        public Bar(string text) : this() { Text = text; }
-
         public event EventHandler ItemClick;
         public event DotNetBarManager.BarClosingEventHandler Closing;
 
@@ -91,8 +89,10 @@ namespace DevComponents.DotNetBar
             PerformLayout();
         }
 
+        void IItemHost.Rebuild() => Rebuild();
+
         /// <summary>Shows the items again: the tool items on the strip, the dock items as tabs.</summary>
-        public void Rebuild()
+        internal void Rebuild()
         {
             if (rebuilding)
                 return;
@@ -205,7 +205,7 @@ namespace DevComponents.DotNetBar
         public delegate void BarClosingEventHandler(object sender, BarClosingEventArgs e);
         public delegate void DockTabChangeEventHandler(object sender, DockTabChangeEventArgs e);
 
-        private DockSite left, right, top, bottom, fill;
+        private DockSite left, right, top, bottom;
 
         public DotNetBarManager() { }
         public DotNetBarManager(IContainer container) : this() { container.Add(this); }
@@ -216,7 +216,6 @@ namespace DevComponents.DotNetBar
         public DockSite RightDockSite { get => right; set => right = Own(value); }
         public DockSite TopDockSite { get => top; set => top = Own(value); }
         public DockSite BottomDockSite { get => bottom; set => bottom = Own(value); }
-        public DockSite FillDockSite { get => fill; set => fill = Own(value); }
         public DockSite ToolbarLeftDockSite { get; set; }
         public DockSite ToolbarRightDockSite { get; set; }
         public DockSite ToolbarTopDockSite { get; set; }
@@ -235,17 +234,12 @@ namespace DevComponents.DotNetBar
             return site;
         }
 
-        internal void OnDockTabChange(Bar bar) => DockTabChange?.Invoke(bar, new DockTabChangeEventArgs(bar.SelectedDockContainerItem));
+        internal void OnDockTabChange(Bar bar) => DockTabChange?.Invoke(bar, new DockTabChangeEventArgs());
     }
 
     public class BarClosingEventArgs : CancelEventArgs { }
 
-    public class DockTabChangeEventArgs : EventArgs
-    {
-        public DockTabChangeEventArgs(DockContainerItem newTab) { NewTab = newTab; }
-
-        public DockContainerItem NewTab { get; }
-    }
+    public class DockTabChangeEventArgs : EventArgs { }
 
     public class DockTabClosingEventArgs : CancelEventArgs
     {
@@ -255,37 +249,18 @@ namespace DevComponents.DotNetBar
         public bool RemoveDockTab { get; set; }
     }
 
-    /// <summary>Layout record of a dock site; the stand-in lays bars out itself.</summary>
-    public class DocumentBaseContainer
-    {
-        public int LayoutBoundsWidth { get; set; }
-        public int LayoutBoundsHeight { get; set; }
-    }
+    /// <summary>Layout record of a dock site. DockSite lays its bars out itself, so the record keeps nothing.</summary>
+    public class DocumentBaseContainer { }
 
     public class DocumentDockContainer : DocumentBaseContainer
     {
         public DocumentDockContainer() { }
-        public DocumentDockContainer(DocumentBaseContainer[] documents, eOrientation orientation)
-        {
-            Documents.AddRange(documents);
-            Orientation = orientation;
-        }
-
-        public List<DocumentBaseContainer> Documents { get; } = new List<DocumentBaseContainer>();
-        public eOrientation Orientation { get; set; }
+        public DocumentDockContainer(DocumentBaseContainer[] documents, eOrientation orientation) { }
     }
 
     public class DocumentBarContainer : DocumentBaseContainer
     {
-        public DocumentBarContainer() { }
-        public DocumentBarContainer(Bar bar, int width, int height)
-        {
-            Bar = bar;
-            LayoutBoundsWidth = width;
-            LayoutBoundsHeight = height;
-        }
-
-        public Bar Bar { get; set; }
+        public DocumentBarContainer(Bar bar, int width, int height) { }
     }
 
     /// <summary>A panel with DotNetBar styling.</summary>
@@ -367,7 +342,9 @@ namespace DevComponents.DotNetBar
             }
         }
 
-        public void Rebuild() => BaseItem.Fill(strip.Items, Items, this);
+        void IItemHost.Rebuild() => Rebuild();
+
+        private void Rebuild() => BaseItem.Fill(strip.Items, Items, this);
     }
 
     /// <summary>An Outlook-style side bar: the expanded panel's items in a column.</summary>
@@ -395,7 +372,9 @@ namespace DevComponents.DotNetBar
             set { expandedPanel = value; Rebuild(); }
         }
 
-        public void Rebuild()
+        void IItemHost.Rebuild() => Rebuild();
+
+        private void Rebuild()
         {
             var items = new List<BaseItem>();
             foreach (BaseItem panel in Panels)

@@ -117,14 +117,13 @@ namespace DevComponents.DotNetBar
     }
 
     /// <summary>
-    /// A wizard: a header with the page title, the selected page, and Back/Next/Finish/Cancel/Help buttons.
+    /// A wizard: a header, the selected page, and Back/Next/Finish/Cancel/Help buttons. Next asks the page's
+    /// NextButtonClick handlers first; Finish and Cancel only raise the wizard's events.
     /// </summary>
     [ToolboxItem(false)]
     public class Wizard : UserControl
     {
         private readonly Panel header = new Panel { Dock = DockStyle.Top, Height = 60, BackColor = Color.White };
-        private readonly Label title = new Label { Location = new Point(12, 8), AutoSize = true };
-        private readonly Label description = new Label { Location = new Point(28, 30), AutoSize = true };
         private readonly Panel body = new Panel { Dock = DockStyle.Fill };
         private readonly FlowLayoutPanel footer = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
         private readonly Button back = new Button { Text = "< Back" };
@@ -136,24 +135,19 @@ namespace DevComponents.DotNetBar
 
         public Wizard()
         {
-            header.Controls.Add(title);
-            header.Controls.Add(description);
             footer.Controls.AddRange(new Control[] { help, cancel, finish, next, back });
             Controls.Add(body);
             Controls.Add(footer);
             Controls.Add(header);
             WizardPages.Changed += () => Show(selected != null && WizardPages.Contains(selected) ? selected : WizardPages.Count > 0 ? WizardPages[0] : null);
-            back.Click += (s, e) => NavigateBack();
+            back.Click += (s, e) => Move(-1);
             next.Click += (s, e) => NavigateNext();
             finish.Click += (s, e) => FinishButtonClick?.Invoke(this, new CancelEventArgs());
             cancel.Click += (s, e) => CancelButtonClick?.Invoke(this, new CancelEventArgs());
-            help.Click += (s, e) => HelpButtonClick?.Invoke(this, new CancelEventArgs());
-            HeaderCaptionFont = new Font(Font, FontStyle.Bold);
         }
 
         public event CancelEventHandler FinishButtonClick;
         public event CancelEventHandler CancelButtonClick;
-        public event CancelEventHandler HelpButtonClick;
 
         public WizardPageCollection WizardPages { get; } = new WizardPageCollection();
         public ElementStyle HeaderStyle { get; } = new ElementStyle();
@@ -161,42 +155,27 @@ namespace DevComponents.DotNetBar
         public Image HeaderImage { get; set; }
         public bool HeaderImageVisible { get; set; }
         public int HeaderDescriptionIndent { get; set; }
+        public Font HeaderCaptionFont { get; set; }
+        public Font HeaderDescriptionFont { get; set; }
         public string LicenseKey { get; set; }
         public int FinishButtonTabIndex { get => finish.TabIndex; set => finish.TabIndex = value; }
         public int FinishButtonWidth { get => finish.Width; set => finish.Width = value; }
         public int HeaderHeight { get => header.Height; set => header.Height = value; }
-        public Font HeaderCaptionFont { get => title.Font; set => title.Font = value; }
-        public Font HeaderDescriptionFont { get => description.Font; set => description.Font = value; }
-
-        public WizardPage SelectedPage
-        {
-            get => selected;
-            set => Show(value);
-        }
-
-        public int SelectedPageIndex
-        {
-            get => WizardPages.IndexOf(selected);
-            set => Show(WizardPages[value]);
-        }
 
         /// <summary>Moves to the next page unless the page's NextButtonClick handler cancels.</summary>
-        public bool NavigateNext()
+        public void NavigateNext()
         {
-            int i = WizardPages.IndexOf(selected);
-            if (i < 0 || i + 1 >= WizardPages.Count || !selected.Raise(selected.OnNext))
-                return false;
-            Show(WizardPages[i + 1]);
-            return true;
+            var e = new CancelEventArgs();
+            selected?.OnNext(e);
+            if (!e.Cancel)
+                Move(1);
         }
 
-        public bool NavigateBack()
+        private void Move(int step)
         {
-            int i = WizardPages.IndexOf(selected);
-            if (i <= 0 || !selected.Raise(selected.OnBack))
-                return false;
-            Show(WizardPages[i - 1]);
-            return true;
+            int i = WizardPages.IndexOf(selected) + step;
+            if (selected != null && i >= 0 && i < WizardPages.Count)
+                Show(WizardPages[i]);
         }
 
         private void Show(WizardPage page)
@@ -212,25 +191,18 @@ namespace DevComponents.DotNetBar
                 p.Visible = p == page;
             }
             UpdateButtons();
-            page?.AfterDisplayed();
         }
 
+        /// <summary>Back and Next follow the page's place; Finish is enabled on the last page unless the page says otherwise.</summary>
         internal void UpdateButtons()
         {
-            WizardPage p = selected;
-            int i = WizardPages.IndexOf(p);
+            int i = WizardPages.IndexOf(selected);
             bool last = i == WizardPages.Count - 1;
-            title.Text = p?.PageTitle;
-            description.Text = p?.PageDescription;
-            back.Enabled = p != null && State(p.BackButtonEnabled, i > 0);
-            next.Enabled = p != null && State(p.NextButtonEnabled, !last);
-            finish.Enabled = p != null && State(p.FinishButtonEnabled, last);
-            cancel.Enabled = p == null || State(p.CancelButtonEnabled, true);
-            back.Visible = p == null || State(p.BackButtonVisible, true);
-            next.Visible = p == null || State(p.NextButtonVisible, true);
-            finish.Visible = p == null || State(p.FinishButtonVisible, true);
-            cancel.Visible = p == null || State(p.CancelButtonVisible, true);
-            help.Visible = p != null && State(p.HelpButtonVisible, false);
+            back.Enabled = i > 0;
+            next.Enabled = selected != null && !last;
+            finish.Enabled = selected != null && State(selected.FinishButtonEnabled, last);
+            cancel.Visible = selected == null || State(selected.CancelButtonVisible, true);
+            help.Visible = selected != null && State(selected.HelpButtonVisible, false);
         }
 
         private static bool State(eWizardButtonState s, bool auto) => s == eWizardButtonState.Auto ? auto : s == eWizardButtonState.True;
@@ -254,38 +226,18 @@ namespace DevComponents.DotNetBar
     [ToolboxItem(false)]
     public class WizardPage : PanelEx
     {
-        private string pageTitle, pageDescription;
-        private eWizardButtonState back, next, finish, cancelEnabled, backVisible, nextVisible, finishVisible, cancelVisible, helpVisible;
+        private eWizardButtonState finish, cancelVisible, helpVisible;
 
         public event CancelEventHandler NextButtonClick;
-        public event CancelEventHandler BackButtonClick;
-        public event EventHandler AfterPageDisplayed;
 
         public bool AntiAlias { get; set; }
         public Image PageHeaderImage { get; set; }
-        public string PageTitle { get => pageTitle; set { pageTitle = value; Owner?.UpdateButtons(); } }
-        public string PageDescription { get => pageDescription; set { pageDescription = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState BackButtonEnabled { get => back; set { back = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState NextButtonEnabled { get => next; set { next = value; Owner?.UpdateButtons(); } }
         public eWizardButtonState FinishButtonEnabled { get => finish; set { finish = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState CancelButtonEnabled { get => cancelEnabled; set { cancelEnabled = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState BackButtonVisible { get => backVisible; set { backVisible = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState NextButtonVisible { get => nextVisible; set { nextVisible = value; Owner?.UpdateButtons(); } }
-        public eWizardButtonState FinishButtonVisible { get => finishVisible; set { finishVisible = value; Owner?.UpdateButtons(); } }
         public eWizardButtonState CancelButtonVisible { get => cancelVisible; set { cancelVisible = value; Owner?.UpdateButtons(); } }
         public eWizardButtonState HelpButtonVisible { get => helpVisible; set { helpVisible = value; Owner?.UpdateButtons(); } }
 
         private Wizard Owner => Parent?.Parent as Wizard;
 
         internal void OnNext(CancelEventArgs e) => NextButtonClick?.Invoke(this, e);
-        internal void OnBack(CancelEventArgs e) => BackButtonClick?.Invoke(this, e);
-        internal void AfterDisplayed() => AfterPageDisplayed?.Invoke(this, EventArgs.Empty);
-
-        internal bool Raise(Action<CancelEventArgs> handler)
-        {
-            var e = new CancelEventArgs();
-            handler(e);
-            return !e.Cancel;
-        }
     }
 }

@@ -80,11 +80,8 @@ namespace DevComponents.DotNetBar
         public SubItemsCollection SubItems { get; } = new SubItemsCollection();
         public object Parent { get; internal set; }
         public bool BeginGroup { get; set; }
-        public bool Stretch { get; set; }
         public int ImageIndex { get; set; } = -1;
         public AccessibleRole AccessibleRole { get; set; }
-        public Font Font { get; set; }
-        public Color ForeColor { get; set; }
 
         public virtual string Text
         {
@@ -143,8 +140,6 @@ namespace DevComponents.DotNetBar
             host.Control.MinimumSize = new Size(width, 0);
             host.Width = width;
         }
-
-        public void RaiseClick() => OnClick(EventArgs.Empty);
 
         protected virtual void OnClick(EventArgs e) => Click?.Invoke(this, e);
 
@@ -226,10 +221,6 @@ namespace DevComponents.DotNetBar
         private bool isChecked;
         private eButtonStyle buttonStyle;
 
-        public ButtonItem() { }
-        public ButtonItem(string name) : this() { Name = name; }
-        public ButtonItem(string name, string text) : base(name, text) { }
-
         public event EventHandler CheckedChanged;
 
         public bool AutoCheckOnClick { get; set; }
@@ -290,9 +281,8 @@ namespace DevComponents.DotNetBar
 
     public class LabelItem : BaseItem
     {
-        public LabelItem() { }
-        public LabelItem(string name, string text) : base(name, text) { }
-
+        public Font Font { get; set; }
+        public Color ForeColor { get; set; }
         public eBorderType BorderType { get; set; }
         public eBorderSide BorderSide { get; set; }
         public StringAlignment TextAlignment { get; set; }
@@ -309,9 +299,6 @@ namespace DevComponents.DotNetBar
 
     public class CheckBoxItem : BaseItem
     {
-        public CheckBoxItem() { }
-        public CheckBoxItem(string name, string text) : base(name, text) { }
-
         public event CheckBoxChangeEventHandler CheckedChanged;
 
         public eCheckBoxStyle CheckBoxStyle { get; set; }
@@ -338,9 +325,6 @@ namespace DevComponents.DotNetBar
 
     public class TextBoxItem : BaseItem
     {
-        public TextBoxItem() { }
-        public TextBoxItem(string name, string text) : base(name, text) { }
-
         public event EventHandler TextChanged;
 
         public ToolStripTextBox TextBox => (ToolStripTextBox)View;
@@ -377,9 +361,6 @@ namespace DevComponents.DotNetBar
 
     public class ComboBoxItem : BaseItem
     {
-        public ComboBoxItem() { }
-        public ComboBoxItem(string name, string text) : base(name, text) { }
-
         public event EventHandler SelectedIndexChanged;
 
         public ComboBox ComboBoxEx => ((ToolStripComboBox)View).ComboBox;
@@ -400,13 +381,8 @@ namespace DevComponents.DotNetBar
 
     public class ProgressBarItem : BaseItem
     {
-        public ProgressBarItem() { }
-        public ProgressBarItem(string name, string text) : base(name, text) { }
-
         private ProgressBar Bar => ((ToolStripProgressBar)View).ProgressBar;
         public int Value { get => Bar.Value; set => Bar.Value = value; }
-        public int Minimum { get => Bar.Minimum; set => Bar.Minimum = value; }
-        public int Maximum { get => Bar.Maximum; set => Bar.Maximum = value; }
         public int Step { get => Bar.Step; set => Bar.Step = value; }
         public bool TextVisible { get; set; }
         public eProgressBarItemColor ColorTable { get; set; }
@@ -414,8 +390,6 @@ namespace DevComponents.DotNetBar
         public ElementStyle BackStyle { get; } = new ElementStyle();
         public eMenuVisibility MenuVisibility { get; set; }
         public bool RecentlyUsed { get; set; }
-
-        public void PerformStep() => Bar.PerformStep();
 
         internal override ToolStripItem CreateView() => new ToolStripProgressBar();
     }
@@ -426,7 +400,6 @@ namespace DevComponents.DotNetBar
 
         private TrackBar Track => (TrackBar)((ToolStripControlHost)View).Control;
         public int Minimum { get => Track.Minimum; set => Track.Minimum = value; }
-        public int Maximum { get => Track.Maximum; set => Track.Maximum = value; }
         public int Value { get => Track.Value; set => Track.Value = value; }
 
         internal override ToolStripItem CreateView()
@@ -439,10 +412,7 @@ namespace DevComponents.DotNetBar
         }
     }
 
-    public class CircularProgressItem : BaseItem
-    {
-        public bool IsRunning { get; set; }
-    }
+    public class CircularProgressItem : BaseItem { }
 
     public class MicroChartItem : BaseItem { }
 
@@ -467,7 +437,6 @@ namespace DevComponents.DotNetBar
     public class DockContainerItem : BaseItem
     {
         public DockContainerItem() { }
-        public DockContainerItem(string name) : this() { Name = name; }
         public DockContainerItem(string name, string text) : base(name, text) { }
 
         /// <summary>The control shown while the item's tab is selected.</summary>

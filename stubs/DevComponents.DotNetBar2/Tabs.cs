@@ -55,9 +55,11 @@ namespace DevComponents.DotNetBar
                 OnSelectedTabChanged(old, selected);
         }
 
-        internal abstract void OnSelectedTabChanged(BaseItem oldTab, BaseItem newTab);
+        internal virtual void OnSelectedTabChanged(BaseItem oldTab, BaseItem newTab) { }
 
-        public void Rebuild()
+        void IItemHost.Rebuild() => Rebuild();
+
+        internal void Rebuild()
         {
             if (rebuilding)
                 return;
@@ -134,8 +136,6 @@ namespace DevComponents.DotNetBar
             Tabs.Changed += Rebuild;
         }
 
-        public event TabStrip.SelectedTabChangedEventHandler SelectedTabChanged;
-
         public TabsCollection Tabs { get; } = new TabsCollection();
         public bool CanReorderTabs { get; set; }
         public eTabStripStyle Style { get; set; }
@@ -148,27 +148,6 @@ namespace DevComponents.DotNetBar
         }
 
         internal override IList<BaseItem> TabItems => Tabs.Cast<BaseItem>().ToList();
-
-        internal override void OnSelectedTabChanged(BaseItem oldTab, BaseItem newTab) =>
-            SelectedTabChanged?.Invoke(this, new TabStripTabChangedEventArgs((TabItem)oldTab, (TabItem)newTab));
-    }
-
-    /// <summary>Holds the tab strip's delegate types.</summary>
-    public static class TabStrip
-    {
-        public delegate void SelectedTabChangedEventHandler(object sender, TabStripTabChangedEventArgs e);
-    }
-
-    public class TabStripTabChangedEventArgs : EventArgs
-    {
-        public TabStripTabChangedEventArgs(TabItem oldTab, TabItem newTab)
-        {
-            OldTab = oldTab;
-            NewTab = newTab;
-        }
-
-        public TabItem OldTab { get; }
-        public TabItem NewTab { get; }
     }
 
     public class TabStripTabChangingEventArgs : CancelEventArgs { }
@@ -228,7 +207,7 @@ namespace DevComponents.DotNetBar
         internal override IList<BaseItem> TabItems => Tabs;
 
         internal override void OnSelectedTabChanged(BaseItem oldTab, BaseItem newTab) =>
-            SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(oldTab, newTab));
+            SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(newTab));
     }
 
     /// <summary>The close and menu buttons at the end of a SuperTabControl's strip.</summary>
@@ -246,13 +225,8 @@ namespace DevComponents.DotNetBar
 
     public class SuperTabStripSelectedTabChangedEventArgs : EventArgs
     {
-        public SuperTabStripSelectedTabChangedEventArgs(BaseItem oldValue, BaseItem newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
+        public SuperTabStripSelectedTabChangedEventArgs(BaseItem newValue) { NewValue = newValue; }
 
-        public BaseItem OldValue { get; }
         public BaseItem NewValue { get; }
     }
 }
