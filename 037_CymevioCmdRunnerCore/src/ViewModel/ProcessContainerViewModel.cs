@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Input;
-using Cymevio.Base.Shared.Util;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.CmdRunner.Core.Dialogs;
@@ -14,7 +13,6 @@ using Cymevio.CmdRunner.Core.Model;
 using Cymevio.CmdRunner.Core.SubModules;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Services;
-using Cymevio.Framework.Util;
 using System.Windows.Controls;
 
 namespace Cymevio.CmdRunner.Core.ViewModel

@@ -11,6 +11,7 @@ using Cymevio.Framework.Data;
 using Cymevio.CommandRunner.Commands.BatFile;
 using Cymevio.CmdRunner.Start.Controls;
 using System.IO;
+using ImageLib = Cymevio.Common.ImageLib;
 
 namespace Cymevio.CmdRunner.Module
 {

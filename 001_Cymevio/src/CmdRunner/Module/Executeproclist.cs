@@ -6,7 +6,6 @@ namespace Cymevio.CmdRunner.Module
     using Cymevio.CmdRunner.Core.Model;
     using Cymevio.Common;
     using Cymevio.Common.Framework.Services;
-    using Cymevio.Framework.App;
     using Cymevio.Framework.Data;
     using System;
     /// <summary>

@@ -5,7 +5,6 @@ using Cymevio.CmdRunner.Core.ViewModel;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Framework.Winform;
 using Cymevio.CmdRunner.Start;
 using Cymevio.Common.Gui;
 using Cymevio.Base.Controls.Wpf;
