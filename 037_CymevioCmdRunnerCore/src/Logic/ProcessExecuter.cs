@@ -41,7 +41,7 @@ namespace Cymevio.CmdRunner.Core.Logic
 				Statuses.Add(new ProcessStatus(pd));
 
 			LogFile = Path.Combine(Path.GetTempPath(), "CommandRunner_" + Guid.NewGuid().ToString("N") + ".txt");
-			File.WriteAllText(LogFile, Title + Environment.NewLine);
+			System.IO.File.WriteAllText(LogFile, Title + Environment.NewLine);
 
 			var statuses = new List<ProcessStatus>(Statuses);
 			var errorCodes = new List<int>(pdc.ErrorCodes);
@@ -154,7 +154,7 @@ namespace Cymevio.CmdRunner.Core.Logic
 		{
 			lock (logLock)
 			{
-				File.AppendAllText(logFile, line + Environment.NewLine);
+				System.IO.File.AppendAllText(logFile, line + Environment.NewLine);
 			}
 		}
 	}
