@@ -18,6 +18,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Mongo.Data;
 using Cymevio.Framework.Services;
 using Cymevio.Database.DiagramDesigner;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Logic.Win.Table;
 using Cymevio.Database.Logic.Win.UI;
 

@@ -15,6 +15,7 @@ using Cymevio.Language.Controls.Editor;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
 using Cymevio.Framework.Properties;

@@ -6,9 +6,11 @@ using DevComponents.DotNetBar;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Common;
+using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Framework.Data;
 using Cymevio.Language.Framework;
 using Cymevio.Database.Query.Editor;
@@ -18,7 +20,7 @@ using Cymevio.Scripting.Extensions;
 using Cymevio.Framework.Dialogs;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 
 namespace Cymevio.Database.Query.Editor
 {
