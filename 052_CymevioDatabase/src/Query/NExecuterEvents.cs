@@ -6,16 +6,12 @@ namespace Cymevio.Database.Query{
     {
         Start = 0,
         Finished = 1,
-        // Names the engines and import managers (049/060/061) use.
-        Executing = 2, Procesing = 3, Displaying = 4,
-        Begin = Start, Started = Start, Done = Finished, Ended = Finished, End = Finished, OperationFinished = Finished, Stop = Finished,
     }
 
     public enum QueryResultType
     {
         QueryResult = 0,
         TotalEvent = 1,
-        Added = 2, RowInfo = 3, Query = QueryResult, Total = TotalEvent,
     }
 
     /// <summary>
@@ -30,10 +26,6 @@ namespace Cymevio.Database.Query{
         None = 5,
         Summary = 6,
         Log = 7,
-        // Names the script engines and editors (060/061) use.
-        PENDING = 8, Executing = 9, Scanning = 10, Cancel = 11, Ready = 12, CompilerError = 13,
-        OK = Success, Ok = Success, Successful = Success, Completed = Success, Finished = Success, Executed = Success,
-        ERROR = Error, Failed = Error, InvalidQuery = Error, WARNING = Warning, StepInfo = Info,
     }
 
     /// <summary>

@@ -769,16 +769,16 @@ namespace Cymevio.Scripting.Editor
 
             switch (result.QueryStatus)
             {
-                case QueryStatus.Ready:
+                case QueryStatus.Info:
                     cForeColor = Color.Black;
                     break;
                 case QueryStatus.Error:
                     cForeColor = Color.Red;
                     break;
-                case QueryStatus.Executed:
+                case QueryStatus.Success:
                     cForeColor = Color.Green;
                     break;
-                case QueryStatus.CompilerError:
+                case QueryStatus.Warning:
                     cForeColor = Color.Orange;
                     break;
 

@@ -97,7 +97,7 @@ namespace Cymevio.Scripting.Engine
             int noOfSuccess = 0;
             int noOfErrors = 0;
 
-            FireTotalResult(QueryProcessStatus.Procesing, 1, 0, 0, "");
+            FireTotalResult(QueryProcessStatus.Start, 1, 0, 0, "");
 
            
             counter = 0;

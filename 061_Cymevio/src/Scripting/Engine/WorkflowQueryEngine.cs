@@ -85,7 +85,7 @@ namespace Cymevio.Scripting.Engine
             // Default parameter values are substituted before parsing, so the parser only ever
             // sees the final text.
             List<BaseQueryInfo> qList = queryParser.ParseQuery(sqlQuery, ptype);
-            FireTotalResult(QueryProcessStatus.Procesing, qList.Count, 0, 0, "");
+            FireTotalResult(QueryProcessStatus.Start, qList.Count, 0, 0, "");
 
             
             DataSet resultDS = null;

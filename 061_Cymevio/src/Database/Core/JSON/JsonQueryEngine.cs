@@ -241,7 +241,7 @@ namespace Cymevio.Database.Core.JSON
             watch.Stop();
 
             string info = string.Format(infoFormat, list.Count, success, error);
-            FireTotalResult(QueryProcessStatus.End, list.Count, success, error, info);
+            FireTotalResult(QueryProcessStatus.Finished, list.Count, success, error, info);
             cancelQuery = false;
         }
 

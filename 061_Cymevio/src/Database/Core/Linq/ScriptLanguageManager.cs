@@ -158,7 +158,7 @@ namespace Cymevio.Database.Core.Linq
             int success = 0, error = 0;
             // Each run counts as one script in the totals: total is 1, and success plus error is 1
             // unless the script is empty.
-            FireTotalResult(QueryProcessStatus.Executing, 1, 0, 0, "");
+            FireTotalResult(QueryProcessStatus.Start, 1, 0, 0, "");
             counter = 0;
             try
             {
@@ -192,7 +192,7 @@ namespace Cymevio.Database.Core.Linq
             string info;
 
             info = string.Format(infoFormat, 1, success, error);
-            FireTotalResult(QueryProcessStatus.Displaying, 1, success, error, info);
+            FireTotalResult(QueryProcessStatus.Finished, 1, success, error, info);
         }
 
         public void ExecuteScript(string linqQuery)
@@ -203,7 +203,7 @@ namespace Cymevio.Database.Core.Linq
             // run, and a failure is reported with an empty message instead of the exception text.
             cancelQuery = false;
             int success = 0, error = 0;
-            FireTotalResult(QueryProcessStatus.Executing, 1, 0, 0, "");
+            FireTotalResult(QueryProcessStatus.Start, 1, 0, 0, "");
             counter = 0;
             try
             {
@@ -232,7 +232,7 @@ namespace Cymevio.Database.Core.Linq
             string info;
 
             info = string.Format(infoFormat, 1, success, error);
-            FireTotalResult(QueryProcessStatus.Displaying, 1, success, error, info);
+            FireTotalResult(QueryProcessStatus.Finished, 1, success, error, info);
         }
 
         /// <summary>
@@ -242,7 +242,7 @@ namespace Cymevio.Database.Core.Linq
         private void FireQueryResult(QueryStatus result, int number, string msg, string error, object data, long time)
         {
             var queryInfo = new BaseQueryInfo { Value = data, QueryStatus = result };
-            FireQueryResult(queryInfo, VisualizerType.Grid, number, msg, error, data, time);
+            FireQueryResult(queryInfo, VisualizerType.TableView, number, msg, error, data, time);
         }
 
         #region fire methods
@@ -380,7 +380,7 @@ namespace Cymevio.Database.Core.Linq
             chrtContainer.Series.Add(serie);
             BaseQueryInfo qinfo = new BaseQueryInfo{ Value = chrtContainer, QueryStatus = QueryStatus.Success };
 
-            FireQueryResult(qinfo, VisualizerType.SingleChart, counter, "", "", chrtContainer, watch.ElapsedMilliseconds);
+            FireQueryResult(qinfo, VisualizerType.Chart, counter, "", "", chrtContainer, watch.ElapsedMilliseconds);
             counter++;
         }
 
