@@ -76,7 +76,7 @@ namespace Cymevio.Charting.Core.Data
 	}
 
     [Serializable]
-    public class ChartDataCollection : Common.Collection.BaseCollection<ChartData>
+    public class ChartDataCollection : System.Collections.Generic.List<ChartData>
     {
         /// <summary>
         /// Returns the first chart whose Name matches exactly, or null.
@@ -85,7 +85,7 @@ namespace Cymevio.Charting.Core.Data
         {
             get
             {
-                foreach (ChartData item in this.innerList)
+                foreach (ChartData item in this)
                 {
                     if (item.Name == name)
                         return item;

@@ -344,7 +344,7 @@ namespace Cymevio.Database.Logic.Export
 
                         // #EXPORT.TABLE.STRUCTURE
                         int c = 0;
-                        DbObjectCollection dboList = provider.CurrentDatabase[DbObjectType.Table];
+                        DbObjectCollection<DbObject> dboList = provider.CurrentDatabase[DbObjectType.Table];
                         foreach (DbObject dbo in dboList)
                         {
                             // The definition is fetched lazily and stored on the object, so a

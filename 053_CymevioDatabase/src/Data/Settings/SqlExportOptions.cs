@@ -122,10 +122,7 @@ namespace Cymevio.Database.Data.Settings
             /// <summary>
             /// Will drop the database first (DROP DATABASE {0}) and then create it using a CREATE DATABASE statement.
             /// </summary>
-            DropFirstDb,
-
-            // Names 054's SQLExportDialog uses.
-            OnlyCreate = CreateDb, CreateIfNecessary = CreateDbIfNotExist, FirstDrop = DropFirstDb
+            DropFirstDb
         }
 
 
@@ -136,8 +133,7 @@ namespace Cymevio.Database.Data.Settings
         {
             Data,
             Structure,
-            Both,
-            DataOnly = Data, TableOnly = Structure, DataAndTable = Both
+            Both
         }
 
         /// <summary>
@@ -158,8 +154,7 @@ namespace Cymevio.Database.Data.Settings
             /// <summary>
             /// Wille create a DROP TABLE {0} statement before the create table sql statement is generated.
             /// </summary>
-            DropFirst,
-            OnlyCreate = Create, CreateIfNecessary = CreateIfNotExist, FirstDrop = DropFirst
+            DropFirst
         }
     }
 }

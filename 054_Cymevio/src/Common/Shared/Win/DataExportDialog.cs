@@ -417,6 +417,14 @@ namespace Cymevio.Common.Shared.Win
             }
         }
 
+        /// <summary>
+        /// Exports a result table (pivot, power view) or, with no table, the data of one object.
+        /// </summary>
+        public static void Show(Cymevio.Framework.Services.IMainService mainService, DatabaseProvider provider, DataTable table, DbObject parent, IMessageService ims)
+        {
+            Show("Data Export", mainService, provider, ims, table, parent);
+        }
+
         public static void Show2(string title, Cymevio.Framework.Services.IMainService mainService, DatabaseProvider provider, IMessageService ims, DataTree dataTree, DbObject parent, bool allowAllOptions)
         {
             using (DataExportDialog frm = new DataExportDialog(title, provider, ims))

@@ -307,14 +307,14 @@ namespace Cymevio.Database.Main.Dialogs
         /// </summary>
         private void dbManager_OnEvent(object sender, int step, string msg, Shared.Status status)
         {
-            if (status == Shared.Status.JobError ||
-                status == Shared.Status.Complete)
+            if (status == Shared.Status.Error ||
+                status == Shared.Status.Finished)
             {
                 ips.StatusInfo(100, msg);
                 ips.Stop();
             }
 
-            if (status == Shared.Status.Complete)
+            if (status == Shared.Status.Finished)
             {
                 // With no table list, the object page keeps whatever it showed before.
                 if (dbManager.TableList != null)
@@ -322,7 +322,7 @@ namespace Cymevio.Database.Main.Dialogs
                     dataSourceControl1.PopulateDbObjects(dbManager.TableList);
                 }
             }
-            else if (status == Shared.Status.JobError)
+            else if (status == Shared.Status.Error)
             {
                 ims.ShowErrorDialog(msg);
             }

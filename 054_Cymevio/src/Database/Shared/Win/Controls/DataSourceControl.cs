@@ -41,7 +41,7 @@ namespace Cymevio.Database.Shared.Win.Controls
                 AddItem(dbo);
         }
 
-        public IEnumerable<DbObject> GetCheckedItems()
+        public List<DbObject> GetCheckedItems()
         {
             return list.CheckedItems.Cast<DbObject>().ToList();
         }
