@@ -1,6 +1,5 @@
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework;
-using Cymevio.Common.Framework.Metadata.Services;
 using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Scripting.Controls

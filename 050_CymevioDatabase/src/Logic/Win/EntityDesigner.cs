@@ -73,8 +73,8 @@ namespace Cymevio.Database.Logic.Win
            
             try
             {
-                DialogResult dlgAnswer = ims.ShowQuestionDialog("Do you really want to delete selected tables from database?");
-                if (dlgAnswer == DialogResult.Yes)
+                Cymevio.Common.Framework.Data.NMessageBoxResult dlgAnswer = ims.ShowQuestionDialog("Do you really want to delete selected tables from database?");
+                if (dlgAnswer == Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
                 {
                     foreach (DbTable item in items)
                     {
@@ -409,8 +409,8 @@ namespace Cymevio.Database.Logic.Win
         }
         private void DeleteItem(DbTable tableData)
         {
-            DialogResult dlgAnswer = this.ims.ShowQuestionDialog("Do you really want to delete selected tables?");
-            if (dlgAnswer == DialogResult.Yes)
+            Cymevio.Common.Framework.Data.NMessageBoxResult dlgAnswer = this.ims.ShowQuestionDialog("Do you really want to delete selected tables?");
+            if (dlgAnswer == Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
             {
                 // The in-memory table is dropped only after the table manager reports that it
                 // dropped the database object.

@@ -9,7 +9,6 @@ using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Log;
 using Cymevio.Database.Logic.Win.Controls;
-using Cymevio.Shared.Win.Utility;
 using DevComponents.DotNetBar;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
@@ -17,7 +16,6 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Editor;
 using ICSharpCode.AvalonEdit;
-using ExceptionReporter = Cymevio.Shared.Win.Utility.ExceptionReporter;
 
 namespace Cymevio.Scripting.Engine.Editor
 {

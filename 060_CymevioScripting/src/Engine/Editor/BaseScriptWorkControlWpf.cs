@@ -16,7 +16,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Shared.Wpf.Editor;
-using ExceptionReporter = Cymevio.Shared.Win.Utility.ExceptionReporter;
 
 namespace Cymevio.Scripting.Engine.Editor
 {

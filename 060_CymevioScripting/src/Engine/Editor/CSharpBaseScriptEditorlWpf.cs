@@ -3,20 +3,11 @@ using System.Windows;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using InitializerBase.Initiators;
-using Cymevio.Base.Shared;
-using Cymevio.Base.Shared.Utility;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Log;
-using Cymevio.Database.Admin.Win.Objects;
 using Cymevio.Database.Base;
 using Cymevio.Database.Logic.Win.Controls;
 using Cymevio.Framework.Services;
-using Cymevio.ObjectModel.Files;
-using Cymevio.Shared.Win.Interface;
-using Cymevio.Shared.Win.Utility;
-using Cymevio.Database.Admin.Win.Utility;
-using Cymevio.Database.Contract.Win;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
@@ -25,10 +16,6 @@ using Cymevio.Scripting;
 using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Properties;
 using Cymevio.Scripting.Framework;
-using Cymevio.Scripting.Framework.Contracts;
-using Cymevio.Scripting.Win.FormsTemplates;
-using ExceptionReporter = Cymevio.Shared.Win.Utility.ExceptionReporter;
-using MessageBox = Cymevio.Base.MessageBox;
 
 namespace Cymevio.Scripting.Engine.Editor
 {

@@ -1,7 +1,6 @@
 using DevComponents.DotNetBar.Controls;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Helpers.Attributes;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;

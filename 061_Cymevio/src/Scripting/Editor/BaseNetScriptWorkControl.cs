@@ -11,7 +11,6 @@ using System.IO;
 using DevComponents.DotNetBar;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Query.Editor;
-using Cymevio.Language.Controls.Editor;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;

@@ -1,7 +1,6 @@
 using Cymevio.Common.Controls;
 using Cymevio.Common.Gui;
 using Cymevio.Database.Logic.Host;
-using Cymevio.Database.Main.Controls.Database;
 using Cymevio.Database.Main.Controls.Host;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared;

@@ -9,8 +9,6 @@ using DevComponents.DotNetBar.SuperGrid;
 using Cymevio.Common.Gui;
 using Cymevio.Common.Controls;
 using Cymevio.Framework.Services;
-using Cymevio.Common.Services.Views;
-using Cymevio.Common.Events.Payloads;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Logic.Host;

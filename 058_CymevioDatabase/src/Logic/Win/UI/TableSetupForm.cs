@@ -10,7 +10,6 @@ namespace Cymevio.Database.Logic.Win.UI
     using Cymevio.Framework.Services;
     using Cymevio.Common.Framework.Services;
     using Cymevio.Database.Core.Database.Table;
-    using Cymevio.Database.Core.Provider;
     using Cymevio.Common.Controls;
     using Cymevio.Database.Core.Database;
     using Cymevio.Database.Provider.Data.Database;
@@ -651,11 +650,11 @@ namespace Cymevio.Database.Logic.Win.UI
             if (!hasPrimaryKeyColumn)
             {
                 string msg = "The table doesn't contains any primary key column but a table should have a primary key.Do you want to continue?";
-                DialogResult dr = ims.ShowQuestionDialog(msg);
+                Cymevio.Common.Framework.Data.NMessageBoxResult dr = ims.ShowQuestionDialog(msg);
 
                 // Any answer other than Yes, including closing the question dialog, cancels the
                 // apply.
-                if(dr != DialogResult.Yes)
+                if(dr != Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
                 {
                     return false;
                 }   
@@ -700,8 +699,8 @@ namespace Cymevio.Database.Logic.Win.UI
             }
             else if (this.editTable)
             {
-                DialogResult dr = ims.ShowQuestionDialog(Localized.ApplyTableChanges);
-                if (dr == DialogResult.Yes)
+                Cymevio.Common.Framework.Data.NMessageBoxResult dr = ims.ShowQuestionDialog(Localized.ApplyTableChanges);
+                if (dr == Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
                 {
                     // AlterTable receives both the old and the new definition. On success the new
                     // one becomes current, so a later apply starts from the altered table.

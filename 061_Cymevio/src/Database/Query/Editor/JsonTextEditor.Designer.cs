@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Cymevio.Framework.Services;
-using Cymevio.Console.Shared.Editor;
-using Cymevio.Console.Shared.DataView;
-using Cymevio.Console.Shared.View;
-using Cymevio.Console.Shared.CellEdit;
 using Cymevio.Database.Shared.Win.Editor;
 
 namespace Cymevio.Database.Query.Editor

@@ -1,6 +1,5 @@
 using Cymevio.Scripting.Editor;
 using Cymevio.Database.Query.Engine.Linq;
-using Cymevio.Database.Shared.Config.Provider;
 using Cymevio.Database.Shared.Win.Editor;
 
 namespace Cymevio.Database.Query.Editor

@@ -9,8 +9,6 @@ namespace Cymevio.Database.Query.Editor
     using Cymevio.Common.Framework.Services;
     using Logic.Gui.Snippet.Dialogs;
     using Cymevio.Common.Framework;
-    using Cymevio.Plugins.Editor;
-    using Cymevio.Plugins.Model;
     using Cymevio.Database.Shared.Win.Editor;
 
     /// <summary>

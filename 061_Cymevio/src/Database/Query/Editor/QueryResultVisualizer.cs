@@ -6,7 +6,6 @@ using Cymevio.Database.Logic.Win.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.DataView;
-using Cymevio.Framework.Controls.Tree.Constants;
 
 namespace Cymevio.Database.Query.Editor
 {

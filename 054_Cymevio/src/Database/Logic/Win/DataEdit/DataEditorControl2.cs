@@ -10,10 +10,8 @@ using Cymevio.Common.SystemX;
 using Cymevio.Common;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Services;
-using Cymevio.XA.Providers.Framework;
 using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Database.Shared;
-using Cymevio.Framework.XA.Database;
 
 namespace Cymevio.Database.Logic.Win.DataEdit
 {
@@ -618,7 +616,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
                    
                     if (!forceSave && row.RowState != DataRowState.Unchanged)
                     {
-                        if (ims.ShowQuestionDialog("Data has been changed. Do you want to save the changes?") != DialogResult.Yes)
+                        if (ims.ShowQuestionDialog("Data has been changed. Do you want to save the changes?") != Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
                             break;
                         s = true;
                         break;

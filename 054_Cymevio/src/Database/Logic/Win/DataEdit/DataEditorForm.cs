@@ -876,8 +876,8 @@ namespace Cymevio.Database.Logic.Win.DataEdit
 
                 if (!forceSave && current.RowState != DataRowState.Unchanged)
                 {
-                    DialogResult result = ims.ShowQuestionDialog("Last data has been changed. Do you want to save the changes?");
-                    if (result == DialogResult.Yes)
+                    Cymevio.Common.Framework.Data.NMessageBoxResult result = ims.ShowQuestionDialog("Last data has been changed. Do you want to save the changes?");
+                    if (result == Cymevio.Common.Framework.Data.NMessageBoxResult.Yes)
                     {
                         save = true;
                     }

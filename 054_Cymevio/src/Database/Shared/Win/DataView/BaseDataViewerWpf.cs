@@ -181,7 +181,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                     _jsonTextEditor = new AvalonTextEditor();
                     _jsonTextEditor.VerticalAlignment = VerticalAlignment.Stretch;
                     _jsonTextEditor.HorizontalAlignment = HorizontalAlignment.Stretch;
-                    _jsonTextEditor.InitEditor(Language.CSharp);
+                    _jsonTextEditor.InitEditor(Cymevio.Language.Framework.Language.CSharp);
 
                     AddControl(_jsonTextEditor);
                 }
@@ -202,7 +202,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                     _xmlTextEditor = new AvalonTextEditor();
                     _xmlTextEditor.VerticalAlignment = VerticalAlignment.Stretch;
                     _xmlTextEditor.HorizontalAlignment = HorizontalAlignment.Stretch;
-                    _xmlTextEditor.InitEditor(Language.Xml);
+                    _xmlTextEditor.InitEditor(Cymevio.Language.Framework.Language.Xml);
                     AddControl(_xmlTextEditor);
                 }
 
@@ -354,7 +354,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                var convertedTable = Database.Enterprise.Converter.NetDataSet.DataSetConverterManager.ConvertNetDataTable(provider, dataTable);
+                var convertedTable = Cymevio.Database.Enterprise.Converter.NetDataSet.DataSetConverterManager.ConvertNetDataTable(provider, dataTable);
 
                 var tableName = convertedTable.TableName;
                 // '$' and quote characters are removed from the DataSet name only, e.g.

@@ -7,7 +7,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Database.Shared.Win.Visualzer;
 using Cymevio.Framework.Services;
-using Cymevio.Package.Win;
 using Cymevio.Shared.Wpf.Editor;
 using System;
 using System.Collections.Generic;

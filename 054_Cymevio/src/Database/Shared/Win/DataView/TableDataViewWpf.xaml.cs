@@ -8,7 +8,6 @@ using System.Windows;
 using DevComponents.Editors;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Database.Logic.Shared;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;

@@ -25,7 +25,6 @@ using Cymevio;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Log;
-using Cymevio.Common.Framework.Serialization.Xml;
 using Cymevio.Common.Framework.Data;
 
 namespace Cymevio.Database.Query.Engine.Linq {
