@@ -63,7 +63,11 @@ namespace Cymevio.Database.Shared.Win
             }
             // The status bar is refreshed only once a shell path is set; a cancelled dialog leaves
             // it unchanged.
-            if (shellsetting != null && shellsetting.ShellPath != string.Empty) { UpdateUIState(); }
+            if (shellsetting != null && shellsetting.ShellPath != string.Empty)
+            {
+                consoleControl.StartProcess(shellsetting.ShellPath, string.Empty);
+                UpdateUIState();
+            }
         }
 
         private ShellSetting GetConsole(ShellSetting shellset)
@@ -195,6 +199,7 @@ namespace Cymevio.Database.Shared.Win
             // 
             this.toolStripButtonClearOutput.Name = "toolStripButtonClearOutput";
             this.toolStripButtonClearOutput.Text = "Clear";
+            this.toolStripButtonClearOutput.Click += (s, e) => this.consoleControl.ClearOutput();
             // 
             // buttonItem2
             // 

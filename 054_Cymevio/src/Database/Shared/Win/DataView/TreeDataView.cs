@@ -15,6 +15,7 @@ using Cymevio.Database.Logic.Win;
 using Cymevio.Database.Logic.Win.Visualizer;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Objects;
+using Cymevio.Database.Objects.Logic;
 
 using Cymevio.Framework.Services;
 
@@ -422,7 +423,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             try
             {
                 // Throws on a null dataTree; the exception is caught below and shown as an error.
-                ObjecToDataSetConverter converter = ObjecToDataSetConverterFactory.CreateConverter(DbProvider, this.dataTree.ItemType);
+                var converter = ObjecToDataSetConverterFactory.CreateConverter(DbProvider, this.dataTree.ItemType);
 
                 DataTable dt = converter.ConvertToDataTable(this.dataTree.Items, ObjectName);
                 dt.TableName = ObjectName;
