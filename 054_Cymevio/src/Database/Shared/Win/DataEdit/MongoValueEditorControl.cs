@@ -148,7 +148,11 @@ namespace Cymevio.Database.Shared.Win.DataEdit
         /// </summary>
         public BsonValue GetValue()
         {
-            return MongoProvider.ConvertToBsonValue(btype, value);
+            if (value == null)
+                return BsonNull.Value;
+            if (value is byte[] bytes)
+                return new BsonBinaryData(bytes);
+            return DbProvider.ConvertToBsonValue(btype, System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public void ValueChanged(object val)
