@@ -26,7 +26,7 @@ namespace Cymevio.Database.Shared.Win.Util
                 if (filePath.Length == 0)
                     return "";
 
-                SerializationUtility.SerializeXml<T>(obj, filePath);
+                SerializationUtility.SerializeXml<T>((T)obj, filePath);
                 return filePath;
             }
             catch (Exception x)

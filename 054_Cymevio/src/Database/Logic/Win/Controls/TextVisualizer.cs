@@ -19,9 +19,10 @@ namespace Cymevio.Database.Logic.Win.Controls
             Controls.Add(text);
         }
 
-        public void VisualizeData(string tag, IMessageService ims)
+        // A value that is not text (a tree node's value) is shown by its ToString.
+        public void VisualizeData(object tag, IMessageService ims)
         {
-            text.Text = tag ?? string.Empty;
+            text.Text = System.Convert.ToString(tag) ?? string.Empty;
         }
 
         // Objects are written as indented JSON.

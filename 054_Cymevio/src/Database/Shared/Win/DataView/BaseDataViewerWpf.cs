@@ -648,7 +648,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                 cvd.Show();
             }
             if (cvd != null)
-                cvd.VisualizeData(dataGridView.GetSelectedData());
+                cvd.VisualizeData(Cymevio.Common.Gui.GuiUtil.GetSelectedData(dataGridView));
         }
 
         #endregion

@@ -65,21 +65,5 @@ namespace Cymevio.Database.Shared.Win.DataView
                 return writer.ToString();
             }
         }
-
-        /// <summary>
-        /// The selected rows of a WPF grid bound to a table, as a new table with the same columns;
-        /// with no row selected, all rows.
-        /// </summary>
-        public static DataTable GetSelectedData(this System.Windows.Controls.DataGrid grid)
-        {
-            var rows = grid.SelectedItems.OfType<DataRowView>().ToList();
-            if (rows.Count == 0)
-                rows = grid.Items.OfType<DataRowView>().ToList();
-            DataTable source = rows.Count > 0 ? rows[0].Row.Table : (grid.ItemsSource as System.Data.DataView)?.Table;
-            DataTable result = source == null ? new DataTable() : source.Clone();
-            foreach (DataRowView rowView in rows)
-                result.ImportRow(rowView.Row);
-            return result;
-        }
     }
 }

@@ -676,7 +676,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             }
             finally
             {
-                treeView.EndUpdate(true);
+                treeView.EndUpdate();
                 treeView.Refresh();
             }
         }

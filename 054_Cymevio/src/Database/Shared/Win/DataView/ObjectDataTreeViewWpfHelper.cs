@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using FieldInfo = System.Reflection.FieldInfo;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json.Linq;
 using Cymevio.Common.Framework;

@@ -84,9 +84,22 @@ namespace Cymevio.Database.Shared.Win.DataView
 
         public void InitControl(IFrameworkServiceProvider ifsp, IMainService mainService)
         {
+            InitControl(ifsp, mainService, null);
+        }
+
+        // Services not handed over (null) are taken from ifsp.
+        public void InitControl(IFrameworkServiceProvider ifsp, IMainService mainService, IFileSystem ifs)
+        {
+            InitControl(ifsp, null, mainService, null, ifs);
+        }
+
+        public void InitControl(IFrameworkServiceProvider ifsp, IApplicationService appService, IMainService mainService, IMessageService ims, IFileSystem ifs)
+        {
             this.ifsp = ifsp;
             this.mainService = mainService;
-            ims = ifsp.GetService<IMessageService>();
+            iapp = appService ?? ifsp?.GetService<IApplicationService>();
+            this.ims = ims ?? ifsp?.GetService<IMessageService>();
+            fileSys = ifs ?? ifsp?.GetService<IFileSystem>();
         }
 
         /// <summary>

@@ -11,7 +11,6 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Logic;
 using Cymevio.Database.Shared.Mongo;
 using Cymevio.Database.Shared.Win.DataEdit;
-using Cymevio.Database.Shared.Win.Search;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -22,7 +22,7 @@ namespace Cymevio.Database.Shared.Win.Util
 
                 // Serializes obj as type T, so obj must be assignable to T; a mismatch throws and
                 // is reported through the error dialog, returning "" rather than a path.
-                Cymevio.Common.Serialization.SerializationUtility.SerializeXml<T>(obj, fName);
+                Cymevio.Common.Serialization.SerializationUtility.SerializeXml<T>((T)obj, fName);
 
 
                 return fName;

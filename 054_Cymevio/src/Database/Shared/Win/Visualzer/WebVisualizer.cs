@@ -26,9 +26,10 @@ namespace Cymevio.Database.Shared.Win.Visualzer
             browser.Navigate(url);
         }
 
-        // A value that is a URL opens the page; any other text is shown as HTML.
-        public void VisualizeData(string tag, IMessageService ims)
+        // A value that is a URL opens the page; any other value is shown as HTML text.
+        public void VisualizeData(object value, IMessageService ims)
         {
+            string tag = System.Convert.ToString(value) ?? string.Empty;
             try
             {
                 if (Uri.TryCreate(tag, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))

@@ -58,6 +58,27 @@ public class TemplateSelectionDialog : Form
         this.LoadSnippets();
     }
 
+    /// <summary>
+    /// The templates of templatePath, or of sharedPath while templatePath does not exist yet.
+    /// </summary>
+    public TemplateSelectionDialog(string sharedPath, string templatePath, bool emptyItem, string title, string ext)
+        : this(Directory.Exists(templatePath) ? templatePath : sharedPath, emptyItem, title, ext)
+    {
+    }
+
+    /// <summary>
+    /// Picks a template of sharedPath\Templates\subFolder and returns its text ("" when
+    /// cancelled).
+    /// </summary>
+    public static string Show(Cymevio.Framework.Services.IMainService mainService, string sharedPath, string subFolder, out bool cancelled)
+    {
+        using (var dlg = new TemplateSelectionDialog(Path.Combine(sharedPath, "Templates", subFolder), false, "Templates", "*.*"))
+        {
+            cancelled = dlg.ShowDialog(mainService == null ? null : mainService.MainForm) != DialogResult.OK;
+            return cancelled ? string.Empty : dlg.TemplateContent ?? string.Empty;
+        }
+    }
+
     #endregion
 
     #region Properties --------------------------------------------------
