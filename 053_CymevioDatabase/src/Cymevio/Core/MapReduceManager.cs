@@ -47,6 +47,15 @@ namespace Cymevio.Core
             return CreateReduceTask(reduce, provider, reporter, mapTasks);
         }
 
+        // The same for map steps that take no provider.
+        public Task<TResult> Start<TInput, TPartialResult, TResult, TReporter, TSearchData>(
+            Func<TInput, TReporter, TSearchData, TPartialResult> map,
+            Func<TPartialResult[], TResult> reduce, TReporter reporter, TSearchData sdata, params TInput[] inputs)
+        {
+            return Start<TInput, TPartialResult, TResult, object, TReporter, TSearchData>(
+                (input, provider, rep, sd) => map(input, rep, sd), reduce, null, reporter, sdata, inputs);
+        }
+
         private Task<TResult> CreateReduceTask<TPartialResult, TResult,TProvider,TReporter>(Func<TPartialResult[], TResult> reduce,TProvider provider, TReporter reporter, Task<TPartialResult>[] mapTasks)
         {
             return Task.Factory.ContinueWhenAll(mapTasks, (tasks) =>

@@ -17,6 +17,7 @@ namespace Cymevio.Database.Logic.Export
         public DataExportOptions options;
     }
 
+#if false // older-API engine nothing creates; XmlDataExportEngine (Enterprise.Export.Data.Xml) writes XML
     /// <summary>
     /// Writes table data as XML, with the rows wrapped in a NewDataSet element after the schema.
     /// </summary>
@@ -77,6 +78,8 @@ namespace Cymevio.Database.Logic.Export
             writer.Write("</" + tag + ">\n");
         }
     }
+
+#endif
 
     public static class DataExportHelper
     {

@@ -44,7 +44,7 @@ namespace Cymevio.Database.Logic.Export
         {
             this.provider = provider;
             this.options = options;
-            formater = FormatFactory.GetFormater(provider);
+            formater = options == null ? new BaseValueFormatter(provider, null) : Cymevio.Database.Shared.Export.DataFormatFactory.GetDataFormater(provider, options);
         }
 
         #region Methods

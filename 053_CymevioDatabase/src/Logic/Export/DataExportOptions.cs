@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Util;
-using Cymevio.Common.Extensions;
 using Cymevio.Database.Shared;
 using Cymevio.Database.Shared.Export;
 using Stimulsoft.Report;

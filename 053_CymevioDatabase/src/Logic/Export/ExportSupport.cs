@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Text;
 using Cymevio.Common;
-using Cymevio.Common.Extensions;
 using System.Windows.Forms;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;

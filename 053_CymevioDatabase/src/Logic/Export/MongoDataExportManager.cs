@@ -2,7 +2,6 @@ namespace Cymevio.Database.Logic.Export
 {
     using System;
     using global::Cymevio.Database.Enterprise.Export;
-    using global::Cymevio.Database.Models;
     using Cymevio.Common.IO;
     using Cymevio.Common.Utility;
     using global::Cymevio.Database.Provider;
@@ -12,7 +11,6 @@ namespace Cymevio.Database.Logic.Export
     using global::Cymevio.Database.Objects;
     using global::Cymevio.Database.Reporting;
     using global::Cymevio.Database.Shared.Settings;
-    using global::Cymevio.Scripting.Engine.Engines.DataEngines.Scripters;
 
     /// <summary>
     /// Exports collections page by page: each page is read as a DataTree, then cut again into

@@ -138,7 +138,7 @@ namespace Cymevio.Database.Logic.Import
         /// A failed save counts the whole slice as errors; the exception is swallowed and the
         /// import goes on with the next slice.
         /// </summary>
-        public void SubResult(DataTable table)
+        public void SubResult(DataTable table, bool hasHeaders)
         {
             try
             {

@@ -1,4 +1,3 @@
-using Cymevio.Common.Extensions;
 using Cymevio.Common.Log;
 using Cymevio.Common.Util;
 using Cymevio.Database.Enterprise.Import;

@@ -30,7 +30,7 @@ namespace Cymevio.Database.Logic.Sql
                 case ProviderType.FireBird:
                     // Firebird rejects empty parentheses on a procedure without parameters, so
                     // they are only added when parameters exist.
-                    if (procData.Parameters.Count == 0) {
+                    if (procData.Parameters.Rows.Count == 0) {
                         return "EXECUTE PROCEDURE " + fullName;
                     }
                     return "EXECUTE PROCEDURE " + fullName + "()";

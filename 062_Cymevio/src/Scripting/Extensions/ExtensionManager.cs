@@ -17,7 +17,6 @@ using Cymevio.Common.Util;
 using NQuery.Runtime;
 using NQuery.Symbols;
 using Cymevio.Scripting.NQueryIntellisense;
-using Cymevio.Scripting.IntelliSense;
 using System.Dynamic;
 using Microsoft.CSharp.RuntimeBinder;
 

@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
 using Cymevio.Business.Framework;
-using Cymevio.Scripting.IntelliSense;
 using Cymevio.Database.Base;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Util;
