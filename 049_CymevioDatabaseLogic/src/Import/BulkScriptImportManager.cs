@@ -47,7 +47,7 @@ namespace Cymevio.Database.Logic.Import
 		{
 			this.provider = provider;
 			InitializeBackgoundWorker();
-			sqEngine = ScriptEngineFactory.CreateEngine(provider);
+			sqEngine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, provider);
 			// Per-statement results from the engine feed the counters and the log.
 			sqEngine.ExecuteWorker.ProgressChanged += ExecuteWorker_ProgressChanged;
 			sqEngine.ExecuteWorker.RunWorkerCompleted += ExecuteWorker_RunWorkerCompleted;
@@ -207,7 +207,7 @@ namespace Cymevio.Database.Logic.Import
 							if (line.EndsWith(";", StringComparison.Ordinal))
 							{
 								backWorker.ReportProgress(50, "");
-								sqEngine.ExecuteScriptSynch(null,null,sb.ToString());
+								sqEngine.ExecuteScriptSynch(provider, null, null, sb.ToString(), null);
 								backWorker.ReportProgress(100, string.Format("Total:{0} Success:{1} Failed:{2}", total, success, error));
 								sb.Remove(0, sb.Length);
 								i = 0;
@@ -229,7 +229,7 @@ namespace Cymevio.Database.Logic.Import
 					}
 					// Sends whatever remains after the last full batch, including files shorter
 					// than one batch.
-					sqEngine.ExecuteScriptSynch(null,null,sb.ToString());
+					sqEngine.ExecuteScriptSynch(provider, null, null, sb.ToString(), null);
 				}
 			}
 			finally

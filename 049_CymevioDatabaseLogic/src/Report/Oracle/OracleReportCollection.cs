@@ -1,7 +1,6 @@
 using System;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Common.Util.Res;
 using System.Resources;
 using Cymevio.Database.Logic.Report.Oracle;
 using Cymevio.Database.Logic;

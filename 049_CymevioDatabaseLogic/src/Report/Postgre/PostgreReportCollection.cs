@@ -1,6 +1,5 @@
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Common.Util.Res;
 using System.Resources;
 using Cymevio.Database.Logic.Report.Postgre;
 using Cymevio.Database.Logic;

@@ -1,8 +1,6 @@
 namespace Cymevio.Scripting.Engine.Editor
 {
     using Cymevio.Framework;
-    using Cymevio.Framework.Resources;
-    using Cymevio.Framework.Resources.Runner;
     using Cymevio.Common.Framework.Services;
     using Cymevio.Common.Framework;
     using Cymevio.Database.Provider;

@@ -7,8 +7,6 @@ using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Shared.Win.QueryBuilder.Dialogs;
 using Cymevio.Database.Shared.Win.Visualzer;
 using Cymevio.Framework;
-using Cymevio.Framework.Resources;
-using Cymevio.Framework.Resources.Runner;
 using Cymevio.Framework.Services;
 using Cymevio.Scripting.Extensions;
 using Cymevio.Scripting.Framework;

@@ -17,7 +17,6 @@ using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
-using Cymevio.Framework.Properties;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query;
 using Cymevio.Database.Core.Linq;

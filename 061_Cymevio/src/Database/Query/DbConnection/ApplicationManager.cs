@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Cymevio.Database.Shared.Win.Properties;
 using Cymevio.Database.Objects;
 using Cymevio.Language.Framework;
 using Cymevio.Common.Utility;

@@ -13,7 +13,6 @@ using Cymevio.Common.Log;
 using System.Drawing;
 using System.IO;
 
-using Cymevio.Database.Shared.Win.Properties;
 
 using Cymevio.Database.Shared.Win.DataView;
 using System.Text;
