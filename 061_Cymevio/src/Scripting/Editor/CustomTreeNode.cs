@@ -58,6 +58,27 @@ namespace Cymevio.Scripting.Editor
         }
 
         /// <summary>
+        /// Images of the data source explorer's image list, by index (its SetKeyName order).
+        /// </summary>
+        public enum CustomNodeImages
+        {
+            Database16 = 3,             // db16.gif
+            FolderClosed = 4,           // FolderClosed.ico
+            PrimaryKeyIndex = 5,        // PrimaryKeyIndex.png
+            CollectionList = 6,         // file_16x16.gif
+            Column = 9,                 // Column_16.png
+            View = 10,                  // view16.gif
+            Procedure = 11,             // procedure16.gif
+            Index = 12,                 // indexes16.png
+            DatabaseOnline16 = 20,      // db16_h.gif
+            TableNew16 = 22,            // table16.gif
+            TableTrigger = 26,          // Table Trigger.png
+            PrimaryKey = 27,            // pk.png
+            ForeignKey = 28,            // fk.png
+            DataSource = 29,            // Datasource List.png
+        }
+
+        /// <summary>
         /// This defaults to None when the parameterless constructor is used.
         /// </summary>
         public NodeType TreeNodeType

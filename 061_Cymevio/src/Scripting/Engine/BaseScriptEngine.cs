@@ -28,7 +28,7 @@ using System.Windows.Forms;
 
 namespace Cymevio.Scripting.Engine
 {
-    public abstract class BaseScriptEngine : IScriptEngine, IScriptService
+    public abstract class BaseScriptEngine : IScriptEngine, IScriptService, IOutputService
     {
         public IProjectService projectService;
         public IMainService mainService;
@@ -52,6 +52,9 @@ namespace Cymevio.Scripting.Engine
 
         protected BaseLangParser queryParser;
         protected ExtensionEngine extensionEngine;
+
+        // The engines' name for the extension engine that runs "ext." statements.
+        protected ExtensionEngine i { get { return extensionEngine; } set { extensionEngine = value; } }
 
         public delegate void FinishedEventHandler(object source, string msg, Exception exp);
         public delegate void WorkEventHandler(object source, int step, string msg);
@@ -457,6 +460,23 @@ namespace Cymevio.Scripting.Engine
             qi.Message = message;
             qi.Value = converter.ConvertObject(obj,message);       
             DumpOutput(string.Empty, qi);
+        }
+
+        private Size plotSize = Size.Empty;
+
+        // A plot a script wrote to an image file: StartPlot gives the size it is shown at,
+        // VisualizePlot shows the file as an output result.
+        public void StartPlot(int width, int height)
+        {
+            plotSize = new Size(width, height);
+        }
+
+        public void VisualizePlot(string filePath)
+        {
+            if (!File.Exists(filePath))
+                return;
+            using (var image = Image.FromFile(filePath))
+                Output(Path.GetFileNameWithoutExtension(filePath), new Bitmap(image, plotSize.IsEmpty ? image.Size : plotSize));
         }
 
         public void Output(string name, string message, object obj)

@@ -49,7 +49,7 @@ namespace Cymevio.Scripting.Engine
         {
             BaseScriptBuilder netScriptBuilder = null;
             if (lang == Language.CSharp)
-                netScriptBuilder = new CSharpCommonQueryBuilder();
+                netScriptBuilder = new Cymevio.Database.Query.Engine.Linq.CSharpCommonQueryBuilder();
             else if (lang == Language.FSharp)
                 netScriptBuilder = new FSharpCommonQueryBuilder();
             else if (lang == Language.VBNet)
@@ -80,7 +80,7 @@ namespace Cymevio.Scripting.Engine
                 if (errorDatas.Count > 0)
                 {
                     foreach (CompilerErrorData err in result.Errors)
-                        FireQueryResult(QueryStatus.Erred, counter, "", "", err, -1);
+                        FireQueryResult(QueryStatus.Error, counter, "", "", err, -1);
                 }
                 return result;
             }
@@ -109,7 +109,7 @@ namespace Cymevio.Scripting.Engine
                 if (result.Errors != null && result.Errors.Count > 0)
                 {
                     foreach (CompilerErrorData err in result.Errors)
-                        FireQueryResult(QueryStatus.Erred, counter , code, "", err, -1);
+                        FireQueryResult(QueryStatus.Error, counter , code, "", err, -1);
                 }
                 // A non-empty Message is turned into an exception so that it is reported and
                 // counted as a failure.
@@ -124,7 +124,7 @@ namespace Cymevio.Scripting.Engine
                 // Reflection invocation wraps script exceptions, so the inner exception is
                 // reported when present.
                 var e = exp.InnerException != null ? exp.InnerException : exp;
-                FireQueryResult(QueryStatus.Erred, counter , "", e.ToString(), null, watch.ElapsedMilliseconds);
+                FireQueryResult(QueryStatus.Error, counter , "", e.ToString(), null, watch.ElapsedMilliseconds);
                 noOfErrors++;
             }
             

@@ -141,7 +141,7 @@ namespace Cymevio.Scripting.Engine
                                 if (qd.QueryType == QueryCommandType.ExtUssdCommand)
                                     FireQueryResult(qd, QueryStatus.Finished, counter, qd.Query, string.Empty, watch.ElapsedMilliseconds);
                                 else if (falied)
-                                    FireQueryResult(qd, QueryStatus.Erred, counter, qd.Query, errorMessage, watch.ElapsedMilliseconds);
+                                    FireQueryResult(qd, QueryStatus.Error, counter, qd.Query, errorMessage, watch.ElapsedMilliseconds);
                             }
                             break;
                         // An extension command hands control to the case that matches its
@@ -210,11 +210,11 @@ namespace Cymevio.Scripting.Engine
                             exMsg += "." + ex.InnerException.InnerException.Message;
                         }
                     }
-                    FireQueryResult(qd, QueryStatus.Erred, counter, qd.Query, exMsg, watch.ElapsedMilliseconds);
+                    FireQueryResult(qd, QueryStatus.Error, counter, qd.Query, exMsg, watch.ElapsedMilliseconds);
                     noOfErrors++;
                     // Marking the step as erred leaves the status on the step object itself, where
                     // later steps in qList can see it.
-                    qd.QueryStatus = QueryStatus.Erred;
+                    qd.QueryStatus = QueryStatus.Error;
                 }
             }
             watch.Stop();

@@ -250,6 +250,7 @@ namespace Cymevio.Database.Core.Linq
         private void FireQueryResult(BaseQueryInfo qinfo, VisualizerType visType, int number, string msg, string desc, object data, long time)
         {
             qinfo.Value = data;
+            qinfo.Number = number;
             qinfo.ExecutingTime = time;
             qinfo.Line = -1;
             qinfo.Description = desc;
@@ -343,6 +344,20 @@ namespace Cymevio.Database.Core.Linq
             counter++;
         }
 
+        // Plots of the script (R): the engine draws into a device of the given size, and the
+        // finished picture is shown as a result titled with the given text.
+        public void StartPlot(int width, int height)
+        {
+            (lingEngine as Cymevio.Database.Query.Engine.Linq.BaseScriptManager)?.StartPlot(width, height);
+        }
+
+        public void VisualizePlot(string title)
+        {
+            var plot = (lingEngine as Cymevio.Database.Query.Engine.Linq.BaseScriptManager)?.GetPlot();
+            if (plot != null)
+                VisualizeImage(title, plot);
+        }
+
         public void VisualizeControl(string title, Control control)
         {
             FireQueryResult(QueryStatus.Success, counter, title, "", control, watch.ElapsedMilliseconds);
@@ -357,7 +372,7 @@ namespace Cymevio.Database.Core.Linq
 
         public void Log(string message)
         {
-            FireQueryResult(QueryStatus.Message, counter, "", "", message, watch.ElapsedMilliseconds);
+            FireQueryResult(QueryStatus.Log, counter, "", "", message, watch.ElapsedMilliseconds);
             counter++;
         }
 

@@ -632,7 +632,7 @@ namespace Cymevio.Database.Query.Editor
                     queryEngine.lingEngine.OnWorkEvent -= new Cymevio.Database.Query.Engine.Linq.BaseScriptManager.WorkEventHandler(lingEngine_OnWorkEvent);
                     queryEngine.lingEngine.OnFinishedEvent -= new Cymevio.Database.Query.Engine.Linq.BaseScriptManager.FinishedEventHandler(lingEngine_OnFinishedEvent);
                 }
-                queryEngine.OnQueryResult -= new Cymevio.Database.Core.Linq.ScriptLanguageManager.QueryResult<Cymevio.Database.Query.Engine.QueryInfo>(sqe_OnResult);
+                queryEngine.OnQueryResult -= new Cymevio.Database.Core.Linq.ScriptLanguageManager.QueryResult<Cymevio.Database.Objects.BaseQueryInfo>(sqe_OnResult);
             }
 
             if (textEditor != null)
@@ -783,7 +783,7 @@ namespace Cymevio.Database.Query.Editor
         {
             this.lingEngine = Cymevio.Database.Query.Engine.Linq.LinqEngineFactory.CreateEngine(engineType,lang);
             this.queryEngine = new Cymevio.Database.Core.Linq.ScriptLanguageManager(this.provider, lingEngine, lang);
-            this.queryEngine.OnQueryResult += new Cymevio.Database.Core.Linq.ScriptLanguageManager.QueryResult<Cymevio.Database.Query.Engine.QueryInfo>(sqe_OnResult);
+            this.queryEngine.OnQueryResult += new Cymevio.Database.Core.Linq.ScriptLanguageManager.QueryResult<Cymevio.Database.Objects.BaseQueryInfo>(sqe_OnResult);
             this.queryEngine.lingEngine.OnWorkEvent += new Cymevio.Database.Query.Engine.Linq.BaseScriptManager.WorkEventHandler(lingEngine_OnWorkEvent);
             this.queryEngine.lingEngine.OnFinishedEvent += new Cymevio.Database.Query.Engine.Linq.BaseScriptManager.FinishedEventHandler(lingEngine_OnFinishedEvent);
 
@@ -823,7 +823,7 @@ namespace Cymevio.Database.Query.Editor
         /// </summary>
         /// <param name="result">The query status.</param>
         /// <param name="tstep">The step.</param>
-        public void Step(Cymevio.Database.Query.Engine.QueryStatus result, int tstep)
+        public void Step(Cymevio.Database.Query.QueryStatus result, int tstep)
         {
             StepBar(result, tstep);
         } 
@@ -972,12 +972,27 @@ namespace Cymevio.Database.Query.Editor
         /// <summary>
         /// Process the event
         /// </summary>
-        public void sqe_OnResult(object sender, Cymevio.Database.Query.Engine.QueryInfo reg)
+        public void sqe_OnResult(object sender, Cymevio.Database.Objects.BaseQueryInfo reg)
         {
+            // The engine's result or total, in the QueryInfo form the result view reads.
+            var info = new Cymevio.Database.Query.Engine.QueryInfo();
+            if (reg.dataType == Cymevio.Database.Query.QueryDataType.TotalResult)
+            {
+                info.dataType = Cymevio.Database.Query.Engine.DataType.TotalEvent;
+                info.totalInfo = reg.totalInfo;
+            }
+            else
+            {
+                info.queryResult = new Cymevio.Database.Query.Engine.QueryResultData
+                {
+                    QResult = reg.QueryStatus, Visualier = reg.Visualier, Number = reg.Number, Description = reg.Description,
+                    Data = reg.Value, Message = reg.Message, ExecutingTime = reg.ExecutingTime, Line = reg.Line
+                };
+            }
             // Called on the worker thread while the query runs. ReportProgress sends the result to
             // the UI thread; the value 10 is ignored on the other side, which reads only
             // UserState.
-            this.queryWorker.ReportProgress(10,reg);
+            this.queryWorker.ReportProgress(10, info);
         }
 
         private void btnOpen_Click(object sender, EventArgs e)
@@ -1141,13 +1156,13 @@ namespace Cymevio.Database.Query.Editor
                 bool select = (TotalCommand == result.Number);
                 DevComponents.DotNetBar.TabItem tabItem = null;
 
-                if (result.QResult == Cymevio.Database.Query.Engine.QueryStatus.Log)
+                if (result.QResult == Cymevio.Database.Query.QueryStatus.Log)
                 {
                     // A Log result is added to the log view here and again after this if-chain, so
                     // it ends up as two rows; the second row gets a null tab.
                     AddQueryLog(result, tabItem);
                 }
-                else if (result.QResult == Cymevio.Database.Query.Engine.QueryStatus.Error)
+                else if (result.QResult == Cymevio.Database.Query.QueryStatus.Error)
                 {
                     AddCompilerErrorResult(result);
                 }
@@ -1167,13 +1182,13 @@ namespace Cymevio.Database.Query.Editor
             else
             {
                 Cymevio.Database.Query.Engine.TotalEventArgs timeResult = reg.totalInfo;
-                if (timeResult.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Start)
+                if (timeResult.Status == Cymevio.Database.Query.QueryProcessStatus.Start)
                 {
                     TotalCommand = timeResult.TotalCounter;
                     
                     tsbProgressBar.Value = 10;                     
                 }
-                else if (timeResult.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Finished)
+                else if (timeResult.Status == Cymevio.Database.Query.QueryProcessStatus.Finished)
                 {                    
                 }
             }
@@ -1206,10 +1221,10 @@ namespace Cymevio.Database.Query.Editor
         /// Steps the bar.
         /// </summary>
         /// <param name="step">The progress step.</param>
-        public void StepBar(Cymevio.Database.Query.Engine.QueryStatus result, int step)
+        public void StepBar(Cymevio.Database.Query.QueryStatus result, int step)
         {
             // Only the first error per run changes the color; step is not used.
-            if (result == Cymevio.Database.Query.Engine.QueryStatus.Error && totalResult)
+            if (result == Cymevio.Database.Query.QueryStatus.Error && totalResult)
             {
                 this.totalResult = false;
                 this.tsbProgressBar.ColorTable = DevComponents.DotNetBar.eProgressBarItemColor.Error;
@@ -1266,7 +1281,7 @@ namespace Cymevio.Database.Query.Editor
                 this.resultTabControl.Controls.Add(imVis);
                 this.resultTabControl.Tabs.Add(tabItem);
             }
-            else if (result.Visualier == Cymevio.Database.Query.Engine.VisualizerType.Chart)
+            else if (result.Visualier == Cymevio.Database.Query.VisualizerType.Chart)
             {
                 Cymevio.Common.Framework.Charting.IChartContainer container = (Cymevio.Common.Framework.Charting.IChartContainer)result.Data;
                 Cymevio.Database.Logic.Win.Controls.ChartVisualizer chartView = new Cymevio.Database.Logic.Win.Controls.ChartVisualizer();
@@ -1374,16 +1389,16 @@ namespace Cymevio.Database.Query.Editor
             row.Tag = tabItem;
             switch (result.QResult)
             {
-                case Cymevio.Database.Query.Engine.QueryStatus.Success:
+                case Cymevio.Database.Query.QueryStatus.Success:
                     color = System.Drawing.Color.Black;
                     break;
-                case Cymevio.Database.Query.Engine.QueryStatus.Error:
+                case Cymevio.Database.Query.QueryStatus.Error:
                     color = System.Drawing.Color.Red;
                     break;
-                case Cymevio.Database.Query.Engine.QueryStatus.Info:
+                case Cymevio.Database.Query.QueryStatus.Info:
                     color = System.Drawing.Color.Green;
                     break;
-                case Cymevio.Database.Query.Engine.QueryStatus.Warning:
+                case Cymevio.Database.Query.QueryStatus.Warning:
                     color = System.Drawing.Color.Orange;
                     break;
             }

@@ -216,6 +216,25 @@ namespace Cymevio.Database.Query.Engine.Linq {
             set { outputService = value; }
         }
 
+	    // Plots: a manager with a plotting engine (R) draws into the device StartPlot opens and
+	    // hands the picture over in GetPlot; the others draw none.
+	    public virtual void StartPlot(int width, int height) {
+	    }
+
+	    public virtual System.Drawing.Bitmap GetPlot() {
+		    return null;
+	    }
+
+	    // The current plot in a control, or null when there is none.
+	    public virtual UserControl GetPlotControl() {
+		    var plot = GetPlot();
+		    if (plot == null)
+			    return null;
+		    var control = new UserControl { Size = plot.Size };
+		    control.Controls.Add(new PictureBox { Dock = DockStyle.Fill, Image = plot, SizeMode = PictureBoxSizeMode.Zoom });
+		    return control;
+	    }
+
 	    protected bool cancel = false;
 	    protected bool isDisposed = false;
 	    public virtual void Cancel() {

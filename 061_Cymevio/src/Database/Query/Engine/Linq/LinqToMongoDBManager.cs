@@ -50,7 +50,7 @@ namespace Cymevio.Database.Query.Engine.Linq
 
             // Initialisation runs on the background worker thread, and cancellation is checked
             // only after it completes.
-            DoInit(ti.provider, ti.lang, ti.appPath);
+            DoInit(ti.provider, ti.lang, ti.AssPath, ti.appPath);
 
            
             if (backWorker.CancellationPending)

@@ -5,6 +5,7 @@ using System.Text;
 namespace Cymevio.Database.Query.Engine.Linq
 {
     using Cymevio.Common.Framework;
+    using Cymevio.Scripting.Engine.Net.Builder;
 
     /// <summary>
     /// Same layout as the R builder, but the imports are kept apart from Header, which here only

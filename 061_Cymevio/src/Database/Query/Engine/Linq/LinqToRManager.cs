@@ -109,7 +109,7 @@ namespace Cymevio.Database.Query.Engine.Linq
             }
 
             // Script initialisation runs only after the R engine has started successfully.
-            DoInit(ti.provider, ti.lang, ti.appPath);
+            DoInit(ti.provider, ti.lang, ti.AssPath, ti.appPath);
 
             GenerateTempAssembly();
 

@@ -5,6 +5,7 @@ using System.Text;
 namespace Cymevio.Database.Query.Engine.Linq
 {
     using Cymevio.Common.Framework;
+    using Cymevio.Scripting.Engine.Net.Builder;
 
     /// <summary>
     /// Builds compilable C# source around a user script. The script text becomes statements inside

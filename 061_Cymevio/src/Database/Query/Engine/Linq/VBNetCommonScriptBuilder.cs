@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Database.Query.Engine.Linq;
 
 namespace Cymevio.Scripting.Engine.Net.Builder {
     public class VBNetCommonScriptBuilder : BaseScriptBuilder {
