@@ -18,9 +18,29 @@ namespace Cymevio.Scripting.Editor
 
         public virtual void InitScriptEngine(Cymevio.Scripting.Engine.IScriptEngine scriptEngine, Cymevio.Language.Framework.Language lang, bool initQueryEngine)
         {
+            if (ScriptEngine != null)
+            {
+                ScriptEngine.OnWorkEvent -= lingEngine_OnWorkEvent;
+                ScriptEngine.OnFinishedEvent -= scriptEngine_OnFinishedEvent;
+                ScriptEngine.ExecuteWorker.ProgressChanged -= scriptEngine_ProgressChanged;
+            }
             ScriptEngine = scriptEngine;
             ScriptEngine.OnWorkEvent += lingEngine_OnWorkEvent;
             ScriptEngine.OnFinishedEvent += scriptEngine_OnFinishedEvent;
+            ScriptEngine.ExecuteWorker.ProgressChanged += scriptEngine_ProgressChanged;
+        }
+
+        // A script run on this control's worker reports each result and the totals through the
+        // engine's worker (at once, as that worker is not running); they go on to the result view.
+        void scriptEngine_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            var info = e.UserState as Cymevio.Database.Objects.BaseQueryInfo;
+            if (info == null)
+                return;
+            bool total = info.EventDataType == Cymevio.Database.Query.QueryResultType.Total
+                || info.EventDataType == Cymevio.Database.Query.QueryResultType.TotalEvent;
+            info.dataType = total ? Cymevio.Database.Query.QueryDataType.TotalResult : Cymevio.Database.Query.QueryDataType.QueryResult;
+            sqe_OnResult(sender, info);
         }
 
         void Cymevio.Database.Shared.Win.Editor.IQueryEditor.OnConnection(DatabaseProvider provider)

@@ -149,7 +149,7 @@ namespace Cymevio.Scripting.Editor
             this.InitializeShield = false;
 
         }
-        public void InitEditor(Form parent, ConnectionData cd, IEditorService editorService, IFrameworkServiceProvider ifsp)
+        public virtual void InitEditor(Form parent, ConnectionData cd, IEditorService editorService, IFrameworkServiceProvider ifsp)
         {
             this.ifsp=ifsp;
             editorSettings = editorService.EditorSettings; // default instance
@@ -208,8 +208,9 @@ namespace Cymevio.Scripting.Editor
             if (provider != null)
                 btnGenerate.Visible = provider.Provider.SupportsLINQ;
             this.provider = provider != null ? provider.Provider : null;
-            // queryEngine must already exist, that is BeginEditorInit has run, or this line
-            // throws.
+            // Editors without a LINQ query engine (SQL) make their script engine when they run.
+            if (queryEngine == null)
+                return;
             queryEngine.SetProvider(this.provider);
             if (provider != null)
                 InitQueryEngine();
@@ -390,7 +391,12 @@ namespace Cymevio.Scripting.Editor
 
         private void backWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            string query = (string)e.Argument;
+            RunScript((string)e.Argument);
+        }
+
+        // Runs on the worker; results come back through sqe_OnResult.
+        protected virtual void RunScript(string query)
+        {
             queryEngine.ExecuteQuery(query);
         }
 
@@ -418,7 +424,10 @@ namespace Cymevio.Scripting.Editor
         {
             // The engine is cancelled first so the running query can stop; CancelAsync only sets
             // CancellationPending, and DoWork never checks it.
-            queryEngine.Cancel();
+            if (queryEngine != null)
+                queryEngine.Cancel();
+            if (ScriptEngine != null)
+                ScriptEngine.Cancel();
             queryWorker.CancelAsync();
         }
         #endregion
@@ -703,7 +712,7 @@ namespace Cymevio.Scripting.Editor
         #region SnippetHelper
         private void btnSnippets_Click(object sender, EventArgs e)
         {
-            string query = QueryEditorHelper.Snippets(this, this.ScriptName, Cymevio.Framework.Query.QueryType.LinQ, this.editorService,this.ScriptExtension);
+            string query = QueryEditorHelper.Snippets(this, this.ScriptName, Cymevio.Common.Framework.Query.QueryType.LinQ, this.editorService,this.ScriptExtension);
             if (query != string.Empty)
                 textEditor.AppendText(query);
         }
@@ -715,7 +724,7 @@ namespace Cymevio.Scripting.Editor
             if (onlySelection)
                 selection = textEditor.SelectedText;
 
-            QueryEditorHelper.AddToSnippet(this, this.ScriptName, this.ims, Cymevio.Framework.Query.QueryType.LinQ, this.editorService, selection, this.ScriptExtension);
+            QueryEditorHelper.AddToSnippet(this, this.ScriptName, this.ims, Cymevio.Common.Framework.Query.QueryType.LinQ, this.editorService, selection, this.ScriptExtension);
         }
         #endregion
 
@@ -811,7 +820,7 @@ namespace Cymevio.Scripting.Editor
         private DevComponents.DotNetBar.DockSite dockSite6;
         private DevComponents.DotNetBar.DockSite dockSite7;
         private DevComponents.DotNetBar.DockSite dockSite8;
-        private DevComponents.DotNetBar.Bar barTop;
+        protected DevComponents.DotNetBar.Bar barTop;
         private DevComponents.DotNetBar.ButtonItem btnExecuteAll;
         private DevComponents.DotNetBar.ButtonItem btnStopQuery;
         private DevComponents.DotNetBar.ButtonItem btnOpen;
@@ -833,7 +842,7 @@ namespace Cymevio.Scripting.Editor
         private DevComponents.DotNetBar.ButtonItem btnSnippets;
         private Cymevio.Database.Shared.Win.Editor.ScriptEditor textEditor;
         public DevComponents.DotNetBar.ButtonItem btnGenerate;
-        private Cymevio.Database.Shared.Win.DataView.OutputViewer outputViewer;
+        protected Cymevio.Database.Shared.Win.DataView.OutputViewer outputViewer;
         private DevComponents.DotNetBar.TabItem tabItemLog;
 
         private void InitializeComponent()

@@ -395,7 +395,7 @@ namespace Cymevio.Database.Query.Editor
     {
       try
       {
-        string html = ExtensionManager.GetExtensionsAsHtml();
+        string html = new ExtensionManager().GetExtensionsAsHtml();
         WebVisualizerDialog whtmlvis = new WebVisualizerDialog();
         whtmlvis.Size = new System.Drawing.Size(850, 700);
         whtmlvis.VisualizeText(html, ims);

@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;
-using es = Cymevio.Scripting.Editor.Services;
 using se = Cymevio.Scripting.Editor;
 using Cymevio.Database.Query.Engine;
 using Cymevio.Database.Query.Engine.Linq;

@@ -57,7 +57,7 @@ namespace Cymevio.Database.Query.Engine
             errmsg = "";
             if ((qd != null) && qd.Query.Equals("ext", StringComparison.OrdinalIgnoreCase))
             {
-                return ExtensionManager.GetExtensionsInfo();
+                return this.extManager.GetExtensionsInfo();
             }
             // Plain assignments: a leading '_' reads a stored variable, "new T" creates an
             // instance, a quoted literal is unquoted, and anything else is parsed as a number.
@@ -114,7 +114,7 @@ namespace Cymevio.Database.Query.Engine
             // Case-sensitive, unlike "ext" above.
             if (qd.Query.Equals("help"))
             {
-                return ExtensionManager.GetExtensionsInfo();
+                return this.extManager.GetExtensionsInfo();
             }
             string[] strArray = StringUtil.SplitToTokens(qd.Query, new char[] { '+', '(', ')' });
             // A single token is a single expression. More tokens are joined as text.
