@@ -361,6 +361,17 @@ namespace Cymevio.Scripting.Engine
             FireQueryResult(qinfo, VisualizerType.None, number, msg, error, data, time);
         }
 
+        // Results reported with the time the engine's stopwatch shows.
+        public void FireQueryResult(QueryStatus result, int number, string msg, string error, object data)
+        {
+            FireQueryResult(result, number, msg, error, data, watch.ElapsedMilliseconds);
+        }
+
+        public void FireQueryResult(QueryDataType dataType, QueryStatus result, int number, string name, string msg, string error, object data)
+        {
+            FireQueryResult(dataType, result, number, name, msg, error, data, watch.ElapsedMilliseconds);
+        }
+
         public virtual void FireQueryResult(QueryStatus result, int number,
          string msg, string error, object data, long time)
         {

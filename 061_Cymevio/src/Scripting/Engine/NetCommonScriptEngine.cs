@@ -4,6 +4,7 @@ using Cymevio.Database.Provider.Linq;
 using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Engine.Net.Builder;
 using Cymevio.Scripting.Framework;
+using Cymevio.Scripting.Extensions;
 using Cymevio.Framework.Services;
 using Cymevio.Business.Framework;
 

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Cymevio.Database.Query.Editor
 {
-    public class BaseQueryControl : BaseWorkControl
+    public class BaseQueryControl : BaseScriptWorkControl
     {
         #region Attributes
 
@@ -25,6 +25,37 @@ namespace Cymevio.Database.Query.Editor
         public BaseQueryControl()
         {
             
+        }
+
+        // Set while the editor text is replaced by the program (open, load), so change handlers
+        // do not mark the document dirty.
+        protected bool contentOpenedShield;
+
+        public bool ContentChanged { get; set; }
+
+        /// <summary>
+        /// Takes the services of ifsp, the connection of provider and the dock tab; filePath and
+        /// content are for the editors that load them.
+        /// </summary>
+        public virtual void Init(Form parent, Cymevio.Database.Provider.DatabaseProvider provider, DockContainerItem docItem, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, string filePath, string content)
+        {
+            InitControl(parent, provider == null ? null : provider.ConnectionData, docItem, ifsp, (object)filePath);
+            this.provider = provider;
+        }
+
+        public virtual void Init(Form parent, Cymevio.Database.Provider.DatabaseProvider provider, Cymevio.Common.Framework.IEditorService editorService, DockContainerItem docItem, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, string filePath, string content)
+        {
+            Init(parent, provider, docItem, ifsp, filePath, content);
+        }
+
+        public void LogOutput(DevComponents.DotNetBar.Controls.DataGridViewX logView, Cymevio.Common.Log.NLogType type, string msg)
+        {
+            LogOutputOld(logView, type, msg, string.Empty);
+        }
+
+        public void AddQueryLog(DevComponents.DotNetBar.Controls.DataGridViewX logView, Cymevio.Database.Objects.BaseQueryInfo result, TabItem tabItem)
+        {
+            AddQueryLog_Old(logView, result, tabItem);
         }
 
         public void Log(string type, string msg)

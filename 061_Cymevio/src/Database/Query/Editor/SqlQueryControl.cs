@@ -21,10 +21,10 @@ namespace Cymevio.Database.Query.Editor
     /// </summary>
     public class SqlQueryControl : Cymevio.Scripting.Editor.BaseNetScriptWorkControl
     {
-        public ButtonItem btnParseCode = new ButtonItem("btnParseCode", "Check");
-        public ButtonItem btnFormat = new ButtonItem("btnFormat", "Format");
-        public ButtonItem btnQeryBuilder = new ButtonItem("btnQeryBuilder", "Query Builder");
-        public ButtonItem btnSqlHelp = new ButtonItem("btnSqlHelp", "Help");
+        public ButtonItem btnParseCode = new ButtonItem { Name = "btnParseCode", Text = "Check" };
+        public ButtonItem btnFormat = new ButtonItem { Name = "btnFormat", Text = "Format" };
+        public ButtonItem btnQeryBuilder = new ButtonItem { Name = "btnQeryBuilder", Text = "Query Builder" };
+        public ButtonItem btnSqlHelp = new ButtonItem { Name = "btnSqlHelp", Text = "Help" };
         public string QueryBuilderType = "SQL";
         public Cymevio.Language.Framework.Language EditorType = Cymevio.Language.Framework.Language.Sql;
         private DatabaseProvider engineProvider;
