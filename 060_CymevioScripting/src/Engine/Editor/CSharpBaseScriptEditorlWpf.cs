@@ -14,7 +14,6 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Scripting;
 using Cymevio.Scripting.Engine;
-using Cymevio.Scripting.Engine.Properties;
 using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Editor
@@ -33,7 +32,7 @@ namespace Cymevio.Scripting.Engine.Editor
             ModuleName = "CSharp";
             FileExtension = ".cs";
             // The engine uses the simple C# host; the last argument is a flag of the base class.
-            InitScriptEngine(ScriptEngineType.CSharpSimpleHost, Language.CSharp, true);
+            InitScriptEngine(ScriptEngineType.CSharpSimpleHost, Cymevio.Language.Framework.Language.CSharp, true);
         }
 
         public override void EndEditorInit()

@@ -44,7 +44,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             ModuleName = "CrossTab";
 
-            InitScriptEngine(ScriptEngineType.SqlQueryParser, Language.SqlQueryLang, true);
+            InitScriptEngine(ScriptEngineType.SqlQueryParser, Cymevio.Language.Framework.Language.SqlQueryLang, true);
 
             var btnSqlCheck = new Image();
             btnSqlCheck.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/SqlCheck16.png", UriKind.Relative));
@@ -226,7 +226,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             ModuleName = "GraphQL";
 
-            InitScriptEngine(ScriptEngineType.GraphQL, Language.ScriptLang, true);
+            InitScriptEngine(ScriptEngineType.GraphQL, Cymevio.Language.Framework.Language.ScriptLang, true);
             
             var btnExtensions = new Image();
             btnExtensions.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/Extension16.png", UriKind.Relative));
@@ -356,7 +356,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             ModuleName = "Workflows";
 
-            InitScriptEngine(ScriptEngineType.Workflow, Language.SqlQueryLang, true);
+            InitScriptEngine(ScriptEngineType.Workflow, Cymevio.Language.Framework.Language.SqlQueryLang, true);
 
             var btnExtensions = new Image();
             btnExtensions.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/Extension16.png", UriKind.Relative));
