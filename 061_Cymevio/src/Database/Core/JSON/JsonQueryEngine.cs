@@ -254,7 +254,7 @@ namespace Cymevio.Database.Core.JSON
         /// </summary>
         public object[] GetFunctionArgs(BaseQueryInfo qd, List<BaseQueryInfo> queryList)
         {
-            Scripting.Extensions.ExpressionData exp_data = new Scripting.Extensions.ExpressionData(qd.Query);
+            Cymevio.Scripting.Extensions.ExpressionData exp_data = new Cymevio.Scripting.Extensions.ExpressionData(qd.Query);
             Dictionary<string, object> keyValues = new Dictionary<string, object>();
             foreach (string key in exp_data.Members[0].ArgsVariables.Keys)
             {

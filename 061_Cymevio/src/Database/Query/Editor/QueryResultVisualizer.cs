@@ -102,7 +102,7 @@ namespace Cymevio.Database.Query.Editor
                     //Add to the tab
                     TreeAdvancedDataView advancedDataView = new TreeAdvancedDataView();
                     advancedDataView.Dock = DockStyle.Fill;
-                    advancedDataView.InitControl(ifsp, null, mainService, null, null, null);
+                    advancedDataView.InitControl(ifsp, null, mainService, null, null);
 
                     // Every value that matched no earlier branch must be a DataTree, or this cast
                     // throws InvalidCastException.
