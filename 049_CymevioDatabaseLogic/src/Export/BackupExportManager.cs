@@ -509,7 +509,7 @@ namespace Cymevio.Database.Logic.Export
                 int startIndex = num;
                 int recordCount = steps[num];
 
-                DataTree data = provider.ExecuteResult(table.Name, startIndex, recordCount);
+                DataTree data = mProvider.ExecuteQueryAsDataTree(table, startIndex, recordCount);
                 foreach (BsonDocument doc in data.Items)
                 {
                     string json = doc.ToJson();
