@@ -253,8 +253,7 @@ namespace Cymevio.Scripting.Engine.Editor
             textEditor.InitLanguage(lang);
             // References are extracted from the text that is current at this moment, so content
             // set afterwards is not scanned.
-            List<string> refs = ScriptingHelper.ExtractReferences(Content);
-            textEditor.AddExternalReferences(refs.ToArray());
+            textEditor.AddExternalReferences(ScriptingHelper.ExtractReferences(Content));
         }
 
         public virtual void EndEditorInit()

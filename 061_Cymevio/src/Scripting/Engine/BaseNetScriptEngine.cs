@@ -136,7 +136,7 @@ namespace Cymevio.Scripting.Engine
         {
             // References named inside the script are added to the shared compiler parameters only
             // for this compile.
-            List<string> exRefList = ScriptingHelper.ExtractReferences(mainCode);
+            string[] exRefList = ScriptingHelper.ExtractReferences(mainCode);
            
             foreach (string refAss in exRefList)
             {

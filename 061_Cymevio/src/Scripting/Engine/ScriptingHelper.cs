@@ -50,7 +50,7 @@ namespace Cymevio.Scripting.Engine
             }
             return files;
         }
-        public static List<string> ExtractReferences(string mainCode)
+        public static string[] ExtractReferences(string mainCode)
         {
             List<string> files = new List<string>();
             var lines = mainCode.Split('\n');
@@ -102,8 +102,7 @@ namespace Cymevio.Scripting.Engine
             }
             // A throwaway C# engine is used only to turn the names into full assembly paths.
             NetScriptingEngine net = new NetScriptingEngine(Framework.Language.CSharp, null);
-            List<string> lst = net.InitFullPathOfAssemblies(files);
-            return lst;
+            return net.InitFullPathOfAssemblies(files).ToArray();
         }
     }
 

@@ -2,6 +2,7 @@ namespace Cymevio.Database.Logic.Win.UI
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
@@ -14,6 +15,7 @@ namespace Cymevio.Database.Logic.Win.UI
     using Cymevio.Database.Core.Database;
     using Cymevio.Database.Provider.Data.Database;
     using Cymevio.Database.Provider;
+    using Cymevio.Database.Objects;
 
 
     public class TableSetupForm : Form
@@ -36,6 +38,11 @@ namespace Cymevio.Database.Logic.Win.UI
 
         public TableData currentTableData = new TableData("", null);
         public TableData newTableData = new TableData("", null);
+
+        // Without CanCreateTable the dialog only designs the table: Apply leaves the database
+        // alone. Either way the applied design is in newDbTable.
+        public bool CanCreateTable = true;
+        public DbTable newDbTable;
         private TableManager tableManager;
 
         private DatabaseProvider provider;
@@ -408,6 +415,36 @@ namespace Cymevio.Database.Logic.Win.UI
             }
         }
 
+        public void NewTable(string name)
+        {
+            tbTableName.Text = name;
+        }
+
+        // A table of the object model, edited through its columns.
+        public void EditTable(DbTable table)
+        {
+            var data = new TableData(table.Name, provider);
+            foreach (DbColumn col in table.Columns.OfType<DbColumn>())
+                data.Columns.Items.Add(new ColumnData
+                {
+                    Name = col.Name, ColumnTypeName = col.ColumnTypeName, IsPrimaryKey = col.IsPrimaryKey, NotNull = col.NotNull,
+                    DefaultValue = col.DefaultValue, AutoIncrement = col.AutoIncrement, Unique = col.Unique
+                });
+            EditTable(data);
+        }
+
+        private DbTable ToDbTable(TableData data)
+        {
+            var table = new DbTable(data.Name, provider);
+            foreach (ColumnData c in data.Columns.Items)
+                table.Columns.Add(new DbColumn(table)
+                {
+                    Name = c.Name, ColumnTypeName = c.ColumnTypeName, IsPrimaryKey = c.IsPrimaryKey, NotNull = c.NotNull,
+                    AllowDBNull = !c.NotNull, DefaultValue = c.DefaultValue, AutoIncrement = c.AutoIncrement, Unique = c.Unique
+                });
+            return table;
+        }
+
         private void AddNewColumn(ColumnData cid)
         {
             DataGridViewRow newRow = new DataGridViewRow();
@@ -686,6 +723,12 @@ namespace Cymevio.Database.Logic.Win.UI
 
 
             newTableData.Name = this.tbTableName.Text;
+            newDbTable = ToDbTable(newTableData);
+            if (!CanCreateTable)
+            {
+                DialogResult = DialogResult.OK;
+                return;
+            }
 
             if (!this.editTable)
             {
@@ -695,6 +738,7 @@ namespace Cymevio.Database.Logic.Win.UI
                 if (created)
                 {
                     FireNewTableEvent(this.newTableData);
+                    DialogResult = DialogResult.OK;
                 }
             }
             else if (this.editTable)
@@ -708,6 +752,7 @@ namespace Cymevio.Database.Logic.Win.UI
                     if (created) //no error
                     {
                         this.currentTableData = newTableData;
+                        DialogResult = DialogResult.OK;
                     }
                 }
             }

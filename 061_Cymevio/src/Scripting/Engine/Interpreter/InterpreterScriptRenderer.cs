@@ -185,8 +185,9 @@ namespace Cymevio.Scripting.Engine.Interpreter
 
         public virtual string GetProcessPath(string binPath)
         {
-            // Quotes the path so a binary under a folder with spaces starts as one file name.
-            return string.Format("\"{0}\"", binPath) ;
+            // Process quotes the file name itself on Windows; Mono starts the file as named, so
+            // the path is passed unquoted.
+            return binPath;
         }
 
         public virtual string GetExePath()
