@@ -22,8 +22,8 @@ namespace Cymevio.Database.Objects
     [Serializable()]
     public abstract class DbObject: BaseDbObject, IDbObject, INotifyPropertyChanged
     {
-        public abstract string GetExecuteStatement();
-        public abstract string GetCreateStatement(bool refresh = false);
+        public virtual string GetExecuteStatement() { return string.Empty; }
+        public virtual string GetCreateStatement(bool refresh = false) { return Definition; }
 
         private string _moduleName = string.Empty;
         private string _schemaName = string.Empty;

@@ -78,6 +78,7 @@ namespace Cymevio.Database.Objects
             get
             {
                 DbObjectCollection<DbObject> dbos;
+                dboType = DbObjectTypes.Canonical(dboType);
                 // Reading an unknown type adds an empty collection to the dictionary, so
                 // GetDbObjects also lists types that were only queried.
                 if (!_objects.TryGetValue(dboType, out dbos))

@@ -184,6 +184,39 @@ namespace Cymevio.Database.Provider
         S7 = 120,
         CSVSQL = 121,
         Instagram = 122,
-        Linkedin = 123
+        Linkedin = 123,
+
+        // Other names the code uses for the same engines.
+        ARANGODB = ArangoDB, AWS_DYNAMODB = AmazonDynamoDB, Access = MSAccess, ArangoDb = ArangoDB, AzureSql = AzureSQL, BigQuery = GoogleBigQuery,
+        CASSANDRA = Cassandra, CSV2 = CSVSQL, CouchDb = Couchbase, DB2_UDB = DB2, DBF = dBase, Db2 = DB2,
+        DynamoDB = AmazonDynamoDB, Efz = EffiProz, EsriGDB = EsriGeoDB, FILE = File, FIREBIRD = FireBird, FLATFILE = Text,
+        FireBirdSql = FireBird, Firebird = FireBird, FirebirdADO_NETProvider = FireBird, GRAPHQL = GraphQL, Hive2 = Hive, IbmDB2 = DB2,
+        Jet = MSAccess, Json = JSON, JsonHttp = JSONHttp, LinqToDb = LinqToSQL, Log = Log4Net, MONGODB = MongoDB,
+        MSMySql = MySQL, MSSQL = SQLServer, MSSQL2005 = SQLServer, MSSQLAzure = SQLAzure, MSSQLServer = SQLServer, MSSql = SQLServer,
+        MYSQL = MySQL, MariaDb = MariaDB, MemSql = MemSQL, Mongo = MongoDB, MongoDb = MongoDB, MongoProvider = MongoDB,
+        Mongodb = MongoDB, MsAccess = MSAccess, MsSql = SQLServer, MySQL5 = MySQL, MySQLServer = MySQL, MySql = MySQL,
+        NEO4J = Neo4J, NPgsql = Npgsql, Neo4j = Neo4J, NuoDb = NuoDB, ODBC = Odbc, ORACLE = Oracle,
+        OleDB = OleDb, Oledb = OleDb, OracleClient = Oracle, POSTGRESQL = PostgreSQL, Postgre = PostgreSQL, PostgreSql = PostgreSQL,
+        Postgres = PostgreSQL, REDIS = Redis, REST_Service = RESTService, SAPHANA = SapHana, SQLITE = SQLite, SQLLITE = SQLite,
+        SQLServerSSAS = SSAS, SQL_SERVER = SQLServer, Sap_Hana = SapHana, Shape = ShapeFile, SnowFlake = Snowflake, Spark = ApacheSparkSQL,
+        SqLite = SQLite, SqlAzure = SQLAzure, SqlCE = SQLServerCE, SqlCe = SQLServerCE, SqlClient = SQLServer, SqlServer = SQLServer,
+        SqlServerCe = SQLServerCE, SqlSvr = SQLServer, Sqlite = SQLite, System_Sqlite = SQLite, Teradata = TeraData, XmlDB = XMLDB,
+        XmlFile = XML,
+
+        // Drivers and engines the connection lists name besides the ones above.
+        Amazon = 300, AnsiSql = 301, Azure = 302, Cloudscape = 303, CodeStoreDB = 304, Composite = 305,
+        CouchDB = 306, CustomObjects = 307, CymevioMongo = 308, DB2L = 309, DB2_ODBC = 310, DataFile = 311,
+        DataSet = 312, Db2AS400 = 313, Db2Unix = 314, Devart = 315, ELASTIC = 316, EfzMemory = 317,
+        Elasticsearch = 318, ElasticsearchSql = 319, Excel2003 = 320, Excel2007 = 321, Excel2010 = 322, Excel2013 = 323,
+        Excel2016 = 324, Extended = 325, FaunaDb = 326, Google = 327, GoogleAnalytics4 = 328, InformixOdbc = 329,
+        JSON_File = 330, JSON_file_stream = 331, MSAccess2007 = 332, MSExcel2007 = 333, MSSQL2000 = 334, MSSQL2000OleDB = 335,
+        MSSQLAzureMFA = 336, MSSQLAzureODBC = 337, MsSql2000 = MSSQL2000, MySQL5_2 = 339, NET_MONGODB = 340, NewSql = 341,
+        Npgsql = 342, ObjectConnection = 343, OpenSqlEdge = 344, OracleDirectX = 345, OracleODBC = 346, OracleOLEDB = 347,
+        Paradox = 348, Pervasive = 349, PostgreSQL_ODBC = 350, Proxy_XML = 351, REST_Service_Editable = 352, RavenDB = 353,
+        SQLAnywhere = 354, SQLCECF = 355, SQLCECompact = 356, SQLCEDesktop = 357, SQLiteCF = 358, SapDB = 359,
+        SqlAnywhere = SQLAnywhere, SqlCeServer40 = 361, SqliteMono = 362, SqlitePCL = 363, SurrealDB = 364, SurrealDb = SurrealDB,
+        Sybase = 366, SybaseASA = 367, SybaseASE = 368, TiDb = 369, Unknown = 370, VISIONDB = 371,
+        VectorWise = 372, Vertica = 373, VistaDB = 374, VistaDb = VistaDB, WebApi = 376, XMLOleDB = 377,
+        XmlDataProvider = 378
     }
 }

@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using Cymevio.Common.FileDataProvider;
+using Cymevio.Database.Objects.Connection;
+using Cymevio.Database.Provider.Amozon;
+using Cymevio.Database.Provider.Apache;
+using Cymevio.Database.Provider.FireBird;
+using Cymevio.Database.Provider.MySQL;
+using Cymevio.Database.Provider.Odbc;
+using Cymevio.Database.Provider.OleDb;
+using Cymevio.Database.Provider.Oracle;
+using Cymevio.Database.Provider.SQLite;
+using Cymevio.Database.Provider.SQLServer;
+
+namespace Cymevio.Database.Provider
+{
+    /// <summary>
+    /// Makes the provider of a connection from its ProviderType. Engines whose client is not
+    /// installed get an UnavailableProvider, which fails at Connect like an unreachable server.
+    /// </summary>
+    public class ProviderFactory
+    {
+        /// <summary>
+        /// The engines the connection dialogs offer.
+        /// </summary>
+        public static IEnumerable<ProviderType> Providers => new[]
+        {
+            ProviderType.SQLServer, ProviderType.SQLAzure, ProviderType.MySQL, ProviderType.MariaDB, ProviderType.PostgreSQL,
+            ProviderType.Oracle, ProviderType.FireBird, ProviderType.SQLite, ProviderType.MSAccess, ProviderType.MSExcel,
+            ProviderType.Odbc, ProviderType.OleDb, ProviderType.DB2, ProviderType.Informix, ProviderType.TeraData, ProviderType.Netezza,
+            ProviderType.Ingres, ProviderType.NuoDB, ProviderType.SapHana, ProviderType.Snowflake, ProviderType.Exasol,
+            ProviderType.GoogleSpanner, ProviderType.SSAS, ProviderType.AmazonRedshift, ProviderType.AmazonAurora,
+            ProviderType.MongoDB, ProviderType.Couchbase, ProviderType.ArangoDB, ProviderType.Neo4J, ProviderType.Splunk,
+            ProviderType.AmazonDynamoDB, ProviderType.AmazonSimpleDB, ProviderType.CSV, ProviderType.XML, ProviderType.dBase,
+            ProviderType.FoxPro,
+        };
+
+        public static DatabaseProvider CreateProvider(ProviderType providerType)
+        {
+            var provider = NewProvider(providerType);
+            provider.ProviderType = providerType;
+            return provider;
+        }
+
+        public static DatabaseProvider CreateProvider(ProviderType providerType, string connectionString)
+        {
+            var provider = CreateProvider(providerType);
+            provider.ConnectionString = connectionString ?? string.Empty;
+            return provider;
+        }
+
+        public static DatabaseProvider CreateProvider(ConnectionData connectionData)
+        {
+            var provider = CreateProvider(connectionData.ProviderType, connectionData.ConnectionString);
+            provider.ConnectionData = connectionData;
+            return provider;
+        }
+
+        /// <summary>
+        /// The provider for a database file, chosen by its extension.
+        /// </summary>
+        public static DatabaseProvider CreateProvider(string fileFullPath)
+        {
+            return FileProviderFactory.CreateProvider(fileFullPath);
+        }
+
+        public static string GetConnectionString(string fileFullPath)
+        {
+            return FileProviderManager.GetConnectionString(fileFullPath, CreateProvider(fileFullPath));
+        }
+
+        /// <summary>
+        /// The connection string object the generic connection editor edits for the engine.
+        /// </summary>
+        public static DbConnectionString GetConnectionString(ProviderType providerType)
+        {
+            switch (providerType)
+            {
+                case ProviderType.Snowflake: return new SnowflakeConnectionString();
+                case ProviderType.Exasol: return new ExasolConnectionString();
+                case ProviderType.SapHana: return new SapHanaConnectionInfo();
+                case ProviderType.Neo4J: return new Neo4JConnectionInfo();
+                case ProviderType.ArangoDB: return new ArrangoConnectionInfo();
+                case ProviderType.Splunk: return new SplunkConnectionInfo();
+                case ProviderType.ClickHouse: return new ClickhouseConnectionInfo();
+                case ProviderType.GoogleSpanner: return new GoogleSpannerConnectionString();
+                case ProviderType.GoogleAnalytics:
+                case ProviderType.GoogleService: return new GoogleServicesConnectionString();
+                case ProviderType.AmazonDynamoDB: return new DynamoDBConnectionInfo();
+                case ProviderType.AmazonSimpleDB: return new SimpleDBConnectionInfo();
+                case ProviderType.AmazonRDS: return new AmazonRDSConnectionInfo();
+                default: return new DbConnectionString();
+            }
+        }
+
+        /// <summary>
+        /// The provider that connected last.
+        /// </summary>
+        public static DatabaseProvider GetDefaultProvider()
+        {
+            return DatabaseProvider.Instance;
+        }
+
+        private static DatabaseProvider NewProvider(ProviderType type)
+        {
+            switch (type)
+            {
+                case ProviderType.SQLServer:
+                case ProviderType.SQLAzure:
+                case ProviderType.AzureSQL:
+                case ProviderType.AzureSynapse:
+                case ProviderType.MSSQL2000:
+                case ProviderType.MSSQLAzureMFA:
+                    return new SqlServerProvider();
+                case ProviderType.MySQL:
+                case ProviderType.MariaDB:
+                case ProviderType.MemSQL:
+                case ProviderType.AmazonAurora:
+                case ProviderType.AmazonAuroraMySQL:
+                case ProviderType.MySQL5_2:
+                case ProviderType.TiDb:
+                    return new MySQLProvider();
+                case ProviderType.PostgreSQL:
+                case ProviderType.Npgsql:
+                case ProviderType.AmazonRedshift:
+                case ProviderType.AmazonAuroraPostgreSQL:
+                    return new PostgreSQLProvider();
+                case ProviderType.FireBird:
+                case ProviderType.Interbase:
+                    return new FireBirdProvider();
+                case ProviderType.SQLite:
+                case ProviderType.SqliteMono:
+                case ProviderType.SqlitePCL:
+                case ProviderType.SQLiteCF:
+                    return new SQLiteProvider();
+                case ProviderType.Oracle:
+                case ProviderType.OracleDirectX:
+                    return new OracleProvider();
+                case ProviderType.Odbc:
+                case ProviderType.DB2_ODBC:
+                case ProviderType.InformixOdbc:
+                case ProviderType.PostgreSQL_ODBC:
+                case ProviderType.MSSQLAzureODBC:
+                case ProviderType.OracleODBC:
+                    return new OdbcProvider();
+                case ProviderType.OleDb:
+                case ProviderType.MSSQL2000OleDB:
+                case ProviderType.OracleOLEDB:
+                    return new OleDbProvider();
+                case ProviderType.MongoDB:
+                case ProviderType.NET_MONGODB:
+                case ProviderType.CymevioMongo:
+                    return new MongoProvider();
+                case ProviderType.Snowflake:
+                    return new SnowflakeProvider();
+                case ProviderType.SapHana:
+                    return new SapHanaProvider();
+                case ProviderType.Exasol:
+                    return new ExasolProvider();
+                case ProviderType.GoogleSpanner:
+                    return new GoogleSpannerProvider();
+                case ProviderType.SSAS:
+                case ProviderType.MSAnalysisServices:
+                    return new SSASProvider();
+                case ProviderType.Couchbase:
+                    return new CouchbaseProvider();
+                case ProviderType.ArangoDB:
+                    return new ArangoProvider();
+                case ProviderType.Neo4J:
+                    return new Neo4JProvider();
+                case ProviderType.Splunk:
+                    return new SplunkProvider();
+                case ProviderType.AmazonDynamoDB:
+                    return new AmazonDynamoDBProvider();
+                case ProviderType.AmazonSimpleDB:
+                    return new AmazonSimpleDBProvider();
+                case ProviderType.ApacheTrift:
+                    return new ApacheTriftProvider();
+                default:
+                    return new UnavailableProvider();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The provider of an engine that has no client in this build: Connect fails as it does
+    /// when the server cannot be reached.
+    /// </summary>
+    public class UnavailableProvider : DatabaseProvider
+    {
+        internal override void InternConnect(string connectionString)
+        {
+            ConnectionString = connectionString;
+            throw new InvalidOperationException("Unable to connect to the " + ProviderType + " server: no client for " + ProviderType + " is installed.");
+        }
+    }
+}
