@@ -10,8 +10,9 @@ using Cymevio.Database.Query;
 using Cymevio.Database.Core;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 
 using Cymevio.Database.Provider.Data;
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Cymevio.Common.Framework.Settings;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Services.Extension;
 using Cymevio.Framework.Business;
 using Cymevio.Database.Shared.Win.DataView;
@@ -21,7 +22,7 @@ using Cymevio.Framework.Dialogs;
 using Cymevio.Language.Lib;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
-using Cymevio.Framework.Query;
+using Cymevio.Common.Framework.Query;
 
 namespace Cymevio.Database.Query.Editor
 {
