@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Common.Framework.Base;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;

@@ -121,7 +121,8 @@ namespace Cymevio.Database.Objects
         EXTENSION_CALL,
         FUNCTION_DEF,
         FUNCTION_CALL,
-        JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE
+        JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE,
+        Text, Explain, Procedure
     }
 
 }

@@ -285,6 +285,25 @@ namespace Cymevio.Database.Provider
         }
 
         /// <summary>
+        /// Name and version of the server, read from an open connection.
+        /// </summary>
+        public virtual string GetHostInformation()
+        {
+            if (DbConnection == null)
+                return ServerInfo;
+            try
+            {
+                OpenConnection();
+                ReadServerInfo();
+            }
+            finally
+            {
+                CloseConnection();
+            }
+            return ServerInfo;
+        }
+
+        /// <summary>
         /// When the connection is set to use the HTTP database bridge, connects through it and
         /// returns true; the queries then go to the bridge.
         /// </summary>
@@ -295,7 +314,7 @@ namespace Cymevio.Database.Provider
 
             var client = Cymevio.Common.XmlClient.DbEngineFactory.GetDbEngine(
                 new Cymevio.Database.Objects.Connection.Db.XmlConnectionInfo { Source = ConnectionData.DbBridgeUrl },
-                DatabaseType.WebDbBridge);
+                Cymevio.Data.Base.DatabaseType.WebDbBridge);
             client.Open(ConnectionString, ConnectionData.DbBridgeUrl);
             DataClient = client;
             ServerInfo = "Bridge " + ConnectionData.DbBridgeUrl;

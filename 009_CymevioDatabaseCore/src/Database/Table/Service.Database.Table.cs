@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Common.Framework.Base;
 using System.Linq;
 using Cymevio.Database.Core.Database.Orphaned;
 using Cymevio.Database.Provider.Data.Database;

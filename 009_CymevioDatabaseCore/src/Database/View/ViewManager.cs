@@ -1,4 +1,5 @@
 using System;
+using Cymevio.Common.Framework.Base;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;

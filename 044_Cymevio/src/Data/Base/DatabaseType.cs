@@ -29,6 +29,8 @@ namespace Cymevio.Data.Base
         Project,
         Log4Net,
         Instagram,
-        Linkedin
+        Linkedin,
+        Google,
+        XML = Xml, CSV = Csv, JSONHttp = JsonHttp, HttpDBProxy = HttpDbProxy
     }
 }

@@ -60,7 +60,7 @@ namespace Cymevio.Database.Provider.SQLite
             var db = new DBase(CurrentDatabaseName, this);
             db.IsSystemDatabase = true;
             db.DatabasePath = databasePath;
-            if (databasePath.Length > 0 && File.Exists(databasePath))
+            if (databasePath.Length > 0 && System.IO.File.Exists(databasePath))
                 db.Size = DbUtil.GetDatabaseSizeAsString(databasePath);
             dbs.Add(db);
             CurrentDatabase = db;

@@ -3,6 +3,7 @@ using Cymevio.Database.Engine.XMLEngine;
 using Cymevio.Database.Engine.TextEngine;
 using Cymevio.Database.Engine;
 using Cymevio.Database.Objects.Connection.Db;
+using Cymevio.Data.Base;
 namespace Cymevio.Common.XmlClient
 {
     class DbEngineFactory
