@@ -2,27 +2,14 @@ using System;
 using System.Collections.Generic;
 using Cymevio.Common.Framework.Base;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Base.Exceptions;
-using Cymevio.Database.Controller;
-using Cymevio.Database.Controller.Factory;
-using Cymevio.Database.Metadata;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
+using Cymevio.Database.Provider.Data.Database;
 
 using System.Text;
 
-using Cymevio.Database.Extensions;
-using Cymevio.Common.Extensions;
-using Cymevio.Database.Provider.Firebird;
-using Cymevio.Database.Provider.Virtuoso;
-using Cymevio.Database.Provider.Spark;
-using Cymevio.Database.Provider.MSAccessOleDb;
-using Cymevio.Database.Provider.OleDbGeneric;
 using Cymevio.Database.Provider.Oracle;
-using Cymevio.Database.Provider.Informix.SQLi;
 using Cymevio.Database.Provider.PostgreSQL;
-using Cymevio.Database.Provider.OSEdge;
-using Cymevio.Database.Provider.Ingres;
 
 namespace Cymevio.Database.Core.Table
 {

@@ -35,7 +35,7 @@ namespace Cymevio.Database.Provider.CouchDB
             throw new NotImplementedException();
         }
 
-        public override DbCommand CreateCommand(string sqlCmd)
+        public override IDbCommand CreateCommand(string sqlCmd)
         {
             throw new NotImplementedException();
         }

@@ -3,6 +3,7 @@ namespace Cymevio.Database.Provider.Data
     #region Using Directives
 
     using System.Collections.Generic;
+    using Cymevio.Database.Objects;
 
     #endregion
 

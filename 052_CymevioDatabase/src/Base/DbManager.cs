@@ -2,6 +2,5 @@ namespace Cymevio.Database.Base
 {
     using Cymevio.Database.Provider.Data.Common;
     using Cymevio.Database.Objects.Connection;
-    using Cymevio.Database.Network;
 
 }

@@ -14,6 +14,7 @@ using Cymevio.Database.Objects.Connection;
 // ReSharper disable once CheckNamespace
 namespace Cymevio.Database.Engine
 {
+    using File = System.IO.File;
 	/// <summary>
 	/// Treats a zip archive as a project store, where each database is an XML dataset entry under
 	/// DataFolder.

@@ -7,6 +7,7 @@ namespace Cymevio.Database.Engine
 	{
 		InMemory,
 		InMemoryAndOnServer,
-		OnServer
-	}
+		OnServer,
+        InMemoryLinq, Linq, Hierarchical
+    }
 }

@@ -4,7 +4,6 @@ namespace Cymevio.Database.Engine {
     using System.Data.Common;
     using System.IO;
     using System.Linq;
-    using Cymevio.Common.Http;
     using Cymevio.Common.XmlClient;
     using Cymevio.Database.Objects;
     using Objects.Connection.Db;

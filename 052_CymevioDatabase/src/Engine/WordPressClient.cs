@@ -10,7 +10,6 @@ namespace Cymevio.Database.Engine {
     using Objects;
     using Objects.Connection.Db;
 
-    using Core.Mongo;
 
     internal class WordPressClient : RestClient {
 

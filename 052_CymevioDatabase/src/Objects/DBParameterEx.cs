@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 
-using Cymevio.Common.Reflection;
 using System.Xml.Serialization;
 using Cymevio.Framework;
 using Cymevio.Database.Provider;

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Cymevio.Database.Data;
-using Cymevio.Database.Objects.Collection;
 using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Query;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.SSH;
-using Cymevio.Database.Objects.Data;
 using Cymevio.Data.Base;
 
 namespace Cymevio.Database.Objects
@@ -122,7 +119,13 @@ namespace Cymevio.Database.Objects
         FUNCTION_DEF,
         FUNCTION_CALL,
         JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE,
-        Text, Explain, Procedure
+        Text, Explain, COMMENT, AssignExtensionValue, AssignVariable, AssignVariableNoNewLine, Batch, Blank, CallFunction, CmdVariable, Declare, EOF,
+        EmptyScale, Escaped, Exec, Executable, ExecutableNonQuery, Execute, ExecuteFunction, Ext, ExtCommandName, ExtUssdCommand, Go, InnerQuery,
+        Input, InsertQuery, LibFunc, NoResultSet, NoSql, NonQuery, NonSelecQuery, Query, QueryCommand, RecordsAffected, Remove, ResultSet,
+        SINSERT, Schema, Script, Search, SelectQuery, SelectSubQuery, SelectVariable, SetQuery, Source, Sp, Statement, Truncate, UpdateQuery,
+        With, plQuery,
+        Procedure = PROCEDURE, Insert = INSERT, Delete = DELETE, Update = UPDATE, Select = SELECT, Print = PRINT, Save = SAVE,
+        Distinct = DISTINCT, Eval = EVAL, Function = FUNCTION, Package = PACKAGE, Error = ERROR, Extension = EXTENSION, Comment = COMMENT
     }
 
 }

@@ -1,6 +1,5 @@
 namespace Cymevio.Database.Objects{
     using Cymevio.Database.Provider.Data.Common;
-    using Cymevio.Database.Query.MetaData;
     using Newtonsoft.Json.Linq;
 using System.Data.Common;
 

@@ -1,9 +1,6 @@
 namespace Cymevio.Database.Objects{
     using DataServicesViewer;
-    using Cymevio.Database.Base.Interface;
     using Cymevio.Database.Provider.Data.Common;
-    using Cymevio.Database.Query.MetaData;
-    using Cymevio.Database.Query.Processor;
     using Cymevio.Database.Provider.Mongo.Data;
     using Newtonsoft.Json.Linq;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using Cymevio.Database.Base.Interface;
 
 namespace Cymevio.Database.Objects{
     /// <summary>

@@ -2,5 +2,4 @@ namespace Cymevio.Database.Provider{
     using Cymevio.Database.Data;
     using Cymevio.Database.Objects.Connection;
     using Cymevio.Database.Provider.Data.Common;
-using Cymevio.Database.Base.Interface;
 }

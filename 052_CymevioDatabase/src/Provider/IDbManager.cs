@@ -1,15 +1,9 @@
 namespace Cymevio.Database.Provider{
     using Cymevio.Database.Base;
     using Cymevio.Database.Data;
-    using Cymevio.Database.Data.Metadata;
     using Cymevio.Database.Objects;
     using Cymevio.Database.Objects.Connection;
-    using Cymevio.Database.Objects.MetaData;
     using Cymevio.Database.Provider.Data.Common;
-    using Cymevio.Database.Query.Processor;
-    using Cymevio.Database.Query.Processor.General;
-    using Cymevio.Database.Query.Processor.Inherited;
-    using Cymevio.Database.Query.Processor.PartialClasses;
 
     /// <summary>
     /// Logging sink that tags each message with a step number so messages can be matched to

@@ -1,3 +1,4 @@
+using Cymevio.Database.Objects.Logic;
 using System;
 using System.Data.Common;
 using Cymevio.Database.Objects;
@@ -5,8 +6,6 @@ using Cymevio.Database.Engine;
 using Cymevio.Database.Query;
 using System.Data.Odbc;
 using System.Data.OleDb;
-using Cymevio.Database.Provider.SSH;
-using Cymevio.Database.Objects.Logic;
 using Cymevio.Common;
 using Cymevio.Data.Base;
 

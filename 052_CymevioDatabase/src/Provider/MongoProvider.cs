@@ -136,7 +136,7 @@ namespace Cymevio.Database.Provider
             throw NotConnected();
         }
 
-        public void CreateDatabase(MongoDBase databaseData)
+        public void CreateDatabase(DbObject databaseData)
         {
             throw NotConnected();
         }

@@ -3,8 +3,6 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Provider.Query;
 using Cymevio.Database.Provider.Util;
-using Cymevio.Security.Token;
-using Cymevio.Xmla;
 using Oracle.ManagedDataAccess.Client;
 using System;
 using System.Collections.Generic;

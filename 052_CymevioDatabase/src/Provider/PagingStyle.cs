@@ -24,7 +24,8 @@ namespace Cymevio.Database.Provider
 		/// <summary>
 		/// The resulting records are not paged
 		/// </summary>
-		None
-	}
+		None,
+        Finite
+    }
 	#endregion
 }

@@ -2,15 +2,21 @@ using System;
 using System.Collections.Generic;
 using Cymevio.Common.FileDataProvider;
 using Cymevio.Database.Objects.Connection;
+using Cymevio.Database.Provider.Access;
 using Cymevio.Database.Provider.Amozon;
 using Cymevio.Database.Provider.Apache;
+using Cymevio.Database.Provider.Csv;
+using Cymevio.Database.Provider.EffiProz;
 using Cymevio.Database.Provider.FireBird;
+using Cymevio.Database.Provider.ISAM;
+using Cymevio.Database.Provider.Linq;
 using Cymevio.Database.Provider.MySQL;
 using Cymevio.Database.Provider.Odbc;
 using Cymevio.Database.Provider.OleDb;
 using Cymevio.Database.Provider.Oracle;
 using Cymevio.Database.Provider.SQLite;
 using Cymevio.Database.Provider.SQLServer;
+using Cymevio.Database.Provider.Xml;
 
 namespace Cymevio.Database.Provider
 {
@@ -176,6 +182,55 @@ namespace Cymevio.Database.Provider
                     return new AmazonSimpleDBProvider();
                 case ProviderType.ApacheTrift:
                     return new ApacheTriftProvider();
+                case ProviderType.MSAccess:
+                case ProviderType.MSAccess2007:
+                    return new MSAccessProvider();
+                case ProviderType.MSExcel:
+                case ProviderType.MSExcel2007:
+                case ProviderType.Excel2003:
+                case ProviderType.Excel2007:
+                case ProviderType.Excel2010:
+                case ProviderType.Excel2013:
+                case ProviderType.Excel2016:
+                case ProviderType.File:
+                case ProviderType.DataFile:
+                    return new FileProvider();
+                case ProviderType.dBase:
+                    return new dBaseProvider();
+                case ProviderType.FoxPro:
+                    return new FoxProDriver();
+                case ProviderType.CSV:
+                case ProviderType.CSVSQL:
+                case ProviderType.Text:
+                    return new CsvProvider();
+                case ProviderType.XML:
+                case ProviderType.XMLDB:
+                case ProviderType.XMLHttp:
+                case ProviderType.Proxy_XML:
+                case ProviderType.XmlDataProvider:
+                case ProviderType.JSON:
+                case ProviderType.JSONHttp:
+                case ProviderType.JSON_File:
+                    return new XmlProvider();
+                case ProviderType.EffiProz:
+                case ProviderType.EfzMemory:
+                    return new EffiProzProvider();
+                case ProviderType.LinqToDll:
+                    return new LinqToDllProvider();
+                case ProviderType.AutoCADDCFX:
+                    return new AutoCadDCFXProvider();
+                case ProviderType.ObjectProvider:
+                case ProviderType.ObjectConnection:
+                case ProviderType.DataSet:
+                case ProviderType.CustomObjects:
+                case ProviderType.FileSystem:
+                case ProviderType.WebDbBridge:
+                case ProviderType.WebDbProxy:
+                case ProviderType.RESTService:
+                case ProviderType.REST_Service_Editable:
+                case ProviderType.OData:
+                case ProviderType.SharePoint:
+                    return new ObjectDataProvider();
                 default:
                     return new UnavailableProvider();
             }

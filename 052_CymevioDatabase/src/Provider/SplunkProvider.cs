@@ -7,9 +7,7 @@ using System.Threading.Tasks;
 using Cymevio.Database.Data.User;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Connection;
-using Cymevio.Database.Objects.Entity;
 using Cymevio.Database.Provider.Query;
-using Cymevio.Interop.Data.Common;
 
 namespace Cymevio.Database.Provider
 {

@@ -6,12 +6,14 @@ namespace Cymevio.Database.Query{
     {
         Start = 0,
         Finished = 1,
+        Started, Begin, Done, Ended, OperationFinished, Stop
     }
 
     public enum QueryResultType
     {
         QueryResult = 0,
         TotalEvent = 1,
+        Added, Query, RowInfo, Total, NonQuery
     }
 
     /// <summary>
@@ -26,6 +28,8 @@ namespace Cymevio.Database.Query{
         None = 5,
         Summary = 6,
         Log = 7,
+        OK, Successful, Completed, Finished, Failed, Cancel, Cancelled, Executing, InvalidQuery, PENDING, Scanning, StepInfo,
+        ERROR = Error, WARNING = Warning, Ok = OK
     }
 
     /// <summary>

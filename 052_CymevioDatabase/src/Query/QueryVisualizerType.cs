@@ -5,11 +5,13 @@ namespace Cymevio.Database.Query
         /// <summary>
         /// Default is the last member; default(VisualizerType) is TableView, value 0.
         /// </summary>
-        TableView, TreeView,Chart,Label, Text,PivotTable,Html,Pdf,Json,Xml,Default
+        TableView, TreeView,Chart,Label, Text,PivotTable,Html,Pdf,Json,Xml,Default,
+        None, CHART = Chart
     }
 
     public enum QueryDataType
     {
-        Table, Tree, Html, Xml, Link, Image, Chart, Pdf, Text, None
+        Table, Tree, Html, Xml, Link, Image, Chart, Pdf, Text, None,
+        Auto, DataTable, EndResult, Executered, Json, Output, Query, QueryResult, Result, Single, SqlData, SqlRow, String, TotalInfo, TotalResult, Url
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using Cymevio.Common.Framework.Base;
 using System.Linq;
-using Cymevio.Database.Core.Database.Orphaned;
 using Cymevio.Database.Provider.Data.Database;
 using System.Collections.Generic;
-using Cymevio.Database.Core.Common;
 using Cymevio.Database.Core.Table;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;

@@ -212,9 +212,13 @@ namespace Cymevio.Database.Provider.Data.Database
     /// A foreign key: ChildTable(ChildColumn) refers to ParentTable(ParentColumn).
     /// </summary>
     [Serializable]
-    public class RelationData
+    public class RelationData : DbObject
     {
-        public string Name { get; set; } = string.Empty;
+        public RelationData()
+        {
+            DbObjectType = DbObjectType.Relation;
+        }
+
         public string ParentTable { get; set; } = string.Empty;
         public string ParentColumn { get; set; } = string.Empty;
         public string ChildTable { get; set; } = string.Empty;

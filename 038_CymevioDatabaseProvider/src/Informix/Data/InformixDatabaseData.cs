@@ -4,8 +4,6 @@ namespace Cymevio.Database.Provider.Informix.Data
 
     using Cymevio.Database.Provider.Data;
     using Cymevio.Database.Provider.Data.Database;
-    using Cymevio.Database.Provider.Data.Security;
-    using Cymevio.Database.Provider.Informix.Provider;
 
     /// <summary>
     /// Informix database properties, all shown read-only under "Common" in a property grid. The

@@ -1,9 +1,6 @@
 namespace Cymevio.Database.Provider.Mongo.Data
 {
     using Cymevio.Database.Provider.Data;
-    using Cymevio.Database.Provider.Mongo.Provider;
-    using Cymevio.Database.Provider.Mongo.UI;
-    using Cymevio.Database.Provider.Data.Column;
 
     using MongoDB.Bson;
 

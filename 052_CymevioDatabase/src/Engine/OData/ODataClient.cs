@@ -5,7 +5,6 @@ namespace Cymevio.Database.Engine.OData {
     using System.Collections.Generic;
     using System.Linq;
     using System.Xml;
-    using Cymevio.Common.Http;
     using Cymevio.Common.XmlClient;
     using Cymevio.Database.Objects;
     using Objects.Connection.Db;

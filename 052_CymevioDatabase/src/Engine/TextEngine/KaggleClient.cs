@@ -14,6 +14,7 @@ using Console = System.Console;
 
 namespace Cymevio.Database.Engine.TextEngine
 {
+    using File = System.IO.File;
 	/// <summary>
 	/// Reads a competition's data files through the remote service and loads each CSV download into
 	/// a table of TheDataSet.

@@ -9,13 +9,12 @@ using Cymevio.Common.XmlClient;
 using Newtonsoft.Json.Linq;
 
 namespace Cymevio.Database.Engine.XMLEngine {
+    using File = System.IO.File;
     using Base;
     using Data;
     using Objects;
     using Objects.Connection.Db;
     
-    using Core.Mongo;
-    using Cymevio.Common.Http;
     using Cymevio.Database.Provider.Converter;
     using Cymevio.Common;
 

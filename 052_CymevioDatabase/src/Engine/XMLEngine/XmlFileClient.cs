@@ -16,7 +16,6 @@ namespace Cymevio.Database.Engine.XMLEngine {
     using Objects;
     using Objects.Connection.Db;
     
-    using Core.Mongo;
 
     internal class XmlFileClient : BaseDataClient {
 

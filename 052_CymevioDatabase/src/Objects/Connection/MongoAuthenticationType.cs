@@ -1,8 +1,5 @@
 using System.Data.Common;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Objects.Data;
-using Cymevio.Database.Provider.SSH;
-using Cymevio.Database.Objects.Logic;
 using Cymevio.Common;
 using Cymevio.Data.Base;
 

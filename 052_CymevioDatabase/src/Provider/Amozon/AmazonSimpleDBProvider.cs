@@ -3,7 +3,6 @@ using Amazon.Runtime;
 using Amazon.SimpleDB;
 using Amazon.SimpleDB.Model;
 using Cymevio.Database.Objects;
-using Cymevio.Database.Objects.Collection;
 
 namespace Cymevio.Database.Provider.Amozon
 {

@@ -6,10 +6,8 @@ namespace Cymevio.Database.Provider.Amozon
     using System.Text;
     using System.Web;
     using Cymevio.Common.XmlClient;
-    using Cymevio.Database.Query.Interface;
     using Cymevio.Database.Provider.Data.Common;
     using WordPressSharp;
-    using Cymevio.Common.Xml;
     /// <summary>
     /// Parses a select command with extra KeyConditions, Filter and Projection clauses into key
     /// conditions and raw clause text.

@@ -3,28 +3,17 @@ namespace Cymevio.Database.Provider.Amozon{
     using Amazon.Runtime;
     using Amazon.SimpleDB;
     using Amazon.SimpleDB.Model;
-    using Cymevio.Database.Base.Interface;
     using Cymevio.Database.Data.Query;
-    using Cymevio.Database.Objects.Jason;
     using Cymevio.Database.Provider.Data.Common;
     using Cymevio.Database.Query;
-    using Cymevio.Database.Query.Interface;
-    using Cymevio.Database.Query.Objects;
     using Cymevio.Common.Data;
     using Cymevio.Common.XmlClient;
-    using Cymevio.Database.Data.ExecStatus;
-    using Cymevio.Database.Data.MetaData;
-    using Cymevio.Database.Data.ResultSet;
     using Cymevio.Database.Objects;
-    using Cymevio.Database.Objects.Exceptions;
-    using Cymevio.Common.ObjectPool;
 using System.Data.Common;
 using System.Security;
 using Cymevio.Database.Provider.Data.Client;
 using ADODB;
-using Cymevio.Common.Utility.Reflection;
 using Cymevio.Database.Objects.Connection;
-using Cymevio.Database.Query.Objects.Interface;
 using Newtonsoft.Json.Linq;
 
 }

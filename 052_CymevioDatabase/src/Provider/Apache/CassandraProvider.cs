@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Data.Common;
 
 using Cymevio.Base;
-using Cymevio.Objects;
-using Cymevio.Runtime;
 
 namespace Cymevio.Database.Provider.Apache {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data.Common;
 
 using Cymevio.Base;
-using Cymevio.Runtime;
 
 namespace Cymevio.Database.Provider.Azure {
     /// <summary>

@@ -33,6 +33,20 @@ namespace Cymevio.Database.Provider.OleDb
             return sqlCmd;
         }
 
+        /// <summary>
+        /// A file source is one database, named after its file (Data Source).
+        /// </summary>
+        protected void InitDatabase()
+        {
+            var source = new OleDbConnectionStringBuilder(ConnectionString).DataSource;
+            var dbs = Host[DbObjectType.Database];
+            dbs.Clear();
+            CurrentDatabaseName = System.IO.Path.GetFileName(source.TrimEnd('\\', '/'));
+            var db = new DBase(CurrentDatabaseName, this) { DatabasePath = source, IsSystemDatabase = true };
+            dbs.Add(db);
+            CurrentDatabase = db;
+        }
+
         internal override void LoadTableList(DBase dbdata)
         {
             LoadObjectsFromCollection(DbObjectType.Table, "TABLE");

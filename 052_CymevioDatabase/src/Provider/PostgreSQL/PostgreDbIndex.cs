@@ -1,7 +1,5 @@
 using Cymevio.Common.Utility;
-using Cymevio.Database.Comparison;
 using Cymevio.Database.Objects;
-using Cymevio.Database.ScriptGenerate;
 
 namespace Cymevio.Database.Provider.PostgreSQL
 {

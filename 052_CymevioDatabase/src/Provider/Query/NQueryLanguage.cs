@@ -8,5 +8,6 @@ namespace Cymevio.Database.Provider.Query{
         Jql = 1,
         Pivot = 2,
         ArangoDb = 3,
+        SQL = Sql, JQL = Jql, PQL = Pivot
     }
 }

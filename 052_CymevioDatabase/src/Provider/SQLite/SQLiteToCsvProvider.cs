@@ -15,6 +15,7 @@ using Cymevio.Database.Engine.TextEngine;
 
 namespace Cymevio.Database.Provider.SQLite
 {
+    using File = System.IO.File;
     /// <summary>
     /// Loads one comma-separated file into a temporary SQLite file and exposes it read-only.
     /// </summary>

@@ -14,6 +14,7 @@ using Cymevio.Database.Engine.Helper;
 
 namespace Cymevio.Database.Engine.Csv
 {
+    using File = System.IO.File;
     public class ParseErrorEventArgs : EventArgs
     {
         public Exception Error { get; set; }

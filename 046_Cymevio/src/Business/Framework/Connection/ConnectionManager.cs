@@ -1,8 +1,6 @@
 using Cymevio.Common.Data;
-using Cymevio.Common.Data.Db.Provider;
 using Cymevio.Common.Controls.Database;
 using Cymevio.Database.Objects.Connection;
-using Scripting;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

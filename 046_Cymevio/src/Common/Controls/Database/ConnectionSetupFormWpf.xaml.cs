@@ -7,7 +7,6 @@ using System.Windows.Media.Imaging;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Controls;
 using Cymevio.Database.Objects.Connection;
-using Scripting;
 using Cymevio.Database.Provider.Controls.Connection;
 using Cymevio.Database.Provider.Util;
 

@@ -1,11 +1,7 @@
 namespace Cymevio.Framework.Data{
     using DataServicesViewer;
-    using Cymevio.Database.Data.Client;
     using Cymevio.Database.Provider.Data.Client;
     using Cymevio.Database.Provider.Data.Common;
-    using Cymevio.Database.Query.MetaData;
-    using Cymevio.Framework.Analytics;
-    using Cymevio.Framework.Drivers;
     using Newtonsoft.Json.Linq;
     using System;
     using System.IO;

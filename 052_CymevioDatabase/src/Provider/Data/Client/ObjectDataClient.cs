@@ -15,7 +15,6 @@ namespace Cymevio.Database.Provider.Data.Client
     using Thrift.Protocol;
     using Thrift.Transport;
 
-    using Cymevio.Database.Provider.Parse;
     using Cymevio.Scripting;
 
     /// <summary>

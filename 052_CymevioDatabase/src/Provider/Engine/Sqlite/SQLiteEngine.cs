@@ -2,7 +2,6 @@ namespace Cymevio.Database.Provider.Engine.Sqlite
 {
     #region Using Directives
 
-    using Cymevio.Database.Provider.Source;
     using System;
 
 

@@ -1,7 +1,6 @@
 using MongoDB.Bson;
 using MongoDB.Driver;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.Mongo.Logic;
 
 namespace Cymevio.Database.Provider.Mongo.Data
 {

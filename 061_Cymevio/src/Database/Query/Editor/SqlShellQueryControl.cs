@@ -51,7 +51,7 @@ namespace Cymevio.Database.Query.Editor {
         public void DisposeResourcen() {
             if(queryEngine != null) {
                 queryEngine.Dispose();
-                queryEngine.OnQueryResult -= new Cymevio.Database.Query.Engine.BaseQueryEngine.QueryResult<Cymevio.Database.Provider.Data.BaseQueryInfo>(sqe_OnResult);
+                queryEngine.OnQueryResult -= new Cymevio.Database.Query.Engine.BaseQueryEngine.QueryResult<Cymevio.Database.Objects.BaseQueryInfo>(sqe_OnResult);
                 queryEngine = null;
             }
             if(textEditor1 != null) {
@@ -82,7 +82,7 @@ namespace Cymevio.Database.Query.Editor {
             fileSys = serviceProvider.GetService<IFileSystem>();
             queryEngine = new Cymevio.Database.Query.Engine.SqlQueryEngine(provider);
 
-            queryEngine.OnQueryResult += new Cymevio.Database.Query.Engine.BaseQueryEngine.QueryResult<Cymevio.Database.Provider.Data.BaseQueryInfo>(sqe_OnResult);
+            queryEngine.OnQueryResult += new Cymevio.Database.Query.Engine.BaseQueryEngine.QueryResult<Cymevio.Database.Objects.BaseQueryInfo>(sqe_OnResult);
             InitBackWorker();
             tsbProgressBar.ColorTable = eProgressBarItemColor.Normal;
             tsbProgressBar.Step = 1;
@@ -166,9 +166,9 @@ namespace Cymevio.Database.Query.Editor {
         /// must arrive before the first Data result, because StepBar divides by TotalCommand.
         /// </summary>
         void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs pce) {
-            Cymevio.Database.Provider.Data.BaseQueryInfo regMulti = (Cymevio.Database.Provider.Data.BaseQueryInfo)pce.UserState;
+            Cymevio.Database.Objects.BaseQueryInfo regMulti = (Cymevio.Database.Objects.BaseQueryInfo)pce.UserState;
             if(regMulti.dataType == Cymevio.Database.Provider.Data.QueryDataType.Data) {
-                Cymevio.Database.Provider.Data.BaseQueryInfo qir = regMulti;
+                Cymevio.Database.Objects.BaseQueryInfo qir = regMulti;
                 // The result whose number equals the announced total is the last one, and its tab
                 // gets selected.
                 bool lastOne = this.TotalCommand == qir.Number;
@@ -181,11 +181,11 @@ namespace Cymevio.Database.Query.Editor {
                 StepBar(qir.QueryStatus, qir.Number);
             }
             else {
-                Cymevio.Database.Provider.Data.TotalEventArgs totalInfo = regMulti.totalInfo;
-                if(totalInfo.Status == Cymevio.Database.Provider.Data.QueryProcessStatus.Start) {
+                Cymevio.Database.Query.Engine.TotalEventArgs totalInfo = regMulti.totalInfo;
+                if(totalInfo.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Start) {
                     this.TotalCommand = totalInfo.TotalCounter;
                 }
-                else if(totalInfo.Status == Cymevio.Database.Provider.Data.QueryProcessStatus.Error) {
+                else if(totalInfo.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Error) {
                     LogOutput(logView1, Cymevio.Common.Log.NLogType.Error, totalInfo.Message);
                 }
             }
@@ -299,7 +299,7 @@ namespace Cymevio.Database.Query.Editor {
         /// ProgressChanged, which runs on the UI thread because the worker is started from the UI.
         /// The percentage 10 is ignored by the handler; the progress bar is driven by StepBar.
         /// </summary>
-        void sqe_OnResult(object sender, Cymevio.Database.Provider.Data.BaseQueryInfo reg) {
+        void sqe_OnResult(object sender, Cymevio.Database.Objects.BaseQueryInfo reg) {
             queryWorker.ReportProgress(10, reg);
         }
 
