@@ -6,3 +6,4 @@ global using DbColumn = Cymevio.Database.Objects.DbColumn;
 global using DbObjectType = Cymevio.Database.Objects.DbObjectType;
 global using BaseQueryInfo = Cymevio.Database.Objects.BaseQueryInfo;
 global using TotalEventArgs = Cymevio.Database.Query.Engine.TotalEventArgs;
+global using BaseDbObjectManager = Cymevio.Common.Framework.Base.BaseDbObjectManager;

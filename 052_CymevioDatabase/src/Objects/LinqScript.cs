@@ -19,11 +19,11 @@ namespace Cymevio.Database.Objects
 
         void Init()
         {
-            Image = Provider.ImageLib.Db16;
+            Image = Cymevio.Database.Provider.ImageLib.Db16;
             HasChildItems = true;
         }
 
-        public static System.Drawing.Image DefaultImage16 = Provider.ImageLib.Linq24;
-        public static System.Drawing.Image DefaultImage24 = Provider.ImageLib.Linq24;
+        public static System.Drawing.Image DefaultImage16 = Cymevio.Database.Provider.ImageLib.Linq24;
+        public static System.Drawing.Image DefaultImage24 = Cymevio.Database.Provider.ImageLib.Linq24;
     }
 }

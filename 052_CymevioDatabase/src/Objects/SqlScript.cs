@@ -20,15 +20,15 @@ namespace Cymevio.Database.Objects
 
         void Init()
         {
-            Image = Provider.ImageLib.Db16;
+            Image = Cymevio.Database.Provider.ImageLib.Db16;
             HasChildItems = true;
         }
 
         string _FilePath = string.Empty;
 
 
-        public static Image DefaultImage16 = Provider.ImageLib.SqlScript16;
-        public static Image DefaultImage24 = Provider.ImageLib.SqlScript24;
+        public static Image DefaultImage16 = Cymevio.Database.Provider.ImageLib.SqlScript16;
+        public static Image DefaultImage24 = Cymevio.Database.Provider.ImageLib.SqlScript24;
 
 
         #region  IFileInfo implementation

@@ -13,9 +13,9 @@ namespace Cymevio.Database.Provider
         public string DataColumn { get; set; }
         public Cymevio.Database.Data.Query.Aggregate AggregateMethod { get; set; }
 
-        public override void PreParse(ref string sql)
+        public override void PreParse(string sql)
         {
-            AggregateMethod = Data.Query.Aggregate.None;
+            AggregateMethod = Cymevio.Database.Data.Query.Aggregate.None;
 
             // Each call cuts the statement at its keyword, so keywords must appear in the reverse
             // order: Rows, Columns, Aggregate, ValueField, SetHeaders, SubTotal.
@@ -27,7 +27,7 @@ namespace Cymevio.Database.Provider
             Columns = GetDefinitionValue(ref sql, " Columns ",false).Split(',');
             Rows = GetDefinitionValue(ref sql, " Rows ",false).Split(',');
 
-            foreach (Data.Query.Aggregate aggregateMethod in Enum.GetValues(typeof(Data.Query.Aggregate)))
+            foreach (Cymevio.Database.Data.Query.Aggregate aggregateMethod in Enum.GetValues(typeof(Cymevio.Database.Data.Query.Aggregate)))
             {
                 if (aggregateMethod.ToString().Equals(AggregateAsStr, StringComparison.OrdinalIgnoreCase))
                 {
@@ -37,7 +37,7 @@ namespace Cymevio.Database.Provider
             }
 
             // None also marks "not found", so naming None explicitly is rejected as well.
-            if (AggregateMethod == Data.Query.Aggregate.None)
+            if (AggregateMethod == Cymevio.Database.Data.Query.Aggregate.None)
             {
                 throw new Exception("Could not find Aggregate Method:" + AggregateAsStr);
             }
@@ -69,7 +69,7 @@ namespace Cymevio.Database.Provider
             return val;
         }
 
-        public override void PostParse(ref string cmd)
+        public override void PostParse(string cmd)
         {
         }
     }

@@ -12,6 +12,7 @@ namespace Cymevio.Database.Query
     public enum QueryDataType
     {
         Table, Tree, Html, Xml, Link, Image, Chart, Pdf, Text, None,
-        Auto, DataTable, EndResult, Executered, Json, Output, Query, QueryResult, Result, Single, SqlData, SqlRow, String, TotalInfo, TotalResult, Url
+        Auto, DataTable, EndResult, Executered, Json, Output, Query, QueryResult, Result, Single, SqlData, SqlRow, String, TotalInfo, TotalResult, Url,
+        Data
     }
 }

@@ -39,9 +39,9 @@ using Cymevio.Database.Provider;
             }
             #endregion
 
-            public abstract void ReadData();
+            public virtual void ReadData() { }
 
-            public abstract void Save();
+            public virtual void Save() { }
 
             #region IDataClient Members
 

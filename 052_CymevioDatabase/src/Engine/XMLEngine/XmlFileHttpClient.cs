@@ -7,7 +7,7 @@ namespace Cymevio.Database.Engine.XMLEngine
     class XmlFileHttpClient : XmlFileClient
     {
         /// <summary>
-        /// Reads the document at de.Source into TheDataSet; failures are rethrown unchanged.
+        /// Reads the document at cv.Source into TheDataSet; failures are rethrown unchanged.
         /// </summary>
         public override void ReadData()
         {
@@ -15,10 +15,10 @@ namespace Cymevio.Database.Engine.XMLEngine
             try
             {
 
-                WebRequest WReq = WebRequest.Create(de.Source);
+                WebRequest WReq = WebRequest.Create(cv.Source);
                 if (WReq == null)
                 {
-                    throw new Exception("Could not create Web request with:"+de.Source);
+                    throw new Exception("Could not create Web request with:"+cv.Source);
                 }
 
                 // ReadXml must finish inside this block, since disposing the response closes its

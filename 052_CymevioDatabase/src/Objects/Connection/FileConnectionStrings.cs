@@ -5,7 +5,7 @@ namespace Cymevio.Database.Objects.Connection
     /// <summary>
     /// Source=...;Database=...;Password=...: a project or archive file, a data set, an endpoint.
     /// </summary>
-    public class SourceConnectionString : DbConnectionString
+    public class BaseConnectionInfo : DbConnectionString
     {
         public override void Init(string conStr)
         {
@@ -28,14 +28,14 @@ namespace Cymevio.Database.Objects.Connection
     /// <summary>
     /// A project archive (ZipDB).
     /// </summary>
-    public class ZipDBConnectionInfo : SourceConnectionString
+    public class ZipDBConnectionInfo : BaseConnectionInfo
     {
     }
 
     /// <summary>
     /// A Kaggle data set: Source is the data set ("owner/name"), Database its file.
     /// </summary>
-    public class KaggleConnectionInfo : SourceConnectionString
+    public class KaggleConnectionInfo : BaseConnectionInfo
     {
     }
 
@@ -43,7 +43,7 @@ namespace Cymevio.Database.Objects.Connection
     /// A REST service: Source is the base URL, EndPoint the resources read from it (separated by
     /// '|'), ContentType and Accept the headers of the requests.
     /// </summary>
-    public class RestConnectionInfo : SourceConnectionString
+    public class RestConnectionInfo : BaseConnectionInfo
     {
         public string[] EndPointItems { get; set; } = new string[0];
         public string ContentType { get; set; } = "application/json";

@@ -22,7 +22,7 @@ namespace Cymevio.Database.Provider.Connection
     /// <summary>
     /// Source=assembly or file;Database=...: the source a LINQ query runs on.
     /// </summary>
-    public class LinqToXConnectionString : SourceConnectionString
+    public class LinqToXConnectionString : BaseConnectionInfo
     {
         public LinqToXConnectionString()
         {

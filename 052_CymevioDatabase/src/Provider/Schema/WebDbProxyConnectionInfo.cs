@@ -7,7 +7,7 @@ namespace Cymevio.Database.Provider.Schema
     /// A database reached through the HTTP database proxy: the proxy URL (Source), the database
     /// behind it, the proxy's security password and the database account.
     /// </summary>
-    public class WebDbProxyConnectionInfo : SourceConnectionString
+    public class WebDbProxyConnectionInfo : BaseConnectionInfo
     {
         public string SecurityPassword { get; set; } = string.Empty;
 

@@ -167,7 +167,7 @@ namespace Cymevio.Database.Query.Editor {
         /// </summary>
         void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs pce) {
             Cymevio.Database.Objects.BaseQueryInfo regMulti = (Cymevio.Database.Objects.BaseQueryInfo)pce.UserState;
-            if(regMulti.dataType == Cymevio.Database.Provider.Data.QueryDataType.Data) {
+            if(regMulti.dataType == Cymevio.Database.Query.QueryDataType.Data) {
                 Cymevio.Database.Objects.BaseQueryInfo qir = regMulti;
                 // The result whose number equals the announced total is the last one, and its tab
                 // gets selected.
