@@ -27,9 +27,9 @@ namespace Cymevio.Database.Provider
     public class ProviderFactory
     {
         /// <summary>
-        /// The engines the connection dialogs offer.
+        /// The engines the connection dialogs offer (a new list on each call).
         /// </summary>
-        public static IEnumerable<ProviderType> Providers => new[]
+        public static List<ProviderType> Providers => new List<ProviderType>
         {
             ProviderType.SQLServer, ProviderType.SQLAzure, ProviderType.MySQL, ProviderType.MariaDB, ProviderType.PostgreSQL,
             ProviderType.Oracle, ProviderType.FireBird, ProviderType.SQLite, ProviderType.MSAccess, ProviderType.MSExcel,
@@ -38,7 +38,10 @@ namespace Cymevio.Database.Provider
             ProviderType.GoogleSpanner, ProviderType.SSAS, ProviderType.AmazonRedshift, ProviderType.AmazonAurora,
             ProviderType.MongoDB, ProviderType.Couchbase, ProviderType.ArangoDB, ProviderType.Neo4J, ProviderType.Splunk,
             ProviderType.AmazonDynamoDB, ProviderType.AmazonSimpleDB, ProviderType.CSV, ProviderType.XML, ProviderType.dBase,
-            ProviderType.FoxPro,
+            ProviderType.FoxPro, ProviderType.ZipDB, ProviderType.JSONHttp, ProviderType.RESTService, ProviderType.OData,
+            ProviderType.SharePoint, ProviderType.WordPress, ProviderType.FileSystem, ProviderType.WebDbBridge, ProviderType.WebDbProxy,
+            ProviderType.ClickHouse, ProviderType.AmazonRDS, ProviderType.Redis, ProviderType.Cassandra, ProviderType.Hive,
+            ProviderType.GoogleAnalytics, ProviderType.GoogleBigQuery, ProviderType.LinqToDll, ProviderType.EffiProz,
         };
 
         public static DatabaseProvider CreateProvider(ProviderType providerType)
@@ -149,6 +152,8 @@ namespace Cymevio.Database.Provider
                 case ProviderType.MSSQLAzureODBC:
                 case ProviderType.OracleODBC:
                     return new OdbcProvider();
+                case ProviderType.NuoDB:
+                    return new NuoDBOdc();
                 case ProviderType.OleDb:
                 case ProviderType.MSSQL2000OleDB:
                 case ProviderType.OracleOLEDB:

@@ -6,7 +6,7 @@ namespace Cymevio.Database.Query{
     {
         Start = 0,
         Finished = 1,
-        Started, Begin, Done, Ended, OperationFinished, Stop
+        Started, Begin, Done, Ended, OperationFinished, Stop, Error
     }
 
     public enum QueryResultType

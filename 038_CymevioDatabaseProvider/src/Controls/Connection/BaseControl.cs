@@ -5,6 +5,7 @@ namespace Cymevio.Database.Provider.Controls.Connection
     using System;
     using System.Windows.Forms;
 
+    using Cymevio.Database.Objects.Connection;
     using Cymevio.Database.Provider.Data.Connection;
 
     #endregion
@@ -59,9 +60,75 @@ namespace Cymevio.Database.Provider.Controls.Connection
         }
 
         /// <summary>
-        /// Gets or sets the database.
+        /// The values as the older panels and the WinForms dialog use them. A panel that works with
+        /// a DbConnectionString (BaseConnectionString) is read here through the conversion, so both
+        /// dialogs can host every panel.
         /// </summary>
-        public DbConnectionInfo ConnectionInfo { get { return this.database; } set { this.database = value; } }
+        public DbConnectionInfo ConnectionInfo
+        {
+            get { return this.baseConnectionString != null ? (DbConnectionInfo)this.baseConnectionString : this.database; }
+            set
+            {
+                this.database = value ?? new DbConnectionInfo();
+                this.baseConnectionString = value == null ? null : value.ConnectionStringObject;
+            }
+        }
+
+        /// <summary>
+        /// The connection string object the panel edits; the WPF dialog reads it after
+        /// SetConnectionString. A panel that fills only ConnectionInfo is read through the
+        /// conversion.
+        /// </summary>
+        public DbConnectionString BaseConnectionString
+        {
+            get
+            {
+                if (this.baseConnectionString == null)
+                    this.baseConnectionString = this.database.ToConnectionStringObject();
+                return this.baseConnectionString;
+            }
+            set
+            {
+                this.baseConnectionString = value;
+                if (value == null)
+                    this.database = new DbConnectionInfo();
+            }
+        }
+
+        /// <summary>
+        /// The engine the panel is shown for; several engines share one panel class.
+        /// </summary>
+        public ProviderType ProviderType { get; set; }
+
+        /// <summary>
+        /// The connection being edited (set by EditData(ConnectionData)).
+        /// </summary>
+        public ConnectionData ConnectionData { get; private set; }
+
+        /// <summary>
+        /// A name the panel proposes for the connection; empty lets the dialog build one.
+        /// </summary>
+        public virtual string ConnectionName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Shows the connection being edited; the connection string itself comes through
+        /// EditData(string, bool, string).
+        /// </summary>
+        public virtual void EditData(ConnectionData data)
+        {
+            this.ConnectionData = data;
+            if (data != null && data.ConnectionName.Length > 0)
+                this.ConnectionName = data.ConnectionName;
+        }
+
+        /// <summary>
+        /// Edits the given connection string object.
+        /// </summary>
+        public virtual void EditData(DbConnectionString connectionString, bool useSSH, string sshConStr)
+        {
+            this.BaseConnectionString = connectionString;
+            this.EditData(connectionString == null ? string.Empty : connectionString.ToString(), useSSH, sshConStr);
+        }
 
         /// <summary>
         /// The validate connection.
@@ -116,6 +183,8 @@ namespace Cymevio.Database.Provider.Controls.Connection
         /// The database.
         /// </summary>
         DbConnectionInfo database = new DbConnectionInfo();
+
+        DbConnectionString baseConnectionString;
 
         public bool ValidateDatabase(string dbName)
         {

@@ -1,3 +1,4 @@
+using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Provider.Util;
 
 namespace Cymevio.Database.Provider.Data.Connection
@@ -27,6 +28,69 @@ namespace Cymevio.Database.Provider.Data.Connection
         {
             ConnectionString = "Server=" + Host + ";" + (Port.Length > 0 ? "Port=" + Port + ";" : string.Empty)
                 + "Database=" + DatabaseName + ";User Id=" + Username + ";Password=" + Password + ";";
+        }
+
+        /// <summary>
+        /// The connection string object these values came from, when they were converted from one.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        [System.ComponentModel.Browsable(false)]
+        public DbConnectionString ConnectionStringObject { get; set; }
+
+        /// <summary>
+        /// The values of a connection string object; the object itself is kept in
+        /// ConnectionStringObject.
+        /// </summary>
+        public static implicit operator DbConnectionInfo(DbConnectionString cs)
+        {
+            if (cs == null)
+                return null;
+            return new DbConnectionInfo
+            {
+                Host = cs.Host.Length > 0 ? cs.Host : cs.GetHost(),
+                Port = cs.Port,
+                DatabaseName = cs.Database,
+                DatabaseFile = cs.Source,
+                DatabaseFolder = cs.DatabaseFolder,
+                Username = cs.Username,
+                Password = cs.Password,
+                CharacterSet = cs.CharacterSet,
+                ConnectionString = cs.ToString(),
+                UseSSH = cs.UseSSH,
+                SshConnectionString = cs.SshConnectionString,
+                ConnectionStringObject = cs
+            };
+        }
+
+        /// <summary>
+        /// A connection string object with these values (the object they came from, if any).
+        /// </summary>
+        public DbConnectionString ToConnectionStringObject()
+        {
+            if (ConnectionStringObject != null)
+                return ConnectionStringObject;
+            var cs = new DbConnectionString
+            {
+                Host = Host,
+                Port = Port,
+                Database = DatabaseName,
+                Source = DatabaseFile,
+                DatabaseFolder = DatabaseFolder,
+                Username = Username,
+                Password = Password,
+                CharacterSet = CharacterSet,
+                UseSSH = UseSSH,
+                SshConnectionString = SshConnectionString
+            };
+            try
+            {
+                cs.ConnectionString = ConnectionString;
+            }
+            catch (System.ArgumentException)
+            {
+                // Not in key=value form: the values above still describe the connection.
+            }
+            return cs;
         }
 
         public virtual void FromConnectionString(string conStr)

@@ -36,6 +36,16 @@ namespace Cymevio.Database.Objects.Connection
             set => Database = value;
         }
 
+        private string rawConnectionString;
+
+        /// <summary>
+        /// The connection string: the key list, or the string as given when it is not one.
+        /// </summary>
+        public override string ToString()
+        {
+            return rawConnectionString ?? ConnectionString;
+        }
+
         public virtual DbConnectionStringBuilder ConnectionStringBuilder()
         {
             return this;
@@ -46,7 +56,19 @@ namespace Cymevio.Database.Objects.Connection
         /// </summary>
         public void BaseInit(string connectionString)
         {
-            ConnectionString = connectionString ?? string.Empty;
+            connectionString = connectionString ?? string.Empty;
+            try
+            {
+                ConnectionString = connectionString;
+                rawConnectionString = null;
+            }
+            catch (ArgumentException)
+            {
+                // Not a key list (a URI, host:port,options): kept as it is.
+                Clear();
+                rawConnectionString = connectionString;
+                return;
+            }
             var items = SqlUtil.SplitToTokens(connectionString);
             Host = First(items, "Host", "Server", "Data Source", "Address", "Url");
             Port = First(items, "Port");

@@ -19,6 +19,48 @@ namespace Cymevio.Database.Provider.FireBird
         {
             ProviderType = ProviderType.FireBird;
             SupportExplainPlan = false;
+            SupportsSystemBackup = true;
+        }
+
+        /// <summary>
+        /// A gbak backup through the server's services API (the file is on the server).
+        /// </summary>
+        public override void BackupDatabase(IDbLogService log, string schemaFile, string dataFile, bool withDrop, string databaseName)
+        {
+            if (!string.IsNullOrEmpty(schemaFile))
+                base.BackupDatabase(log, schemaFile, null, withDrop, databaseName);
+            var backup = new FirebirdSql.Data.Services.FbBackup(ServiceConnectionString());
+            backup.BackupFiles.Add(new FirebirdSql.Data.Services.FbBackupFile(dataFile));
+            backup.Verbose = log != null;
+            if (log != null)
+                backup.ServiceOutput += (s, e) => log.Log(50, e.Message);
+            backup.Execute();
+            log?.Log(100, "Backup written to " + dataFile + " (on the server).");
+        }
+
+        /// <summary>
+        /// A gbak restore through the services API, replacing the connection's database (or the
+        /// file targetDbName names).
+        /// </summary>
+        public override void RestoreDatabase(IDbLogService log, string backupFile, string targetDbName)
+        {
+            var cs = new FbConnectionStringBuilder(ServiceConnectionString());
+            if (!string.IsNullOrEmpty(targetDbName) && (targetDbName.Contains("/") || targetDbName.Contains("\\")))
+                cs.Database = targetDbName;
+            var restore = new FirebirdSql.Data.Services.FbRestore(cs.ToString());
+            restore.BackupFiles.Add(new FirebirdSql.Data.Services.FbBackupFile(backupFile));
+            restore.Options = FirebirdSql.Data.Services.FbRestoreFlags.Replace;
+            restore.Verbose = log != null;
+            if (log != null)
+                restore.ServiceOutput += (s, e) => log.Log(50, e.Message);
+            ForceCloseConnection();
+            restore.Execute();
+            log?.Log(100, "Database restored from " + backupFile + ".");
+        }
+
+        private string ServiceConnectionString()
+        {
+            return new FbConnectionStringBuilder(ConnectionString).ToString();
         }
 
         protected override DbProviderFactory Factory => FirebirdClientFactory.Instance;

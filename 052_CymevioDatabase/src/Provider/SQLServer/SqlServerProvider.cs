@@ -19,9 +19,60 @@ namespace Cymevio.Database.Provider.SQLServer
             QuotePrefix = "[";
             QuoteSuffix = "]";
             SupportMaintenance = true;
+            SupportsSystemBackup = true;
         }
 
         protected override DbProviderFactory Factory => SqlClientFactory.Instance;
+
+        /// <summary>
+        /// BACKUP DATABASE to a file on the server (the path is the server's); a schema file, when
+        /// asked for, gets the tables' script as in the base.
+        /// </summary>
+        public override void BackupDatabase(IDbLogService log, string schemaFile, string dataFile, bool withDrop, string databaseName)
+        {
+            var db = string.IsNullOrEmpty(databaseName) ? CurrentDatabaseName : databaseName;
+            if (!string.IsNullOrEmpty(schemaFile))
+                base.BackupDatabase(log, schemaFile, null, withDrop, db);
+            log?.Log(20, "BACKUP DATABASE " + db + " TO DISK = '" + dataFile + "'");
+            RunLong("BACKUP DATABASE @db TO DISK = @file WITH INIT, NAME = @name", db, dataFile, db + " backup");
+            log?.Log(100, "Backup of " + db + " written to " + dataFile + " (on the server).");
+        }
+
+        /// <summary>
+        /// RESTORE DATABASE from a backup file on the server, replacing the target; the
+        /// connection moves to master for it.
+        /// </summary>
+        public override void RestoreDatabase(IDbLogService log, string backupFile, string targetDbName)
+        {
+            var db = string.IsNullOrEmpty(targetDbName) ? CurrentDatabaseName : targetDbName;
+            log?.Log(20, "RESTORE DATABASE " + db + " FROM DISK = '" + backupFile + "'");
+            RunLong("USE [master]; RESTORE DATABASE @db FROM DISK = @file WITH REPLACE", db, backupFile);
+            log?.Log(100, "Database " + db + " restored from " + backupFile + ".");
+        }
+
+        /// <summary>
+        /// A command without time limit; the values are @db, @file and @name.
+        /// </summary>
+        private void RunLong(string sql, string db, string file, string name = null)
+        {
+            try
+            {
+                OpenConnection();
+                using (var cmd = (DbCommand)CreateCommand(sql))
+                {
+                    cmd.CommandTimeout = 0;
+                    cmd.Parameters.Add(CreateParameter("@db", db));
+                    cmd.Parameters.Add(CreateParameter("@file", file));
+                    if (name != null)
+                        cmd.Parameters.Add(CreateParameter("@name", name));
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                CloseConnection();
+            }
+        }
 
         protected override bool CanChangeDatabaseOnConnection => true;
 

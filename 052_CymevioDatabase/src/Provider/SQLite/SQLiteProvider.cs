@@ -32,6 +32,69 @@ namespace Cymevio.Database.Provider.SQLite
 
         protected override bool HasSchemas => false;
 
+        /// <summary>
+        /// A consistent copy of the database file through SQLite's online backup; the schema file,
+        /// when asked for, gets the CREATE statements of sqlite_master.
+        /// </summary>
+        public override void BackupDatabase(IDbLogService log, string schemaFile, string dataFile, bool withDrop, string databaseName)
+        {
+            if (!string.IsNullOrEmpty(schemaFile))
+            {
+                var script = new System.Text.StringBuilder();
+                foreach (DataRow row in ExecuteQuery("SELECT type, name, sql FROM sqlite_master WHERE sql IS NOT NULL AND name NOT LIKE 'sqlite_%' ORDER BY CASE type WHEN 'table' THEN 0 WHEN 'index' THEN 1 ELSE 2 END").Rows)
+                {
+                    if (withDrop)
+                        script.AppendLine("DROP " + row["type"].ToString().ToUpperInvariant() + " IF EXISTS " + QuoteObjectName(row["name"].ToString()) + ";");
+                    script.AppendLine(row["sql"] + ";");
+                }
+                System.IO.File.WriteAllText(schemaFile, script.ToString());
+            }
+            if (string.IsNullOrEmpty(dataFile))
+                return;
+            log?.Log(20, "Backing up " + databasePath + ".");
+            if (System.IO.File.Exists(dataFile))
+                System.IO.File.Delete(dataFile);
+            try
+            {
+                OpenConnection();
+                using (var target = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = dataFile }.ToString()))
+                {
+                    target.Open();
+                    ((SQLiteConnection)DbConnection).BackupDatabase(target, "main", "main", -1, null, 0);
+                }
+            }
+            finally
+            {
+                CloseConnection();
+            }
+            log?.Log(100, "Backup written to " + dataFile + ".");
+        }
+
+        /// <summary>
+        /// Copies a backup file into the open database through SQLite's online backup (every
+        /// table of the database is replaced).
+        /// </summary>
+        public override void RestoreDatabase(IDbLogService log, string backupFile, string targetDbName)
+        {
+            if (!string.IsNullOrEmpty(targetDbName) && !string.Equals(targetDbName, CurrentDatabaseName, StringComparison.OrdinalIgnoreCase))
+                ChangeDatabase(targetDbName);
+            log?.Log(20, "Restoring " + backupFile + " into " + databasePath + ".");
+            try
+            {
+                OpenConnection();
+                using (var source = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = backupFile, ReadOnly = true }.ToString()))
+                {
+                    source.Open();
+                    source.BackupDatabase((SQLiteConnection)DbConnection, "main", "main", -1, null, 0);
+                }
+            }
+            finally
+            {
+                CloseConnection();
+            }
+            log?.Log(100, "Database restored from " + backupFile + ".");
+        }
+
         internal override void InternConnect(string connectionString)
         {
             var builder = new SQLiteConnectionStringBuilder(connectionString);

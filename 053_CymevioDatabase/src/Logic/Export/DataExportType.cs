@@ -35,6 +35,10 @@ namespace Cymevio.Database.Logic.Export
         MSAccess,
         SQL,
         JQL,
-        None
+        None,
+        // Names the callers use (DataExportEngine.2.cs, 054 dialogs, MongoDataExportManager).
+        XMLDB, Custom, Excel = MSExcel2003, Excel2007 = MSExcel, ExcelXml = MSExcelXml, Word2007 = MSWord, PowerPoint2007 = MSPowerPoint,
+        OpenOfficeCalc = OOCalc, OpenOfficeWriter = OOWriter, Html = HTML, Xml = XML, Json = JSON, Sql = SQL, Jql = JQL,
+        AccessDatabase = MSAccess, SQLiteDatabase = SQLite, Csv = CSV, Document = PDF
     }
 }

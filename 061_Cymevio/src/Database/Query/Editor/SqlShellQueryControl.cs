@@ -182,10 +182,10 @@ namespace Cymevio.Database.Query.Editor {
             }
             else {
                 Cymevio.Database.Query.Engine.TotalEventArgs totalInfo = regMulti.totalInfo;
-                if(totalInfo.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Start) {
+                if(totalInfo.Status == Cymevio.Database.Query.QueryProcessStatus.Start) {
                     this.TotalCommand = totalInfo.TotalCounter;
                 }
-                else if(totalInfo.Status == Cymevio.Database.Query.Engine.QueryProcessStatus.Error) {
+                else if(totalInfo.Status == Cymevio.Database.Query.QueryProcessStatus.Error) {
                     LogOutput(logView1, Cymevio.Common.Log.NLogType.Error, totalInfo.Message);
                 }
             }

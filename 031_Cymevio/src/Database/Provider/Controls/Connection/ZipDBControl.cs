@@ -4,6 +4,7 @@ using System.Data.Sql;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Cymevio.Common.Shared.Win;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Provider.Schema;
