@@ -11,21 +11,12 @@ namespace Cymevio.Database.Provider.Data
     [Serializable]
     public class DbBaseData : DbObject
     {
-        private string normalizedName;
-
         public DbBaseData()
         {
         }
 
         public DbBaseData(string schema, string name, DatabaseProvider provider) : base(schema, name, provider)
         {
-        }
-
-        [Category("Common")]
-        public string NormalizedName
-        {
-            get => string.IsNullOrEmpty(normalizedName) ? QualifiedName : normalizedName;
-            set => normalizedName = value;
         }
 
         [Category("Size")]

@@ -251,6 +251,20 @@ namespace Cymevio.Database.Objects
             set { _DisplayText = value; }
         }
 
+        private string _NormalizedName;
+
+        /// <summary>
+        /// The name as it goes into SQL: the value set, else QualifiedName (quoted and, where the
+        /// engine has schemas, qualified by the schema).
+        /// </summary>
+        [Category("Common")]
+        [XmlIgnore]
+        public string NormalizedName
+        {
+            get => string.IsNullOrEmpty(_NormalizedName) ? QualifiedName : _NormalizedName;
+            set => _NormalizedName = value;
+        }
+
         [Category("Common")]
         [Browsable(false)]
         [XmlIgnore]

@@ -7,3 +7,10 @@ global using DbObjectType = Cymevio.Database.Objects.DbObjectType;
 global using BaseQueryInfo = Cymevio.Database.Objects.BaseQueryInfo;
 global using TotalEventArgs = Cymevio.Database.Query.Engine.TotalEventArgs;
 global using BaseDbObjectManager = Cymevio.Common.Framework.Base.BaseDbObjectManager;
+global using DbObject = Cymevio.Database.Objects.DbObject;
+global using RelationData = Cymevio.Database.Provider.Data.Database.RelationData;
+global using ObjecToDataSetConverterFactory = Cymevio.Database.Objects.Logic.ObjecToDataSetConverterFactory;
+// The .NET script builders of 061 (Cymevio.Database.Query.Engine.Linq), named by the script
+// engines without that namespace.
+global using CSharpQueryBuilder = Cymevio.Database.Query.Engine.Linq.CSharpQueryBuilder;
+global using CSharpCommonQueryBuilder = Cymevio.Database.Query.Engine.Linq.CSharpCommonQueryBuilder;

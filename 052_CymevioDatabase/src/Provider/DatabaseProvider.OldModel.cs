@@ -75,7 +75,7 @@ namespace Cymevio.Database.Provider
             CopyColumns(dbt.Columns, td.Columns);
             td.Relations.Clear();
             foreach (var cd in td.Columns.Items.Where(c => c.IsForeignKey))
-                td.Relations.Add(new RelationData { ParentTable = cd.ParentTable, ParentColumn = cd.ParentColumn.Name, ChildTable = td.Name, ChildColumn = cd.Name });
+                td.Relations.Add(new RelationData { ParentTable = cd.ParentTable, ParentColumn = cd.ParentColumn, ChildTable = td.Name, ChildColumn = cd });
             td.IsRead = true;
         }
 

@@ -221,3 +221,18 @@ namespace Cymevio.Database.Provider
 
     }
 }
+
+namespace Cymevio.Database.Provider
+{
+    /// <summary>
+    /// The shredder for a sequence of one element type: Shred(IEnumerable&lt;T&gt;) gives a table
+    /// with a column for each public property and field of T.
+    /// </summary>
+    public class ObjectShredder<T> : ObjectShredder
+    {
+        public DataTableEx Shred(IEnumerable<T> source, DataTableEx table = null, LoadOption? options = null)
+        {
+            return Shred(source.Cast<object>(), typeof(T), table ?? new DataTableEx(typeof(T).Name), options);
+        }
+    }
+}

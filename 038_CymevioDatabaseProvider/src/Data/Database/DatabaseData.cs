@@ -157,7 +157,7 @@ namespace Cymevio.Database.Provider.Data.Database
                         var pCols = (List<string>)info[1];
                         var cCols = (List<string>)info[2];
                         for (int i = 0; i < pCols.Count; i++)
-                            relations.Add(new RelationData { Name = rel.Name, ParentTable = (string)info[0], ParentColumn = pCols[i], ChildTable = (string)info[3], ChildColumn = cCols[i] });
+                            relations.Add(new RelationData { Name = rel.Name, ParentTable = (string)info[0], ParentColumn = new ColumnData { Name = pCols[i] }, ChildTable = (string)info[3], ChildColumn = new ColumnData { Name = cCols[i] } });
                     }
                     break;
             }
@@ -175,6 +175,17 @@ namespace Cymevio.Database.Provider.Data.Database
         public string ColumnTypeName { get; set; } = string.Empty;
         public string DefaultValue { get; set; } = string.Empty;
         public bool NotNull { get; set; }
+
+        /// <summary>
+        /// The opposite of NotNull.
+        /// </summary>
+        public bool AllowDBNull
+        {
+            get => !NotNull;
+            set => NotNull = !value;
+        }
+
+        public bool Unique { get; set; }
         public bool IsPrimaryKey { get; set; }
         public bool AutoIncrement { get; set; }
         public bool IsForeignKey => ParentColumn != null;
@@ -220,15 +231,15 @@ namespace Cymevio.Database.Provider.Data.Database
         }
 
         public string ParentTable { get; set; } = string.Empty;
-        public string ParentColumn { get; set; } = string.Empty;
+        public ColumnData ParentColumn { get; set; } = new ColumnData();
         public string ChildTable { get; set; } = string.Empty;
-        public string ChildColumn { get; set; } = string.Empty;
+        public ColumnData ChildColumn { get; set; } = new ColumnData();
 
         public string GetAddCommand(DatabaseProvider provider)
         {
             return "ALTER TABLE " + provider.QuoteObjectName(ChildTable) + " ADD CONSTRAINT " + provider.QuoteObjectName(Name)
-                + " FOREIGN KEY (" + provider.QuoteObjectName(ChildColumn) + ") REFERENCES " + provider.QuoteObjectName(ParentTable)
-                + " (" + provider.QuoteObjectName(ParentColumn) + ")";
+                + " FOREIGN KEY (" + provider.QuoteObjectName(ChildColumn.Name) + ") REFERENCES " + provider.QuoteObjectName(ParentTable)
+                + " (" + provider.QuoteObjectName(ParentColumn.Name) + ")";
         }
 
         public string GetDropCommand(DatabaseProvider provider)

@@ -3,6 +3,7 @@ namespace Cymevio.Database.Provider.Data.Database
     #region Using Directives
 
     using System;
+    using System.Linq;
     using System.Text;
     using System.Xml.Serialization;
 
@@ -112,6 +113,31 @@ namespace Cymevio.Database.Provider.Data.Database
             DbObjectType = DbObjectType.Table;
             Provider = provider;
             Name = tableName;
+        }
+
+        /// <summary>
+        /// The older model's view of a table of the object model: name, schema and columns.
+        /// </summary>
+        public static implicit operator TableData(Cymevio.Database.Objects.DbTable table)
+        {
+            if (table == null)
+                return null;
+            var data = new TableData(table.Schema, table.Name, table.DbProvider) { Comment = table.Comment };
+            data.Schema = table.Schema;
+            foreach (var col in table.Columns.OfType<Cymevio.Database.Objects.DbColumn>())
+            {
+                data.Columns.Items.Add(new ColumnData
+                {
+                    Name = col.Name,
+                    ColumnTypeName = col.ColumnTypeName,
+                    DefaultValue = col.DefaultValue,
+                    NotNull = col.NotNull || !col.AllowDBNull,
+                    IsPrimaryKey = col.IsPrimaryKey,
+                    AutoIncrement = col.AutoIncrement,
+                    Unique = col.Unique
+                });
+            }
+            return data;
         }
 
         public TableData(string schema, string tableName, DatabaseProvider provider)

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Provider.Util;
 
@@ -31,6 +34,27 @@ namespace Cymevio.Database.Provider.Connection
         public LinqToXConnectionString(string connectionString)
         {
             Init(connectionString);
+        }
+
+        /// <summary>
+        /// Further assemblies the queries reference (References=a.dll|b.dll).
+        /// </summary>
+        public List<string> References { get; set; } = new List<string>();
+
+        public override void Init(string conStr)
+        {
+            base.Init(conStr);
+            References = Cymevio.Database.Provider.Util.SqlUtil.GetValue("References", Cymevio.Database.Provider.Util.SqlUtil.SplitToTokens(conStr))
+                .Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
+        }
+
+        public override string ToString()
+        {
+            var text = base.ToString();
+            if (References.Count > 0)
+                text += "References=" + string.Join("|", References) + ";";
+            ConnectionString = text;
+            return text;
         }
     }
 }

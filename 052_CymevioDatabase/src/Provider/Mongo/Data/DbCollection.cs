@@ -84,6 +84,25 @@ namespace Cymevio.Database.Provider.Mongo.Data
         /// The index key document, e.g. { "name" : 1 }.
         /// </summary>
         public string Key { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The collection the index belongs to, as database.collection.
+        /// </summary>
+        public string NameSpace { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The indexed fields, comma separated.
+        /// </summary>
+        public string ColumnsAsString => string.Join(", ", Columns);
+
+        public bool Sparse { get; set; }
+
+        public bool DropDups { get; set; }
+
+        /// <summary>
+        /// The index was read from the server (not only defined here).
+        /// </summary>
+        public bool IsRead { get; set; }
     }
 
     /// <summary>

@@ -479,11 +479,29 @@ namespace Cymevio.Database.Provider.Controls.Connection
         public LinqProviderCtrl() : base("Assembly or file:", "Assemblies (*.dll;*.exe)|*.dll;*.exe|All files (*.*)|*.*", FieldKind.OpenFile, false)
         {
             AddField("Database", "Context type:", FieldKind.Text, FieldRole.Database, string.Empty);
+            AddField(null, "Further references (one a line):", FieldKind.Multiline, FieldRole.None, string.Empty);
         }
 
         protected override DbConnectionString NewConnectionString()
         {
             return new LinqToXConnectionString();
+        }
+
+        protected override void ReadConnectionString(string connString)
+        {
+            base.ReadConnectionString(connString);
+            Fields.Last().Value = string.Join(Environment.NewLine, new LinqToXConnectionString(connString).References);
+        }
+
+        protected override string BuildConnectionString(bool forListing)
+        {
+            var cs = new LinqToXConnectionString
+            {
+                Source = this["Source"].Value,
+                Database = this["Database"].Value,
+                References = Fields.Last().Value.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r.Length > 0).ToList()
+            };
+            return cs.ToString();
         }
     }
 
