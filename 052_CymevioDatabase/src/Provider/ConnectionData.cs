@@ -160,6 +160,12 @@ namespace Cymevio.Database.Provider
 
         string comment = String.Empty;
 
+        /// <summary>
+        /// A name the user gave the data source itself (an ODBC DSN's name, for example); the
+        /// connection dialog puts it in brackets into the connection's name.
+        /// </summary>
+        public string CustomConnectionName { get; set; } = string.Empty;
+
         [ReadOnly(true)]
         public string Comment
         {
