@@ -10,7 +10,6 @@ global using BaseDbObjectManager = Cymevio.Common.Framework.Base.BaseDbObjectMan
 global using DbObject = Cymevio.Database.Objects.DbObject;
 global using RelationData = Cymevio.Database.Provider.Data.Database.RelationData;
 global using ObjecToDataSetConverterFactory = Cymevio.Database.Objects.Logic.ObjecToDataSetConverterFactory;
-// The .NET script builders of 061 (Cymevio.Database.Query.Engine.Linq), named by the script
-// engines without that namespace.
-global using CSharpQueryBuilder = Cymevio.Database.Query.Engine.Linq.CSharpQueryBuilder;
+// The .NET script builder of 061 (Cymevio.Database.Query.Engine.Linq), named by the script
+// engine without that namespace.
 global using CSharpCommonQueryBuilder = Cymevio.Database.Query.Engine.Linq.CSharpCommonQueryBuilder;

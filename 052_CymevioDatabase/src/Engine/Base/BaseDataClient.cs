@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Text;
 using System.Web;
 using System.Xml;
-using Cymevio.Common.Extensions;
 using Cymevio.Common.XmlClient;
 using Cymevio.Data.Base;
 using Cymevio.Database.Data;

@@ -9,10 +9,11 @@ namespace Cymevio.Database.Provider.Mongo.Data
 {
     /// <summary>
     /// A collection of a document store: its documents are read as a tree, its indexes through
-    /// the provider. The sizes are those the store reports for it.
+    /// the provider. The sizes are those the store reports for it. It is a table to the code that
+    /// draws or lists tables (its fields are the columns).
     /// </summary>
     [Serializable]
-    public class DbCollection : DbSchemaObject
+    public class DbCollection : DbTable
     {
         public DbCollection()
         {
@@ -41,14 +42,14 @@ namespace Cymevio.Database.Provider.Mongo.Data
         [Category("Common")] public object PaddingFactor { get; set; }
 
         [Browsable(false)]
-        public IEnumerable<MongoDbIndex> Indexes => this[DbObjectType.Index].OfType<MongoDbIndex>();
+        public new IEnumerable<MongoDbIndex> Indexes => this[DbObjectType.Index].OfType<MongoDbIndex>();
 
-        public void LoadIndexList()
+        public new void LoadIndexList()
         {
             DbProvider.GetDbObjects(DbObjectType.Index, this, true);
         }
 
-        public void LoadDbTable(bool refresh)
+        public new void LoadDbTable(bool refresh)
         {
             DbProvider.GetDbObjects(DbObjectType.Column, this, refresh);
         }
