@@ -245,6 +245,8 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public virtual void Connect(string connectionString, bool forceOpen)
         {
+            if (IsTunnelOpen)
+                connectionString = TunnelConnectionString(connectionString, "127.0.0.1", TunnelPort);
             ConnectionString = connectionString;
             ForceConnectionOpen = forceOpen;
             if (!ConnectToDbBridge())
@@ -319,14 +321,6 @@ namespace Cymevio.Database.Provider
             DataClient = client;
             ServerInfo = "Bridge " + ConnectionData.DbBridgeUrl;
             return true;
-        }
-
-        /// <summary>
-        /// Opens a tunnel for the connection; engines that can be reached over SSH override it.
-        /// </summary>
-        public virtual bool SSHConnect(string sshConnectionString, string hostName)
-        {
-            throw new NotSupportedException(ProviderType + " connections do not support SSH tunnels.");
         }
 
         public virtual void ChangeConnectionString(string newConnectionString)
@@ -410,6 +404,7 @@ namespace Cymevio.Database.Provider
                 DataClient.Close();
                 DataClient = null;
             }
+            CloseTunnel();
             if (Instance == this)
                 Instance = null;
         }

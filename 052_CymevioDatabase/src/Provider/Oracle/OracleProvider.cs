@@ -21,6 +21,30 @@ namespace Cymevio.Database.Provider.Oracle
 
         protected override DbProviderFactory Factory => OracleClientFactory.Instance;
 
+        /// <summary>
+        /// The HOST and PORT of the connect descriptor (or of host:port/service) become the
+        /// tunnel's local end; a bare TNS alias cannot be redirected.
+        /// </summary>
+        protected override string TunnelConnectionString(string connectionString, string host, int port)
+        {
+            var builder = new OracleConnectionStringBuilder(connectionString);
+            var source = builder.DataSource;
+            if (System.Text.RegularExpressions.Regex.IsMatch(source, @"HOST\s*=", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+            {
+                source = System.Text.RegularExpressions.Regex.Replace(source, @"HOST\s*=\s*[^)\s]+", "HOST=" + host, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                source = System.Text.RegularExpressions.Regex.Replace(source, @"PORT\s*=\s*\d+", "PORT=" + port, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            }
+            else
+            {
+                var m = System.Text.RegularExpressions.Regex.Match(source, @"^/*[^:/]+(?::\d+)?(/.+)$");
+                if (!m.Success)
+                    throw new NotSupportedException("A TNS alias cannot be reached through an SSH tunnel; give host, port and service instead.");
+                source = "//" + host + ":" + port + m.Groups[1].Value;
+            }
+            builder.DataSource = source;
+            return builder.ConnectionString;
+        }
+
         protected override string ParameterMarker(int index)
         {
             return ":p" + index;

@@ -25,6 +25,15 @@ namespace Cymevio.Database.Provider.SQLServer
         protected override DbProviderFactory Factory => SqlClientFactory.Instance;
 
         /// <summary>
+        /// SQL Server names its server as Data Source=host,port.
+        /// </summary>
+        protected override string TunnelConnectionString(string connectionString, string host, int port)
+        {
+            var builder = new SqlConnectionStringBuilder(connectionString) { DataSource = host + "," + port };
+            return builder.ConnectionString;
+        }
+
+        /// <summary>
         /// BACKUP DATABASE to a file on the server (the path is the server's); a schema file, when
         /// asked for, gets the tables' script as in the base.
         /// </summary>
