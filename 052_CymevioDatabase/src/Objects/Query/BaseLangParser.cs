@@ -274,6 +274,10 @@ namespace Cymevio.Database.Objects
                 if (IsWordChar(c) && (i == 0 || !IsWordChar(text[i - 1])))
                 {
                     var word = WordAt(text, i);
+                    // A delimiter made of word characters ($$) ends the word.
+                    int inWord = word.Length > delimiter.Length ? text.IndexOf(delimiter, i + 1, word.Length - 1, StringComparison.Ordinal) : -1;
+                    if (inWord > i)
+                        word = word.Substring(0, inWord - i);
                     if (words.Count < 6)
                     {
                         words.Add(word);
@@ -336,10 +340,27 @@ namespace Cymevio.Database.Objects
             if (part.Trim().Length == 0)
                 return;
             var query = RemoveComments(part).Trim();
-            // Line and column of the first character that is not white space.
+            // Line and column of the statement's first character (after white space and
+            // comments; of the comment when the part holds only comments).
             int first = start;
-            while (first < end && char.IsWhiteSpace(text[first]))
-                first++;
+            while (first < end)
+            {
+                if (char.IsWhiteSpace(text[first]))
+                {
+                    first++;
+                    continue;
+                }
+                int skip = IsComment(text, first) ? SkipQuotedOrComment(text, first) : first;
+                if (skip == first || skip >= end)
+                    break;
+                first = skip;
+            }
+            if (first >= end || query.Length == 0)
+            {
+                first = start;
+                while (first < end && char.IsWhiteSpace(text[first]))
+                    first++;
+            }
             int line = 1, lineStart = 0;
             for (int k = 0; k < first; k++)
             {

@@ -87,6 +87,13 @@ namespace Cymevio.Database.Provider.Parser
             data.QueryWithComment = part.Trim();
             data.OriginalQuery = part;
             data.Number = data.Id = result.Count + 1;
+            // A method of the database itself: db.eval(...), db.runCommand(...).
+            var dbMethod = System.Text.RegularExpressions.Regex.Match(command, @"^(?:db\.)?(\w+)\s*\((.*)\)$", System.Text.RegularExpressions.RegexOptions.Singleline);
+            if (data.Method.Length == 0 && dbMethod.Success)
+            {
+                data.Method = dbMethod.Groups[1].Value;
+                data.MainQuery = dbMethod.Groups[2].Value.Trim();
+            }
             if (!IsCommand(data))
             {
                 data.QueryType = QueryCommandType.Blank;
