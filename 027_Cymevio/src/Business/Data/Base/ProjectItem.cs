@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using Cymevio.Base.Controls.Wpf;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
+using Cymevio.Framework.Data;
 
 namespace Cymevio.Business.Data.Base
 {
@@ -14,7 +15,7 @@ namespace Cymevio.Business.Data.Base
     /// ModuleName (or DirectoryPath) plus Name, and is held in DataAsStream or Data once loaded.
     /// </summary>
     [Serializable]
-    public class ProjectItem : DbObject
+    public class ProjectItem : BaseProjectItem
     {
         public enum Status
         {
@@ -51,12 +52,6 @@ namespace Cymevio.Business.Data.Base
 
         [XmlIgnore]
         public Status ItemStatus { get; set; }
-
-        /// <summary>
-        /// The loaded content: text, or an object of the owning command's data type.
-        /// </summary>
-        [XmlIgnore]
-        public object Data { get; set; }
 
         [XmlIgnore]
         public Stream DataAsStream { get; set; }
@@ -109,16 +104,6 @@ namespace Cymevio.Business.Data.Base
             new XmlSerializer(typeof(T)).Serialize(stream, Data);
             stream.Position = 0;
             return stream;
-        }
-
-        public override string GetExecuteStatement()
-        {
-            return string.Empty;
-        }
-
-        public override string GetCreateStatement(bool refresh = false)
-        {
-            return string.Empty;
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Cymevio.Framework.Data
 	/// must be serializable too.
 	/// </summary>
 	[Serializable]
-	public class BaseProjectItem
+	public partial class BaseProjectItem : Cymevio.Database.Objects.DbObject
 	{
 		private Guid identity = Guid.Empty;
 		private string name = string.Empty;
@@ -32,15 +32,15 @@ namespace Cymevio.Framework.Data
 			}
 		}
 		[Browsable(false), ReadOnly(true)]
-		public string Name
+		public new string Name
 		{
 			get
 			{
-				return this.name;
+				return base.Name;
 			}
 			set
 			{
-				this.name = value;
+				base.Name = value;
 			}
 		}
 		[Browsable(false)]
