@@ -16,7 +16,32 @@ namespace Cymevio.Business.Framework
 		Optional = 3,
 		NotRequired = 4,
 		Connection = 5,
-		Never = 6
+		Never = 6,
+		None = 7,
+		Auto = 8,
+		Default = 9,
+		Custom = 10,
+		DataOnly = 11,
+		DbObjectDataSource = 12,
+		File = 13,
+		FileOnly = 14,
+		Hidden = 15,
+		Mandatory = 16,
+		MustDataSource = 17,
+		New = 18,
+		NoDataSource = 19,
+		OptionalDataSource = 20,
+		OptionalNone = 21,
+		Pop = 22,
+		Project = 23,
+		ProjectItem = 24,
+		Query = 25,
+		RequireSourceWithColumns = 26,
+		Script = 27,
+		Seperator = 28,
+		Server = 29,
+		OPTIONAL_PROVIDER = 0x100,
+		OPTIONAL_CONN = 0x200
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
@@ -64,6 +65,21 @@ namespace Cymevio.Business.Data.Base
 
         [XmlIgnore]
         public BaseWorkControlWpf WpfControl { get; set; }
+
+        /// <summary>
+        /// The item's data source as a list; empty while DataSource is not set.
+        /// </summary>
+        [XmlIgnore]
+        public List<string> DataSources
+        {
+            get { return string.IsNullOrEmpty(DataSource) ? new List<string>() : new List<string> { DataSource }; }
+        }
+
+        /// <summary>
+        /// Tables picked from the data source for a new item; empty when none were picked.
+        /// </summary>
+        [XmlIgnore]
+        public List<DbObject> SourceTables { get; } = new List<DbObject>();
 
         /// <summary>
         /// Name of the preview entry stored beside the item, e.g. "Sales.dash_Preview.png".
