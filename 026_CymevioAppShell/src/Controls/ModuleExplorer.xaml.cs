@@ -33,7 +33,6 @@ using Cymevio.Shared.Wpf.Controls;
 using ImageButton = Cymevio.Shared.Wpf.Controls.ImageButton;
 using DropDownButton = MahApps.Metro.Controls.DropDownButton;
 using Cymevio.Common.Util;
-using Cymevio.Common.Resource;
 
 namespace Cymevio.App.Shell.Controls
 {

@@ -16,7 +16,7 @@ namespace Cymevio.App.Shell.Controls
 
 		public ResultTabPage(IMessageService ims)
 		{
-			LicenseManager.Validate(typeof(ResultTabPage));
+			System.ComponentModel.LicenseManager.Validate(typeof(ResultTabPage));
 			this.dataVis = new TableDataView();
 			((BaseWorkControl)this.dataVis).ims = ims;
 			this.dataVis.Dock = DockStyle.Fill;
