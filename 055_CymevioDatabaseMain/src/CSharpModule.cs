@@ -22,6 +22,7 @@ using System.Drawing;
 
 namespace Cymevio.Database.Main
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Exported through MEF so the host finds it as an IModule; it lists and runs C# scripts stored
     /// in the project.

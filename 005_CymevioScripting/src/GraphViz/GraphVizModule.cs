@@ -32,6 +32,7 @@ using Cymevio.Scripting.GraphViz.Engine;
 
 namespace Cymevio.Scripting.GraphViz
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule for .dot graph files, which the GraphViz renderer turns
   /// into PNG images.

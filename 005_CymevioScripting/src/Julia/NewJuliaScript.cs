@@ -13,6 +13,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Julia
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens a Julia script in a workbench editor, wired to an interpreter engine and the project's
   /// datasets.

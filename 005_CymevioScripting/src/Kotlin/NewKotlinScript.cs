@@ -12,6 +12,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Kotlin
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens a Kotlin script in a workbench editor, using the Kotlin language setting and Java
   /// highlighting rules.

@@ -31,6 +31,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.MatLab
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule so the host discovers this module; it registers new, open
   /// and exe-path commands for .m scripts.

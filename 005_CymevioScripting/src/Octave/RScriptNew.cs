@@ -12,6 +12,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Octave
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens an Octave script in a workbench editor, wired to an interpreter engine that uses the
   /// configured Octave executable.

@@ -31,6 +31,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.Python
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule for .py scripts, run by an external Python interpreter.
   /// </summary>

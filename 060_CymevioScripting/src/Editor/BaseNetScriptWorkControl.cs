@@ -137,7 +137,7 @@ namespace Cymevio.Scripting.Editor
             copyAllLogView_Click(outputViewer.LogView, sender, e);
         }
 
-        public virtual void InitLanguage(Cymevio.Scripting.Framework.Language editorType)
+        public virtual void InitLanguage(Cymevio.Language.Framework.Language editorType)
         {
             textEditor.InitLanguage(editorType);
         }
@@ -151,16 +151,16 @@ namespace Cymevio.Scripting.Editor
         #region Initialize Editor
         public virtual void BeginEditorInit()
         {
-            InitScriptEngine(ScriptEngineType.BOTH, Cymevio.Scripting.Framework.Language.NUC, null, true);
+            InitScriptEngine(ScriptEngineType.BOTH, Cymevio.Language.Framework.Language.NUC, null, true);
         }
 
-        public virtual void InitScriptEngine(ScriptEngineType engineType, Cymevio.Scripting.Framework.Language lang, DatabaseProvider provider, bool initQueryEngine)
+        public virtual void InitScriptEngine(ScriptEngineType engineType, Cymevio.Language.Framework.Language lang, DatabaseProvider provider, bool initQueryEngine)
         {
             ScriptEngine = ScriptEngineFactory.CreateEngine(engineType, lang, mainService, projectService, provider);
             InitScriptEngine(ScriptEngine, lang, initQueryEngine);
         }
 
-        public virtual void InitScriptEngine(IScriptEngine scriptEngine, Cymevio.Scripting.Framework.Language lang, bool initQueryEngine)
+        public virtual void InitScriptEngine(IScriptEngine scriptEngine, Cymevio.Language.Framework.Language lang, bool initQueryEngine)
         {
             ScriptEngine = scriptEngine;
             ScriptEngine.OnWorkEvent += scriptEngine_OnWorkEvent;

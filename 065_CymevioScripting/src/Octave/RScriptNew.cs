@@ -12,6 +12,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Octave
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// New script document command
     /// </summary>

@@ -17,6 +17,7 @@ using Cymevio.Database.Win.Forms;
 
 namespace Cymevio.Business.RProject
 {
+    using Language = Cymevio.Language.Framework.Language;
     public class CSharpScriptNew : BaseAppCommand
     {
         public CSharpScriptNew(BaseModule parentModule)

@@ -27,6 +27,7 @@ using Cymevio.Base.Syntax.SQL;
 
 namespace Cymevio.Business.RProject
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Command that opens a new R script editor with an interpreter engine bound to the external R
     /// executable.

@@ -21,6 +21,7 @@ using System.Data;
 
 namespace Cymevio.Scripting.PSPP
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Registers this module with the workbench through MEF; the PSPP and SPSS modules both claim
 	/// the .sps extension and the "Statistics" ribbon menu.

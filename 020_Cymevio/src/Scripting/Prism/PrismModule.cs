@@ -41,6 +41,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.Prism
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Exported as IModule so MEF composition discovers and loads this module.
     /// </summary>

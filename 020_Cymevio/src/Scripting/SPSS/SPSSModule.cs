@@ -21,6 +21,7 @@ using System.Data;
 
 namespace Cymevio.Scripting.SPSS
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Registers this module with the workbench through MEF; the SPSS and PSPP modules both claim
 	/// the .sps extension.

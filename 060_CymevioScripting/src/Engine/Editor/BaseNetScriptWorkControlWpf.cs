@@ -30,6 +30,7 @@ using System.Windows.Shapes;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+    using Language = Cymevio.Language.Framework.Language;
     public partial class BaseNetScriptWorkControlWpf : BaseWorkControlWpf, IQueryEditor
     {
         public Cymevio.Common.Framework.Services.IFileSystem _fileSys;
@@ -83,7 +84,7 @@ namespace Cymevio.Scripting.Engine.Editor
         public string ScriptName = "Common";
         private EditorSettings _editorSettings;
 
-        public Scripting.Framework.Language ScriptLanguage;
+        public Cymevio.Language.Framework.Language ScriptLanguage;
 
 
         public BaseNetScriptWorkControlWpf()
@@ -236,14 +237,14 @@ namespace Cymevio.Scripting.Engine.Editor
         {
         }
 
-        public virtual void InitScriptEngine(ScriptEngineType engineType, Scripting.Framework.Language lang, bool initScriptEngine)
+        public virtual void InitScriptEngine(ScriptEngineType engineType, Cymevio.Language.Framework.Language lang, bool initScriptEngine)
         {
             // The factory-created engine is passed through the overload below, so both paths
             // attach the same handlers.
             ScriptEngine = ScriptEngineFactory.CreateEngine(engineType, lang, mainService, this.projectService, this.DbProvider);
             InitScriptEngine(ScriptEngine, lang, initScriptEngine);
         }
-        public virtual void InitScriptEngine(IScriptEngine scriptEngine, Scripting.Framework.Language lang, bool initScriptEngine)
+        public virtual void InitScriptEngine(IScriptEngine scriptEngine, Cymevio.Language.Framework.Language lang, bool initScriptEngine)
         {
             ScriptEngine = scriptEngine;
             // Progress and completion handlers are attached on every call, so each engine instance

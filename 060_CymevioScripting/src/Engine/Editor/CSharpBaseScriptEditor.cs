@@ -5,6 +5,7 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+	using Language = Cymevio.Language.Framework.Language;
 	public class CSharpBaseScriptEditor : BaseNetScriptWorkControl
 	{
 		/// <summary>

@@ -38,6 +38,7 @@ using MessageBox = Cymevio.Base.MessageBox;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// C# script editor; the file filter, extension and module must be set before the engine
     /// starts.

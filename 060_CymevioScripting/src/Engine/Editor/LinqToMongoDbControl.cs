@@ -11,6 +11,7 @@ using DevComponents.DotNetBar;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// LINQ to MongoDB editor; the script is compiled against the MongoDB driver assemblies found
     /// in the process.

@@ -7,6 +7,7 @@ using DevComponents.DotNetBar;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// LINQ to XML editor; scripts load the provider's data source as XML.
 	/// </summary>

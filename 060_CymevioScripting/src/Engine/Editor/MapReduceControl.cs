@@ -8,6 +8,7 @@ using ICSharpCode.AvalonEdit;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Map-reduce editor using the C# engine with a LINQ to DataSet sample.
 	/// </summary>

@@ -25,6 +25,7 @@ using System.Security.Policy;
  
 namespace Cymevio.Scripting.Engine
 {
+	using Language = Cymevio.Language.Framework.Language;
 	public abstract class BaseNetScriptEngine : BaseScriptEngine
 	{
        protected bool isDisposed = false;

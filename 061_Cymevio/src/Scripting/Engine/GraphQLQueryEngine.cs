@@ -17,6 +17,7 @@ using Cymevio.Database.Objects;
 
 namespace Cymevio.Scripting.Engine
 {
+	using Language = Cymevio.Language.Framework.Language;
 	public class GraphQLQueryEngine : SqlQueryEngine
 	{
 		private Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();

@@ -3,6 +3,7 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Engine for query languages, bound to a database provider and an editor language.
     /// </summary>

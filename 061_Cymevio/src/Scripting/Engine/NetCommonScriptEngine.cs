@@ -9,6 +9,7 @@ using Cymevio.Business.Framework;
 
 namespace Cymevio.Scripting.Engine
 {
+	using Language = Cymevio.Language.Framework.Language;
 	public class NetCommonScriptEngine : LinqToDbScriptingEngine
 	{
 		public NetCommonScriptEngine(Language slang, DatabaseProvider provider) : base(slang, provider)

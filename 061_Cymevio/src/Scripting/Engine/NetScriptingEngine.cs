@@ -16,6 +16,7 @@ using Cymevio.Database.Query;
 
 namespace Cymevio.Scripting.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Compiles a C#, F# or VB.NET script and runs it once, counted as one step in the progress
     /// totals.

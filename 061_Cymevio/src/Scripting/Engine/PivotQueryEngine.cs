@@ -19,6 +19,7 @@ using Cymevio.Database.Objects;
 
 namespace Cymevio.Scripting.Engine
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Executes PQL (Pivot Query Language) script text against the active data provider.
 	/// <para>

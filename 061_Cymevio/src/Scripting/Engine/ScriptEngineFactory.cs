@@ -9,6 +9,7 @@ using Cymevio.Database.Query.Engine;
 
 namespace Cymevio.Scripting.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     public class ScriptEngineFactory
     {
         public static ScriptEngineType GetScriptEngineType(string fileName)

@@ -101,7 +101,7 @@ namespace Cymevio.Scripting.Engine
                 }
             }
             // A throwaway C# engine is used only to turn the names into full assembly paths.
-            NetScriptingEngine net = new NetScriptingEngine(Framework.Language.CSharp, null);
+            NetScriptingEngine net = new NetScriptingEngine(Cymevio.Language.Framework.Language.CSharp, null);
             List<string> lst = net.InitFullPathOfAssemblies(files);
             return lst;
         }

@@ -11,6 +11,7 @@ using System.Data.Common;
 
 namespace Cymevio.Scripting.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     #region Sql Engine
     /// <summary>
     /// Engiene for parsing and execution of SQL scripts

@@ -3,6 +3,7 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Plain holder for the path, language and provider values; it performs no checks and sets no
 	/// defaults.

@@ -16,6 +16,7 @@ using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Framework;
 namespace Cymevio.Scripting.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
 
     /// <summary>
     /// Runs a workflow script by parsing it into a list of steps and executing them one by one,

@@ -1,5 +1,6 @@
 namespace Cymevio.Database.Query.Editor
 {
+    using Language = Cymevio.Language.Framework.Language;
     using Cymevio.Language.Framework;
     using Cymevio.Scripting.Editor;
     using Cymevio.Database.Query.Engine.Linq;

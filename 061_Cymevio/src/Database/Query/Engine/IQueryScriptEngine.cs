@@ -5,6 +5,7 @@ using Cymevio.Language.Framework;
 
 namespace Cymevio.Database.Query.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     public interface IQueryScriptEngine
     {
         Language EditorType { get;}

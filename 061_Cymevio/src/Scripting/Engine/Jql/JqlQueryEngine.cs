@@ -18,6 +18,7 @@ using Cymevio.Business.Framework;
 #endregion
 
 namespace Cymevio.Scripting.Engine.Jql {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Runs a parsed query script statement by statement against a document database provider,
 	/// reporting each statement's outcome through FireResult and a summary through FireTotalResult.

@@ -6,6 +6,7 @@ using Cymevio.Database.Provider;
 
 namespace Cymevio.Scripting.Engine.Net
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Script engine that wraps a user query in generated C# source and compiles it to a library on
     /// disk.

@@ -5,6 +5,7 @@ using Cymevio.Scripting.Engine.Net.Builder;
 
 namespace Cymevio.Scripting.Engine.Net
 {
+    using Language = Cymevio.Language.Framework.Language;
     public class LinqToXmlScriptingEngine : LinqToDbScriptingEngine
     {
         public LinqToXmlScriptingEngine(Language lang, DatabaseProvider provider) :

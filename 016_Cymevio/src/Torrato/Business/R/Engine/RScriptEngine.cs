@@ -20,6 +20,7 @@ using Cymevio.Database.Logic.Gui.Syntax;
 
 namespace Torrato.Business.R.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Script engine for plain R files: runs the script through the external R executable and lays
     /// out its plots and result tables as an HTML grid.

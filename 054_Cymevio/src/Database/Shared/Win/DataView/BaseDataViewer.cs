@@ -22,6 +22,7 @@ using MongoDb = MongoDB.Driver;
 using MongoDb_Bson = MongoDB.Bson;
 
 namespace Cymevio.Database.Shared.Win.DataView {
+    using Language = Cymevio.Language.Framework.Language;
     public class BaseDataViewer : BaseWorkControlWin {
 
         internal Control DefaultViewerCtrl;

@@ -1,5 +1,6 @@
 namespace Cymevio.Database.Shared.Win.DataView
 {
+    using Language = Cymevio.Language.Framework.Language;
     using System;
     using System.Collections.Generic;
     using System.Data;
