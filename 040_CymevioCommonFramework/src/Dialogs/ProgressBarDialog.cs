@@ -65,6 +65,25 @@ namespace Cymevio.Common.Framework.Dialogs
             progressBar.Refresh();
         }
 
+        /// <summary>
+        /// Step for callers on any thread (connect and export events).
+        /// </summary>
+        public void StepValue(int step, string msg)
+        {
+            if (InvokeRequired)
+                Invoke((Action)(() => Step(step, msg)));
+            else
+                Step(step, msg);
+        }
+
+        public void CloseDialog()
+        {
+            if (InvokeRequired)
+                Invoke((Action)Close);
+            else
+                Close();
+        }
+
         public void EnableButtons(bool ok, bool cancel)
         {
             btnOK.Enabled = ok;

@@ -4,6 +4,7 @@ using System.Data.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Cymevio.Database.Data;
+using Cymevio.Common.XmlClient;
 
 
 namespace Cymevio.Database.Engine {

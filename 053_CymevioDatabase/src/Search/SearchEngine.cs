@@ -140,7 +140,7 @@ namespace Cymevio.Database.Search
 
             bool retner = false;
 
-            if (gruppeData.GroupOperator == BoolOperator.AND)
+            if (gruppeData.GroupOperator == AndOrOperator.And)
                 retner = leftclause && rightclause;
             else
                 retner = leftclause || rightclause;

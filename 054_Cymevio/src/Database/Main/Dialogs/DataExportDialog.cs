@@ -17,6 +17,7 @@ using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Controls;
 using Cymevio.Common.Gui;
 using Cymevio.Common.IO;
+using Cymevio.Common.Framework.Dialogs;
 
 namespace Cymevio.Database.Main.Dialogs
 {

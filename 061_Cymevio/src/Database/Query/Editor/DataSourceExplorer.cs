@@ -12,6 +12,7 @@ using Cymevio.Database.Shared.Win.Editor;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Scripting.Editor;
 using System;
 using System.Collections.Generic;
