@@ -11,6 +11,8 @@ namespace Cymevio.Common.Framework.Data
         Error = 1,
         Warning = 2,
         Info = 3,
-        Summary = 4
+        Summary = 4,
+        Information = Info,
+        Success = 5
     }
 }

@@ -5,6 +5,7 @@ using System.Data.Metadata.Edm;
 using System.Data.Mapping;
 using System.Globalization;
 using System.IO;
+using Cymevio.Common.Framework.Data;
 
 namespace Cymevio.Database.Scripting.Engine
 {
