@@ -1,6 +1,5 @@
 namespace Cymevio.Database.Provider.Google
 {
-    using Cymevio.Common.Common;
     using Cymevio.Common.Utility;
     using Cymevio.Common.XmlClient;
     using Cymevio.Database.Client.Google;
