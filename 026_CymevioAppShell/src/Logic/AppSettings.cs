@@ -1,5 +1,5 @@
 using System;
-using Cymevio.Business.Logic.Data.Settings;
+using Cymevio.Business.Logic.Data;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Settings;
 
