@@ -1,0 +1,10 @@
+namespace Cymevio.Common.Collection
+{
+    /// <summary>
+    /// The list with added/removed notification of the data classes (047's BaseCollection),
+    /// under the name the shared callers use.
+    /// </summary>
+    public class BaseCollection<T> : Cymevio.Database.Main.Data.BaseCollection<T>
+    {
+    }
+}
