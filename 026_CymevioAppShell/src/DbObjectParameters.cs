@@ -7,7 +7,6 @@ using Cymevio.Scripting.Controls;
 using Cymevio.Common.Controls;
 using Cymevio.Common.Framework;
 using Cymevio.App.Shell;
-using Cymevio.Business.Framework.Wrappers;
 
 namespace Cymevio.App.Shell
 {

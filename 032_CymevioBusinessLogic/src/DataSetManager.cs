@@ -5,20 +5,16 @@ using System.IO;
 using System.Text;
 using Cymevio.Framework.Services;
 using Cymevio.Business.Data.Base;
-using Cymevio.Business.Data.Executable;
 using Cymevio.Business.Data.Project;
-using Cymevio.Business.Data.DataSet;
 using Cymevio.Business.Data.Query;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Framework.Interface;
 using Cymevio.Common.Gui;
 using Cymevio.Common.IO;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.ConnectionForms;
 using Cymevio.Scripting.Engine;
 
 namespace Cymevio.Business.Logic

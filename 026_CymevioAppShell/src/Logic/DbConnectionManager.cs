@@ -4,7 +4,6 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Utility.Wpf;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.App.Shell.UI.Dialogs;
 
 using Cymevio.Framework.Data;
 using System.Windows.Controls;

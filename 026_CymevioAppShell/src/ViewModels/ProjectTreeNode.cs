@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Cymevio.Database.Controls.Grids.Structure.ViewModel;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Utility;
 

@@ -8,21 +8,15 @@ using Cymevio.App.Shell.Logic;
 using Cymevio.Business.Data;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Data.Project;
-using Cymevio.Business.Data.Workbench;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Util;
 using Cymevio.Business.Logic;
 using Cymevio.Common;
 using ImageLib = Cymevio.Common.ImageLib;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Controls.Forms.Database;
-using Cymevio.Database.Controls.Queries;
 using Cymevio.Database.Logic;
-using Cymevio.Database.Logic.ConnectionUI;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Shared.Objects;
 
 using Cymevio.Framework.Services;
 

@@ -1,5 +1,4 @@
 using Cymevio.Business.Data;
-using Cymevio.Common.Process;
 
 namespace Cymevio.Business.Framework
 {

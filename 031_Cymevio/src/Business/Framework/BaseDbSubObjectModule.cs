@@ -1,6 +1,5 @@
 using Cymevio.Business.Data;
 using Cymevio.Database.Objects;
-using Cymevio.Database.SQLServer;
 
 namespace Cymevio.Business.Framework
 {

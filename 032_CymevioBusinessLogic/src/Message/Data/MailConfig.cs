@@ -1,5 +1,4 @@
 using Cymevio.Common.Data;
-using Cymevio.Common.Types;
 using System;
 
 

@@ -23,7 +23,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Framework.Services;
 using Cymevio.Business.Logic.Project.Management;
 using System.Runtime.CompilerServices;
-using Cymevio.Common.Utility.Extension;
 
 namespace Cymevio.Business.Gui.Win
 {

@@ -1,5 +1,4 @@
 using Cymevio.Business.Data.Project;
-using Cymevio.Business.Data.Schema;
 
 namespace Cymevio.Business.Framework.Project
 {
