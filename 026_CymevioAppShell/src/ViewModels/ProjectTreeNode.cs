@@ -188,9 +188,4 @@ namespace Cymevio.App.Shell.ViewModels
         [System.ComponentModel.Localizable(true)]
         public string Text { get; set; }
     }
-    public enum eNodeExpandVisibility
-    {
-        Default,
-        Hidden
-    }
 }
