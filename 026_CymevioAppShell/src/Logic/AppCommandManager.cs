@@ -20,7 +20,7 @@ namespace Cymevio.App.Shell.Logic
     /// Builds context menus for tree nodes and runs module commands, wiring in the message and
     /// project services each command needs before it is invoked.
     /// </summary>
-    public class AppCommandManager
+    public partial class AppCommandManager
     {
         private readonly AppInfo appInfo;
         public IMessageService       ims;
