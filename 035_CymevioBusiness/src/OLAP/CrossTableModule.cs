@@ -3,7 +3,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Business.Table.CrossTable;
 using Cymevio.Business.Table.Properties;
 using Cymevio.Common;
-using Cymevio.Common.Framework.Constants;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Objects;
 using Cymevio.Framework.Data;

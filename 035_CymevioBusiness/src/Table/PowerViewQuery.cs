@@ -2,20 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cymevio.Database.Query.PivotTable;
-using Cymevio.Database.Data.Command;
-using Cymevio.Business.Data.Sys;
 using Cymevio.Database.Data.Query;
 using Cymevio.Database.Provider;
 using System.Data;
 using System.Data.SqlClient;
 using Cymevio.Database.Data;
 
-namespace Cymevio.Business.Table
+namespace Cymevio.Table.Core
 {
     /// <summary>
     /// Returns view data, optionally with aggregate footer rows appended.
     /// </summary>
-    public class PowerViewQuery : PivotTableQuery
+    public partial class PowerViewQuery : PivotTableQuery
     {
         public DataTable GetViewData(DatabaseProvider provider,PowerView pview)
         {

@@ -10,6 +10,7 @@ using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Business.Table.Controls
 {

@@ -9,6 +9,7 @@ using Cymevio.Database.Query.PivotTable;
 using Cymevio.Database.Shared;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Business.Table.Pivot;
 using System.Linq;
 using Cymevio.Common.Office;

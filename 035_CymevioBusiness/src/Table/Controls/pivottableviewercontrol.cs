@@ -8,6 +8,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Query.PivotTable;
 using Cymevio.Database.Shared;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using DevComponents.DotNetBar;
 using Cymevio.Business.Framework;
 

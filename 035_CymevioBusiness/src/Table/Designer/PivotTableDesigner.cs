@@ -8,6 +8,7 @@ using Cymevio.Database.Data.Query;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -13,5 +13,6 @@ namespace Cymevio.Database.Data.Query{
         Min = 7,
         Exists = 8,
         None = 9,
+        CountDistinct = 10,
     }
 }

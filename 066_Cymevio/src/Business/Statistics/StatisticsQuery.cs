@@ -174,7 +174,7 @@ namespace Cymevio.Business.Statistics
 
         private bool FilterAggregation(Aggregate agg)
         {
-            if (agg == Aggregate.COUNT || agg == Aggregate.COUNT_DISTINCT || agg == Aggregate.MIN || agg == Aggregate.MAX)
+            if (agg == Aggregate.Count || agg == Aggregate.CountDistinct || agg == Aggregate.Min || agg == Aggregate.Max)
                 return true;
             return false;
         }

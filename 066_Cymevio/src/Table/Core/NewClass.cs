@@ -1,9 +1,6 @@
 using Cymevio.Common.BaseObjectCollection;
-using Cymevio.Common.DataBinding;
 using Cymevio.Common.Style;
-using Cymevio.Database.Data.Facility;
 using Cymevio.Database.Data.Query;
-using Cymevio.Database.Data.Query.Teridata;
 using Cymevio.Table.Core.Cross;
 using System;
 using System.ComponentModel;
@@ -320,7 +317,7 @@ namespace Cymevio.Table.Core
         /// <summary>
         /// A new footer aggregates with COUNT unless it is set otherwise.
         /// </summary>
-        private Aggregate _Aggregate = Aggregate.COUNT;
+        private Aggregate _Aggregate = Aggregate.Count;
 
         public FooterDataField()
         {

@@ -17,6 +17,7 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Query.PivotTable;
 using Cymevio.Database.Shared;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using CellStyle = DevComponents.DotNetBar.SuperGrid.Style.CellStyle;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Table.Core.Cross;

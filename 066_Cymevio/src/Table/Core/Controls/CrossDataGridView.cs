@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using Cymevio.Table.Core.Cross;
 using System.Linq;
 using Cymevio.Common.Utility;
-using Cymevio.Business.Framework.Grid;
 using Cymevio.Database.Provider;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Class;
 using DevComponents.DotNetBar.Rendering;
 using DevComponents.DotNetBar.Controls;
 

@@ -6,7 +6,7 @@ using System.Drawing;
 using Cymevio.Common.Object;
 using Cymevio.Common.Utility;
 using Cymevio.Common.Framework;
-using Cymevio.Table.Core.Data;
+using Cymevio.Table.Core.Cross;
 
 namespace Cymevio.Table.Core.Controls
 {

@@ -6,6 +6,7 @@ using System.ComponentModel;
 
 using Cymevio.Table.Core.Cross;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Object;
 using Cymevio.Database.Data;
 using Cymevio.Common.Utility;

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using DevComponents.DotNetBar.SuperGrid;
 
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Object;
 using Cymevio.Database.Data;
 using Cymevio.Common.Utility;

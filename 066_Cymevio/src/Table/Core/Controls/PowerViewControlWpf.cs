@@ -9,6 +9,7 @@ using Cymevio.Web.Controls;
 
 namespace Cymevio.Table.Core.Controls
 {
+  using Cymevio.Table.Core.Data;
   /// <summary>
   /// PowerView control.
   /// </summary>

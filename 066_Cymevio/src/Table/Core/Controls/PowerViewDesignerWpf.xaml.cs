@@ -18,6 +18,7 @@ using WpfControl = System.Windows.Controls;
 
 namespace Cymevio.Table.Core.Controls
 {
+    using Cymevio.Table.Core.Data;
     /// <summary>
     /// Interaction logic for PowerViewDesignerWpf.xaml
     /// </summary>

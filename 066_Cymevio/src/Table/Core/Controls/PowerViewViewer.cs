@@ -8,6 +8,7 @@ using DevComponents.DotNetBar;
 
 using Cymevio.Business.Framework;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Data;
 using Cymevio.Common.Utility;
 

@@ -70,7 +70,7 @@ namespace Cymevio.Table.Core.Cross
             set { dataField = value; }
         }
 
-		Aggregate aggregate = Aggregate.SUM;
+		Aggregate aggregate = Aggregate.Sum;
 
 		/// <summary>
         /// Sets or gets the aggregation function to be

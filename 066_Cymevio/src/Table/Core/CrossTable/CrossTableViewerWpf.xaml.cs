@@ -11,7 +11,6 @@ using Cymevio.Common;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Gui;
-using Cymevio.Common.Task;
 using Cymevio.Database.Data;
 using Cymevio.Database.Data.Query;
 using Cymevio.Database.Provider;

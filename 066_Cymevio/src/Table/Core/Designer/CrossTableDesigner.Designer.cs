@@ -1,4 +1,3 @@
-using Cymevio.Database.Shared.Win.CrossTab;
 using Cymevio.Table.Core.CrossTable;
 using System;
 using System.Collections.Generic;

@@ -12,6 +12,7 @@ using System.Drawing;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Object;
 using Cymevio.Table.Core.Pivot;
@@ -213,7 +214,7 @@ namespace Cymevio.Table.Core.Designer
             }
 
 
-            crossTable.Aggregate = Aggregate.COUNT;
+            crossTable.Aggregate = Aggregate.Count;
             crossTable.Aggregate = (Aggregate)cbAggregates.SelectedItem;
 
             // With no table selected, the previous SourceTable is kept.

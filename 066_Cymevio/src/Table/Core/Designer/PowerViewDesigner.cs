@@ -14,7 +14,6 @@ using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Data;
-using Cymevio.Database.Main.Service;
 using Cymevio.Framework;
 using Cymevio.Table.Core.Controls;
 using Cymevio.Table.Core.Cross;
@@ -39,7 +38,7 @@ namespace Cymevio.Table.Core.Designer
         }
 
         public override void InitControl(Form parent, Cymevio.Database.Provider.ConnectionData cd,
-             IDockContainerItem docItem, Cymevio.Framework.Services.IFrameworkServiceProvider ifsp, object hint)
+             IDockContainerItem docItem, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, object hint)
         {
             base.InitControl(parent, cd, docItem, ifsp, hint);
 

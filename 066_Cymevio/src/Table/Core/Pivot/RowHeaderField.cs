@@ -9,6 +9,8 @@ namespace Cymevio.Table.Core.Pivot
     /// </summary>
     public class RowHeaderField : BaseField
     {
+        public int Width { get; set; } = 100;
+
         /// <summary>
         /// Parameterless constructor, used by XML deserialization.
         /// </summary>
