@@ -118,7 +118,7 @@ namespace Cymevio.Scripting.GraphViz
 
     public override void Execute(ProjectItem item)
     {
-      ((BasKomutan)viewcmd).OnClick(this, item);
+      ((BaseAppCommand)viewcmd).OnClick(this, item);
     }
 
     /// <summary>

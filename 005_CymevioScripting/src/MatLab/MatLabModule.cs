@@ -122,7 +122,7 @@ namespace Cymevio.Scripting.MatLab
 
     public override void Execute(ProjectItem item)
     {
-      ((BasKomutan)viewcmd).OnClick(this, item);
+      ((BaseAppCommand)viewcmd).OnClick(this, item);
     }
 
     /// <summary>

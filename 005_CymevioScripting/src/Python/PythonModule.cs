@@ -116,7 +116,7 @@ namespace Cymevio.Scripting.Python
 
     public override void Execute(ProjectItem item)
     {
-      ((BasKomutan)viewcmd).OnClick(this, item);
+      ((BaseAppCommand)viewcmd).OnClick(this, item);
     }
 
     /// <summary>

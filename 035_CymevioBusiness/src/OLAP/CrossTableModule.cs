@@ -12,7 +12,6 @@ using Cymevio.Table.Core.Data;
 using Cymevio.Scripting.Engine;
 using System.Data;
 using System.Collections.Generic;
-using DataColumn = Cymevio.Database.Data.DataColumn;
 using Cymevio.Database.Query.PivotTable;
 using System;
 

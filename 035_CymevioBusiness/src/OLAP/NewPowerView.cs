@@ -4,8 +4,6 @@ using Cymevio.Common;
 using Cymevio.Common.Serialization;
 using Cymevio.Database.Data;
 using Cymevio.Framework.Data;
-using Cymevio.Scripting.Base;
-using Cymevio.Table.Core;
 using Cymevio.Table.Core.Data;
 using Cymevio.Table.Core.Controls;
 using System.Data;

@@ -4,7 +4,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Table.Core;
 using Cymevio.Statistics.Data;
 using Cymevio.Common.Serialization;
-using Cymevio.Database.Shared.Win.Wizards;
 using System.Data;
 
 namespace Cymevio.Business.Statistics

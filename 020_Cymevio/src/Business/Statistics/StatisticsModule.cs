@@ -4,21 +4,14 @@ using ComponentFactory.Krypton.Ribbon;
 using ComponentFactory.Krypton.Toolkit;
 using WeifenLuo.WinFormsUI.Docking;
 using Cymevio.Database.Objects;
-using Cymevio.Resources;
 using Cymevio.Common.Data;
 using Cymevio.Database.Data;
-using Cymevio.Database.Helper;
 using Cymevio.Database.Provider;
-using Cymevio.Base.Components;
-using Cymevio.Base.Controls.Win;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Common.ControlsWin;
-using Cymevio.Business.Data.Documents;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Shared;
 using Cymevio.Database.Shared.Win;
-using Cymevio.Controls.WinForms.DataSetViewer;
 using Cymevio.Common.Utility;
 using Cymevio.Common.Framework.Services;
 using System.ComponentModel.Composition;
@@ -76,7 +69,7 @@ namespace Cymevio.Business.Statistics
         /// </summary>
         public override void Execute(ProjectItem item)
         {
-            ((BasKomutan)viewcmd).OnClick(this, item);
+            ((BaseAppCommand)viewcmd).OnClick(this, item);
         }
 
 

@@ -93,7 +93,7 @@ namespace Cymevio.Scripting.PSPP
 		/// </summary>
 		public override void Execute(Business.Data.Base.ProjectItem item)
 		{
-			BasKomutan cmd = viewcmd;
+			BaseAppCommand cmd = viewcmd;
 			cmd.OnClick(this, item);
 		}
 

@@ -107,7 +107,7 @@ namespace Cymevio.Scripting.Prism
         /// </summary>
         public override void Execute(ProjectItem item)
         {
-            ((BasKomutan)viewcmd).OnClick(this, item);
+            ((BaseAppCommand)viewcmd).OnClick(this, item);
 
         }
 

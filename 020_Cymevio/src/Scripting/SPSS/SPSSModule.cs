@@ -100,7 +100,7 @@ namespace Cymevio.Scripting.SPSS
 		/// </summary>
 		public override void Execute(Business.Data.Base.ProjectItem item)
 		{
-			BasKomutan cmd = viewcmd;
+			BaseAppCommand cmd = viewcmd;
 			cmd.OnClick(this, item);
 		}
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using DevComponents.DotNetBar.Rendering;
 using System.ComponentModel;
+using Pivot = Cymevio.Table.Core.Cross;
 
 
 namespace Cymevio.Business.Table.Controls

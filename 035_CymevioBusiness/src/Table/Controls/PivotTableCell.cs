@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Cymevio.Business.Table.Controls;
+using Pivot = Cymevio.Table.Core.Cross;
 
 
 namespace Cymevio.Business.Table.Controls

@@ -11,6 +11,8 @@ using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Table.Core;
+using Cymevio.Table.Core.Controls;
 
 namespace Cymevio.Business.Table.Controls
 {

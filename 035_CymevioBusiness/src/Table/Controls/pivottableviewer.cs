@@ -10,7 +10,7 @@ using Cymevio.Database.Shared;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Business.Table.Pivot;
+using Cymevio.Table.Core.Cross;
 using System.Linq;
 using Cymevio.Common.Office;
 using Cymevio.Common.Office.Excel;

@@ -12,7 +12,7 @@ using Cymevio.Common.Framework.Services;
 using DevComponents.DotNetBar;
 using Cymevio.Business.Framework;
 
-using Cymevio.Business.Table.Pivot;
+using Cymevio.Table.Core.Cross;
 using System.Linq;
 
 namespace Cymevio.Business.Table.Controls

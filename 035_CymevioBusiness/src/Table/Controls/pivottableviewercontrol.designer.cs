@@ -12,7 +12,7 @@ namespace Cymevio.Business.Table.Controls
         private PivotTableViewer dataGrid;
         private DevComponents.DotNetBar.LabelItem lbInfo;
         private DevComponents.DotNetBar.ButtonItem btnRefresh;
-        private InfoControl infoControl;
+        private Cymevio.Table.Core.InfoControl infoControl;
 
         /// <summary>
         ///  Verwendete Ressourcen bereinigen.
@@ -41,7 +41,7 @@ namespace Cymevio.Business.Table.Controls
             this.btnExport = new DevComponents.DotNetBar.ButtonItem();
             this.lbInfo = new DevComponents.DotNetBar.LabelItem();
             this.dataGrid = new PivotTableViewer();
-            this.infoControl = new Cymevio.Business.Table.Controls.InfoControl();
+            this.infoControl = new Cymevio.Table.Core.InfoControl();
             this.btnExportToExcel = new DevComponents.DotNetBar.ButtonItem();
             this.btnRefresh = new DevComponents.DotNetBar.ButtonItem();
             ((System.ComponentModel.ISupportInitialize)(this.toolBar)).BeginInit();

@@ -1,6 +1,7 @@
 using Cymevio.Business.Framework;
-using Cymevio.Business.Table.Dialogs;
-using Cymevio.Business.Table.Pivot;
+using Cymevio.Table.Core.Dialogs;
+using Cymevio.Table.Core.Cross;
+using Cymevio.Table.Core.Pivot;
 using Cymevio.Common.Drawing;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;

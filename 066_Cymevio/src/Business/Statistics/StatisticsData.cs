@@ -6,18 +6,18 @@ using System.Collections.Generic;
 using System.Text;
 using System.ComponentModel;
 
-using N = Cymevio.Table.Core.Cross;
+using N = Cymevio.Table.Core.Data;
 
 #endregion
 
-namespace Cymevio.Business.Statistics
+namespace Cymevio.Statistics.Data
 {
 
     /// <summary>
     /// Statistics table definition: layout flags, the data fields to show and the filter
     /// expressions, plus its own HTML rendering of a result table.
     /// </summary>
-    public class StatisticsData : Cymevio.Table.Core.Cross.PivotTableDefinition
+    public class StatisticsData : Cymevio.Table.Core.Data.PivotTableDefinition
     {
 
         #region fields

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using Cymevio.Common.Framework.Scripting;
 using Cymevio.Common.Utility;
 using Cymevio.Business.Logic;
 using Cymevio.Statistics.Data;
@@ -12,16 +11,14 @@ using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Business.Data.Base;
-using Cymevio.Common.Framework.Scripting.Script;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Table.Core.Data;
 using Cymevio.Table.Core;
+using ColumnInfo = Cymevio.Table.Core.Data.ColumnInfo;
 using Cymevio.Table.Core.Dialogs;
 using DevComponents.Editors;
 using DevComponents.DotNetBar.SuperGrid;
-using Cymevio.Table.Core.DataGrid;
 using Cymevio.Common.Object;
-using Cymevio.Common.Utility.ExtendMethods;
 using Cymevio.Business.Framework;
 
 namespace Cymevio.Business.Statistics

@@ -6,13 +6,11 @@ using System.Linq;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Data;
-using Cymevio.Common.Framework.Converter;
 using Cymevio.Common.Utility;
 using Cymevio.Database.Data.Query;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Database.Query.PivotTable;
-using Cymevio.Object.Library.Storage;
 using Cymevio.Statistics.Data;
 using Cymevio.Statistics.Logic;
 

@@ -6,18 +6,12 @@ using DevComponents.AdvTree;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Data;
-using Cymevio.Common.Data.Model.Base;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Mode;
-using Cymevio.Common.Utility.Win;
 using Cymevio.Database.Data;
 using Cymevio.Database.Data.Query;
-using Cymevio.Database.Data.Schema;
-using Cymevio.Database.DataViewer.WinViewer;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
-using Cymevio.Object.Library.Storage;
 using Cymevio.Statistics.Data;
 
 namespace Cymevio.Business.Statistics

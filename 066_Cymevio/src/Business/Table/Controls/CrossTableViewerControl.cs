@@ -12,7 +12,6 @@ using DevComponents.DotNetBar.SuperGrid;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Utility;
-using Cymevio.Common.Utility.ExportData;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query.PivotTable;
 using Cymevio.Database.Shared;

@@ -46,6 +46,9 @@ namespace Cymevio.Table.Core.Cross
             }
         }
         
+        [System.ComponentModel.Browsable(false)]
+        public bool UseTableAsSource { get; set; } = true;
+
         string sourceQuery = string.Empty;
         
         [Obsolete("Do not Use")]
