@@ -11,6 +11,7 @@ using Cymevio.Database.Objects;
 
 namespace Cymevio.Scripting.NMathNet
 {
+    using Language = Cymevio.Language.Framework.Language;
 
     /// <summary>
     /// Creates a C# script item and opens it in an editor whose script engine can reach the

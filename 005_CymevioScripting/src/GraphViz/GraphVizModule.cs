@@ -21,7 +21,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Engine.Editor;
-using Cymevio.Common.Data.Opt;
 using Cymevio.Scripting.Controls;
 using Cymevio.Scripting.Python.Engine;
 
@@ -32,6 +31,7 @@ using Cymevio.Scripting.GraphViz.Engine;
 
 namespace Cymevio.Scripting.GraphViz
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule for .dot graph files, which the GraphViz renderer turns
   /// into PNG images.

@@ -13,6 +13,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Julia
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens a Julia script in a workbench editor, wired to an interpreter engine and the project's
   /// datasets.
@@ -48,12 +49,12 @@ namespace Cymevio.Scripting.Julia
       // Looked up under "Julia" each time a script is opened.
       string exepath = ScriptingGuiHelper.GetExepath(this.ifsp, this.ims, "Julia", "");
       InterpreterScriptEngine engine = new InterpreterScriptEngine(exepath, this.ifsp, (InterpreterScriptRenderer) new JuliaScriptRenderer());
-      ((BaseScriptWorkControlWpf) workControlWpf).InitScriptEngine((IScriptEngine) engine, Language.Python, true);
+      workControlWpf.InitScriptEngine((IScriptEngine) engine, Language.Python, true);
       // These two settings give the editor the project's data for this item. obj has to be a
       // ProjectItem for the cast below.
       workControlWpf.DataSetProvider = this.mainService;
       workControlWpf.DataSourceName = ((DbObject) projectItem).DataSource;
-      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, (BaseScriptWorkControlWpf) workControlWpf, "Python-Mode.xshd");
+      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, workControlWpf, "Python-Mode.xshd");
       return true;
     }
   }

@@ -12,6 +12,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Kotlin
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens a Kotlin script in a workbench editor, using the Kotlin language setting and Java
   /// highlighting rules.
@@ -46,11 +47,11 @@ namespace Cymevio.Scripting.Kotlin
       workControlWpf.FileExtension = ".kts";
       // The executable path is looked up under "Kotlin" each time a script is opened.
       InterpreterScriptEngine engine = new InterpreterScriptEngine(ScriptingGuiHelper.GetExepath(this.ifsp, this.ims, "Kotlin", ""), this.ifsp, (InterpreterScriptRenderer) new KotlinScriptRenderer());
-      ((BaseScriptWorkControlWpf) workControlWpf).InitScriptEngine((IScriptEngine) engine, Language.Kotlin, true);
+      workControlWpf.InitScriptEngine((IScriptEngine) engine, Language.Kotlin, true);
       workControlWpf.DataSetProvider = this.mainService;
       // obj has to be a ProjectItem. The data source name is read through the DbObject cast.
       workControlWpf.DataSourceName = ((Cymevio.Database.Objects.DbObject) projectItem).DataSource;
-      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, (BaseScriptWorkControlWpf) workControlWpf, "Java-Mode.xshd");
+      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, workControlWpf, "Java-Mode.xshd");
       return true;
     }
   }

@@ -21,7 +21,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Engine.Editor;
-using Cymevio.Common.Data.Opt;
 using Cymevio.Scripting.Controls;
 using Cymevio.Scripting.Python.Engine;
 
@@ -31,6 +30,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.MatLab
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule so the host discovers this module; it registers new, open
   /// and exe-path commands for .m scripts.

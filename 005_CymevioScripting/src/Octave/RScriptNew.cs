@@ -12,6 +12,7 @@ using Cymevio.Scripting.Python.Engine;
 
 namespace Cymevio.Scripting.Octave
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Opens an Octave script in a workbench editor, wired to an interpreter engine that uses the
   /// configured Octave executable.
@@ -45,11 +46,11 @@ namespace Cymevio.Scripting.Octave
       workControlWpf.FileExtension = ".m";
       // The executable path is looked up under "Octave" each time a script is opened.
       InterpreterScriptEngine engine = new InterpreterScriptEngine(ScriptingGuiHelper.GetExepath(this.ifsp, this.ims, "Octave", ""), this.ifsp, (InterpreterScriptRenderer) new OctaveScriptRenderer());
-      ((BaseScriptWorkControlWpf) workControlWpf).InitScriptEngine((IScriptEngine) engine, Language.Python, true);
+      workControlWpf.InitScriptEngine((IScriptEngine) engine, Language.Python, true);
       workControlWpf.DataSetProvider = this.mainService;
       // obj has to be a ProjectItem. The data source name is read through the DbObject cast.
       workControlWpf.DataSourceName = ((DbObject) projectItem).DataSource;
-      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, (BaseScriptWorkControlWpf) workControlWpf, "Python-Mode.xshd");
+      ScriptingGuiHelper.InitSyntaxHighlighting(this.ifsp, workControlWpf, "Python-Mode.xshd");
       return true;
     }
   }

@@ -21,7 +21,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Engine.Editor;
-using Cymevio.Common.Data.Opt;
 using Cymevio.Scripting.Controls;
 using Cymevio.Scripting.Python.Engine;
 
@@ -31,6 +30,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.Python
 {
+  using Language = Cymevio.Language.Framework.Language;
   /// <summary>
   /// Exported through MEF as an IModule for .py scripts, run by an external Python interpreter.
   /// </summary>

@@ -18,6 +18,7 @@ using Cymevio.Scripting.Engine.Net;
 
 
 namespace Cymevio.Scripting.NFSharp {
+  using Language = Cymevio.Language.Framework.Language;
   public class NewFSharpScript : BaseAppCommand {
 
     #region Register

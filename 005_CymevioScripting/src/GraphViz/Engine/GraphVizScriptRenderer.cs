@@ -5,7 +5,6 @@ using Cymevio.Database.Shared.Win.Dialogs;
 using Cymevio.Database.Provider;
 
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Data.Opt;
 using Cymevio.Database;
 
 using Cymevio.Business.Data;

@@ -4,7 +4,6 @@ using System.Data;
 using Cymevio.Common;
 using Cymevio.Common.Framework;
 using Cymevio.Business.Framework;
-using Cymevio.Base.Controls.Docking;
 using Cymevio.Scripting.Engine.Editor;
 using Cymevio.Scripting.Framework;
 using Cymevio.Business.Data.Base;
@@ -13,10 +12,10 @@ using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Controls;
 using Cymevio.Database.Logic.Gui.Snippet.Dialogs;
-using Cymevio.Database.Win.Forms;
 
 namespace Cymevio.Business.RProject
 {
+    using Language = Cymevio.Language.Framework.Language;
     public class CSharpScriptNew : BaseAppCommand
     {
         public CSharpScriptNew(BaseModule parentModule)
@@ -35,10 +34,10 @@ namespace Cymevio.Business.RProject
         public override bool OnClick(object sender, object obj)
         {
             var item = obj as ProjectItem;
-            string path = DefineHelper.SnippetRoot() + @"Scripts\CSharp\R";
+            string path = @"Scripts\CSharp\R";
             bool cancel = false;
 #if !EQUATIONSERVER
-            TemplateSelectionDialog.Show(mainService, ApplicationExtensions.SharedPath, path, ref cancel);
+            TemplateSelectionDialog.Show(mainService, mainService.SharedPath, path, out cancel);
 #endif
             if (cancel)
                 return false;
@@ -90,7 +89,7 @@ namespace Cymevio.Business.RProject
         public override bool OnClick(object sender, object obj)
         {
             var item = obj as ProjectItem;
-            DbConnectionData cdata = item.DbProvider?.ConnectionData;
+            var cdata = item.DbProvider?.ConnectionData;
 
             var editorControl = mainService.AddWorkbenchControl<CSharpBaseScriptEditorlWpf>(item);
             editorControl.FileFilter = "R-C# Script (*.cs)|*.cs| All files (*.*)|*.*";

@@ -4,10 +4,7 @@ using Cymevio.Common.Framework.Services;
 
 
 using Cymevio.Common.Data;
-using Cymevio.Browser.Contracts;
-using Cymevio.Common.Framework.Services.Settings;
 using Cymevio.Business.Framework;
-using Cymevio.Base.Controls.Docking;
 using Cymevio.Scripting.Engine.Editor;
 using Cymevio.Scripting.Framework;
 using Cymevio.Base.Controls;

@@ -4,10 +4,7 @@ using Cymevio.Common.Framework;
 using Cymevio.Business.Data.Base;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Data;
-using Cymevio.Browser.Contracts;
-using Cymevio.Common.Framework.Services.Settings;
 using Cymevio.Business.Framework;
-using Cymevio.Base.Controls.Docking;
 using Cymevio.Scripting.Engine.Editor;
 using Cymevio.Scripting.Framework;
 using Cymevio.Base.Controls;
@@ -18,15 +15,13 @@ using Cymevio.Business.RProject.Engine;
 using Cymevio.Database.Shared.Win.Dialogs;
 using Cymevio.Scripting.Controls;
 using Cymevio.Scripting.Engine.Interpreter;
-using Cymevio.Database.Shared.Editor;
-using Cymevio.Database.Win.Forms;
 using System.Data;
 using Cymevio.Base.Controls.Wpf;
 using System.Data.SqlClient;
-using Cymevio.Base.Syntax.SQL;
 
 namespace Cymevio.Business.RProject
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Command that opens a new R script editor with an interpreter engine bound to the external R
     /// executable.
@@ -57,7 +52,7 @@ namespace Cymevio.Business.RProject
 
             // Null-conditional because the data source is optional for this command; item itself
             // is assumed non-null.
-            DbConnectionData cdata = item.DbProvider?.ConnectionData;
+            var cdata = item.DbProvider?.ConnectionData;
 
             var editorControl = mainService.AddWorkbenchControl<BaseNetScriptWorkControlWpf>(item);
             editorControl.FileFilter = "R Script (*.r)|*.r| All files (*.*)|*.*";

@@ -7,26 +7,18 @@ using ComponentFactory.Krypton.Ribbon;
 using ComponentFactory.Krypton.Toolkit;
 using WeifenLuo.WinFormsUI.Docking;
 using Cymevio.Database.Objects;
-using Cymevio.Resources;
 using Cymevio.Common;
 using Cymevio.Common.Data;
 using Cymevio.Database.Data;
-using Cymevio.Database.Helper;
 using Cymevio.Database.Provider;
-using Cymevio.Base.Components;
-using Cymevio.Base.Controls.Win;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Common.ControlsWin;
-using Cymevio.Business.Data.Documents;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Shared;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Shared.Win.Dialogs;
-using Cymevio.Controls.WinForms.DataSetViewer;
 using Cymevio.Common.Utility;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Scripting.Metadata;
 using Cymevio.Scripting.Statistics.Engine;
 using Cymevio.Scripting.Controls;
 using Cymevio.Scripting.Engine.Interpreter;
@@ -41,6 +33,7 @@ using Cymevio.Scripting.Engine.Net;
 
 namespace Cymevio.Scripting.Prism
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Exported as IModule so MEF composition discovers and loads this module.
     /// </summary>

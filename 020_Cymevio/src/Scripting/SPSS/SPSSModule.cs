@@ -1,8 +1,4 @@
 using Cymevio.Base.Controls;
-using Cymevio.Base.FindAndReplace;
-using Cymevio.Base.Win;
-using Cymevio.Base.Win.Win;
-using Cymevio.Base.Wpf;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
@@ -10,8 +6,6 @@ using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Engine.Editor;
 using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Framework;
-using Cymevio.Database.Framework.Helpers;
-using Cymevio.Database.Shared.Win.Wizards;
 using Cymevio.Scripting.Statistics.Engine;
 using Cymevio.Scripting.Controls;
 using System;
@@ -21,6 +15,7 @@ using System.Data;
 
 namespace Cymevio.Scripting.SPSS
 {
+	using Language = Cymevio.Language.Framework.Language;
 	/// <summary>
 	/// Registers this module with the workbench through MEF; the SPSS and PSPP modules both claim
 	/// the .sps extension.

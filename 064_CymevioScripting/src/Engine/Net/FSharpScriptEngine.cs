@@ -8,6 +8,7 @@ using Cymevio.Scripting.Engine;
 using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Net {
+  using Language = Cymevio.Language.Framework.Language;
   public class FSharpScriptEngine : NetScriptingEngine {
     Language slang;
 

@@ -10,16 +10,15 @@ using Cymevio.Scripting.Framework;
 using Cymevio.Business.RProject.Engine;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Scripting.CSParser;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Data;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Query.Engine.Linq.Builder;
-using Cymevio.Database.Logic.Gui.Syntax;
 
 namespace Torrato.Business.R.Engine
 {
+    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Script engine for plain R files: runs the script through the external R executable and lays
     /// out its plots and result tables as an HTML grid.
