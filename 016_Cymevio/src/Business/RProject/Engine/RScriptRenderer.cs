@@ -166,7 +166,7 @@ namespace Cymevio.Business.RProject.Engine
 
         public override string GetProcessPath(string binPath)
         {
-            return string.Format("\"{0}\"", binPath);
+            return binPath;
         }
 
         public override string GetProcessArgs(string binPath, string args)
@@ -207,8 +207,8 @@ namespace Cymevio.Business.RProject.Engine
 
                 return scriptPath;
             }
-            // An empty string signals that no R installation was found in the registry.
-            return "";
+            // Without an R installation in the registry (always so off Windows) the Rscript on the PATH runs.
+            return "Rscript";
         }
     }
 
