@@ -5,6 +5,7 @@ namespace Cymevio.Business.Designer.Controls
     using System.Data;
     using DevComponents.AdvTree;
     using Cymevio.Dashboard.Core.Data;
+    using Cymevio.Common.Object;
     using DevComponents.DotNetBar;
     
 
@@ -17,7 +18,7 @@ namespace Cymevio.Business.Designer.Controls
 
         }
 
-        public void Init(DataContainer dataconn, Node paretNode)
+        public void Init(NDataContainer dataconn, Node paretNode)
         {
 
             Node connNode = AddNode("Connections", null);
@@ -30,7 +31,7 @@ namespace Cymevio.Business.Designer.Controls
             }
         }
 
-        public Node InitRec(BaseData parentdata, Node paretNode)
+        public Node InitRec(PersistentObject parentdata, Node paretNode)
         {
 
             Node currentNode = AddNode(parentdata, paretNode);
@@ -49,7 +50,7 @@ namespace Cymevio.Business.Designer.Controls
             return currentNode;
 
         }
-        private Node AddNode(Cymevio.Dashboard.Core.Data.BaseData bdi, Node parentNode)
+        private Node AddNode(PersistentObject bdi, Node parentNode)
         {
 
             Node n = new Node(bdi.Name);

@@ -231,10 +231,15 @@ namespace DevComponents.AdvTree
             set => view.ImageIndex = view.SelectedImageIndex = value;
         }
 
-        public ContextMenu ContextMenu
+        /// <summary>A ContextMenuStrip (or an old ContextMenu), as DotNetBar takes either.</summary>
+        public object ContextMenu
         {
-            get => view.ContextMenu;
-            set => view.ContextMenu = value;
+            get => (object)view.ContextMenuStrip ?? view.ContextMenu;
+            set
+            {
+                view.ContextMenuStrip = value as ContextMenuStrip;
+                view.ContextMenu = value as ContextMenu;
+            }
         }
 
         public string Tooltip

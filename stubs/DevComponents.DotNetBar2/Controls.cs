@@ -83,7 +83,7 @@ namespace DevComponents.DotNetBar
     {
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool WordWrap { get; set; }
-        public Orientation TextOrientation { get; set; }
+        public eOrientation TextOrientation { get; set; }
 
         public StringAlignment TextAlignment
         {

@@ -116,6 +116,13 @@ namespace DevComponents.Editors.DateTimeAdv
             get => SelectionStart;
             set => SetDate(value);
         }
+
+        // WinForms counts Day from Monday = 0.
+        public new DayOfWeek FirstDayOfWeek
+        {
+            get => (DayOfWeek)(((int)base.FirstDayOfWeek + 1) % 7);
+            set => base.FirstDayOfWeek = (Day)(((int)value + 6) % 7);
+        }
     }
 }
 

@@ -5,7 +5,6 @@ using Cymevio.Database.Base;
 using System.Data.Common;
 using Cymevio.Dashboard.Core;
 using Cymevio.Dashboard.Core.Data;
-using Cymevio.Event.Framework;
 using Cymevio.Database.Provider;
 using Cymevio.Dashboard.Controls.Logic;
 using Cymevio.Business.Data;

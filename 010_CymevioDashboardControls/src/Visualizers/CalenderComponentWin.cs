@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using DevComponents.Editors.DateTimeAdv;
 using DevComponents.DotNetBar;
-using Cymevio.Event.Framework;
 
 
 namespace Cymevio.Dashboard.Controls.Visualizers

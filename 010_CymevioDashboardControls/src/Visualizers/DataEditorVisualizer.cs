@@ -8,7 +8,6 @@ using System.Data.Common;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.Business.Framework;
 using Cymevio.Dashboard.Core.Logic;
-using Cymevio.Dashboard.Core.Data.DataSource;
 using Cymevio.Business.Data;
 using Cymevio.Framework.Services;
 using Cymevio.Database.Provider.Access;
@@ -17,7 +16,6 @@ using Cymevio.Common.Framework.Services;
 using System.ComponentModel;
 using Cymevio.Dashboard.Core.Parameters;
 using Cymevio.Database.Shared.Win.DataView;
-using Cymevio.Business.Data.Qds;
 
 namespace Cymevio.Dashboard.Controls.Visualizers
 {

@@ -7,7 +7,6 @@ using Cymevio.Dashboard.Core;
 using Cymevio.Dashboard.Controls.Components;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.Business.Logic.Renderer;
-using Cymevio.Core.Business.Logic.Renderer;
 
 namespace Cymevio.Dashboard.Controls.Visualizers
 {

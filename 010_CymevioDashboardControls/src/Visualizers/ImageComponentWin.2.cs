@@ -10,7 +10,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
     /// Shows an image from a file or location, chosen by ImageDComponent.Source. The designer makes
     /// the inner picture box editable.
     /// </summary>
-    [Designer(typeof(ImageComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ImageComponentDesigner))]
     public class ImageComponentWin : BaseComponent
     {
         ImageDComponent imgitem;
@@ -75,7 +75,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 // The "file" source loads Url through PictureBox.Load. Other sources read Path
                 // with Image.FromFile. Both values pass through GetParameterValues first. An empty
                 // Path leaves the current image in place.
-                if (imgitem.Source == ImageDComponent.ImageSource.file)
+                if (imgitem.Source == ImageDComponent.ImageSource.Url)
                 {
                     string file = GetParameterValues(imgitem.Url);
                     imgBox.Load(file);

@@ -73,7 +73,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
                 // For a remote source the image is loaded from imgitem.Url; any other source reads
                 // a local file path.
-                if (imgitem.Source == ImageDComponent.ImageSource.RemoteUrl)
+                if (imgitem.Source == ImageDComponent.ImageSource.Url)
                 {
                     this.ImgBox.Load(this.imgitem.Url);
                 }

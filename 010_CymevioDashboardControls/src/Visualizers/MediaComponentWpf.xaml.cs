@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.Dashboard.Controls.Logic;
 using Cymevio.Dashboard.Core;
-using Cymevio.Event.Framework;
 using Cymevio.Business.Framework;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;

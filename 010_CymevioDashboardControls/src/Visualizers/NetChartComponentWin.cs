@@ -7,7 +7,6 @@ using System.Windows.Forms.Design;
 using System.IO;
 using Cymevio.Dashboard.Core.Data;
 
-using Cymevio.Base.Controls.Win;
 using Cymevio.Dashboard.Core;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Business.Framework;
@@ -24,7 +23,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
     /// <summary>
     /// Designer that exposes the hosted chart viewer for editing on the design surface.
     /// </summary>
-    [Designer(typeof(ChartComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ChartComponentDesigner))]
     public class NetChartComponentWin : BaseComponent, IChartDataService
     {
         /// <summary>

@@ -1,7 +1,6 @@
 using Cymevio.Dashboard.Controls.Components;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.ChartEx.Core.Services;
-using Cymevio.ChartEx.Core.Logic;
 using Cymevio.ChartEx.Controls;
 
 

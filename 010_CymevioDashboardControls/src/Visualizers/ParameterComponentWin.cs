@@ -20,7 +20,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
     /// The designer lets the inner panel be edited at design time instead of treating the component
     /// as one opaque control.
     /// </summary>
-    [Designer(typeof(ParameterComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ParameterComponentDesigner))]
 
     public class ParameterComponentWin : BaseComponent, Cymevio.Dashboard.Core.IParameterDComponent
     {

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Drawing.Design;
 using Cymevio.Dashboard.Core;
 using Cymevio.Dashboard.Core.Parameters;
-using Cymevio.Event.Framework;
 using Cymevio.Dashboard.Core.Data;
 using System.Windows;
 using Cymevio.Business.Framework;
@@ -18,7 +17,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
     /// <summary>
     /// Interaction logic for ParameterComponentWpf.xaml
     /// </summary>
-    [Designer(typeof(ParameterComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ParameterComponentDesigner))]
     public partial class ParameterComponentWpf : BaseComponentWpf, IParameterDComponent
     {
         readonly int bottomSpace = 30;

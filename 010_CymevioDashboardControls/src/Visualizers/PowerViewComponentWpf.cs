@@ -5,7 +5,6 @@ using System.Windows.Markup;
 using System.IO;
 
 using Cymevio.Common.Framework.Services;
-using Cymevio.Base.Controls.Win;
 using Cymevio.Dashboard.Core;
 using Cymevio.Table.Core.Controls;
 using Cymevio.Dashboard.Core.Data;

@@ -6,7 +6,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Cymevio.Base.Controls.Win;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Common.Framework.Services;
@@ -80,7 +79,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                     // the script's input data sets.
                     List<DataSet> resultDs = ids.GetDataSetList(null, comp.DataSource, pars);
 
-                    DataSet ds = ScriptEngineFactory.GetScriptEngine(comp.ModuleName, 
+                    DataSet ds = Cymevio.Board.Core.Logic.ScriptEngineFactory.GetScriptEngine(comp.ModuleName, 
                         comp.Name, exePath, ifsp).ExecuteScriptSynch(
                         null, null, resultDs, script).ResultDataSet;
 

@@ -5,7 +5,6 @@ using System.Data;
 using System;
 using Cymevio.Scripting.Engine.Net;
 using System.Collections.Generic;
-using Cymevio.Framework.Controls;
 using Cymevio.Business.Data.Base;
 using Cymevio.Database.Provider;
 using Cymevio.Scripting.Engine;

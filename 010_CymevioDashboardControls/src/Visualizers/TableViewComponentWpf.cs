@@ -13,7 +13,6 @@ using Cymevio.Database.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider.Access;
 using Cymevio.Database.Shared.Win.DataView;
-using WpfApplication;
 using Cymevio.Framework.Services;
 
 namespace Cymevio.Dashboard.Controls.Visualizers

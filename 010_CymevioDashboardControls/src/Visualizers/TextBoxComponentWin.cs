@@ -8,7 +8,6 @@ using System.Windows.Forms.Design;
 
 using Cymevio.Dashboard.Core.Data;
 
-using Cymevio.Base.Controls.Win;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Dashboard.Core;
@@ -25,7 +24,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
     /// <summary>
     /// Text-box parameter panel: one label and one editor per named item, stacked vertically.
     /// </summary>
-    [Designer(typeof(ParameterComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ParameterComponentDesigner))]
     public class TextBoxComponentWin : BaseComponent, IParameterDComponent
     {
         private readonly Dictionary<string, Control> controlDic = new Dictionary<string, Control>();

@@ -17,7 +17,7 @@ using System.Windows.Markup;
 
 namespace Cymevio.Dashboard.Controls.Visualizers
 {
-    [Designer(typeof(ParameterComponentDesigner))]
+    [System.ComponentModel.Designer(typeof(ParameterComponentDesigner))]
     public partial class TextBoxComponentWpf : BaseComponentWpf
     {
         

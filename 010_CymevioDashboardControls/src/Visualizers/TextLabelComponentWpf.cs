@@ -8,7 +8,6 @@ using Cymevio.Business.Logic.Renderer;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Object;
 using Cymevio.Dashboard.Core.Data;
-using WpfApplication;
 using Cymevio.Framework.Services;
 
 namespace Cymevio.Dashboard.Controls.Visualizers
@@ -73,12 +72,12 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
             // Empty keeps the text box's current alignment; any other value is matched by member
             // name to the WPF enum.
-            if (textcomp.VerticalAlignment != Cymevio.Dashboard.Core.Style.VerticalAlignment.Empty)
+            if (textcomp.VerticalAlignment != Cymevio.Dashboard.Core.Style.VerticalAlignment.None)
             {
                 this.textLabel.VerticalContentAlignment = (VerticalAlignment)Enum.Parse(typeof(VerticalAlignment), textcomp.VerticalAlignment.ToString());
             }
 
-            if (textcomp.HorizontalAlignment != Cymevio.Dashboard.Core.Style.HorizontalAlignment.Empty)
+            if (textcomp.HorizontalAlignment != Cymevio.Dashboard.Core.Style.HorizontalAlignment.None)
             {
                 this.textLabel.HorizontalContentAlignment = (System.Windows.HorizontalAlignment)Enum.Parse(typeof(System.Windows.HorizontalAlignment), textcomp.HorizontalAlignment.ToString());
             }

@@ -1,12 +1,6 @@
-using Cymevio.Business.Charting.Main;
-using Cymevio.Business.Data.Chart;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Framework.Project;
 using Cymevio.ChartEx.Core;
-using Cymevio.ChartEx.Core.Enumerations;
-using Cymevio.ChartEx.Core.Logic;
-using Cymevio.ChartEx.Core.Serialization;
-using Cymevio.ChartEx.Recommendation;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;

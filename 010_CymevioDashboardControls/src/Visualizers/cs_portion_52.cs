@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base;
-using Cymevio.Constants.Web.Base;
 using Cymevio.Web.Reporting;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;

@@ -7,7 +7,6 @@ using DevComponents.DotNetBar;
 using Cymevio.Dashboard.Core.Data;
 using Cymevio.Framework.Services;
 using Cymevio.Business.Logic.Renderer;
-using Cymevio.Core.Business.Logic.Renderer;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base;
 using Cymevio.Common.Framework.Services;
@@ -41,7 +40,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
         public HtmlComponentWin(object obj)
             : this()
         {
-            this.BorderStyle = BorderStyle.FixedSingle;
+            this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Tag = obj;
             this.txtItem = (HtmlTextDComponent)obj;
             this.txtItem.PropertyChanged += new PropertyChangedEventHandler(txtItem_PropertyChanged);

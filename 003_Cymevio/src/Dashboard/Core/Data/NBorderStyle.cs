@@ -13,6 +13,7 @@ namespace Cymevio.Dashboard.Core.Data
 		SolidLine = 1,
 		[Description("Shadow3D")]
 		Shadow3D = 3,
+		Shadow = 2, RoundedRect = 4, RoundedBorder = 5, Borderless = 6, Invisible = 7,
 		None = 100
 	}
 }

@@ -7,6 +7,6 @@ namespace Cymevio.Dashboard.Core.Data
 	/// </summary>
 	public enum ParameterType
 	{
-		Text, Date, Time, DateTime, Number
+		Text, Date, Time, DateTime, Number, String, TextOpt
 	}
 }

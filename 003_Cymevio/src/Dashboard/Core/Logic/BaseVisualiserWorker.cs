@@ -1,4 +1,3 @@
-using Cymevio.Business.Dashboard.Logic.Logic;
 using System;
 using System.ComponentModel;
 

@@ -1,4 +1,3 @@
-using Cymevio.Business.Dashboard.Logic.Logic;
 using Cymevio.Dashboard.Core.Data;
 
 namespace Cymevio.Dashboard.Core.Logic

@@ -16,7 +16,7 @@ namespace Cymevio.Dashboard.Designer
 	/// <summary>
 	/// Base Widget via XAML, as it contains the Visualizer control, the BaseDashboard datasource
 	/// </summary>
-	public class BaseWidgetView : UserControl, IVisualizerControl
+	public class BaseWidgetView : UserControl
 	{
         /// <summary>
         /// private field to ensure Init content context happens only once.  We USE init so this

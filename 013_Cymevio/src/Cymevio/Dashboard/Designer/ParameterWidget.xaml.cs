@@ -13,21 +13,21 @@ namespace Cymevio.Dashboard.Designer
       // CompVis is read below.
       this.InitializeComponent();
       this.BaseComponentWpf = new ParameterComponentWpf();
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Loads the stored component with this identifier as a ParameterDComponent, replacing any data
     /// held before.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ParameterDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ParameterDComponent>(id);
 
     /// <summary>
     /// Creates fresh, empty parameter data under the given identifier.
     /// </summary>
     public override void CreateComponentData(Guid id)
     {
-      this.ComponentData = (CoreComponent) new ParameterDComponent();
+      this.ComponentData = new ParameterDComponent();
       ((CoreComponent) this.ComponentData).Id = id;
     }
   }

@@ -13,17 +13,17 @@ namespace Cymevio.Dashboard.Designer
       this.InitializeComponent();
       // The design-time preview shows the named placeholder image.
       this.BaseComponentWpf = new DesignComponentWpf("Report_Placeholder.PNG");
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Loads the stored ReportDComponent with this identifier as the widget's data.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ReportDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ReportDComponent>(id);
 
     public override void CreateComponentData(Guid id)
     {
-      this.ComponentData = (CoreComponent) new ReportDComponent();
+      this.ComponentData = new ReportDComponent();
       ((CoreComponent) this.ComponentData).Id = id;
     }
   }

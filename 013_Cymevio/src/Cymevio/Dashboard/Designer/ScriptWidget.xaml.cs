@@ -12,17 +12,17 @@ namespace Cymevio.Dashboard.Designer
       // CompVis comes from the XAML, so InitializeComponent has to run before it is assigned.
       this.InitializeComponent();
       this.BaseComponentWpf = new DesignComponentWpf();
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Fetches the stored ScriptDComponent that matches the identifier.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ScriptDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<ScriptDComponent>(id);
 
     /// <summary>
     /// Replaces the widget data with a new ScriptDComponent.
     /// </summary>
-    public override void CreateComponentData(Guid id) => this.ComponentData = (CoreComponent) new ScriptDComponent();
+    public override void CreateComponentData(Guid id) => this.ComponentData = new ScriptDComponent();
   }
 }

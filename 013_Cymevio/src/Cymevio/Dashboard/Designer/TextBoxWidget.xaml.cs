@@ -13,13 +13,13 @@ namespace Cymevio.Dashboard.Designer
       // InitializeComponent has to run before CompVis is read, because the XAML creates it.
       this.InitializeComponent();
       this.BaseComponentWpf = new DesignComponentWpf("TextBox_Placeholder.PNG");
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Loads the stored TextBoxDComponent with this identifier.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<TextBoxDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<TextBoxDComponent>(id);
 
     public override void CreateComponentData(Guid id)
     {
@@ -32,29 +32,29 @@ namespace Cymevio.Dashboard.Designer
       TextDComponent textDcomponent1 = new TextDComponent();
       ((CoreComponent) textDcomponent1).CreateNewGuid();
       ((TextComponent) textDcomponent1).FontSize = 48f;
-      ((TextComponent) textDcomponent1).HorizontalAlignment = HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent1).Content = (object) "789";
+      ((TextComponent) textDcomponent1).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      ((BaseDComponent) textDcomponent1).Content = "789";
       ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent1);
       TextDComponent textDcomponent2 = new TextDComponent();
       ((CoreComponent) textDcomponent2).CreateNewGuid();
       ((TextComponent) textDcomponent2).FontSize = 16f;
-      ((TextComponent) textDcomponent2).HorizontalAlignment = HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent2).Content = (object) "LOREM IPSUM";
+      ((TextComponent) textDcomponent2).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      ((BaseDComponent) textDcomponent2).Content = "LOREM IPSUM";
       ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent2);
       TextDComponent textDcomponent3 = new TextDComponent();
       ((CoreComponent) textDcomponent3).CreateNewGuid();
       ((TextComponent) textDcomponent3).FontSize = 48f;
-      ((TextComponent) textDcomponent3).HorizontalAlignment = HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent3).Content = (object) "246";
+      ((TextComponent) textDcomponent3).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      ((BaseDComponent) textDcomponent3).Content = "246";
       ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent3);
       TextDComponent textDcomponent4 = new TextDComponent();
       ((CoreComponent) textDcomponent4).CreateNewGuid();
       ((TextComponent) textDcomponent4).FontSize = 16f;
-      ((TextComponent) textDcomponent4).HorizontalAlignment = HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent4).Content = (object) "LOREM IPSUM";
+      ((TextComponent) textDcomponent4).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      ((BaseDComponent) textDcomponent4).Content = "LOREM IPSUM";
       ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent4);
       // The widget data is assigned only after all four items are in place.
-      this.ComponentData = (CoreComponent) textBoxDcomponent;
+      this.ComponentData = textBoxDcomponent;
     }
   }
 }

@@ -12,20 +12,20 @@ namespace Cymevio.Dashboard.Designer
       // used.
       this.InitializeComponent();
       this.BaseComponentWpf = new DesignComponentWpf();
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Loads the stored TextDComponent with this identifier.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<TextDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<TextDComponent>(id);
 
     /// <summary>
     /// Creates empty text data and gives it the caller's identifier.
     /// </summary>
     public override void CreateComponentData(Guid id)
     {
-      this.ComponentData = (CoreComponent) new TextDComponent();
+      this.ComponentData = new TextDComponent();
       ((CoreComponent) this.ComponentData).Id = id;
     }
   }

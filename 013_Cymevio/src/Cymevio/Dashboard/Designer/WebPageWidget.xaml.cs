@@ -11,20 +11,20 @@ namespace Cymevio.Dashboard.Designer
       // InitializeComponent creates CompVis, so it must precede the assignment below.
       this.InitializeComponent();
       this.BaseComponentWpf = new DesignComponentWpf();
-      this.BaseCompVis = (BaseComponentVisualizer) this.CompVis;
+      this.BaseCompVis = this.CompVis;
     }
 
     /// <summary>
     /// Loads the stored WebDComponent that has this identifier.
     /// </summary>
-    protected override void _Init(Guid id) => this.ComponentData = (CoreComponent) ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<WebDComponent>(id);
+    protected override void _Init(Guid id) => this.ComponentData = ICSharpCode.XamlDesigner.Shell.Instance.GetComponentById<WebDComponent>(id);
 
     /// <summary>
     /// Creates empty web page data under the identifier it is given.
     /// </summary>
     public override void CreateComponentData(Guid id)
     {
-      this.ComponentData = (CoreComponent) new WebDComponent();
+      this.ComponentData = new WebDComponent();
       ((CoreComponent) this.ComponentData).Id = id;
     }
   }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Cymevio.Analytics.Dashboard.Core.Data;
 
 namespace Demo.XamlDesigner.Logic
 {

@@ -160,7 +160,7 @@ namespace Demo.XamlDesigner.Transformer
 			var xmlDefinition = @"
 <Canvas xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation""
 xmlns:x=""http://schemas.microsoft.com/winfx/2006/xaml"" 
-xmlns:comp=""clr-namespace:Cymevio.Dashboard.Designer;assembly=Cymevio.Dashboard.DesignerWpf""
+xmlns:comp=""clr-namespace:Cymevio.Dashboard.Designer;assembly=Cymevio.Dashboard.Main""
 xmlns:designer=""clr-namespace:Cymevio.Dashboard.Designer"" 
 Background=""WhiteSmoke"" VerticalAlignment=""Stretch"" HorizontalAlignment=""Stretch"">
 	";

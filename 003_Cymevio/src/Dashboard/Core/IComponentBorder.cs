@@ -1,0 +1,9 @@
+namespace Cymevio.Dashboard.Core
+{
+	/// <summary>
+	/// Marks the widgets that draw their own border.
+	/// </summary>
+	public interface IComponentBorder
+	{
+	}
+}
