@@ -46,7 +46,7 @@ namespace Cymevio.Database.Main
 
 		public override void Execute( Cymevio.Business.Data.Base.ProjectItem item )
 		{
-			Cymevio.Business.Data.Project proj = ips.Project;
+			Cymevio.Business.Data.Project.NProjectDefinition proj = ips.Project;
 
 		}
 	}
@@ -64,7 +64,7 @@ namespace Cymevio.Database.Main
 
 		public override bool OnClick( object sender , object obj )
 		{
-			Cymevio.Business.Data.Project proj = ips.Project;
+			Cymevio.Business.Data.Project.NProjectDefinition proj = ips.Project;
 
 			return true;
 		}
