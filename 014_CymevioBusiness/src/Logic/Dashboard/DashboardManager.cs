@@ -11,7 +11,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Framework.Data;
 using Cymevio.Framework.Dialogs;
 using Cymevio.Framework.Services;
-using Cymevio.Framework.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;

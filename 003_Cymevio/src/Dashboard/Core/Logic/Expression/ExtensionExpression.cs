@@ -45,7 +45,7 @@ namespace Cymevio.Dashboard.Core.Logic.Expression
             string errorMsg = "";
             // The success flag and error message are thrown away, so the caller gets only the
             // return value.
-            return extEngine.ExecuteSingleExp(dbp, exp, bqi, queryList, ref succeeded, ref errorMsg);
+            return extEngine.ExecuteSingleExp(dbp, exp, bqi, queryList, out succeeded, out errorMsg);
         }
     }
 }
