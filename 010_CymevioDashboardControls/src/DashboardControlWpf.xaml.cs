@@ -603,7 +603,7 @@ namespace Cymevio.Dashboard.Controls
                 _fullScreenWindow = new Window();
                 _fullScreenWindow.PreviewKeyDown += _fullScreenWindow_PreviewKeyDown;
 
-                _parent = docItem.ParentDockContainer;
+                _parent = (IControlBar)docItem.ParentDockContainer;
 
                 _parent.RemoveControl(docItem);
 
