@@ -271,6 +271,7 @@ namespace ICSharpCode.XamlDesigner
 
         private void Save()
         {
+            MakeCurrent();
             NDashboard dboard = XamlToNDashboardTransformer.XamlToDashboard(LayoutXaml(), document.Dashboard);
             dboard.PreviewImage = Preview();
             if (OnSave != null)
