@@ -8,21 +8,21 @@ using Cymevio.Business.RProject.Module;
 using Cymevio.Common;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Scripting.Controls;
+using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Engine.Net;
-using Torrato.Business.R.Engine;
 
 namespace Cymevio.Business.RProject
 {
     /// <summary>
-    /// R scripts of the project (.r, and C#-R scripts), run by R's Rscript. The dashboards run its
-    /// items by the module name RSta through ExecuteItem.
+    /// The project's R scripts (.r), run by Rscript. The dashboard's R widgets get their data
+    /// through ExecuteItem.
     /// </summary>
     [Export(typeof(IModule))]
     public class RModule : BaseModule
     {
         public const string Module_Name = "RSta";
 
-        private OpenScriptCmd viewcmd;
+        private OpenRScriptCommand viewcmd;
 
         public RModule()
         {
@@ -36,10 +36,10 @@ namespace Cymevio.Business.RProject
             RibbonBarName = "R";
             Filter = "R Script (*.r)|*.r| All files (*.*)|*.*";
             FileExtensions = ".r";
+            Priority = 5006;
             ConnectionRequired = false;
             ProjectStorage = true;
             ViewPreview = false;
-            CanAddMore = false;
             DataSourceOption = DataSourceOption.OptionalDataSource;
             SmallIcon = ImageLib.Script16;
             ItemIcon = ImageLib.Script16;
@@ -50,22 +50,19 @@ namespace Cymevio.Business.RProject
         {
             base.Init(iapp, ifsp, ips);
 
-            var newcmd = new NewScriptCmd(this);
+            var newcmd = new RScriptNew(this);
             newcmd.Init(iapp, ifsp, ips);
             commands.Add(newcmd);
 
-            viewcmd = new OpenScriptCmd(this);
+            viewcmd = new OpenRScriptCommand(this);
             viewcmd.Init(iapp, ifsp, ips);
             commands.Add(viewcmd);
             ExecuteCommand = viewcmd;
 
-            var csnewcmd = new CSharpScriptNew(this);
-            csnewcmd.Init(iapp, ifsp, ips);
-            commands.Add(csnewcmd);
-
-            var csopencmd = new OpenCSRScriptCommand(this);
-            csopencmd.Init(iapp, ifsp, ips);
-            commands.Add(csopencmd);
+            var exepath = new ExePathSelectionCmd(this);
+            exepath.ModuleName = ModuleName;
+            exepath.Init(iapp, ifsp, ips);
+            commands.Add(exepath);
         }
 
         public override void Execute(ProjectItem item)
@@ -74,8 +71,8 @@ namespace Cymevio.Business.RProject
         }
 
         /// <summary>
-        /// Runs the stored script with the configured Rscript on the data sets of the item's data
-        /// source; the result is the engine's result data set.
+        /// Runs a stored script with Rscript on the data sets of its data source and returns the
+        /// result as a one-element list.
         /// </summary>
         public override List<DataSet> ExecuteItem(ProjectItem pitem, Dictionary<string, string> paramsDic)
         {
@@ -83,7 +80,7 @@ namespace Cymevio.Business.RProject
             List<DataSet> dsl = DataSetProvider.GetDataSetList(pitem, pitem.DataSource, paramsDic);
 
             string rexePath = ScriptingGuiHelper.GetExepath(ifsp, ims, "R", RExePath.GetRExePath());
-            var engine = new RScriptEngine(rexePath, ifsp, new RScriptRenderer());
+            var engine = new InterpreterScriptEngine(rexePath, ifsp, new RScriptRenderer());
             ExecuteResultData erd = engine.ExecuteScriptSynch(null, dsl, paramsDic, script);
 
             return new List<DataSet>() { erd.ResultDataSet };
