@@ -140,7 +140,7 @@ namespace Cymevio.ChartEx.Core
     public Stream SaveAsStream<T>()
     {
       MemoryStream stream = new MemoryStream();
-      SerializationUtility.SerializeXml<T>(this, stream);
+      SerializationUtility.SerializeXml<T>((T)(object)this, stream);
       stream.Position = 0;
       return stream;
 

@@ -242,7 +242,7 @@ namespace Cymevio.Business.Editing
         /// Fills each select that has a source attribute with options from a query. The select's
         /// existing inner HTML is used as a template for every result row.
         /// </summary>
-        public string GetContentWithLookupValues(DataTable dt,DataRow drow, string content)
+        public string GetContentWithLookupValues(DataTable table,DataRow drow, string content)
         {
             HtmlDocument doc = new HtmlDocument();
             doc.LoadHtml(content);

@@ -20,7 +20,7 @@ namespace Cymevio.Business.Reporting.Logic
 { 
 
     /* -------------------------------------------------------------------- */
-    public class BaseReportManager
+    public partial class BaseReportManager
     { 
         /// <summary>
         /// Each manager owns its converter, which maps data sets to the shapes the given database
@@ -169,6 +169,7 @@ namespace Cymevio.Business.Reporting.Logic
             // Caching all data lets the report share loaded rows across data bands instead of
             // querying per band.
             report.CacheAllData = true; 
+            this.report = report;
             return report;
         }
 
@@ -204,6 +205,7 @@ namespace Cymevio.Business.Reporting.Logic
             report.ReportName = reportName;
             report.ReportAlias = reportName;
             report.CacheAllData = true; 
+            this.report = report;
             return report;
         }
 

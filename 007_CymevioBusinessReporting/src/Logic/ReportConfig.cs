@@ -26,6 +26,21 @@ namespace Cymevio.Business.Reporting.Logic
         }
 
         /// <summary>
+        /// Picks the first engine style whose name contains the given name or is contained in it;
+        /// nothing changes when none matches.
+        /// </summary>
+        public static void SetGuiStyle(string style)
+        {
+            foreach (StiGlobalGuiStyle type in Enum.GetValues(typeof(StiGlobalGuiStyle)))
+                if (type.ToString().IndexOf(style, StringComparison.OrdinalIgnoreCase) != -1 ||
+                    style.IndexOf(type.ToString(), StringComparison.OrdinalIgnoreCase) != -1)
+                {
+                    StiOptions.Windows.GlobalGuiStyle = type;
+                    break;
+                }
+        }
+
+        /// <summary>
         /// Points every engine settings path at one file, loads it, overrides options, then saves
         /// it back. Any failure is swallowed, so startup continues.
         /// </summary>

@@ -21,6 +21,7 @@ using Cymevio.Framework.Services;
 using Cymevio.Web.Reporting;
 
 using NReco.PdfGenerator;
+using WebViewerControlWpf = Cymevio.Business.Web.Controls.WebViewerControlWpf;
 
 namespace Cymevio.Business.Web.Manager
 {

@@ -34,7 +34,7 @@ namespace Cymevio.Business.NDataSet
       this.SmallIcon = (System.Drawing.Image)Cymevio.Business.NDataSet.Properties.Resources.Dataset16;
     }
 
-    public override List<DataSet> ExecuteItem(
+    public override List<System.Data.DataSet> ExecuteItem(
       Cymevio.Business.Data.Base.ProjectItem pitem,
       Dictionary<string, string> paramsDic)
     {

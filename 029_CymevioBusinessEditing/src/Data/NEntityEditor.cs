@@ -30,7 +30,7 @@ namespace Cymevio.Business.Editing.Data
         public System.IO.Stream SaveAsStream<T>()
         {
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
-            SerializationUtility.SerializeXml<T>(this,ms);
+            SerializationUtility.SerializeXml<T>((T)(object)this,ms);
 
             // The stream is rewound so the caller reads from the start. The caller owns and
             // disposes it.

@@ -37,7 +37,7 @@ namespace Cymevio.Business.Framework
 	{
 		object GetData(string binding, Dictionary<string, string> paramsDic);
 
-		List<DataSet> GetDataSetList(ProjectItem pitem, string dataSourceName, Dictionary<string, string> paramsDic);
+		List<DataSet> GetDataSetList(ProjectItem pitem, string dataSourceName, Dictionary<string, string> paramsDic = null);
 
 		DataSet GetDefaultDataSet(string dataSourceName, Dictionary<string, string> paramsDic);
 

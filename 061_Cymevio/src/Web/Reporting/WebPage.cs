@@ -48,7 +48,7 @@ namespace Cymevio.Web.Reporting
 		internal Dictionary<string, string> paramsDic = null;
 		protected List<DataSet> dsList = null;
 
-		public void BindData(List<DataSet> dsList, Dictionary<string, string> paramsDic){
+		public void BindData(List<DataSet> dsList, Dictionary<string, string> paramsDic = null){
 			this.dsList = dsList;
 			this.paramsDic = paramsDic;
 		}
@@ -72,7 +72,7 @@ namespace Cymevio.Web.Reporting
 
 		/// <summary> Render template.
 		/// </summary>
-		public void Render(IDataSetProvider mainService, Dictionary<string, string> paramsDic) {
+		public void Render(IDataSetProvider mainService, Dictionary<string, string> paramsDic = null) {
 			string content = Content;
 			string url = Url;
 			if (paramsDic != null)

@@ -64,7 +64,7 @@ namespace Cymevio.ChartEx.Controls
             // btnSave
             // 
             this.btnSave.ButtonStyle = DevComponents.DotNetBar.eButtonStyle.ImageAndText;
-            this.btnSave.Image = global::Cymevio.Business.Charting.Resources.Save16;
+            this.btnSave.Image = global::Cymevio.ChartEx.Controls.Resources.Save16;
             this.btnSave.Name = "btnSave";
             this.btnSave.Text = "Save";
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
