@@ -4,8 +4,6 @@ using System.IO;
 using Microsoft.CSharp;
 using System.CodeDom.Compiler;
 using System.CodeDom;
-using Cymevio.Common.Collection.Key;
-using Cymevio.Common.Utility.ColorUtility;
 using System.Windows.Forms.DataVisualization.Charting;
 using Cymevio.ChartEx.Core;
 

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Cymevio.Database.Search;
 using Cymevio.Business.Framework;
 using Cymevio.Framework.Services;
-using Cymevio.Utils;
 using Cymevio.Business.Data.Base;
 
 

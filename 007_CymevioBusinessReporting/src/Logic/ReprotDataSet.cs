@@ -1,6 +1,5 @@
 using System.Data;
 
-using Cymevio.Database.Schema;
 
 namespace Cymevio.Business.Reporting.Logic
 {

@@ -2,8 +2,6 @@ using System;
 
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Base;
-using Cymevio.Business.Reporting.Manager;
 using Cymevio.Business.Web.Manager;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Framework;

@@ -3,7 +3,6 @@ using System.Data;
 
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Base;
 using Cymevio.Business.Web.Manager;
 using Cymevio.Common;
 using Cymevio.Web.Reporting;

@@ -1,7 +1,6 @@
 using System;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Base;
 using Cymevio.Common;
 using Cymevio.Web.Reporting;
 

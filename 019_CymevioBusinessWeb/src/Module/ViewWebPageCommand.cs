@@ -2,7 +2,6 @@ using System;
 
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Base;
 using Cymevio.Business.Web.Manager;
 
 namespace Cymevio.Business.Web.Module

@@ -2,12 +2,10 @@ using System.ComponentModel.Composition;
 
 using Cymevio.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Base;
 using Cymevio.Business.Web.Module;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Services;
-using Cymevio.Framework.Utils;
 using Cymevio.Web.Reporting;
 
 namespace Cymevio.Business.Web.Module

@@ -2,7 +2,6 @@ using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common;
 using Cymevio.Business.Data.Base;
-using Cymevio.Business.Logic.Win.Dialogs;
 using Cymevio.Business.Logic.Message.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Scripting.Engine.Editor;

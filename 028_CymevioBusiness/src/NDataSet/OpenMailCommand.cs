@@ -3,15 +3,12 @@ using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base;
 using Cymevio.Database.Base;
 using Cymevio.Database.Objects;
-using Cymevio.Base.Util;
 using Cymevio.Common.Gui;
 using Cymevio.Common;
-using Cymevio.Scripting.Engine.Item;
 using Cymevio.Scripting.Engine.Editor;
 using Cymevio.Scripting.Engine;
 using Cymevio.Business.Logic.Message.Data;
 using Cymevio.Common.Data;
-using Cymevio.Business.Logic.Win.Dialogs;
 using System.Windows;
 
 namespace Cymevio.Business.NDataSet

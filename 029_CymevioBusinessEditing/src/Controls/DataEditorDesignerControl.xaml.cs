@@ -8,7 +8,6 @@ using System.Data;
 using Cymevio.Database.Provider;
 using Cymevio.Business.Editing.Data;
 using Cymevio.Framework.Services;
-using Cymevio.Database.Helper;
 using ICSharpCode.AvalonEdit.Document;
 using Cymevio.Common.SystemX;
 using Cymevio.Common.Util;

@@ -2,7 +2,6 @@ using mshtml;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using Cymevio.Common.Framework.Utility;
 using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.Business.Editing.Controls
