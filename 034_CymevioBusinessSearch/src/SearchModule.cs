@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using Cymevio.Database.Search;
 using Cymevio.Business.Framework;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Business.Data.Base;
 
 

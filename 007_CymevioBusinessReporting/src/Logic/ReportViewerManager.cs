@@ -22,8 +22,8 @@ namespace Cymevio.Business.Reporting.Logic
 {
     public class ReportViewerManager : BaseReportManager
     {
-        private Cymevio.Framework.Services.IMessageService ims;
-        public ReportViewerManager(Cymevio.Framework.Services.IMessageService ims)
+        private Cymevio.Common.Framework.Services.IMessageService ims;
+        public ReportViewerManager(Cymevio.Common.Framework.Services.IMessageService ims)
             : base()
         {
             this.ims = ims;

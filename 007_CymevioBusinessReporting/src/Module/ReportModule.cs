@@ -10,6 +10,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Objects;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Data;
 using Common = Cymevio.Common;
 

@@ -10,6 +10,7 @@ using Cymevio.Common.Framework.Services;
 
 using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base; 
+using Cymevio.Database.Provider;
 
 using Cymevio.Business.Reporting.Logic;
 using Cymevio.Business.Reporting.Properties;

@@ -6,6 +6,8 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Gui;
 using Cymevio.Common.Data;
 using Cymevio.Business.Data.Base;
+using Cymevio.Database.Objects;
+using Cymevio.Framework.Data;
 using System.IO;
 
 namespace Cymevio.Business.NDataSet
