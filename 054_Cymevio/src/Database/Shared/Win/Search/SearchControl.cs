@@ -83,7 +83,7 @@ namespace Cymevio.Database.Shared.Win.Search
             }
 
             definition.FullTextSearch = definition.SearchType == SearchFunction.FullTextSearch;
-            DataTable schema = DbProvider.ExecuteQuery(definition.TableName, DbProvider.GetSelectCmd(definition.Schema, definition.TableName, null), 0, 1).Clone();
+            DataTable schema = DbProvider.ExecuteQuery(definition.TableName, DbProvider.GetSelectCmd(definition.Schema, definition.TableName, null), 1, 1).Clone();
 
             if (searchManager == null)
             {
