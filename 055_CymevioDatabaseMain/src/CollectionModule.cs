@@ -130,7 +130,7 @@ namespace Cymevio.Database.Main
         }
         public override void Execute(ProjectItem item)
         {
-            ((BasKomutan)viewcmd).OnClick(this, item);
+            ((BaseAppCommand)viewcmd).OnClick(this, item);
         }
 
 

@@ -96,7 +96,7 @@ namespace Cymevio.Business.DataSet
         /// </summary>
         public override void Execute(ProjectItem item)
         {
-            ((BasKomutan)viewcmd).OnClick(this, item);
+            ((BaseAppCommand)viewcmd).OnClick(this, item);
         }
 
     }

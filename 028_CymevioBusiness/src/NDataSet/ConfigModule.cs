@@ -103,7 +103,7 @@ namespace Cymevio.Business.NDataSet
         /// </summary>
         public override void Execute(ProjectItem item)
         {
-            ((BasKomutan)viewcmd).OnClick(this, item);
+            ((BaseAppCommand)viewcmd).OnClick(this, item);
         }
 
     }

@@ -75,7 +75,7 @@ namespace Cymevio.Business.NDataSet
     /// </summary>
     public override void Execute(Cymevio.Business.Data.Base.ProjectItem item)
     {
-      ((BasKomutan) this.viewcmd).OnClick((object) this, (object) item);
+      ((BaseAppCommand) this.viewcmd).OnClick((object) this, (object) item);
     }
   }
 }

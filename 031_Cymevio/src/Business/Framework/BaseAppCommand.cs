@@ -14,7 +14,7 @@ namespace Cymevio.Business.Framework
     /// A command of a module: a toolbar button, a menu or context menu entry. AppCommandManager
     /// wires the services in, opens ControlType when set and then calls OnClick.
     /// </summary>
-    public class BaseAppCommand : BasKomutan
+    public class BaseAppCommand
     {
         private string titleShort = string.Empty;
         private Image smallIcon;
