@@ -10,13 +10,11 @@ using Cymevio.Scripting.Framework;
 using Cymevio.Business.RProject.Engine;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
-using Cymevio.Scripting.CSParser;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Data;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Query.Engine.Linq.Builder;
-using Cymevio.Database.Logic.Gui.Syntax;
 
 namespace Torrato.Business.R.Engine
 {
