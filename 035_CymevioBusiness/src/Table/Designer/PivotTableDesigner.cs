@@ -1,6 +1,7 @@
 using Cymevio.Business.Framework;
-using Cymevio.Business.Table.Dialogs;
-using Cymevio.Business.Table.Pivot;
+using Cymevio.Table.Core.Dialogs;
+using Cymevio.Table.Core.Cross;
+using Cymevio.Table.Core.Pivot;
 using Cymevio.Common.Drawing;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Controls;
@@ -8,6 +9,7 @@ using Cymevio.Database.Data.Query;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using System;
 using System.ComponentModel;
 using System.Data;
