@@ -4,13 +4,13 @@ using System.Data.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Cymevio.Database.Data;
+using Cymevio.Common.XmlClient;
 
 
 namespace Cymevio.Database.Engine {
     using Objects;
     using Objects.Connection.Db;
 
-    using Core.Mongo;
 
     internal class WordPressClient : RestClient {
 

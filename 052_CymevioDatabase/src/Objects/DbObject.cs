@@ -22,8 +22,8 @@ namespace Cymevio.Database.Objects
     [Serializable()]
     public abstract class DbObject: BaseDbObject, IDbObject, INotifyPropertyChanged
     {
-        public abstract string GetExecuteStatement();
-        public abstract string GetCreateStatement(bool refresh = false);
+        public virtual string GetExecuteStatement() { return string.Empty; }
+        public virtual string GetCreateStatement(bool refresh = false) { return Definition; }
 
         private string _moduleName = string.Empty;
         private string _schemaName = string.Empty;
@@ -249,6 +249,20 @@ namespace Cymevio.Database.Objects
                     return _DisplayText;
             }
             set { _DisplayText = value; }
+        }
+
+        private string _NormalizedName;
+
+        /// <summary>
+        /// The name as it goes into SQL: the value set, else QualifiedName (quoted and, where the
+        /// engine has schemas, qualified by the schema).
+        /// </summary>
+        [Category("Common")]
+        [XmlIgnore]
+        public string NormalizedName
+        {
+            get => string.IsNullOrEmpty(_NormalizedName) ? QualifiedName : _NormalizedName;
+            set => _NormalizedName = value;
         }
 
         [Category("Common")]

@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Text;
 using System.Web;
 using System.Xml;
-using Cymevio.Common.Extensions;
 using Cymevio.Common.XmlClient;
 using Cymevio.Data.Base;
 using Cymevio.Database.Data;
@@ -39,9 +38,9 @@ using Cymevio.Database.Provider;
             }
             #endregion
 
-            public abstract void ReadData();
+            public virtual void ReadData() { }
 
-            public abstract void Save();
+            public virtual void Save() { }
 
             #region IDataClient Members
 
