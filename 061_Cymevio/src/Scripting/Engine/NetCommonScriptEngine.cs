@@ -4,7 +4,6 @@ using Cymevio.Database.Provider.Linq;
 using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Engine.Net.Builder;
 using Cymevio.Scripting.Framework;
-using Cymevio.Scripting.Extensions;
 using Cymevio.Framework.Services;
 using Cymevio.Business.Framework;
 
@@ -33,7 +32,7 @@ namespace Cymevio.Scripting.Engine
 			}
 
 			var ObjShred = new ObjectShredder<CSharpQueryBuilder>();
-			RuntimeReferences.Add("Cymevio.Scripting.Extensions.dll");
+			RuntimeReferences.Add("Cymevio.Common.Framework.dll");
 		}
 	}
 }

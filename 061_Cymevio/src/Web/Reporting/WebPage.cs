@@ -122,7 +122,7 @@ namespace Cymevio.Web.Reporting
 		public Stream SaveAsStream<T>()
 		{
 			var ms = new MemoryStream();
-			SerializationUtility.SerializeXml<T>(this, ms);
+			SerializationUtility.SerializeXml<T>((T)(object)this, ms);
 			ms.Position = 0;
 			return ms;
 		}

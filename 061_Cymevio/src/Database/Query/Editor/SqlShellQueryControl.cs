@@ -12,7 +12,6 @@ namespace Cymevio.Database.Query.Editor {
     using Cymevio.Common.Framework.Query;
     using Cymevio.Language.Framework;
     using Cymevio.Language.Extensions;
-    using Cymevio.Common.Database;
     using System.Windows.Forms;
     using System.Data;
     using Cymevio.Database.Query.Engine;

@@ -1,5 +1,4 @@
 using System;
-using Cymevio.Database.Core.Query;
 
 namespace Cymevio.Database.Query.Engine
 {

@@ -3,7 +3,6 @@ using Cymevio.Scripting.Engine.Net.Builder;
 using System.ComponentModel;
 
 using Cymevio.Database.Provider;
-using Cymevio.Table;
 using System.CodeDom.Compiler;
 using Cymevio.Database.Query.Engine.Linq;
 
