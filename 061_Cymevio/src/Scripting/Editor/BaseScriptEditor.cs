@@ -1225,7 +1225,7 @@ namespace Cymevio.Scripting.Editor
             this.btnGenerate = new DevComponents.DotNetBar.ButtonItem();
             this.labelItem1 = new DevComponents.DotNetBar.LabelItem();
             this.tsbProgressBar = new DevComponents.DotNetBar.ProgressBarItem();
-            this.textEditor = new Cymevio.Database.Shared.Win.Editor.ActiproTextEditor();
+            this.textEditor = new Cymevio.Database.Shared.Win.Editor.AdvancedQueryTextEditor();
             this.dockSiteOutput.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.bar2)).BeginInit();
             this.bar2.SuspendLayout();
