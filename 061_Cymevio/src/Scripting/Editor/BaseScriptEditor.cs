@@ -92,7 +92,7 @@ namespace Cymevio.Scripting.Editor
         private System.Windows.Forms.ToolStripMenuItem miCopyAll;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private DevComponents.DotNetBar.ButtonItem btnSnippets;
-        private Cymevio.Database.Shared.Win.Editor.ActiproTextEditor textEditor;
+        private Cymevio.Database.Shared.Win.Editor.AdvancedQueryTextEditor textEditor;
         private System.Windows.Forms.DataGridViewTextBoxColumn colType;
         private System.Windows.Forms.DataGridViewTextBoxColumn colInfo;
         private System.Windows.Forms.DataGridViewTextBoxColumn colLine;
