@@ -199,6 +199,12 @@ namespace Cymevio.Database.Shared.Win.DataView
             Cursor.Current = Cursors.Default;
         }
 
+        // The report shows through the main service; IReportService offers no members of its own.
+        public void ReportData(DataTable dataTable, Cymevio.Framework.Services.IReportService reportService)
+        {
+            ReportData(dataTable);
+        }
+
         public void ReportData(DataTable dataTable)
         {
             if (dataTable == null || dataTable.Rows.Count == 0)
