@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Cymevio.Database.Controls.Grids.Structure.ViewModel;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Utility;
 
@@ -188,10 +187,5 @@ namespace Cymevio.App.Shell.ViewModels
         [System.ComponentModel.Description("Indicates text displayed in the cell.")]
         [System.ComponentModel.Localizable(true)]
         public string Text { get; set; }
-    }
-    public enum eNodeExpandVisibility
-    {
-        Default,
-        Hidden
     }
 }

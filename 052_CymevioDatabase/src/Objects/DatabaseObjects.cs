@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Cymevio.Database.Data;
-using Cymevio.Database.Objects.Collection;
 using Cymevio.Database.Objects.Connection;
 using Cymevio.Database.Query;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Provider.SSH;
-using Cymevio.Database.Objects.Data;
 using Cymevio.Data.Base;
 
 namespace Cymevio.Database.Objects
@@ -86,7 +83,10 @@ namespace Cymevio.Database.Objects
        PrimaryKey,
         Routine,
         InfoSchema, DataSet, Script, Graph, Attribute, Item, Topic, Broker, Group, Member,Node, Bucket, Service, Class, PLAN_GUIDE, CLR_TABLE_VALUED_FUNCTION, CLR_STORED_PROCEDURE, CLR_SCALAR_FUNCTION, CLR_TRIGGER, AGGREGATE_FUNCTION, SQL_SCALAR_FUNCTION,
-       REPLICATION_FILTER_PROCEDURE, SERVICE_QUEUE, SQL_INLINE_TABLE_VALUED_FUNCTION, SQL_TABLE_VALUED_FUNCTION, EXTENDED_STORED_PROCEDURE, Application, None
+       REPLICATION_FILTER_PROCEDURE, SERVICE_QUEUE, SQL_INLINE_TABLE_VALUED_FUNCTION, SQL_TABLE_VALUED_FUNCTION, EXTENDED_STORED_PROCEDURE, Application, None,
+       Databases, DbUser, Undefined, TABLE, StoredProcedure, ProcedureExecuter, Neo4J, InformationSchema, ForeignTable, DocumentCollection, Diagram, DbDiagram,
+       COLLECTION, Views, Users, Unknown, Tablespaces, Tables, TableIndex, Sequences, Schemas, SchemaItems, Query, Procedures, JsonScript, Functions, Domains,
+       DbConstraint, Container, Collections
     }
 
     /// <summary>
@@ -118,7 +118,14 @@ namespace Cymevio.Database.Objects
         EXTENSION_CALL,
         FUNCTION_DEF,
         FUNCTION_CALL,
-        JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE
+        JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE,
+        Text, Explain, COMMENT, AssignExtensionValue, AssignVariable, AssignVariableNoNewLine, Batch, Blank, CallFunction, CmdVariable, Declare, EOF,
+        EmptyScale, Escaped, Exec, Executable, ExecutableNonQuery, Execute, ExecuteFunction, Ext, ExtCommandName, ExtUssdCommand, Go, InnerQuery,
+        Input, InsertQuery, LibFunc, NoResultSet, NoSql, NonQuery, NonSelecQuery, Query, QueryCommand, RecordsAffected, Remove, ResultSet,
+        SINSERT, Schema, Script, Search, SelectQuery, SelectSubQuery, SelectVariable, SetQuery, Source, Sp, Statement, Truncate, UpdateQuery,
+        With, plQuery,
+        Procedure = PROCEDURE, Insert = INSERT, Delete = DELETE, Update = UPDATE, Select = SELECT, Print = PRINT, Save = SAVE,
+        Distinct = DISTINCT, Eval = EVAL, Function = FUNCTION, Package = PACKAGE, Error = ERROR, Extension = EXTENSION, Comment = COMMENT
     }
 
 }

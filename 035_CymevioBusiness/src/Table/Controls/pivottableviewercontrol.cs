@@ -8,10 +8,11 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Query.PivotTable;
 using Cymevio.Database.Shared;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using DevComponents.DotNetBar;
 using Cymevio.Business.Framework;
 
-using Cymevio.Business.Table.Pivot;
+using Cymevio.Table.Core.Cross;
 using System.Linq;
 
 namespace Cymevio.Business.Table.Controls

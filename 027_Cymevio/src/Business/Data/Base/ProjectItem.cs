@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
 using Cymevio.Base.Controls.Wpf;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
+using Cymevio.Framework.Data;
 
 namespace Cymevio.Business.Data.Base
 {
@@ -14,7 +16,7 @@ namespace Cymevio.Business.Data.Base
     /// ModuleName (or DirectoryPath) plus Name, and is held in DataAsStream or Data once loaded.
     /// </summary>
     [Serializable]
-    public class ProjectItem : DbObject
+    public class ProjectItem : BaseProjectItem
     {
         public enum Status
         {
@@ -52,12 +54,6 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public Status ItemStatus { get; set; }
 
-        /// <summary>
-        /// The loaded content: text, or an object of the owning command's data type.
-        /// </summary>
-        [XmlIgnore]
-        public object Data { get; set; }
-
         [XmlIgnore]
         public Stream DataAsStream { get; set; }
 
@@ -69,6 +65,21 @@ namespace Cymevio.Business.Data.Base
 
         [XmlIgnore]
         public BaseWorkControlWpf WpfControl { get; set; }
+
+        /// <summary>
+        /// The item's data source as a list; empty while DataSource is not set.
+        /// </summary>
+        [XmlIgnore]
+        public List<string> DataSources
+        {
+            get { return string.IsNullOrEmpty(DataSource) ? new List<string>() : new List<string> { DataSource }; }
+        }
+
+        /// <summary>
+        /// Tables picked from the data source for a new item; empty when none were picked.
+        /// </summary>
+        [XmlIgnore]
+        public List<DbObject> SourceTables { get; } = new List<DbObject>();
 
         /// <summary>
         /// Name of the preview entry stored beside the item, e.g. "Sales.dash_Preview.png".
@@ -109,16 +120,6 @@ namespace Cymevio.Business.Data.Base
             new XmlSerializer(typeof(T)).Serialize(stream, Data);
             stream.Position = 0;
             return stream;
-        }
-
-        public override string GetExecuteStatement()
-        {
-            return string.Empty;
-        }
-
-        public override string GetCreateStatement(bool refresh = false)
-        {
-            return string.Empty;
         }
     }
 }

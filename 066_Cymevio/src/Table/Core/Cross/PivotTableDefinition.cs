@@ -46,6 +46,9 @@ namespace Cymevio.Table.Core.Cross
             }
         }
         
+        [System.ComponentModel.Browsable(false)]
+        public bool UseTableAsSource { get; set; } = true;
+
         string sourceQuery = string.Empty;
         
         [Obsolete("Do not Use")]
@@ -70,7 +73,7 @@ namespace Cymevio.Table.Core.Cross
             set { dataField = value; }
         }
 
-		Aggregate aggregate = Aggregate.SUM;
+		Aggregate aggregate = Aggregate.Sum;
 
 		/// <summary>
         /// Sets or gets the aggregation function to be
