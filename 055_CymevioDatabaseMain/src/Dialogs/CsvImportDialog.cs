@@ -19,7 +19,7 @@ namespace Cymevio.Database.Main.Dialogs
         public CsvImportDialog(DatabaseProvider databaseProvider, IMainService mainService, IMessageService ims)
             : base("Csv Import", "CSV File (*.csv)|*.csv|All files (*.*)|*.*", databaseProvider, ims)
         {
-            AddTableOption();
+            AddTableOption("Table");
             optionsPanel.Controls.Add(headerCheck);
             optionsPanel.Controls.Add(separatorText);
             optionsPanel.Controls.SetChildIndex(headerCheck, 0);

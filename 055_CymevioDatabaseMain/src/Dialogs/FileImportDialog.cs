@@ -50,9 +50,9 @@ namespace Cymevio.Database.Main.Dialogs
             Controls.Add(fileBar);
         }
 
-        protected void AddTableOption()
+        protected void AddTableOption(string label)
         {
-            optionsPanel.Controls.Add(new Label { Text = "Table", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            optionsPanel.Controls.Add(new Label { Text = label, AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
             optionsPanel.Controls.Add(tableText);
             optionsPanel.Controls.SetChildIndex(tableText, 0);
             optionsPanel.Controls.SetChildIndex(optionsPanel.Controls[optionsPanel.Controls.Count - 1], 0);

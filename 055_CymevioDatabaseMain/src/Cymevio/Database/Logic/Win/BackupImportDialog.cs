@@ -1,0 +1,30 @@
+using Cymevio.Common.Framework.Base;
+using Cymevio.Common.Framework.Services;
+using Cymevio.Database.Logic.Import;
+using Cymevio.Database.Main.Dialogs;
+using Cymevio.Database.Provider;
+
+namespace Cymevio.Database.Logic.Win
+{
+    /// <summary>
+    /// Restores a backup file into a database (by default the current one) with
+    /// BackupImportManager.
+    /// </summary>
+    public class BackupImportDialog : FileImportDialog
+    {
+        public BackupImportDialog(DatabaseProvider dbProvider, IMessageService ims, string file)
+            : base("Restore Backup", "Database Backup (*.zip)|*.zip|All files (*.*)|*.*", dbProvider, ims)
+        {
+            AddTableOption("Target database");
+            tableText.Text = dbProvider.CurrentDatabaseName;
+            FilePath = file;
+        }
+
+        protected override BaseIEManager StartImport(string file, int errorLimit)
+        {
+            var manager = new BackupImportManager(LogFile("BackupImport"), provider);
+            manager.DoImportData(file, tableText.Text, errorLimit);
+            return manager;
+        }
+    }
+}
