@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Data;
 using Cymevio.Base;
 using Cymevio.Database.Backup.Logic;
-using Cymevio.Business.Attributes;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Common;

@@ -9,9 +9,7 @@ using Cymevio.Business.Framework;
 using Cymevio.Business.Data.Base;
 using Cymevio.Database.Shared.Win.Search;
 using Cymevio.Database.Search;
-using Cymevio.Database.Objects.Builder;
 using Cymevio.Database.Data;
-using Cymevio.Common.Core;
 
 namespace Cymevio.Database.Main
 {

@@ -8,17 +8,13 @@ using Cymevio.Business.Data.Base;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Core;
 using Cymevio.Database.Shared.Win;
-using Cymevio.Framework.Core;
 
 using Cymevio.Database.Provider.Mongo.Data;
 using Cymevio.Database.Shared.Mongo;
 using Cymevio.Database.Logic.Win.GridFS;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Logic.Win.Search;
 using Cymevio.Database.Logic.Win;
-using Cymevio.Database.Logic.Win.Search.Mongo;
 using Cymevio.Database.Main.Commands;
 
 namespace Cymevio.Database.Main

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Exceptions;
 using Cymevio.Common;
 using Cymevio.Common.Shared.Win;
 using Cymevio.Database.Shared.Win;
@@ -11,7 +10,6 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Query;
-using Cymevio.Database.Backup.Win.Data;
 
 namespace Cymevio.Database.Main
 {

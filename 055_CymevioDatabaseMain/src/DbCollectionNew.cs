@@ -5,16 +5,11 @@ using Cymevio.Database.Objects;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Logic.Data;
 using Cymevio.Database.Shared.Data;
-using Cymevio.Database.Shared.Win.Data;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Logic.Win.Data.Mongo;
-using Cymevio.Database.Objects.Builder;
 using Cymevio.Database.Core.Collection;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Main.Commands;
-using Cymevio.Framework.Core;
 
 namespace Cymevio.Database.Main
 {

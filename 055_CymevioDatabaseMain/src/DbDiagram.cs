@@ -1,6 +1,6 @@
 using Cymevio.Business.Framework;
 using Cymevio.Database.Logic;
-using Cymevio.Database.Logic.Win.Diagram;
+using Cymevio.Database.Logic.Win;
 using Cymevio.Database.Main.Commands;
 
 namespace Cymevio.Database.Main

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
-using Cymevio.Database.Logic.Diagarm;
-using Cymevio.Database.Logic.Win.Diagram;
+using Cymevio.Database.Logic.Win;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Framework.Data;

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Cymevio.Business.Data.Language;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Shared.Win;

@@ -1,4 +1,3 @@
-using Cymevio.Business.Data.Language;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Objects;
 

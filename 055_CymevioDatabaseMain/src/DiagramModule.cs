@@ -10,10 +10,8 @@ using Cymevio.Business.Data.Base;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Core;
-using Cymevio.Framework.Core;
 using Cymevio.Database.Logic;
-using Cymevio.Database.Logic.Win.Diagram;
+using Cymevio.Database.Logic.Win;
 
 
 namespace Cymevio.Database.Main

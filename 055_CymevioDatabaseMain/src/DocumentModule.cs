@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Cymevio.Base;
-using Cymevio.Business.Attributes;
 using Cymevio.Business.Framework;
 using Cymevio.Common;
 using Cymevio.Common.Framework.Services;

@@ -2,23 +2,15 @@ using System.Windows.Forms;
 
 using Cymevio.Database.Data.User;
 using Cymevio.Database.Data.User.MySQL;
-using Cymevio.Database.Data.User.Postgre;
 using Cymevio.Database.Objects;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Search;
-using Cymevio.Database.Shared.Win.User.MySQL;
-using Cymevio.Database.Logic.Win.Settings;
 using Cymevio.Database.Logic.Win.User;
 using Cymevio.Database.Logic.Win.User.MySQL;
 using Cymevio.Database.Shared.Win.Search;
-using Cymevio.Database.Logic.Win.Search.Builder;
-using Cymevio.Database.Logic.Meta;
-using Cymevio.Database.Objects.Builder;
 using Cymevio.Database.Main.Logic;
 using Cymevio.Database.Logic.User;
-using Cymevio.Database.Logic.User.Postgre;
-using Cymevio.Database.Logic.User.MySQL;
 using Cymevio.Database.Logic.Report;
 
 namespace Cymevio.Database.Main

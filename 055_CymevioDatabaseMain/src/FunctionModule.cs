@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Cymevio.Base;
-using Cymevio.Business.Attributes;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Data;
 using Cymevio.Common;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Logic.Win.Dialogs;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Objects.Function;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Services;
 

@@ -6,7 +6,6 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Logic.Win.GridFS;
-using Cymevio.Database.Logic.Data.Mongo;
 
 namespace Cymevio.Database.Main
 {

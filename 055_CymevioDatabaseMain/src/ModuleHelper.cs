@@ -2,7 +2,6 @@ using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Common;
 using Cymevio.Common.Framework.Data;
-using Cymevio.Database.Logic.Manager;
 using Cymevio.Database.Logic.Sql;
 using Cymevio.Database.Main;
 using Cymevio.Database.Objects;

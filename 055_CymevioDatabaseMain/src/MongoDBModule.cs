@@ -1,15 +1,12 @@
 using System;
 using System.ComponentModel.Composition;
 using Cymevio.Base;
-using Cymevio.Business.Attributes;
 using Cymevio.Business.Data.Base;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Database.Logic.Beautifier;
 using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Logic.Win;
 using Cymevio.Database.Objects;
 using Cymevio.Business.Framework;
-using Cymevio.Business.Framework.Data;
 using Cymevio.Common;
 using Cymevio.Database.Provider;
 

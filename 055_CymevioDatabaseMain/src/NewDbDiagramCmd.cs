@@ -5,7 +5,7 @@ using Cymevio.Common;
 using Cymevio.Common.Data;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Logic;
-using Cymevio.Database.Logic.Win.Diagram;
+using Cymevio.Database.Logic.Win;
 
 
 namespace Cymevio.Database.Main

@@ -1,7 +1,6 @@
 using Cymevio.Business.Framework;
 using Cymevio.Common;
 using Cymevio.Common.Framework.Services;
-using Cymevio.Common.Windows.Forms;
 using Cymevio.Database.Logic.Report;
 using Cymevio.Database.Main;
 using Cymevio.Database.Objects;

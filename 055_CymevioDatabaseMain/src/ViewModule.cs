@@ -5,8 +5,6 @@ using Cymevio.Common.Data;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Utility;
-using Cymevio.Common.Windows.Forms;
-using Cymevio.Common.Windows.Forms.Base;
 using Cymevio.Database.Logic.Sql;
 using Cymevio.Database.Logic.Win.Dialogs;
 using Cymevio.Database.Main;
@@ -15,7 +13,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Framework.Data;
-using Cymevio.Framework.Utility;
 using Cymevio.Scripting.Engine.Editor;
 
 using System.Collections.Generic;

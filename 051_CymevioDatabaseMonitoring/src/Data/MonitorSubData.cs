@@ -6,7 +6,6 @@ using Cymevio.Database.Base;
 using Cymevio.Database.Provider;
 using System.ComponentModel;
 using Cymevio.Database.Monitoring.Logic;
-using Cymevio.Common.Commands;
 using Cymevio.Common.Utility;
 
 namespace Cymevio.Database.Monitoring.Data

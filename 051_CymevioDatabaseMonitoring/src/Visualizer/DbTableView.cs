@@ -4,7 +4,6 @@ using Cymevio.Database.Provider;
 using System.Data;
 using Cymevio.Common.Data;
 using DevComponents.DotNetBar.Controls;
-using Cymevio.Common.Enums;
 using Cymevio.Database.Monitoring.Data;
 using Cymevio.Common.Utility;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Cymevio.Business.Framework;
-using Cymevio.Database.Logic.Win.Tree;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Logic.Win.Table;
 using Cymevio.Database.Logic.Win.Dialogs;

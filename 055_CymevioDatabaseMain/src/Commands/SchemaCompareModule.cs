@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Cymevio.Business.Framework;
-using Cymevio.Database.Logic.Win.Tree;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Objects;

@@ -9,7 +9,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Provider.Data.Database;
 using Cymevio.Database.Shared;
-using Cymevio.Database.Shared.Controls;
 using Cymevio.Framework;
 
 namespace Cymevio.Database.Main.Controls.Maintenance {

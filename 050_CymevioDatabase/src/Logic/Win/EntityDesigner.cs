@@ -28,7 +28,7 @@ namespace Cymevio.Database.Logic.Win
     /// Hosts the WPF diagram designer in a Windows Forms work control. It also serves as the
     /// designer's callback, so deletions made in the diagram go through this class.
     /// </summary>
-    public class EntityDesigner : BaseWorkControl ,IDesignerEventsCallback
+    public partial class EntityDesigner : BaseWorkControl ,IDesignerEventsCallback
     {
 
         #region Member Variables
@@ -444,7 +444,8 @@ namespace Cymevio.Database.Logic.Win
         {
             try
             {
-               
+                if (RaiseOnSave())
+                    return true;
                 diaInfo.FilePath = diaInfo.FilePath == string.Empty ? Title : diaInfo.FilePath;
                 diaInfo.DiagramAsStream = designerControl1.SaveToStream();
                 diaInfo.FilePath = _ifs.Save("Diagrams", diaInfo.FilePath, filter, ".erd", diaInfo.GetAsStream());

@@ -1,11 +1,9 @@
-using Cymevio.Base.ModuleBase;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using static Cymevio.Common.ImageLib;
 using Cymevio.Database.Shared.Win.DataView;
-using Cymevio.Framework.Commands;
 using Cymevio.Framework.Services;
 
 namespace Cymevio.Business.Data.MasterDetailView.Module
