@@ -30,7 +30,7 @@ namespace Cymevio.Database.Main
             AddCommandsToolBar = true;
             AddCommandsToMenuBar = true;
 
-            ModuleName = ModuleName.ExportImport.ToString();
+            ModuleName = "ExportImport";
             CanAddMore = true;
 
             // Commands appear in the order they are added, and BeginGroup true starts a new

@@ -24,7 +24,7 @@ namespace Cymevio.Database.Main
             base.UseProjectItem = false;
         }
 
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             // Stays empty when the command is not invoked on a project item, so the dialog opens
             // with no file chosen.
@@ -39,6 +39,7 @@ namespace Cymevio.Database.Main
             {
                 dialog.ShowDialog(this.mainService.MainForm);
             }
+            return true;
         }
     }
 }

@@ -23,13 +23,13 @@ namespace Cymevio.Database.Main
         /// The free version and non-collection selections stop without a message. The text ReIndex
         /// returns is shown as info, and any exception is shown as an error dialog.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (iapp.CheckFreeVersion())
-                return;
+                return false;
             var coll = obj as DbCollection;
             if (coll == null)
-                return;
+                return false;
             try
             {
                 string result = coll.ReIndex();
@@ -39,6 +39,7 @@ namespace Cymevio.Database.Main
             {
                 ims.ShowErrorDialog(ex);
             }
+            return true;
         }
     }
 }

@@ -19,12 +19,13 @@ namespace Cymevio.Database.Main
         /// obj is not used. The page and InitDiagram share one new DiagramData instance, so the
         /// designer is initialised with the same object the page was created with.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
 
             var wrk = new DiagramData();
-            var page = this.mainService.AddWorkbenchControl<EntityDesigner>(Connection, Common.ImageLib.Relationships16, "ERDiagram", "ER Diagram", false, wrk);
+            var page = this.mainService.AddWorkbenchControl<EntityDesigner>(Connection, Common.ImageLib.Relationships16, "ERDiagram", "ER Diagram", false, null, wrk);
             page.InitDiagram(wrk);
+            return true;
         }
     }
 }

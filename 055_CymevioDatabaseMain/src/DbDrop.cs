@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cymevio.Business.Framework;
+using Cymevio.Common.Framework.Data;
 using Cymevio.Database.Objects;
 
 #endregion
@@ -19,14 +20,15 @@ namespace Cymevio.Database.Main
             ItemIcon = Common.ImageLib.Delete16;
         }
 
-        public override void OnClick(object sender, List<object> items)
+        public override bool OnClick(object sender, List<object> items)
         {
             // One confirmation covers the whole selection, and any answer other than Yes drops
             // nothing. Every item must be a DbObject, or the cast in the loop throws.
-            if (ims.ShowQuestionDialog(Resources.DeleteItems) != DialogResult.Yes)
-                return;
+            if (ims.ShowQuestionDialog(Resources.DeleteItems) != NMessageBoxResult.Yes)
+                return false;
             foreach (DbObject item in items)
                 item.Drop();
+            return true;
         }
     }
 }

@@ -22,11 +22,12 @@ namespace Cymevio.Database.Main
         /// There is no null check. obj is passed as it is, so BulkEditControl receives null when
         /// nothing is selected.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (iapp.CheckFreeVersion())
-                return;
-            mainService.AddWorkbenchControl<BulkEditControl>(Connection, Common.ImageLib.TableDataBulkEdit16, Name, Title, true, obj);
+                return false;
+            mainService.AddWorkbenchControl<BulkEditControl>(Connection, Common.ImageLib.TableDataBulkEdit16, Name, Title, true, null, obj);
+            return true;
         }
     }
 }

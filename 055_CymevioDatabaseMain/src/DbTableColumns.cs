@@ -19,14 +19,13 @@ namespace Cymevio.Database.Main
         /// "\Columns", e.g. "Orders\Columns". A selection that is not a DbObject throws at the
         /// cast.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (obj == null)
-                return;
+                return false;
             var title = (obj as DbObject).Name + @"\Columns";
-            this.mainService.AddWorkbenchControl(Connection, new ColumnsModule{ ifsp=this.ifsp, Tag=obj}, title, obj);
-
-
+            this.mainService.AddWorkbenchControl(Connection, new ColumnsModule{ ifsp=this.ifsp, Tag=obj}, title, null, obj);
+            return true;
         }
     }
 }

@@ -1,6 +1,6 @@
 using Cymevio.Business.Framework;
 using Cymevio.Common;
-using Cymevio.Database.Core.Table;
+using Cymevio.Database.Core.Database.Table;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Objects;
 

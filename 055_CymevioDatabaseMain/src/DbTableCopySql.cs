@@ -25,15 +25,16 @@ namespace Cymevio.Database.Main
         /// loaded. The table is loaded before the dialog opens, and the using block disposes the
         /// dialog after the modal call returns.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (obj == null)
-                return;
+                return false;
             if (iapp.CheckFreeVersion())
-                return;
+                return false;
             (obj as DbTable).LoadDbTable(false);
             using (var myDialog = new TableSqlCodeDialog(obj as DbTable, ims))
                 myDialog.ShowDialog(mainService.MainForm);
+            return true;
         }
     }
 }

@@ -20,12 +20,12 @@ namespace Cymevio.Database.Main
             ItemIcon = Common.ImageLib.TableDataEdit16;
         }
 
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (obj == null)
-                return;
+                return false;
             if (iapp.CheckFreeVersion())
-                return;
+                return false;
             var tbl = obj as DbTable;
 
             // The title becomes e.g. "Editing (Orders)..." for a table named Orders.
@@ -35,8 +35,9 @@ namespace Cymevio.Database.Main
             // AddWorkbenchControl returns.
             Cursor.Current = Cursors.WaitCursor;
             mainService.AddWorkbenchControl<AdvancedDataEditor>(Connection, Common.ImageLib.TableDataEdit16,
-                                                                "DataEditor", title, false, tbl);
+                                                                "DataEditor", title, false, null, tbl);
             Cursor.Current = Cursors.Default;
+            return true;
         }
     }
 }

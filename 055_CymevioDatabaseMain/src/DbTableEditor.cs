@@ -18,7 +18,7 @@ namespace Cymevio.Database.Main
             this.Icon = ImageLib.TableDataEdit16;
         }
 
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (obj != null)
             {
@@ -34,12 +34,13 @@ namespace Cymevio.Database.Main
                         ImageLib.TableDataEdit16, 
                         "DataEditor", 
                         text, 
-                        false, 
+                        false, null,
                         dbTable);
 
                     Cursor.Current = Cursors.Default;
                 }
             }
+            return true;
         }
     }
 }

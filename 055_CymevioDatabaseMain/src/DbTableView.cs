@@ -21,24 +21,25 @@ namespace Cymevio.Database.Main
             RequiresItemSelection = true;
         }
 
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (obj == null)
-                return;
+                return false;
             if (iapp.CheckFreeVersion())
-                return;
+                return false;
             // Reading the data and opening the page share one try block. A failure in either shows
             // an error dialog instead of propagating.
             try
             {
                 var tbl = obj as DbTable;
                 var ds = tbl.SelectData(1000);
-                mainService.AddWorkbenchControl<TableDataView>(Connection, SmallIcon, tbl.Name, tbl.Name, false, ds);
+                mainService.AddWorkbenchControl<TableDataView>(Connection, SmallIcon, tbl.Name, tbl.Name, false, null, ds);
             }
             catch (Exception ex)
             {
                 ims.ShowErrorDialog(ex);
             }
+            return true;
         }
     }
 }

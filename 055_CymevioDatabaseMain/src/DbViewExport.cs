@@ -19,14 +19,15 @@ namespace Cymevio.Database.Main
         /// The free version, a null selection and a selection that is not a DbView all return
         /// without a message. The view is passed after a null argument.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (iapp.CheckFreeVersion())
-                return;
+                return false;
             var db = obj as DbView;
             if (db == null)
-                return;
+                return false;
             DataExportDialog.Show(mainService, Connection.Provider, null, db, ims);
+            return true;
         }
     }
 }

@@ -12,6 +12,7 @@ using Cymevio.Database.Shared.Win.Search;
 using Cymevio.Database.Main.Logic;
 using Cymevio.Database.Logic.User;
 using Cymevio.Database.Logic.Report;
+using Cymevio.Business.Logic.Logic;
 
 namespace Cymevio.Database.Main
 {

@@ -116,7 +116,7 @@ namespace Cymevio.Database.Main
 
             string tabKey = drp.Name;
             var fileInfo = new FileInfoData("", drp.Definition);
-            mainService.AddWorkbenchControl<Scripting.Engine.Editor.SqlQueryControlWpf>(Connection, null, "SQL", tabKey, false, null, fileInfo);
+            mainService.AddWorkbenchControl<Cymevio.Scripting.Engine.Editor.SqlQueryControlWpf>(Connection, null, "SQL", tabKey, false, null, fileInfo);
 
             return true;
         }

@@ -20,7 +20,7 @@ namespace Cymevio.Database.Main
         {
             RibbonBarName = "Database";
             Name = "InfoSchemaModule";
-            ModuleName = ModuleName.InfoSchema.ToString();
+            ModuleName = "InfoSchema";
             Title = "Info Schema";
             Tooltip = "Information Schema";
             // This true is overridden two lines down, so the module never goes on the toolbar.

@@ -24,11 +24,12 @@ namespace Cymevio.Database.Main
         /// The free-version check runs first. The builder page receives the string "JSON" as its
         /// data.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             if (iapp.CheckFreeVersion())
-                return;
-         mainService.AddWorkbenchControl<QueryBuilderControl>(Connection, ItemIcon, Name, Title, false,"JSON");
+                return false;
+         mainService.AddWorkbenchControl<QueryBuilderControl>(Connection, ItemIcon, Name, Title, false, null, "JSON");
+            return true;
         }
 
     }

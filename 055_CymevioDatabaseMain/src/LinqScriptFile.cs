@@ -2,6 +2,7 @@ namespace Cymevio.Database.Main
 {
     using Cymevio.Common.Data;
     using Cymevio.Database.Query.Engine.Linq;
+    using Cymevio.Scripting.Engine.Net.Builder;
 
     public class LinqScriptFile : FileInfoData
     {

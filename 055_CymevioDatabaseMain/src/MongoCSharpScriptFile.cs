@@ -4,6 +4,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared;
 using Cymevio.Scripting.Engine.Net.Builder;
+using Cymevio.Database.Query.Engine.Linq;
 using System.Linq;
 
 namespace Cymevio.Database.Main

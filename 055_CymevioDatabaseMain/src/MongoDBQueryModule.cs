@@ -6,6 +6,7 @@ using Cymevio.Common.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using Cymevio.Scripting.Engine.Editor;
 using System;
 using System.IO;
@@ -53,7 +54,7 @@ namespace Cymevio.Database.Main
         /// sender must be an IApplicationService and hint a SqlQueryControlWpf. If either cast
         /// fails, the next dereference throws.
         /// </summary>
-        public override void OnClick(object sender, object hint)
+        public override bool OnClick(object sender, object hint)
         {
             var core = sender as IApplicationService;
             var sqlCodeEditorControl = hint as SqlQueryControlWpf;
@@ -69,6 +70,7 @@ namespace Cymevio.Database.Main
             string sampleText = demo + Environment.NewLine + helpshort;
            
             sqlCodeEditorControl.SetContent(demo);
+            return true;
         }
         private string demo = "";
     }

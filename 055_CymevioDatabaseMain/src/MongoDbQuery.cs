@@ -7,6 +7,7 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Shared.Win.Search.Mongo;
+using MongoDBQueryDefinition = Cymevio.Database.Shared.Win.Search.Mongo.MongoDBQueryDefinition;
 
 namespace Cymevio.Database.Main
 {

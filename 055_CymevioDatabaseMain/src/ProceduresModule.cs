@@ -7,6 +7,7 @@ using Cymevio.Common;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 
 #endregion
 

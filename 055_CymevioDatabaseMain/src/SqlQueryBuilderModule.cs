@@ -19,7 +19,7 @@ namespace Cymevio.Database.Main
             TitleShort = "SQL Builder";
             Tooltip = "SQL Query Builder";
             IsFree = false;
-            ModuleName = ModuleName.SQLBuilder.ToString();
+            ModuleName = "SQLBuilder";
             RibbonBarName = "Query";
             RibbonMenuName = "HOME";
             Priority = 508;

@@ -32,7 +32,7 @@ namespace Cymevio.Database.Main
         /// obj must be a non-null ProjectItem, because pi.Data is read without a check. An item
         /// with no data gets a new DbTool, so ToolEditor always opens on tool data.
         /// </summary>
-        public override void OnClick(object sender, object obj)
+        public override bool OnClick(object sender, object obj)
         {
             var pi = (obj as ProjectItem);
             if ( pi.Data == null)
@@ -41,6 +41,7 @@ namespace Cymevio.Database.Main
             }
 
             mainService.AddWorkbenchControl<ToolEditor>(pi);
+            return true;
         }
     }
 }

@@ -31,24 +31,25 @@ namespace Cymevio.Database.Main
        /// Accepts a ProjectItem whose Data is a DbTool, or a bare DbTool. For a project item, the
        /// connection comes from the item's provider; otherwise the command's Connection is used.
        /// </summary>
-       public override void OnClick(object sender, object obj)
+       public override bool OnClick(object sender, object obj)
        {
             if (obj == null)
-                return;
+                return false;
             var pi = obj as ProjectItem;
             var dbTool = pi != null ? ((pi as BaseProjectItem).Data as DbTool) : obj as DbTool;
             var cd = pi != null ? ((DbObject)pi).Provider.ConnectionData : Connection;
             if (dbTool == null)
             {
                 ims.ShowErrorDialog("Could not find the tool data");
-                return;
+                return false;
             }
             // A tool with a ControlType opens that control. Otherwise ToolEditor opens on pi,
             // which is null when a bare DbTool was passed.
             if (dbTool.ControlType != null)
-                mainService.AddWorkbenchControl(dbTool.ControlType, cd, ImageLib.Tool16, dbTool.Name, dbTool.Name, true, pi);
+                mainService.AddWorkbenchControl(dbTool.ControlType, cd, ImageLib.Tool16, dbTool.Name, dbTool.Name, true, pi, null);
             else
             mainService.AddWorkbenchControl<ToolEditor>(pi);
+            return true;
         }
     }
 }

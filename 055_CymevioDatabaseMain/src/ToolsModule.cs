@@ -6,6 +6,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Win;
 using Cymevio.Framework.Services;
+using Cymevio.Common.Framework.Services;
 using System.ComponentModel.Composition;
 
 namespace Cymevio.Database.Main
@@ -50,7 +51,7 @@ namespace Cymevio.Database.Main
               ExecuteCommand = ctool;
           }
 
-        public override DbObjectCollection<DbObject> GetItems(bool refresh, DbObject parent)
+        public override DbObjectCollection<DbObject> GetItems(bool refresh, DbObjectContainer parent, string folder)
         {
             var result = new DbObjectCollection<DbObject>();
             var pi = new ProjectItem();

@@ -18,7 +18,7 @@ namespace Cymevio.Database.Main
         {
             AddToMenuBar = false;
             Name = "UsersModule";
-            ModuleName = ModuleName.Users.ToString();
+            ModuleName = "Users";
             RibbonBarName = "Database";
             RibbonMenuName = "Admin";
             IsFree = true;

@@ -16,6 +16,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Business.Data.Base;
 using DevComponents.DotNetBar.Metro;
 using Cymevio.Common.Utility;
+using ImageUtil = Cymevio.Database.Monitoring.Logic.ImageUtil;
 
 namespace Cymevio.Database.Monitoring.Controls
 {

@@ -3,7 +3,7 @@ using Cymevio.Business.Framework;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Logic.Win.Table;
 using Cymevio.Database.Logic.Win.Dialogs;
-using Cymevio.Database.Core.Table;
+using Cymevio.Database.Core.Database.Table;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Main.Commands

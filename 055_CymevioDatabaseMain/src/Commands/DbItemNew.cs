@@ -108,12 +108,12 @@ namespace Cymevio.Database.Main.Commands
             // connection or provider, gets the SQL editor. Both open with the object's definition.
             if ((Connection != null) && (Connection.DbProvider != null) && (Connection.DbProvider is Cymevio.Database.Provider.NoSqlProvider))
             {
-                MainService.AddWorkbenchControl<Scripting.Engine.Editor.JsonQueryControlWpf>(Connection, null, "JQL", t.Name, false, null, t.Definition);
+                MainService.AddWorkbenchControl<Cymevio.Scripting.Engine.Editor.JsonQueryControlWpf>(Connection, null, "JQL", t.Name, false, null, t.Definition);
 
             }
             else
             {
-                MainService.AddWorkbenchControl<Scripting.Engine.Editor.SqlQueryControlWpf>(Connection, null, "SQL", t.Name, false, null, t.Definition);
+                MainService.AddWorkbenchControl<Cymevio.Scripting.Engine.Editor.SqlQueryControlWpf>(Connection, null, "SQL", t.Name, false, null, t.Definition);
 
             }
             return true;

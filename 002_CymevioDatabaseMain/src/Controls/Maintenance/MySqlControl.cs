@@ -236,7 +236,7 @@ namespace Cymevio.Database.Main.Controls.Maintenance {
         /// <param name="parentForm"></param>
         /// <param name="ifsp"></param>
         /// <param name="hint"></param>
-        public override void InitEditor(DatabaseProvider provider, Form parentForm, Cymevio.Framework.Services.IFrameworkServiceProvider ifsp, object hint) {
+        public override void InitEditor(DatabaseProvider provider, Form parentForm, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, object hint) {
             base.InitEditor(provider, parentForm, ifsp, hint);
 
             // Created after base.InitEditor so that the base setup has already run when the

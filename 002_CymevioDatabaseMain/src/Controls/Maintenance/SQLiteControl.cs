@@ -5,6 +5,7 @@ namespace Cymevio.Database.Main.Controls.Maintenance
     using global::Cymevio.Database.Logic.Maintenance;
     using global::Cymevio.Database.Provider;
     using global::Cymevio.Framework.Services;
+    using global::Cymevio.Common.Framework.Services;
     using System;
     using System.ComponentModel;
     using System.Drawing;
