@@ -16,8 +16,8 @@ namespace Cymevio.Database.Main.Logic.Win.Db
     public class SchemaDiffControl : BaseWorkControlWin
     {
         private static readonly DbObjectType[] ComparedTypes = { DbObjectType.Table, DbObjectType.View, DbObjectType.Procedure, DbObjectType.Function };
-        private readonly ComboBox sourceCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
-        private readonly ComboBox targetCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
+        private readonly ComboBox sourceCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220, DisplayMember = "ConnectionName" };
+        private readonly ComboBox targetCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220, DisplayMember = "ConnectionName" };
         private readonly DataGridView resultGrid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
 
         public SchemaDiffControl()

@@ -19,11 +19,12 @@ namespace Cymevio.Database.Shared.Win
     /// </summary>
     public class SPExecuteControl : BaseWorkControlWin
     {
-        private readonly ComboBox objectCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
+        private readonly ComboBox objectCombo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300, DisplayMember = "Name" };
         private readonly DataGridView parameterGrid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false };
         private readonly DataGridView resultGrid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true };
         private readonly DataTable parameters = new DataTable("Parameters");
         private BaseDbObjectExecuter executer;
+        private bool selecting;
 
         public SPExecuteControl()
         {
@@ -41,7 +42,11 @@ namespace Cymevio.Database.Shared.Win
             var saveButton = new Button { Text = "Save" };
             saveButton.Click += delegate { Save(); };
             bar.Controls.Add(saveButton);
-            objectCombo.SelectedIndexChanged += delegate { LoadParameters(objectCombo.SelectedItem as DbObject); };
+            objectCombo.SelectedIndexChanged += delegate
+            {
+                if (!selecting)
+                    LoadParameters(objectCombo.SelectedItem as DbObject);
+            };
 
             var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
             split.Panel1.Controls.Add(parameterGrid);
@@ -91,11 +96,27 @@ namespace Cymevio.Database.Shared.Win
                 return;
             var type = executer.DbObjectType == DbObjectType.Function ? DbObjectType.Function : DbObjectType.Procedure;
             foreach (var dbo in DbProvider.GetDbObjects(type, null, false))
-            {
                 objectCombo.Items.Add(dbo);
-                if (string.Equals(dbo.Name, executer.DbObjectName, StringComparison.OrdinalIgnoreCase))
-                    objectCombo.SelectedItem = dbo;
+            SelectObject(executer.DbObjectName);
+        }
+
+        /// <summary>
+        /// Picks the procedure (or function) by name and fills the parameter form; false when the
+        /// connection has none of that name.
+        /// </summary>
+        public bool SelectObject(string name)
+        {
+            foreach (DbObject dbo in objectCombo.Items)
+            {
+                if (!string.Equals(dbo.Name, name, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                selecting = true;
+                objectCombo.SelectedItem = dbo;
+                selecting = false;
+                LoadParameters(dbo);
+                return true;
             }
+            return false;
         }
 
         /// <summary>
