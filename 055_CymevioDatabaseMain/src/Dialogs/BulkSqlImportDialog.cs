@@ -19,12 +19,15 @@ namespace Cymevio.Database.Main.Dialogs
             this.importType = importType == "JQL" ? ScriptImportManager.ImportType.JQL : ScriptImportManager.ImportType.SQL;
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
         {
             var engineType = importType == ScriptImportManager.ImportType.JQL ? ScriptEngineType.JQL : ScriptEngineType.SQL;
-            var manager = new ScriptImportManager(LogFile("ScriptImport"), provider, engineType);
-            manager.DoImportData(provider, file, errorLimit, importType);
-            return manager;
+            return new ScriptImportManager(LogFile("ScriptImport"), provider, engineType);
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
+        {
+            ((ScriptImportManager)manager).DoImportData(provider, file, errorLimit, importType);
         }
     }
 }

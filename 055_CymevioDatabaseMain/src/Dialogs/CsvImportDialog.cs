@@ -26,7 +26,12 @@ namespace Cymevio.Database.Main.Dialogs
             optionsPanel.Controls.SetChildIndex(separatorText, 1);
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
+        {
+            return new CsvImportManager();
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
         {
             var parameters = new CsvImportParameters
             {
@@ -38,9 +43,7 @@ namespace Cymevio.Database.Main.Dialogs
                 breakAfterError = errorLimit,
                 logPath = LogFile("CsvImport")
             };
-            var manager = new CsvImportManager();
-            manager.ImportData(parameters);
-            return manager;
+            ((CsvImportManager)manager).ImportData(parameters);
         }
     }
 }

@@ -78,10 +78,12 @@ namespace Cymevio.Database.Main.Dialogs
                     fileText.Text = dlg.FileName;
         }
 
+        protected abstract BaseIEManager CreateManager();
+
         /// <summary>
-        /// Creates the manager for the file and starts it.
+        /// Starts the manager on the file; it reports through its events.
         /// </summary>
-        protected abstract BaseIEManager StartImport(string file, int errorLimit);
+        protected abstract void StartImport(BaseIEManager manager, string file, int errorLimit);
 
         public void Import()
         {
@@ -94,7 +96,7 @@ namespace Cymevio.Database.Main.Dialogs
             {
                 IsImporting = true;
                 importButton.Enabled = false;
-                manager = StartImport(fileText.Text, (int)errorLimit.Value);
+                manager = CreateManager();
                 manager.OnEvent += (sender, step, msg, status) =>
                 {
                     Log(msg);
@@ -107,6 +109,7 @@ namespace Cymevio.Database.Main.Dialogs
                     Log(msg);
                     Finish();
                 };
+                StartImport(manager, fileText.Text, (int)errorLimit.Value);
             }
             catch (Exception ex)
             {

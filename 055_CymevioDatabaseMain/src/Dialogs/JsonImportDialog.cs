@@ -22,11 +22,14 @@ namespace Cymevio.Database.Main.Dialogs
             this.importType = importType;
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
         {
-            var manager = new JsonImportManager(mainService, LogFile("JsonImport"));
-            manager.ImportData(provider, file, null, errorLimit, new ImportOptions { ImportType = importType, SourceFullPath = file, ErrorLimit = errorLimit });
-            return manager;
+            return new JsonImportManager(mainService, LogFile("JsonImport"));
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
+        {
+            ((JsonImportManager)manager).ImportData(provider, file, null, errorLimit, new ImportOptions { ImportType = importType, SourceFullPath = file, ErrorLimit = errorLimit });
         }
     }
 }

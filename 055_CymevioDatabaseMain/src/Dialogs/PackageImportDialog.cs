@@ -16,14 +16,18 @@ namespace Cymevio.Database.Main.Dialogs
         {
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
         {
-            var manager = new PackageImportManager(LogFile("PackageImport"));
+            return new PackageImportManager(LogFile("PackageImport"));
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
+        {
+            var packageManager = (PackageImportManager)manager;
             var tables = new Dictionary<string, string>();
-            foreach (var table in manager.GetAvailableTables(file, null))
+            foreach (var table in packageManager.GetAvailableTables(file, null))
                 tables[table] = table;
-            manager.ImportData(provider, file, tables, null, errorLimit);
-            return manager;
+            packageManager.ImportData(provider, file, tables, null, errorLimit);
         }
     }
 }

@@ -21,11 +21,14 @@ namespace Cymevio.Database.Main.Dialogs
             this.importType = importType;
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
         {
-            var manager = new XmlImportManager(mainService, LogFile("XmlImport"));
-            manager.ImportData(provider, file, null, errorLimit, new ImportOptions { ImportType = importType, SourceFullPath = file, ErrorLimit = errorLimit });
-            return manager;
+            return new XmlImportManager(mainService, LogFile("XmlImport"));
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
+        {
+            ((XmlImportManager)manager).ImportData(provider, file, null, errorLimit, new ImportOptions { ImportType = importType, SourceFullPath = file, ErrorLimit = errorLimit });
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Logic.Maintenance;

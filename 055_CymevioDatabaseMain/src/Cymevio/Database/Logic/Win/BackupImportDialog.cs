@@ -20,11 +20,14 @@ namespace Cymevio.Database.Logic.Win
             FilePath = file;
         }
 
-        protected override BaseIEManager StartImport(string file, int errorLimit)
+        protected override BaseIEManager CreateManager()
         {
-            var manager = new BackupImportManager(LogFile("BackupImport"), provider);
-            manager.DoImportData(file, tableText.Text, errorLimit);
-            return manager;
+            return new BackupImportManager(LogFile("BackupImport"), provider);
+        }
+
+        protected override void StartImport(BaseIEManager manager, string file, int errorLimit)
+        {
+            ((BackupImportManager)manager).DoImportData(file, tableText.Text, errorLimit);
         }
     }
 }
