@@ -9,7 +9,6 @@ using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Provider.Data.Database;
 using Cymevio.Database.Shared;
-using Cymevio.Database.Shared.Controls;
 using Cymevio.Framework;
 
 namespace Cymevio.Database.Main.Controls.Maintenance {
@@ -237,7 +236,7 @@ namespace Cymevio.Database.Main.Controls.Maintenance {
         /// <param name="parentForm"></param>
         /// <param name="ifsp"></param>
         /// <param name="hint"></param>
-        public override void InitEditor(DatabaseProvider provider, Form parentForm, Cymevio.Framework.Services.IFrameworkServiceProvider ifsp, object hint) {
+        public override void InitEditor(DatabaseProvider provider, Form parentForm, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, object hint) {
             base.InitEditor(provider, parentForm, ifsp, hint);
 
             // Created after base.InitEditor so that the base setup has already run when the
