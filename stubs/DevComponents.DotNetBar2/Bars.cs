@@ -222,7 +222,7 @@ namespace DevComponents.DotNetBar
         public DockSite ToolbarBottomDockSite { get; set; }
         public Form ParentForm { get; set; }
         public UserControl ParentUserControl { get; set; }
-        public bool AutoDispatchShortcuts { get; set; }
+        public List<eShortcut> AutoDispatchShortcuts { get; } = new List<eShortcut>();
         public bool EnableFullSizeDock { get; set; }
         public string LicenseKey { get; set; }
         public eDotNetBarStyle Style { get; set; }
@@ -390,7 +390,7 @@ namespace DevComponents.DotNetBar
 
     /// <summary>A panel that slides in and out; here it just shows or hides.</summary>
     [ToolboxItem(false)]
-    public class SlidePanel : Panel
+    public class SlidePanel : UserControl
     {
         public bool IsOpen
         {

@@ -386,7 +386,7 @@ namespace DevComponents.DotNetBar
         public int Step { get => Bar.Step; set => Bar.Step = value; }
         public bool TextVisible { get; set; }
         public eProgressBarItemColor ColorTable { get; set; }
-        public int ChunkGradientAngle { get; set; }
+        public float ChunkGradientAngle { get; set; }
         public ElementStyle BackStyle { get; } = new ElementStyle();
         public eMenuVisibility MenuVisibility { get; set; }
         public bool RecentlyUsed { get; set; }

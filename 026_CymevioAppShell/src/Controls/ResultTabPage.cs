@@ -18,7 +18,7 @@ namespace Cymevio.App.Shell.Controls
 		{
 			System.ComponentModel.LicenseManager.Validate(typeof(ResultTabPage));
 			this.dataVis = new TableDataView();
-			((BaseWorkControl)this.dataVis).ims = ims;
+			this.dataVis.ims = ims;
 			this.dataVis.Dock = DockStyle.Fill;
 			this.Controls.Add(this.dataVis);
 		}

@@ -7,6 +7,10 @@ namespace Cymevio.Common.Framework.Query
     {
         SQL = 0,
         JSON = 1,
-        LINQ = 2
+        LINQ = 2,
+        Query = 3,
+        Sql = 4,
+        Script = 5,
+        LinQ = 6
     }
 }

@@ -16,10 +16,14 @@ namespace Cymevio.Common.Framework.Services
 
         string Save(ConnectionData cd, bool newItem, string folder, string filePath, string filter, string ext, Stream data);
 
+        string Save(ConnectionData cd, string folder, string filePath, string filter, string ext, Stream data);
+
         /// <summary>
         /// No parameter has type T, so T must be named explicitly at each call.
         /// </summary>
         string Save<T>(bool newItem, string folder, string filePath, string filter, string ext, object data);
+
+        string Save<T>(string folder, string filePath, string filter, string ext, object data);
 
         string Save<T>(ProjectItem item);
 

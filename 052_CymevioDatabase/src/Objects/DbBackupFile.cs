@@ -69,5 +69,7 @@ namespace Cymevio.Database.Objects
             get { return _Definition; }
             set { _Definition = value; }
         }
+
+        public string DropCommand { get; set; }
     }
 }

@@ -19,6 +19,7 @@ namespace Cymevio.Business.Logic.Project
     {
         public const char DirectorySeparatorChar = '\\';
         public string CurrentProjectFile = string.Empty;
+        public string TempWorkDir { get; set; }
         public static char ZipDirSepChar = '\\';
         /// <summary>
         /// With the backslash separator this gives "..\".
