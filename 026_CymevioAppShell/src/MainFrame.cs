@@ -54,7 +54,20 @@ namespace Cymevio.App.Shell
                 Icon = ImageUtil.CreateImageSource(appInfo.AppIcon.ToBitmap());
 
             if (appInfo.LoadModules)
-                LoadModules();
+            {
+                // A module assembly that can't be loaded (a missing dependency) is reported; the
+                // program starts with the modules it has.
+                try
+                {
+                    LoadModules();
+                }
+                catch (Exception ex)
+                {
+                    var rtl = ex as System.Reflection.ReflectionTypeLoadException;
+                    MessageBox.Show("The modules (" + appInfo.Modules + ") could not be loaded:\n" + (rtl != null ? string.Join("\n", rtl.LoaderExceptions.Select(l => l.Message)) : ex.Message),
+                        appInfo.AppTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
+                }
+            }
             foreach (BaseModule module in appInfo.ModuleList)
             {
                 module.IsViewerMode = appInfo.IsViewerMode;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Cymevio.Database.Provider.Data;
 using Cymevio.Business.Logic.Data;
 using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Settings;
@@ -26,5 +28,10 @@ namespace Cymevio.App.Shell.Logic
         /// Project opened at start; empty for none.
         /// </summary>
         public string LastUsedFile { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Named values kept through IConfigService.
+        /// </summary>
+        public List<KeyValueData> Values { get; set; } = new List<KeyValueData>();
     }
 }

@@ -16,6 +16,8 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Common.Framework.Query;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Common.Framework.Settings;
+using Cymevio.Common.Framework.Core;
 using Cymevio.Database.Logic.Report;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
@@ -27,16 +29,19 @@ namespace Cymevio.App.Shell.Logic
 {
     /// <summary>
     /// The running program as its services see it: the main service the modules and controls
-    /// use, the framework's service provider, the message service and the connection service.
-    /// The licence members follow the status NLicenseManager read.
+    /// use, the framework's service provider, the message, connection, editor and report services.
+    /// GetService also hands out the project, its file system, the progress window and the
+    /// settings (ConfigManager). The licence members follow the status NLicenseManager read.
     /// </summary>
-    public class MainService : IMainService, IFrameworkServiceProvider, IMessageService, IConnectionService
+    public class MainService : IMainService, IFrameworkServiceProvider, IMessageService, IConnectionService, IEditorService, IReportService
     {
         private readonly MainFrame frame;
         private readonly AppInfo appInfo;
         private readonly ConfigManager cm;
         private readonly ProjectService projectService;
         private readonly AppCommandManager cmdManager;
+        private readonly FileSystemService fileSystem;
+        private readonly ProgressBarManager progress = new ProgressBarManager();
         private ConnectionData activeConnection;
 
         public MainService(MainFrame frame, AppInfo appInfo, ConfigManager cm)
@@ -44,8 +49,15 @@ namespace Cymevio.App.Shell.Logic
             this.frame = frame;
             this.appInfo = appInfo;
             this.cm = cm;
-            projectService = new ProjectService(appInfo, this) { ConnectionService = this };
+            projectService = new ProjectService(this)
+            {
+                ConnectionService = this,
+                AddDefaultDataConnection = appInfo.AddDefaultDataConnection,
+                ProjectFilterExt = appInfo.ProjectFilterExt,
+                ProjectFilterSave = appInfo.ProjectFilterSave
+            };
             ProjectService = projectService;
+            fileSystem = new FileSystemService(projectService, this);
             AppManager = new MainAppManager(this);
             Workbench = new WorkbenchManager(null, this, this, this) { AppManager = AppManager, DataService = this };
             cmdManager = new AppCommandManager(this, this, this, projectService, this, this, new System.Windows.Controls.TreeView(), appInfo);
@@ -65,7 +77,7 @@ namespace Cymevio.App.Shell.Logic
 
         public T GetService<T>() where T : class
         {
-            return this as T ?? projectService as T ?? cm as T;
+            return this as T ?? projectService as T ?? fileSystem as T ?? progress as T ?? cm as T;
         }
 
         public T GetSettings<T>() where T : class
@@ -85,6 +97,10 @@ namespace Cymevio.App.Shell.Logic
         {
             return defaultValue;
         }
+
+        public Forms.Form ParentFrame { get { return null; } }
+        public string AppPath { get { return MainAppManager.StartupPath; } }
+        public EditorSettings EditorSettings { get { return cm.AppSettings.EditorSettings; } }
 
         #endregion
 

@@ -25,15 +25,21 @@ namespace Cymevio.App.Shell.Logic
     /// </summary>
     public class ProjectService : IProjectService
     {
-        private readonly AppInfo appInfo;
         private readonly IMessageService ims;
         private ZipFileManager files = new ZipFileManager();
 
-        public ProjectService(AppInfo appInfo, IMessageService ims)
+        public ProjectService(IMessageService ims)
         {
-            this.appInfo = appInfo;
             this.ims = ims;
         }
+
+        /// <summary>
+        /// The program's AppInfo settings the project needs: whether a project gets the default
+        /// data connection, and the project file extension and filter.
+        /// </summary>
+        public bool AddDefaultDataConnection { get; set; }
+        public string ProjectFilterExt { get; set; } = string.Empty;
+        public string ProjectFilterSave { get; set; } = string.Empty;
 
         /// <summary>
         /// A project was created or opened.
@@ -64,7 +70,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void OpenProject(string projectFile, string password)
         {
-            var manager = new ZipFileManager { AddDefaultDataConnection = appInfo.AddDefaultDataConnection };
+            var manager = new ZipFileManager { AddDefaultDataConnection = AddDefaultDataConnection };
             manager.OpenProject(projectFile, password);
             files = manager;
             ProjectOpened?.Invoke(this, EventArgs.Empty);
@@ -72,7 +78,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void NewProject(string projectFile, string password)
         {
-            var manager = new ZipFileManager { AddDefaultDataConnection = appInfo.AddDefaultDataConnection };
+            var manager = new ZipFileManager { AddDefaultDataConnection = AddDefaultDataConnection };
             manager.NewProject(projectFile, password);
             manager.Project.ProjectFilePath = projectFile;
             manager.Project.ProjectName = Path.GetFileName(projectFile);
@@ -82,7 +88,7 @@ namespace Cymevio.App.Shell.Logic
 
         public bool NewProject()
         {
-            string file = GuiUtil.SaveFile(null, appInfo.ProjectFilterExt, appInfo.ProjectFilterSave);
+            string file = GuiUtil.SaveFile(null, ProjectFilterExt, ProjectFilterSave);
             if (string.IsNullOrEmpty(file))
                 return false;
             NewProject(file, string.Empty);
@@ -96,7 +102,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void SaveAsProject()
         {
-            string file = GuiUtil.SaveFile(null, appInfo.ProjectFilterExt, appInfo.ProjectFilterSave);
+            string file = GuiUtil.SaveFile(null, ProjectFilterExt, ProjectFilterSave);
             if (string.IsNullOrEmpty(file))
                 return;
             if (File.Exists(files.CurrentProjectFilePath) && !string.Equals(Path.GetFullPath(file), Path.GetFullPath(files.CurrentProjectFilePath), StringComparison.OrdinalIgnoreCase))
@@ -173,15 +179,13 @@ namespace Cymevio.App.Shell.Logic
         /// </summary>
         public ProjectItem AddItem(string moduleName, Type dataType, List<ProviderType> pList, string contents, DataSourceOption dsoption, string ext, Image img)
         {
-            int n = 1;
-            while (GetProjectItem(moduleName, moduleName + n + ext) != null)
-                n++;
+            string name = NewItemName(moduleName, ext);
             var item = new ProjectItem
             {
                 ModuleName = moduleName,
-                Name = moduleName + n + ext,
+                Name = name,
                 Extension = ext,
-                FilePath = NProjectDefinition.ProjectFilePathExt + moduleName + Path.DirectorySeparatorChar + moduleName + n + ext,
+                FilePath = NProjectDefinition.ProjectFilePathExt + moduleName + Path.DirectorySeparatorChar + name,
                 ItemStatus = ProjectItem.Status.New,
                 DataAsStream = new MemoryStream(Encoding.UTF8.GetBytes(contents ?? string.Empty))
             };
@@ -194,6 +198,17 @@ namespace Cymevio.App.Shell.Logic
             }
             AddItem(item);
             return item;
+        }
+
+        /// <summary>
+        /// The first free name of the module's numbered items ("Report1.rep", "Report2.rep", ...).
+        /// </summary>
+        public string NewItemName(string moduleName, string ext)
+        {
+            int n = 1;
+            while (GetProjectItem(moduleName, moduleName + n + ext) != null)
+                n++;
+            return moduleName + n + ext;
         }
 
         /// <summary>

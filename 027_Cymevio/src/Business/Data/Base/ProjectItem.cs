@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
-using Cymevio.Base.Controls.Wpf;
+using Cymevio.Business.Framework;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Framework.Data;
@@ -63,8 +63,12 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
+        /// <summary>
+        /// The WPF work control (BaseWorkControlWpf) showing the item; typed by its interface so the
+        /// item loads where WPF doesn't.
+        /// </summary>
         [XmlIgnore]
-        public BaseWorkControlWpf WpfControl { get; set; }
+        public IBaseWorkControl WpfControl { get; set; }
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.
