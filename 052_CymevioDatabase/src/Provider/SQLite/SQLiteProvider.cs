@@ -32,6 +32,13 @@ namespace Cymevio.Database.Provider.SQLite
 
         protected override bool HasSchemas => false;
 
+        // The library's builder names tables [main].[sqlite_default_schema].[t] and drops the middle part
+        // only in its own [ ] quotes: with the provider's quotes the saved changes fail.
+        public override DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter)
+        {
+            return new SQLiteCommandBuilder((SQLiteDataAdapter)adapter);
+        }
+
         /// <summary>
         /// A consistent copy of the database file through SQLite's online backup; the schema file,
         /// when asked for, gets the CREATE statements of sqlite_master.
