@@ -200,6 +200,17 @@ namespace Cymevio.Database.Provider.Data.Database
         {
             return Name;
         }
+
+        // The column dialog (058) edits this model; the column commands (055) hand it and take back DbColumns.
+        public static implicit operator ColumnData(DbColumn col)
+        {
+            return col == null ? null : new ColumnData { Name = col.Name, ColumnTypeName = col.ColumnTypeName, DefaultValue = col.DefaultValue, NotNull = col.NotNull || !col.AllowDBNull, IsPrimaryKey = col.IsPrimaryKey, AutoIncrement = col.AutoIncrement, Unique = col.Unique };
+        }
+
+        public static implicit operator DbColumn(ColumnData col)
+        {
+            return col == null ? null : new DbColumn { Name = col.Name, ColumnTypeName = col.ColumnTypeName, DefaultValue = col.DefaultValue, NotNull = col.NotNull, AllowDBNull = col.AllowDBNull, IsPrimaryKey = col.IsPrimaryKey, AutoIncrement = col.AutoIncrement, Unique = col.Unique };
+        }
     }
 
     [Serializable]

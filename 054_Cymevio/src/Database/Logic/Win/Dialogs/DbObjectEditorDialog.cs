@@ -21,6 +21,12 @@ namespace Cymevio.Database.Logic.Win.Dialogs
             Show(ifsp, connection, "New " + dbObjectType, provider.GetCreateObjectString(dbObjectType));
         }
 
+        // A new object of the type (e.g. "Topic") from the template given.
+        public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, DbObjectType dbObjectType, string typeName, string script)
+        {
+            Show(ifsp, connection, "New " + typeName, script);
+        }
+
         public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, string title, string script)
         {
             var ims = ifsp.GetService<IMessageService>();
