@@ -26,6 +26,8 @@ namespace Cymevio.Tests.DbUi
             finally
             {
                 p.ExecuteCommand("DROP TABLE " + name);
+                if (engine == "sqlite")
+                    System.IO.File.Delete(cd.ConnectionString.Substring("Data Source=".Length).TrimEnd(';'));
             }
         }
 
