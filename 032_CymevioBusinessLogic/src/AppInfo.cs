@@ -95,7 +95,8 @@ namespace Cymevio.Business.Logic
         /// keeps the two in step.
         /// </summary>
         [XmlIgnore]
-        public System.Windows.Media.Color AppColor { get; set; } = Colors.SlateBlue;
+        public System.Windows.Media.Color AppColor { get { return appColor is System.Windows.Media.Color ? (System.Windows.Media.Color)appColor : Colors.SlateBlue; } set { appColor = value; } }
+        private object appColor; // object, so that AppInfo loads where WPF is absent (Mono)
         public string AppColorAsStr { get; set; } = "#3399ff";
         /// <summary>
         /// Builds the per-user folder as ApplicationData\CompanyName\AppName and creates it when

@@ -63,8 +63,11 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
+        // Held as object: a field of a WPF type keeps the class from loading where WPF is missing (Mono).
+        private object wpfControl;
+
         [XmlIgnore]
-        public BaseWorkControlWpf WpfControl { get; set; }
+        public BaseWorkControlWpf WpfControl { get { return (BaseWorkControlWpf)wpfControl; } set { wpfControl = value; } }
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.
