@@ -47,7 +47,6 @@ namespace Cymevio.Business.Framework
         ITEM,
         FOLDER,
         ProjectItem,
-        BatchItem,
         AddFile,
         AddBusinessProvider,
         ConvertToFile,
@@ -57,6 +56,8 @@ namespace Cymevio.Business.Framework
         Export,
         Help,
         APP_CMD_Class,
-        APP_CMD_MODEL
+        APP_CMD_MODEL,
+        // Command Runner's New list: the shell makes the new item as for a model command.
+        BatchItem = APP_CMD_MODEL
     }
 }
