@@ -49,13 +49,7 @@ namespace Cymevio.App.Shell.Logic
             this.frame = frame;
             this.appInfo = appInfo;
             this.cm = cm;
-            projectService = new ProjectService(this)
-            {
-                ConnectionService = this,
-                AddDefaultDataConnection = appInfo.AddDefaultDataConnection,
-                ProjectFilterExt = appInfo.ProjectFilterExt,
-                ProjectFilterSave = appInfo.ProjectFilterSave
-            };
+            projectService = new ProjectService(appInfo, this) { ConnectionService = this };
             ProjectService = projectService;
             fileSystem = new FileSystemService(projectService, this);
             AppManager = new MainAppManager(this);

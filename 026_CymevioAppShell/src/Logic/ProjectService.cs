@@ -25,21 +25,15 @@ namespace Cymevio.App.Shell.Logic
     /// </summary>
     public class ProjectService : IProjectService
     {
+        private readonly AppInfo appInfo;
         private readonly IMessageService ims;
         private ZipFileManager files = new ZipFileManager();
 
-        public ProjectService(IMessageService ims)
+        public ProjectService(AppInfo appInfo, IMessageService ims)
         {
+            this.appInfo = appInfo;
             this.ims = ims;
         }
-
-        /// <summary>
-        /// The program's AppInfo settings the project needs: whether a project gets the default
-        /// data connection, and the project file extension and filter.
-        /// </summary>
-        public bool AddDefaultDataConnection { get; set; }
-        public string ProjectFilterExt { get; set; } = string.Empty;
-        public string ProjectFilterSave { get; set; } = string.Empty;
 
         /// <summary>
         /// A project was created or opened.
@@ -70,7 +64,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void OpenProject(string projectFile, string password)
         {
-            var manager = new ZipFileManager { AddDefaultDataConnection = AddDefaultDataConnection };
+            var manager = new ZipFileManager { AddDefaultDataConnection = appInfo.AddDefaultDataConnection };
             manager.OpenProject(projectFile, password);
             files = manager;
             ProjectOpened?.Invoke(this, EventArgs.Empty);
@@ -78,7 +72,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void NewProject(string projectFile, string password)
         {
-            var manager = new ZipFileManager { AddDefaultDataConnection = AddDefaultDataConnection };
+            var manager = new ZipFileManager { AddDefaultDataConnection = appInfo.AddDefaultDataConnection };
             manager.NewProject(projectFile, password);
             manager.Project.ProjectFilePath = projectFile;
             manager.Project.ProjectName = Path.GetFileName(projectFile);
@@ -88,7 +82,7 @@ namespace Cymevio.App.Shell.Logic
 
         public bool NewProject()
         {
-            string file = GuiUtil.SaveFile(null, ProjectFilterExt, ProjectFilterSave);
+            string file = GuiUtil.SaveFile(null, appInfo.ProjectFilterExt, appInfo.ProjectFilterSave);
             if (string.IsNullOrEmpty(file))
                 return false;
             NewProject(file, string.Empty);
@@ -102,7 +96,7 @@ namespace Cymevio.App.Shell.Logic
 
         public void SaveAsProject()
         {
-            string file = GuiUtil.SaveFile(null, ProjectFilterExt, ProjectFilterSave);
+            string file = GuiUtil.SaveFile(null, appInfo.ProjectFilterExt, appInfo.ProjectFilterSave);
             if (string.IsNullOrEmpty(file))
                 return;
             if (File.Exists(files.CurrentProjectFilePath) && !string.Equals(Path.GetFullPath(file), Path.GetFullPath(files.CurrentProjectFilePath), StringComparison.OrdinalIgnoreCase))
