@@ -119,35 +119,22 @@ namespace Cymevio.App.Shell.Logic
             get { return AppLicense == NLicenseStatus.Freemium; }
         }
 
-        /// <summary>
-        /// Any run without a verified full licence (commercial or basic) or freeware status.
-        /// </summary>
         public bool IsDemoVersion
         {
-            get
-            {
-                var s = AppLicense;
-                return s != NLicenseStatus.Commercial && s != NLicenseStatus.Licensed && s != NLicenseStatus.Basic && s != NLicenseStatus.Freeware;
-            }
+            get { return NLicenseManager.IsDemoVersion; }
         }
 
-        /// <summary>
-        /// True when no licence or running trial allows the trial features (IntelliSense).
-        /// </summary>
         public bool TrialExpired()
         {
-            var s = AppLicense;
-            return s == NLicenseStatus.Free || s == NLicenseStatus.Expired || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            return NLicenseManager.TrialExpired;
         }
 
         /// <summary>
-        /// True (the function is blocked) in the free and unlicensed states; tells the user why.
+        /// True (the function is blocked) in the free version; tells the user why.
         /// </summary>
         public bool CheckFreeVersion()
         {
-            var s = AppLicense;
-            bool blocked = s == NLicenseStatus.Free || s == NLicenseStatus.Freemium || s == NLicenseStatus.Expired
-                || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            bool blocked = NLicenseManager.IsFreeVersion;
             if (blocked)
                 ShowWarningDialog("This function is not available in the free version of " + appInfo.AppName + ".\n" + NLicenseManager.LicenseInfo);
             return blocked;

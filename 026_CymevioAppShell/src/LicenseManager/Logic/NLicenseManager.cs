@@ -51,6 +51,44 @@ namespace Cymevio.App.LicenseManager.Logic
         public static int DaysLeft { get; private set; }
 
         /// <summary>
+        /// The free version, whose functions are blocked (IApplicationService.CheckFreeVersion): no
+        /// licence, a free, freemium or expired one, or a clock set back.
+        /// </summary>
+        public static bool IsFreeVersion
+        {
+            get
+            {
+                var s = NLicenseStatus;
+                return s == NLicenseStatus.Free || s == NLicenseStatus.Freemium || s == NLicenseStatus.Expired
+                    || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            }
+        }
+
+        /// <summary>
+        /// No licence or running trial allows the trial features (IntelliSense).
+        /// </summary>
+        public static bool TrialExpired
+        {
+            get
+            {
+                var s = NLicenseStatus;
+                return s == NLicenseStatus.Free || s == NLicenseStatus.Expired || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            }
+        }
+
+        /// <summary>
+        /// Any run without a verified full licence (commercial or basic) or freeware status.
+        /// </summary>
+        public static bool IsDemoVersion
+        {
+            get
+            {
+                var s = NLicenseStatus;
+                return s != NLicenseStatus.Commercial && s != NLicenseStatus.Basic && s != NLicenseStatus.Freeware;
+            }
+        }
+
+        /// <summary>
         /// Where licence files are put for the current user (ActivateLicense copies there).
         /// </summary>
         public static string UserLicenseFolder

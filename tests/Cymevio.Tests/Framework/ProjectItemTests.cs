@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using Cymevio.App.Shell.Logic;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Logic;
+using Cymevio.Common.Data;
+using Xunit;
+
+namespace Cymevio.Tests.Framework
+{
+    public class ProjectItemTests
+    {
+        private static string NewProjectFile(out ProjectService project)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".dmproj");
+            project = new ProjectService(new AppInfo(), null);
+            project.NewProject(file, string.Empty);
+            return file;
+        }
+
+        /// <summary>
+        /// A work control saves its new item through the shell's file system (numbered in its
+        /// module); the reopened project lists it and loads its data back from the archive.
+        /// </summary>
+        [Fact]
+        public void ItemSavedByAControlIsLoadedFromTheReopenedProject()
+        {
+            string file = NewProjectFile(out var project);
+            var item = new ProjectItem { ModuleName = "Queries", Extension = ".query", Data = new FileInfoData("Sales", "SELECT 1") };
+
+            string path = new FileSystemService(project, null).Save<FileInfoData>(item);
+
+            var reopened = new ProjectService(new AppInfo(), null);
+            reopened.OpenProject(file, string.Empty);
+            var loaded = reopened.GetProjectItem("Queries", "Queries1.query");
+            Assert.Equal(path, loaded.FilePath);
+            Assert.True(reopened.LoadItem(loaded, typeof(FileInfoData)));
+            Assert.Equal("SELECT 1", ((FileInfoData)loaded.Data).FileData);
+            File.Delete(file);
+        }
+
+        /// <summary>
+        /// A file saved by folder and path goes into the archive (listed as an item, except a
+        /// preview) or, for a path on disk, into that file.
+        /// </summary>
+        [Theory]
+        [InlineData("Query1.sql", true)]
+        [InlineData("Query1.sql_Preview.png", false)]
+        [InlineData(null, false)]
+        public void FileGoesWhereItsPathSays(string name, bool listed)
+        {
+            string file = NewProjectFile(out var project);
+            var fs = new FileSystemService(project, null);
+            string path = name ?? Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".sql");
+
+            string saved = fs.Save("Scripts", path, "", Path.GetExtension(path), new MemoryStream(new byte[] { 1, 2, 3 }));
+
+            using (var stream = fs.Open("Scripts", saved))
+                Assert.Equal(3, stream.ReadByte() + stream.ReadByte());
+            Assert.Equal(listed, project.GetProjectItem("Scripts", Path.GetFileName(path)) != null);
+            Assert.Equal(name != null, fs.GetFiles("Scripts", "").Contains(Path.GetFileName(path)));
+            File.Delete(file);
+            if (name == null)
+                File.Delete(path);
+        }
+    }
+}
