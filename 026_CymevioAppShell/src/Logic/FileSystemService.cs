@@ -93,13 +93,15 @@ namespace Cymevio.App.Shell.Logic
             }
             if (item == null)
             {
-                item = new ProjectItem { ModuleName = folder, Name = name, Extension = ext, FilePath = ProjectPath(folder, name) };
+                item = new ProjectItem { ModuleName = folder, Name = name, Extension = ext };
                 if (cd != null)
                 {
                     item.DataSource = cd.ConnectionName;
                     item.DbProvider = cd.DbProvider;
                 }
             }
+            if (string.IsNullOrEmpty(item.FilePath))
+                item.FilePath = ProjectPath(folder, name);
             item.DataAsStream = data;
             project.AddItem(item);
             return item.FilePath;
