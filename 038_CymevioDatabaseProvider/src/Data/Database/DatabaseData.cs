@@ -200,6 +200,18 @@ namespace Cymevio.Database.Provider.Data.Database
         {
             return Name;
         }
+
+        public static implicit operator ColumnData(Cymevio.Database.Objects.DbColumn col)
+        {
+            return col == null ? null : new ColumnData { Name = col.Name, ColumnTypeName = col.ColumnTypeName, DefaultValue = col.DefaultValue,
+                NotNull = col.NotNull || !col.AllowDBNull, IsPrimaryKey = col.IsPrimaryKey, AutoIncrement = col.AutoIncrement, Unique = col.Unique };
+        }
+
+        public static implicit operator Cymevio.Database.Objects.DbColumn(ColumnData col)
+        {
+            return col == null ? null : new Cymevio.Database.Objects.DbColumn { Name = col.Name, ColumnTypeName = col.ColumnTypeName, DefaultValue = col.DefaultValue,
+                AllowDBNull = col.AllowDBNull, NotNull = col.NotNull, IsPrimaryKey = col.IsPrimaryKey, AutoIncrement = col.AutoIncrement, Unique = col.Unique };
+        }
     }
 
     [Serializable]

@@ -31,7 +31,7 @@ namespace Cymevio.Scripting.Engine
         /// Presumably runs in the background and reports through OnWorkEvent and OnFinishedEvent,
         /// while ExecuteScriptSynch runs on the calling thread and also takes named parameters.
         /// </summary>
-        Net.ExecuteResultData ExecuteScript(DatabaseProvider provider, List<DataSet> dsList, string script, string[] scripts);
+        Net.ExecuteResultData ExecuteScript(DatabaseProvider provider, List<DataSet> dsList, string script, string[] scripts = null);
         Net.ExecuteResultData ExecuteScriptSynch(DatabaseProvider provider, List<DataSet> dsList, Dictionary<string, string> paramsDic, string script, string[] scripts);
         List<BaseQueryInfo> ParseScript(string text);
         string FormatScript(string sqlQuery);

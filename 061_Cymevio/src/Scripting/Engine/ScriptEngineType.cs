@@ -27,6 +27,6 @@ namespace Cymevio.Scripting.Engine
         // Names 060's editors use for the engine they run on.
         SqlNetworkCommand = SQL, JqlNetworkCommand = JQL, SqlQueryParser = Pivot, MongoTextParser = MongoDB,
         CSharpSimpleHost = CSharpCommon, BaseCSharp = CSharpCommon, LinqXmlHost = LinqToXml, XmlTextParser = LinqToXml,
-        MongoDbLinqHost = LinqToMongoDB, MapReduceHost = MongoDB,
+        MongoDbLinqHost = LinqToMongoDB, MapReduceHost = MongoDB, AGENTSCRIPT = CSharpCommon,
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
-using Cymevio.Base.Controls.Wpf;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Framework.Data;
@@ -63,8 +62,11 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
+        /// <summary>
+        /// The item's BaseWorkControlWpf, typed object so that the class loads where WPF doesn't (Mono).
+        /// </summary>
         [XmlIgnore]
-        public BaseWorkControlWpf WpfControl { get; set; }
+        public object WpfControl { get; set; }
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.

@@ -374,6 +374,16 @@ namespace Cymevio.Common.Framework.Controls
         }
 
         /// <summary>
+        /// Initializes the control on a provider, with the services of the parent service provider
+        /// </summary>
+        public virtual void InitEditor(DatabaseProvider provider, Form parentForm, IFrameworkServiceProvider ifsp, object hint)
+        {
+            InitControl(parentForm, null, null, ifsp, null);
+            this.provider = provider;
+            this.hint = hint;
+        }
+
+        /// <summary>
         /// Opens the file
         /// </summary>
         /// <param name="filePath">Full path to the file</param>

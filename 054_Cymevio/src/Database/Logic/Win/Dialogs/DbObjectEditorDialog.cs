@@ -21,6 +21,11 @@ namespace Cymevio.Database.Logic.Win.Dialogs
             Show(ifsp, connection, "New " + dbObjectType, provider.GetCreateObjectString(dbObjectType));
         }
 
+        public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, DbObjectType dbObjectType, string name, string script)
+        {
+            Show(ifsp, connection, "New " + name, script);
+        }
+
         public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, string title, string script)
         {
             var ims = ifsp.GetService<IMessageService>();

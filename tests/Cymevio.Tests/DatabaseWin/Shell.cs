@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Framework;
+using Cymevio.Common.Framework.Services;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using Cymevio.Framework.Services;
+
+namespace Cymevio.Tests.DatabaseWin
+{
+    /// <summary>
+    /// The shell's services as modules and commands reach them (the real MainService needs the WPF MainFrame): every
+    /// service interface is this one proxy. AddWorkbenchControl makes and initialises the control as
+    /// WorkbenchManager.CreateEditor does; an error dialog fails the test; other calls return defaults. Under Mono an
+    /// interface with WPF types in its signatures (IMessageService) can't be proxied: GetService gives null for it.
+    /// </summary>
+    public class Shell : RealProxy, IRemotingTypeInfo
+    {
+        public readonly List<IBaseWorkControl> Opened = new List<IBaseWorkControl>();
+        public ConnectionData ActiveConnection;
+
+        public Shell() : base(typeof(IMainService)) { }
+
+        public string TypeName { get; set; }
+        public bool CanCastTo(Type fromType, object o) => fromType.IsInterface && Loadable(fromType);
+
+        private static bool Loadable(Type type)
+        {
+            try
+            {
+                return type.GetMethods().All(m => m.ReturnType != null && m.GetParameters().All(p => p.ParameterType != null)) && type.GetInterfaces().All(Loadable);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+        public T As<T>() => (T)GetTransparentProxy();
+
+        /// <summary>A module's command for an object, as AppCommandManager gets it (GetModule, then ExecuteItem's services).</summary>
+        public BaseAppCommand Command(BaseModule module, ConnectionData cd, string name, DbObject dbo = null)
+        {
+            module.Init(As<IApplicationService>(), As<IFrameworkServiceProvider>(), As<IProjectService>());
+            var m = module.Clone(cd, null);
+            m.Data = dbo;
+            var cmd = m.Commands.First(c => c.Name == name);
+            cmd.ims = CanCastTo(typeof(IMessageService), null) ? As<IMessageService>() : null;
+            cmd.ips = As<IProjectService>();
+            return cmd;
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var method = (MethodInfo)call.MethodBase;
+            var args = call.Args;
+            object ret = null;
+            switch (method.Name)
+            {
+                case "GetService":
+                    ret = CanCastTo(method.GetGenericArguments()[0], null) ? GetTransparentProxy() : null;
+                    break;
+                case "get_ActiveConnection":
+                    ret = ActiveConnection;
+                    break;
+                case "ShowErrorDialog":
+                    throw new Exception("Error dialog: " + string.Join(" ", args.Select(a => a is Exception e ? e.ToString() : a)));
+                case "AddWorkbenchControl":
+                    var type = method.IsGenericMethod ? method.GetGenericArguments()[0] : (Type)args[0];
+                    var cd = args.OfType<ConnectionData>().FirstOrDefault();
+                    var pitem = args.OfType<ProjectItem>().FirstOrDefault();
+                    var ctrl = (IBaseWorkControl)Activator.CreateInstance(type);
+                    ctrl.ProjectItem = pitem;
+                    ctrl.InitShield = true;
+                    ctrl.InitControl(null, cd, null, null, As<IFrameworkServiceProvider>(), pitem, args.Length == 8 || method.IsGenericMethod && args.Length == 7 ? args[args.Length - 1] : null);
+                    ctrl.InitShield = false;
+                    ctrl.DbConnection = cd;
+                    Opened.Add(ctrl);
+                    ret = ctrl;
+                    break;
+                default:
+                    if (method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                        ret = Activator.CreateInstance(method.ReturnType);
+                    break;
+            }
+            return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+        }
+    }
+}
