@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Data;
 using Cymevio.Common.SystemX;
 using System.Text;
@@ -404,7 +405,7 @@ namespace Cymevio.Database.Search
 
             CompilerResults results = cpd.CompileAssemblyFromSource(cparams, new string[] { code });
 
-            if (results.Errors.Count == 0)
+            if (!results.Errors.HasErrors)
             {
                 // Get the type
                 object instance = results.CompiledAssembly.CreateInstance(
@@ -415,7 +416,7 @@ namespace Cymevio.Database.Search
             else
             {
                 // Only the first compiler error is reported.
-                throw new Exception(results.Errors[0].ErrorText);
+                throw new Exception(results.Errors.Cast<CompilerError>().First(er => !er.IsWarning).ErrorText);
             }
 
         }
