@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
+using Cymevio.Base.Controls.Wpf;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Database.Objects;
 using Cymevio.Framework.Data;
@@ -62,11 +63,11 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
-        /// <summary>
-        /// The item's BaseWorkControlWpf, typed object so that the class loads where WPF doesn't (Mono).
-        /// </summary>
+        // Held as object: a field of a WPF type keeps the class from loading where WPF is missing (Mono).
+        private object wpfControl;
+
         [XmlIgnore]
-        public object WpfControl { get; set; }
+        public BaseWorkControlWpf WpfControl { get { return (BaseWorkControlWpf)wpfControl; } set { wpfControl = value; } }
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.
