@@ -3,10 +3,13 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Main;
 using Cymevio.Database.Objects;
+using Cymevio.Database.Objects.Procedure;
 using Cymevio.Database.Provider;
+using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Search;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Search;
@@ -85,6 +88,30 @@ namespace Cymevio.Tests.DatabaseWin
                 Assert.Null(error);
                 Assert.Equal(2L, Convert.ToInt64(found.Rows.Cast<DataRow>().Single()["id"]));
             });
+        }
+    
+        [Fact]
+        public void ProcedureCallPassesTheParameter()
+        {
+            var cd = TestDb.MariaDb();
+            Assert.True(cd.Connect());
+            var name = Unique("p");
+            cd.DbProvider.ExecuteCommand($"CREATE PROCEDURE {name}(IN n INT) SELECT n * 2 AS doubled");
+            try
+            {
+                // A saved call opened from the project: the project service has loaded its executer and provider.
+                var item = new ProjectItem { Name = name + ".spexec", ModuleName = "ProcedureExecuter", Data = new SProcedureExecuter { DbObjectName = name }, DbProvider = cd.DbProvider };
+                var shell = new Shell();
+                shell.Execute(shell.Command(new SProcedureExecuterModule(), cd, "OpenDbProcedureExecuteWithEditor"), item);
+                var control = Assert.IsType<SPExecuteControl>(shell.Opened.Single());
+                Assert.True(control.SetParameterValue("n", 21));
+                Assert.Equal(42L, Convert.ToInt64(control.Execute().Rows[0]["doubled"]));
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteCommand($"DROP PROCEDURE {name}");
+                cd.Disconnect();
+            }
         }
     }
 }

@@ -55,6 +55,15 @@ namespace Cymevio.Tests.DatabaseWin
             return cmd;
         }
 
+        /// <summary>AppCommandManager.ExecuteItem for a command on an item: the command's control opens first, then OnClick.</summary>
+        public void Execute(BaseAppCommand cmd, DbObject item)
+        {
+            if (cmd.ControlType != null)
+                As<IMainService>().AddWorkbenchControl(cmd.ControlType, item as ProjectItem, cmd.SmallIcon, true);
+            if (!cmd.OnClick(this, item))
+                cmd.OnClick(this, new List<object> { item });
+        }
+
         public override IMessage Invoke(IMessage msg)
         {
             var call = (IMethodCallMessage)msg;
