@@ -6,6 +6,7 @@ using System.Threading;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Main;
+using Cymevio.Database.Main.Controls.Maintenance;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Procedure;
 using Cymevio.Database.Provider;
@@ -13,7 +14,9 @@ using Cymevio.Database.Shared.Win;
 using Cymevio.Database.Search;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Search;
+using Cymevio.Common.Framework.Services;
 using Xunit;
+using Forms = System.Windows.Forms;
 
 namespace Cymevio.Tests.DatabaseWin
 {
@@ -54,6 +57,24 @@ namespace Cymevio.Tests.DatabaseWin
                 Thread.Sleep(10);
             }
             Assert.True(done.IsSet);
+        }
+
+        /// <summary>Clicks a button of a control shown in a window, as the user does.</summary>
+        private static void Click(Forms.Control control, string button)
+        {
+            using (var form = new Forms.Form())
+            {
+                form.Controls.Add(control);
+                form.Show();
+                try
+                {
+                    ((Forms.Button)control.Controls.Find(button, true).Single()).PerformClick();
+                }
+                finally
+                {
+                    form.Controls.Remove(control);
+                }
+            }
         }
 
         [Fact]
@@ -112,6 +133,50 @@ namespace Cymevio.Tests.DatabaseWin
                 cd.DbProvider.ExecuteCommand($"DROP PROCEDURE {name}");
                 cd.Disconnect();
             }
+        }
+    
+        [Fact]
+        public void MaintenanceOptimizesTheCheckedTableOnMySql()
+        {
+            var cd = TestDb.MariaDb();
+            cd.ProviderType = ProviderType.MySQL; // the MySQL provider on the MariaDB server: the module lists MySQL
+            Assert.True(cd.Connect());
+            var name = Unique("t");
+            cd.DbProvider.ExecuteCommand($"CREATE TABLE {name} (id INT)");
+            try
+            {
+                var shell = new Shell { ActiveConnection = cd };
+                Assert.True(shell.Module(new MaintenanceModule(), cd).OnClick(shell.As<IFrameworkServiceProvider>(), null));
+                var control = Assert.IsType<MySqlControl>(shell.Opened.Single());
+                foreach (Forms.ListViewItem item in ((Forms.ListView)control.Controls.Find("_tableListView", true).Single()).Items)
+                    item.Checked = item.Name == name;
+                Click(control, "_optimizeButton");
+                var result = (DataTable)((Forms.DataGridView)control.Controls.Find("_maintenanceResultsDataGridView", true).Single()).DataSource;
+                Assert.All(result.Rows.Cast<DataRow>(), r => Assert.Equal("optimize", r["Op"]));
+                Assert.Contains(result.Rows.Cast<DataRow>(), r => r["Table"].ToString().EndsWith("." + name));
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteCommand($"DROP TABLE {name}");
+                cd.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void MaintenanceVacuumsTheSqliteFile()
+        {
+            WithSqliteTable((cd, name) =>
+            {
+                cd.DbProvider.ExecuteCommand($"INSERT INTO {name} SELECT id, hex(randomblob(2000)) FROM {name}");
+                cd.DbProvider.ExecuteCommand($"DELETE FROM {name}");
+                Assert.NotEqual(0L, Convert.ToInt64(cd.DbProvider.ExecuteQuery("PRAGMA freelist_count").Rows[0][0]));
+                var shell = new Shell { ActiveConnection = cd };
+                Assert.True(shell.Module(new MaintenanceModule(), cd).OnClick(shell.As<IFrameworkServiceProvider>(), null));
+                var control = Assert.IsType<SQLiteControl>(shell.Opened.Single());
+                // Under Mono no IMessageService can exist (a WPF type in its signatures): the success message then fails.
+                Assert.Throws<NullReferenceException>(() => Click(control, "butVacuum"));
+                Assert.Equal(0L, Convert.ToInt64(cd.DbProvider.ExecuteQuery("PRAGMA freelist_count").Rows[0][0]));
+            });
         }
     }
 }

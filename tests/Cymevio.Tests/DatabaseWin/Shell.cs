@@ -43,13 +43,17 @@ namespace Cymevio.Tests.DatabaseWin
         }
         public T As<T>() => (T)GetTransparentProxy();
 
-        /// <summary>A module's command for an object, as AppCommandManager gets it (GetModule, then ExecuteItem's services).</summary>
-        public BaseAppCommand Command(BaseModule module, ConnectionData cd, string name, DbObject dbo = null)
+        /// <summary>A module bound to a connection, as AppCommandManager.GetModule makes it.</summary>
+        public BaseModule Module(BaseModule module, ConnectionData cd)
         {
             module.Init(As<IApplicationService>(), As<IFrameworkServiceProvider>(), As<IProjectService>());
-            var m = module.Clone(cd, null);
-            m.Data = dbo;
-            var cmd = m.Commands.First(c => c.Name == name);
+            return module.Clone(cd, null);
+        }
+
+        /// <summary>A module's command with the services ExecuteItem gives it.</summary>
+        public BaseAppCommand Command(BaseModule module, ConnectionData cd, string name)
+        {
+            var cmd = Module(module, cd).Commands.First(c => c.Name == name);
             cmd.ims = CanCastTo(typeof(IMessageService), null) ? As<IMessageService>() : null;
             cmd.ips = As<IProjectService>();
             return cmd;

@@ -311,13 +311,13 @@ namespace Cymevio.Database.Main.Controls.Maintenance {
                 case "Check":
                     resultsTable = _maintenance.Check( provider, GetTableList() );
                     break;
-                case "Analyze":
+                case "Optimize":
                     resultsTable = _maintenance.Optimize( provider, GetTableList() );
                     break;
                 case "Repair":
                     resultsTable = _maintenance.Repair( provider, GetTableList() );
                     break;
-                case "Refresh":
+                case "Analyze":
                     resultsTable = _maintenance.Analyze( provider, GetTableList() );
                     break;
             }

@@ -27,7 +27,7 @@ namespace Cymevio.Common.Framework.Controls
     /// <summary>
     /// Base working control, with most common methods defined for all deriving clases
     /// </summary>
-    public class BaseWorkControl : SlidePanel
+    public class BaseWorkControl : SlidePanel, IBaseWorkControl
     {
         /// <summary>
         /// private 
@@ -378,10 +378,33 @@ namespace Cymevio.Common.Framework.Controls
         /// </summary>
         public virtual void InitEditor(DatabaseProvider provider, Form parentForm, IFrameworkServiceProvider ifsp, object hint)
         {
-            InitControl(parentForm, null, null, ifsp, null);
+            parentFrame = parentForm;
+            this.ifsp = ifsp;
+            ims = ifsp.GetService<IMessageService>();
+            mainService = ifsp.GetService<IMainService>();
             this.provider = provider;
             this.hint = hint;
         }
+
+        #region IBaseWorkControl: how the workbench opens the control
+
+        string IBaseWorkControl.ModuleName { get { return ModuleName; } set { ModuleName = value; } }
+        ProjectItem IBaseWorkControl.ProjectItem { get { return ProjectItem; } set { ProjectItem = value; } }
+        IDockContainerItem IBaseWorkControl.docItem { get; set; }
+        public bool IsFreemium { get; set; }
+        public bool PresentationMode { get; set; }
+
+        /// <summary>
+        /// Runs both initialisations: InitControl (connection and services) and then InitEditor on the provider.
+        /// </summary>
+        void IBaseWorkControl.InitControl(BaseModule imodule, ConnectionData cd, Form parentForm, IDockContainerItem dockItem, IFrameworkServiceProvider ifsp, ProjectItem pitem, object data)
+        {
+            ((IBaseWorkControl)this).docItem = dockItem;
+            InitControl(imodule, cd, parentForm, null, ifsp, (object)pitem ?? data);
+            InitEditor(DbProvider, parentForm, ifsp, data);
+        }
+
+        #endregion
 
         /// <summary>
         /// Opens the file
