@@ -7,6 +7,8 @@ using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Main;
 using Cymevio.Database.Main.Controls.Maintenance;
+using Cymevio.Database.Monitoring.Controls;
+using Cymevio.Database.Monitoring.Data;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Procedure;
 using Cymevio.Database.Provider;
@@ -177,6 +179,34 @@ namespace Cymevio.Tests.DatabaseWin
                 Assert.Throws<NullReferenceException>(() => Click(control, "butVacuum"));
                 Assert.Equal(0L, Convert.ToInt64(cd.DbProvider.ExecuteQuery("PRAGMA freelist_count").Rows[0][0]));
             });
+        }
+    
+        [Fact]
+        public void MonitorShowsTheServerProcesses()
+        {
+            var cd = TestDb.PostgreSql();
+            Assert.True(cd.Connect());
+            try
+            {
+                var shell = new Shell { ActiveConnection = cd };
+                var module = shell.Module(new MonitorModule(), cd);
+                var monitor = (MonitorData)module.GetItems(true, null, string.Empty).Single(m => m.Name == "Postgre Process List");
+                // Under Mono the workbench can't be made: Mono's Chart (the process chart beside the table) is not implemented.
+                Assert.Throws<NotImplementedException>(() => shell.Command(new MonitorModule(), cd, "MonitorView").OnClick(shell, monitor));
+                // The table beside it, as MonitorWorkbench makes and starts each item.
+                var table = monitor.Items.Cast<MonitorSubData>().Single(i => i.Visualize == MonitorSubData.VisualizeStyle.Table);
+                var item = new MonitorItemControl();
+                item.InitMonitor(cd.DbProvider, table);
+                table.Provider = null;
+                table.Connection = cd;
+                item.Start();
+                var grid = (Forms.DataGridView)item.Controls.Find("dataGridViewX1", true).Single();
+                Assert.Contains(((DataTable)grid.DataSource).Rows.Cast<DataRow>(), r => r["usename"].ToString() == "cymevio");
+            }
+            finally
+            {
+                cd.Disconnect();
+            }
         }
     }
 }
