@@ -6,6 +6,8 @@ using System.Threading;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Database.Main;
+using Cymevio.Database.Main.Commands;
+using Cymevio.Database.Main.Logic.Win.Db;
 using Cymevio.Database.Main.Controls.Maintenance;
 using Cymevio.Database.Monitoring.Controls;
 using Cymevio.Database.Monitoring.Data;
@@ -17,6 +19,7 @@ using Cymevio.Database.Search;
 using Cymevio.Database.Shared.Win.DataView;
 using Cymevio.Database.Shared.Win.Search;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Framework.Services;
 using Xunit;
 using Forms = System.Windows.Forms;
 
@@ -207,6 +210,25 @@ namespace Cymevio.Tests.DatabaseWin
             {
                 cd.Disconnect();
             }
+        }
+    
+        [Fact]
+        public void SchemaCompareListsTheDifferences()
+        {
+            WithSqliteTable((source, name) =>
+                WithSqliteTable((target, other) =>
+                {
+                    source.DbProvider.ExecuteCommand($"CREATE TABLE only_{name} (id INTEGER)");
+                    target.DbProvider.ExecuteCommand($"CREATE TABLE {name} (id INTEGER)");
+                    var shell = new Shell();
+                    shell.As<IMainService>().AddWorkbenchControl(source, shell.Module(new SchemaCompareModule(), source));
+                    var diff = Assert.IsType<SchemaDiffControl>(shell.Opened.Single());
+                    var rows = diff.Compare(source, target).Rows.Cast<DataRow>().Select(r => $"{r["ObjectType"]} {r["Name"]}: {r["Difference"]}").ToList();
+                    Assert.Contains($"Table only_{name}: Missing in target", rows);
+                    Assert.Contains($"Table {other}: Missing in source", rows);
+                    Assert.Contains($"Column {name}.label: Missing in target", rows);
+                    Assert.DoesNotContain(rows, r => r.StartsWith($"Column {name}.id"));
+                }));
         }
     }
 }

@@ -82,16 +82,18 @@ namespace Cymevio.Tests.DatabaseWin
                 case "get_ActiveConnection":
                     ret = ActiveConnection;
                     break;
+
                 case "ShowErrorDialog":
                     throw new Exception("Error dialog: " + string.Join(" ", args.Select(a => a is Exception e ? e.ToString() : a)));
                 case "AddWorkbenchControl":
-                    var type = method.IsGenericMethod ? method.GetGenericArguments()[0] : (Type)args[0];
+                    var module = args.OfType<BaseModule>().FirstOrDefault();
+                    var type = method.IsGenericMethod ? method.GetGenericArguments()[0] : args.OfType<Type>().FirstOrDefault() ?? module.ControlType;
                     var cd = args.OfType<ConnectionData>().FirstOrDefault();
                     var pitem = args.OfType<ProjectItem>().FirstOrDefault();
                     var ctrl = (IBaseWorkControl)Activator.CreateInstance(type);
                     ctrl.ProjectItem = pitem;
                     ctrl.InitShield = true;
-                    ctrl.InitControl(null, cd, null, null, As<IFrameworkServiceProvider>(), pitem, args.Length == 8 || method.IsGenericMethod && args.Length == 7 ? args[args.Length - 1] : null);
+                    ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
                     ctrl.InitShield = false;
                     ctrl.DbConnection = cd;
                     Opened.Add(ctrl);
