@@ -140,8 +140,11 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
     
-        [Fact]
-        public void MaintenanceOptimizesTheCheckedTableOnMySql()
+        [Theory]
+        [InlineData("_optimizeButton", "optimize")]
+        [InlineData("_analyzeButton", "analyze")]
+        [InlineData("_checkButton1", "check")]
+        public void MaintenanceRunsTheButtonsStatementOnTheCheckedTable(string button, string op)
         {
             var cd = TestDb.MariaDb();
             cd.ProviderType = ProviderType.MySQL; // the MySQL provider on the MariaDB server: the module lists MySQL
@@ -155,9 +158,9 @@ namespace Cymevio.Tests.DatabaseWin
                 var control = Assert.IsType<MySqlControl>(shell.Opened.Single());
                 foreach (Forms.ListViewItem item in ((Forms.ListView)control.Controls.Find("_tableListView", true).Single()).Items)
                     item.Checked = item.Name == name;
-                Click(control, "_optimizeButton");
+                Click(control, button);
                 var result = (DataTable)((Forms.DataGridView)control.Controls.Find("_maintenanceResultsDataGridView", true).Single()).DataSource;
-                Assert.All(result.Rows.Cast<DataRow>(), r => Assert.Equal("optimize", r["Op"]));
+                Assert.All(result.Rows.Cast<DataRow>(), r => Assert.Equal(op, r["Op"]));
                 Assert.Contains(result.Rows.Cast<DataRow>(), r => r["Table"].ToString().EndsWith("." + name));
             }
             finally

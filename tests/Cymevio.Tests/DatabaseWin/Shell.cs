@@ -41,6 +41,7 @@ namespace Cymevio.Tests.DatabaseWin
                 return false;
             }
         }
+
         public T As<T>() => (T)GetTransparentProxy();
 
         /// <summary>A module bound to a connection, as AppCommandManager.GetModule makes it.</summary>
@@ -82,7 +83,6 @@ namespace Cymevio.Tests.DatabaseWin
                 case "get_ActiveConnection":
                     ret = ActiveConnection;
                     break;
-
                 case "ShowErrorDialog":
                     throw new Exception("Error dialog: " + string.Join(" ", args.Select(a => a is Exception e ? e.ToString() : a)));
                 case "AddWorkbenchControl":
