@@ -66,6 +66,7 @@ namespace Cymevio.Database.Provider
                 var adapter = CreateAdapter(GetSelectCmd(string.IsNullOrEmpty(command) ? GetSelectCmd(schemaName, tableName, null) : command, start, count));
                 adapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
                 adapter.Fill(table);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -215,6 +216,7 @@ namespace Cymevio.Database.Provider
                 OpenConnection();
                 var adapter = CreateUpdateAdapter(sql_cmd);
                 adapter.Update(dataTable);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -227,7 +229,9 @@ namespace Cymevio.Database.Provider
             try
             {
                 OpenConnection();
-                CreateUpdateAdapter(selectCmd).Update(dataRow);
+                var adapter = CreateUpdateAdapter(selectCmd);
+                adapter.Update(dataRow);
+                ReleaseAdapter(adapter);
             }
             finally
             {

@@ -44,6 +44,17 @@ namespace Cymevio.Database.Provider
             return CreateAdapter(table.GetBaseSelectCommandText(filter));
         }
 
+        /// <summary>
+        /// Frees the adapter's commands (Firebird keeps a table in use while a statement on it is
+        /// prepared).
+        /// </summary>
+        protected static void ReleaseAdapter(DbDataAdapter adapter)
+        {
+            foreach (var cmd in new[] { adapter.SelectCommand, adapter.InsertCommand, adapter.UpdateCommand, adapter.DeleteCommand })
+                cmd?.Dispose();
+            adapter.Dispose();
+        }
+
         public virtual DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter)
         {
             var builder = Factory.CreateCommandBuilder();
@@ -294,6 +305,7 @@ namespace Cymevio.Database.Provider
                 var adapter = CreateAdapter(queryCmd);
                 runningCommand = adapter.SelectCommand;
                 adapter.Fill(ds, string.IsNullOrEmpty(tableName) ? "Result" : tableName);
+                ReleaseAdapter(adapter);
             }
             finally
             {

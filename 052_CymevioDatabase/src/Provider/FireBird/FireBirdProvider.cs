@@ -182,7 +182,7 @@ namespace Cymevio.Database.Provider.FireBird
             int sub = row["SUB_TYPE"] == DBNull.Value ? 0 : Convert.ToInt32(row["SUB_TYPE"]);
             int scale = row["FIELD_SCALE"] == DBNull.Value ? 0 : -Convert.ToInt32(row["FIELD_SCALE"]);
             int precision = row["FIELD_PRECISION"] == DBNull.Value ? 0 : Convert.ToInt32(row["FIELD_PRECISION"]);
-            var chars = row["CHAR_LENGTH"] == DBNull.Value ? row["FIELD_LENGTH"] : row["CHAR_LENGTH"];
+            var chars = row["CHARS"] == DBNull.Value ? row["FIELD_LENGTH"] : row["CHARS"];
             if ((type == 7 || type == 8 || type == 16) && (scale > 0 || sub > 0))
                 return (sub == 2 ? "DECIMAL(" : "NUMERIC(") + precision + "," + scale + ")";
             switch (type)
@@ -207,7 +207,7 @@ namespace Cymevio.Database.Provider.FireBird
         {
             columns.Clear();
             var dt = SelectWithParameters(@"SELECT TRIM(rf.RDB$FIELD_NAME) AS COLUMN_NAME, f.RDB$FIELD_TYPE AS FIELD_TYPE, f.RDB$FIELD_SUB_TYPE AS SUB_TYPE,
-                f.RDB$FIELD_LENGTH AS FIELD_LENGTH, f.RDB$CHARACTER_LENGTH AS CHAR_LENGTH, f.RDB$FIELD_PRECISION AS FIELD_PRECISION, f.RDB$FIELD_SCALE AS FIELD_SCALE,
+                f.RDB$FIELD_LENGTH AS FIELD_LENGTH, f.RDB$CHARACTER_LENGTH AS CHARS, f.RDB$FIELD_PRECISION AS FIELD_PRECISION, f.RDB$FIELD_SCALE AS FIELD_SCALE,
                 COALESCE(rf.RDB$NULL_FLAG, f.RDB$NULL_FLAG) AS NULL_FLAG, COALESCE(rf.RDB$DEFAULT_SOURCE, f.RDB$DEFAULT_SOURCE) AS DEFAULT_SOURCE,
                 rf.RDB$FIELD_POSITION AS FIELD_POSITION, rf.RDB$IDENTITY_TYPE AS IDENTITY_TYPE
                 FROM RDB$RELATION_FIELDS rf JOIN RDB$FIELDS f ON f.RDB$FIELD_NAME = rf.RDB$FIELD_SOURCE

@@ -1,0 +1,176 @@
+using System;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using FirebirdSql.Data.FirebirdClient;
+using Xunit;
+
+namespace Cymevio.Tests.Provider
+{
+    /// <summary>
+    /// The database jobs through the provider ProviderFactory makes, called as the shell and the
+    /// modules call it, on each engine that runs here.
+    /// </summary>
+    public class ProviderJobTests
+    {
+        public static TheoryData<string> Engines => new TheoryData<string> { "maria", "pg", "sqlite", "fb" };
+
+        private static ConnectionData Data(string engine) =>
+            engine == "maria" ? TestDb.MariaDb() : engine == "pg" ? TestDb.PostgreSql() : engine == "sqlite" ? TestDb.Sqlite() : TestDb.Firebird();
+
+        /// <summary>
+        /// Connects as DbConnectionManager does and creates a table of three rows (id 1..3).
+        /// </summary>
+        private static DatabaseProvider Open(string engine, out string table)
+        {
+            var provider = ProviderFactory.CreateProvider(Data(engine));
+            provider.Connect(provider.ConnectionString, true);
+            provider.ForceOpenConnection();
+            provider.LoadDatabaseList();
+            // The name as the engine's catalogue keeps it (Firebird folds unquoted names to upper case).
+            table = "t_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            if (engine == "fb")
+                table = table.ToUpperInvariant();
+            provider.ExecuteCommand("CREATE TABLE " + table + " (id INT NOT NULL PRIMARY KEY, name VARCHAR(50))");
+            for (int i = 1; i <= 3; i++)
+                provider.ExecuteCommand("INSERT INTO " + table + " (id, name) VALUES (" + i + ", 'n" + i + "')");
+            return provider;
+        }
+
+        /// <summary>
+        /// Drops the table (dropTable false: Firebird's server may still hold a table it has just
+        /// updated), disconnects, and deletes the database files the test made.
+        /// </summary>
+        private static void Close(DatabaseProvider provider, string table, bool dropTable = true)
+        {
+            var cs = provider.ConnectionString;
+            var fb = provider.DbConnection as FbConnection;
+            try
+            {
+                if (dropTable)
+                    provider.ExecuteCommand("DROP TABLE " + table);
+            }
+            finally
+            {
+                provider.Disconnect();
+                if (fb != null)
+                {
+                    FbConnection.ClearPool(fb);
+                    FbConnection.DropDatabase(cs);
+                }
+                else if (provider.ProviderType == ProviderType.SQLite)
+                    File.Delete(new SQLiteConnectionStringBuilder(cs).DataSource);
+            }
+        }
+
+        [Theory]
+        [MemberData(nameof(Engines))]
+        public void BrowsesDatabasesTablesColumnsAndRows(string engine)
+        {
+            var provider = Open(engine, out var name);
+            try
+            {
+                Assert.False(string.IsNullOrEmpty(provider.GetHostInformation()));
+                var dbs = provider.GetDbObjects(DbObjectType.Database, null, true);
+                Assert.NotNull(dbs[provider.CurrentDatabaseName]);
+
+                var db = provider.CurrentDatabase;
+                var table = db.GetObjects(null, DbObjectType.Table, db, true)[name] as DbTable;
+                Assert.NotNull(table);
+
+                var columns = table.GetObjects(null, DbObjectType.Column, table, true).OfType<DbColumn>().ToList();
+                Assert.Equal(new[] { "id", "name" }, columns.Select(c => c.Name.ToLowerInvariant()));
+                Assert.True(columns[0].IsPrimaryKey && columns[0].NotNull);
+                Assert.False(columns[1].IsPrimaryKey || columns[1].NotNull);
+
+                Assert.Equal(3, provider.GetRowCountAsLong(table.QualifiedName));
+                var rows = table.SelectData(1000).DataTable;
+                Assert.Equal(new[] { "n1", "n2", "n3" }, rows.Rows.Cast<DataRow>().Select(r => r[1].ToString()).OrderBy(s => s));
+            }
+            finally
+            {
+                Close(provider, name);
+            }
+        }
+
+        [Theory]
+        [MemberData(nameof(Engines))]
+        public void RunsQueriesAndCommands(string engine)
+        {
+            var provider = Open(engine, out var name);
+            try
+            {
+                Assert.Equal(2, provider.ExecuteCommand("UPDATE " + name + " SET name = 'x' WHERE id > 1"));
+                var result = provider.ExecuteQuery("SELECT COUNT(*) FROM " + name + " WHERE name = 'x'");
+                Assert.Equal(2, Convert.ToInt32(result.Rows[0][0]));
+            }
+            finally
+            {
+                Close(provider, name, engine != "fb");
+            }
+        }
+
+        /// <summary>
+        /// The data view's pages: start counts from 1, a start below 1 (Previous on the first
+        /// page) reads from the first row.
+        /// </summary>
+        [Theory]
+        [MemberData(nameof(Engines))]
+        public void PagesRows(string engine)
+        {
+            var provider = Open(engine, out var name);
+            try
+            {
+                var select = "SELECT id FROM " + name + " ORDER BY id";
+                Func<int, int, string> page = (start, count) =>
+                    string.Join(",", provider.LoadEditData(string.Empty, name, select, start, count).DataTable.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                Assert.Equal("1,2", page(1, 2));
+                Assert.Equal("3", page(3, 2));
+                Assert.Equal("1,2,3", page(-999, 1000));
+                Assert.Equal("2,3", string.Join(",", provider.ExecuteQuery(select, 2, int.MaxValue).Rows.Cast<DataRow>().Select(r => r[0].ToString())));
+            }
+            finally
+            {
+                Close(provider, name);
+            }
+        }
+
+        /// <summary>
+        /// Edited rows of the data view written back (UpdateData), and imported rows inserted with
+        /// their values as parameters (a quote in a value stays data).
+        /// </summary>
+        [Theory]
+        [MemberData(nameof(Engines))]
+        public void SavesEditedAndImportedRows(string engine)
+        {
+            var provider = Open(engine, out var name);
+            try
+            {
+                var data = provider.LoadEditData(string.Empty, name, null, 1, 1000).DataTable;
+                var row = data.Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[0]) == 2);
+                row[1] = "edited";
+                provider.UpdateData(data, row);
+                data.Rows.Cast<DataRow>().First(r => Convert.ToInt32(r[0]) == 3).Delete();
+                provider.SaveTable(data, new DbTable(name, provider));
+
+                var import = data.Clone();
+                import.Rows.Add(4, "O'Brien'); DROP TABLE " + name + "; --");
+                import.Rows.Add(1, "duplicate key");
+                long ok = 0, failed = 0;
+                provider.InsertDataTable(import, name, ref ok, ref failed, 10);
+                Assert.Equal(1, ok);
+                Assert.Equal(1, failed);
+
+                var names = provider.ExecuteQuery("SELECT id, name FROM " + name + " ORDER BY id").Rows.Cast<DataRow>().Select(r => r[0] + "=" + r[1]);
+                Assert.Equal(new[] { "1=n1", "2=edited", "4=" + import.Rows[0][1] }, names);
+            }
+            finally
+            {
+                Close(provider, name, engine != "fb");
+            }
+        }
+    }
+}
