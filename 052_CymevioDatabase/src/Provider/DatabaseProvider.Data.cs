@@ -278,7 +278,13 @@ namespace Cymevio.Database.Provider
             try
             {
                 OpenConnection();
-                var adapter = targetAdapter ?? CreateUpdateAdapter("SELECT * FROM " + QuoteObjectName(targetTableName));
+                var adapter = targetAdapter;
+                if (adapter == null)
+                {
+                    // Only inserts: a table without a key has no UPDATE or DELETE commands.
+                    adapter = CreateAdapter("SELECT * FROM " + QuoteObjectName(targetTableName));
+                    adapter.InsertCommand = CreateCommandBuilder(adapter).GetInsertCommand(true);
+                }
                 adapter.Update(copy);
                 return adapter;
             }

@@ -206,7 +206,11 @@ namespace Cymevio.Database.Provider
         {
             var table = resultTable ?? new DataTableEx(string.IsNullOrEmpty(tableName) ? "Result" : tableName);
             if (DataClient != null)
-                return DataClient.GetDataTable(tableName, table as DataTableEx ?? new DataTableEx(table.TableName), DataClient.GetSelectParser(), queryCmd);
+            {
+                var parser = DataClient.GetSelectParser();
+                parser.Parse(queryCmd);
+                return DataClient.GetDataTable(parser.TableName, table as DataTableEx ?? new DataTableEx(table.TableName), parser, queryCmd);
+            }
 
             try
             {
@@ -488,7 +492,7 @@ namespace Cymevio.Database.Provider
         public virtual long GetRowCountAsLong(string qualifiedName)
         {
             if (DataClient != null)
-                return DataClient.GetRowCount(qualifiedName);
+                return DataClient.GetRowCount(qualifiedName.Replace(QuotePrefix, string.Empty).Replace(QuoteSuffix, string.Empty));
             var value = ExecuteScaler("SELECT COUNT(*) FROM " + qualifiedName);
             return value == null || value == DBNull.Value ? 0 : Convert.ToInt64(value);
         }

@@ -92,7 +92,7 @@ namespace Cymevio.Database.Provider
             dbos.Clear();
             foreach (DataRow row in DataClient.GetSchema(CollectionNames.Tables, null).Rows)
             {
-                var table = DataClient.CreateDbTable(row["TABLE_NAME"].ToString(), this);
+                var table = DataClient.CreateDbTable(row["Name"].ToString(), this);
                 table.Properties = new DynamicDataRowObject(row);
                 dbos.AddItem(table);
             }

@@ -3,6 +3,8 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using Cymevio.App.Shell.Logic;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using FirebirdSql.Data.FirebirdClient;
@@ -22,14 +24,29 @@ namespace Cymevio.Tests.Provider
             engine == "maria" ? TestDb.MariaDb() : engine == "pg" ? TestDb.PostgreSql() : engine == "sqlite" ? TestDb.Sqlite() : TestDb.Firebird();
 
         /// <summary>
-        /// Connects as DbConnectionManager does and creates a table of three rows (id 1..3).
+        /// Connects with the shell's own DbConnectionManager; the worker's result is the connection
+        /// data, or the exception that stopped it.
+        /// </summary>
+        internal static object ConnectAsTheShell(ConnectionData cd)
+        {
+            cd.DbProvider = ProviderFactory.CreateProvider(cd);
+            var manager = new DbConnectionManager();
+            object result = null;
+            var done = new ManualResetEventSlim();
+            manager.ConnectionWorker.RunWorkerCompleted += (s, e) => { result = e.Result; done.Set(); };
+            Assert.True(manager.DoConnect(cd));
+            Assert.True(done.Wait(60000));
+            return result;
+        }
+
+        /// <summary>
+        /// Connects and creates a table of three rows (id 1..3).
         /// </summary>
         private static DatabaseProvider Open(string engine, out string table)
         {
-            var provider = ProviderFactory.CreateProvider(Data(engine));
-            provider.Connect(provider.ConnectionString, true);
-            provider.ForceOpenConnection();
-            provider.LoadDatabaseList();
+            var cd = Data(engine);
+            Assert.Same(cd, ConnectAsTheShell(cd));
+            var provider = cd.DbProvider;
             // The name as the engine's catalogue keeps it (Firebird folds unquoted names to upper case).
             table = "t_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             if (engine == "fb")

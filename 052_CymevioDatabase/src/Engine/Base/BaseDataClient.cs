@@ -58,7 +58,7 @@ using Cymevio.Database.Provider;
             public Stream FileAsStream { get; set; }
             public DataSetEx MetaDataSet { get; set; }
 
-            private DataSetEx _dataset = null;
+            private DataSetEx _dataset = new DataSetEx();
 
             public DataSetEx TheDataSet
             {

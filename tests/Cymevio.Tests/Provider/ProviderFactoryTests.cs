@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using Xunit;
+
+namespace Cymevio.Tests.Provider
+{
+    public class ProviderFactoryTests
+    {
+        /// <summary>
+        /// Every engine a connection dialog can offer gets a provider of its type; engines without
+        /// a client get the plain one.
+        /// </summary>
+        [Fact]
+        public void EveryEngineGetsAProvider()
+        {
+            foreach (ProviderType type in Enum.GetValues(typeof(ProviderType)))
+                Assert.Equal(type, ProviderFactory.CreateProvider(type).ProviderType);
+        }
+
+        /// <summary>
+        /// A server that does not answer, and an engine with no client here, end the shell's
+        /// connect with the error; the provider stays unconnected.
+        /// </summary>
+        [Theory]
+        [InlineData(ProviderType.MariaDB, "Server=127.0.0.1;Port=1;Database=x;Uid=u;Pwd=p;")]
+        [InlineData(ProviderType.PostgreSQL, "Host=127.0.0.1;Port=1;Database=x;Username=u;Password=p;")]
+        [InlineData(ProviderType.FireBird, "DataSource=127.0.0.1;Port=1;Database=/tmp/x.fdb;User=SYSDBA;Password=masterkey;")]
+        [InlineData(ProviderType.DB2, "Server=127.0.0.1:50000;Database=x;")]
+        public void UnreachableServerFailsTheConnect(ProviderType type, string connectionString)
+        {
+            var cd = ConnectionData.NewConnectionData();
+            cd.ProviderType = type;
+            cd.ConnectionString = connectionString;
+            Assert.IsAssignableFrom<Exception>(ProviderJobTests.ConnectAsTheShell(cd));
+            Assert.False(cd.DbProvider.IsConnected);
+        }
+
+        /// <summary>
+        /// File databases the dialogs offer, read through their data clients (XML, JSON) or a
+        /// scratch SQLite copy (CSV): tables, columns, rows and the row count.
+        /// </summary>
+        [Theory]
+        [InlineData(ProviderType.XML, "<shop><items><id>1</id><name>a</name></items><items><id>2</id><name>b</name></items></shop>")]
+        [InlineData(ProviderType.JSON, "{\"items\":[{\"id\":1,\"name\":\"a\"},{\"id\":2,\"name\":\"b\"}]}")]
+        [InlineData(ProviderType.CSV, "id,name\n1,a\n2,b\n")]
+        public void ReadsFileDatabases(ProviderType type, string content)
+        {
+            var file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + "." + type.ToString().ToLowerInvariant());
+            File.WriteAllText(file, content);
+            var cd = ConnectionData.NewConnectionData();
+            cd.ProviderType = type;
+            cd.ConnectionString = "Source=" + file + ";";
+            try
+            {
+                Assert.Same(cd, ProviderJobTests.ConnectAsTheShell(cd));
+                var db = cd.DbProvider.CurrentDatabase;
+                var table = db.GetObjects(null, DbObjectType.Table, db, true).OfType<DbTable>().Last();
+                Assert.Empty(new[] { "id", "name" }.Except(table.GetObjects(null, DbObjectType.Column, table, true).Select(c => c.Name)));
+                Assert.Equal(2, table.SelectData(1000).DataTable.Rows.Count);
+                Assert.Equal(2, cd.DbProvider.GetRowCountAsLong(table.QualifiedName));
+            }
+            finally
+            {
+                cd.DbProvider.Disconnect();
+                File.Delete(file);
+            }
+        }
+    }
+}
