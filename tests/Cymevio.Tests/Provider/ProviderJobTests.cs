@@ -103,9 +103,49 @@ namespace Cymevio.Tests.Provider
                 Assert.True(columns[0].IsPrimaryKey && columns[0].NotNull);
                 Assert.False(columns[1].IsPrimaryKey || columns[1].NotNull);
 
+                // The query editor's explorer (older model) and the connection dialog's database list.
+                var td = provider.Server.CurrentDatabase.Tables.First(t => t.Name == name);
+                provider.LoadTableData(td, false);
+                Assert.Equal(new[] { "id", "name" }, td.Columns.Items.Select(c => c.Name.ToLowerInvariant()));
+                using (var other = ProviderFactory.CreateProvider(provider.ProviderType))
+                    Assert.Contains(provider.CurrentDatabaseName, other.GetDatabaseList(provider.ConnectionString));
+
                 Assert.Equal(3, provider.GetRowCountAsLong(table.QualifiedName));
                 var rows = table.SelectData(1000).DataTable;
                 Assert.Equal(new[] { "n1", "n2", "n3" }, rows.Rows.Cast<DataRow>().Select(r => r[1].ToString()).OrderBy(s => s));
+            }
+            finally
+            {
+                Close(provider, name);
+            }
+        }
+
+        /// <summary>
+        /// The structure views of a table (DM-8/9/10/20): foreign key, index, relation, DDL, and a
+        /// view with its definition.
+        /// </summary>
+        [Theory]
+        [MemberData(nameof(Engines))]
+        public void ReadsTableStructure(string engine)
+        {
+            var provider = Open(engine, out var name);
+            string child = name + "_c", view = name + "_v", index = name + "_i";
+            try
+            {
+                provider.ExecuteCommand("CREATE TABLE " + child + " (id INT NOT NULL PRIMARY KEY, pid INT REFERENCES " + name + "(id), amount DECIMAL(10,2))");
+                provider.ExecuteCommand("CREATE INDEX " + index + " ON " + child + " (amount)");
+                provider.ExecuteCommand("CREATE VIEW " + view + " AS SELECT id, name FROM " + name);
+                var db = provider.CurrentDatabase;
+                var table = (DbTable)db.GetObjects(null, DbObjectType.Table, db, true)[child];
+                var pid = table.GetObjects(null, DbObjectType.Column, table, true).OfType<DbColumn>().Single(c => c.IsForeignKey);
+                Assert.Equal(name + "(id)", pid.ForeignKeyInfo, StringComparer.OrdinalIgnoreCase);
+                Assert.Contains(table.GetObjects(null, DbObjectType.Index, table, true).OfType<DbIndex>(), i => i.Name.Equals(index, StringComparison.OrdinalIgnoreCase) && i.Columns.Single().Equals("amount", StringComparison.OrdinalIgnoreCase));
+                Assert.Contains(db.GetObjects(null, DbObjectType.Relation, db, true), r => r.Description.Equals(child + "(pid) -> " + name + "(id)", StringComparison.OrdinalIgnoreCase));
+                Assert.Contains("CREATE TABLE", provider.GetDefinition(table), StringComparison.OrdinalIgnoreCase);
+                var dbView = db.GetObjects(null, DbObjectType.View, db, true)[view];
+                Assert.Contains("SELECT", provider.GetDefinition(dbView), StringComparison.OrdinalIgnoreCase);
+                provider.ExecuteCommand("DROP VIEW " + view);
+                provider.ExecuteCommand("DROP TABLE " + child);
             }
             finally
             {
