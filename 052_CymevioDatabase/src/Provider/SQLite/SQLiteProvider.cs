@@ -32,6 +32,13 @@ namespace Cymevio.Database.Provider.SQLite
 
         protected override bool HasSchemas => false;
 
+        // The library's builder names tables [main].[sqlite_default_schema].[t] and drops the middle part
+        // only in its own [ ] quotes: with the provider's quotes the saved changes fail.
+        public override DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter)
+        {
+            return new SQLiteCommandBuilder((SQLiteDataAdapter)adapter);
+        }
+
         /// <summary>
         /// The builder keeps its own [ ] quotes: the client removes the "[sqlite_default_schema]."
         /// it writes before table names only in that form.
