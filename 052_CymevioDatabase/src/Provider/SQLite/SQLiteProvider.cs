@@ -40,15 +40,6 @@ namespace Cymevio.Database.Provider.SQLite
         }
 
         /// <summary>
-        /// The builder keeps its own [ ] quotes: the client removes the "[sqlite_default_schema]."
-        /// it writes before table names only in that form.
-        /// </summary>
-        public override DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter)
-        {
-            return new SQLiteCommandBuilder((SQLiteDataAdapter)adapter);
-        }
-
-        /// <summary>
         /// A consistent copy of the database file through SQLite's online backup; the schema file,
         /// when asked for, gets the CREATE statements of sqlite_master.
         /// </summary>
