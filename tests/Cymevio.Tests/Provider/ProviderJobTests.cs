@@ -32,10 +32,12 @@ namespace Cymevio.Tests.Provider
             cd.DbProvider = ProviderFactory.CreateProvider(cd);
             var manager = new DbConnectionManager();
             object result = null;
-            var done = new ManualResetEventSlim();
-            manager.ConnectionWorker.RunWorkerCompleted += (s, e) => { result = e.Result; done.Set(); };
-            Assert.True(manager.DoConnect(cd));
-            Assert.True(done.Wait(60000));
+            using (var done = new ManualResetEventSlim())
+            {
+                manager.ConnectionWorker.RunWorkerCompleted += (s, e) => { result = e.Result; done.Set(); };
+                Assert.True(manager.DoConnect(cd));
+                Assert.True(done.Wait(60000));
+            }
             return result;
         }
 
