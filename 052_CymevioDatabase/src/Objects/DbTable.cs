@@ -23,11 +23,13 @@ namespace Cymevio.Database.Objects
         public DbTable(string name, DatabaseProvider provider) : base(name, provider)
         {
             Init(name, DbObjectType.Table, ImageLib.Table16);
+            IsDataObject = true;
         }
 
         public DbTable(string schema, string name, DatabaseProvider provider) : base(schema, name, provider)
         {
             Init(name, DbObjectType.Table, ImageLib.Table16);
+            IsDataObject = true;
         }
 
         /// <summary>

@@ -65,6 +65,12 @@ namespace Cymevio.Database.Logic.Export
         /// </summary>
         public override void EscapeSqlString(StringBuilder sb, char c)
         {
+            // Backslash escapes are MySQL's; the other engines read a backslash as itself.
+            if (c != '\'' && !(provider is Cymevio.Database.Provider.MySQL.MySQLProvider))
+            {
+                sb.Append(c);
+                return;
+            }
             switch (c)
             {
                 case '\\':
@@ -217,10 +223,10 @@ namespace Cymevio.Database.Logic.Export
         public virtual string FormatValue(DbColumn dbocol, object ob, string tag, Type type, object defaultValue, bool lastField, CultureInfo cultureInfo, string dateTimeFormat)
         {
             StringBuilder sb = new StringBuilder();
-            // NULL is written bare, never quoted, whatever the column type.
+            // NULL is written bare as DBNULLValue, never quoted, whatever the column type.
             if (ob == null || ob is DBNull)
             {
-                sb.AppendFormat("NULL");
+                sb.Append(DBNULLValue);
             }
             else if (type == stringType)
             {

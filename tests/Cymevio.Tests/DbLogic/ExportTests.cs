@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Cymevio.Database.Logic.Export;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Shared.Settings;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Cymevio.Tests.DbLogic
+{
+    /// <summary>DM-13: the data export dialog's manager (CSV) and the script export dialog's manager (JSON, XML, SQL).</summary>
+    public class ExportTests : DbLogicTest
+    {
+        [Fact]
+        public void TableToCsvFolder()
+        {
+            var p = Connect("maria");
+            var table = NewName("dl_csv_");
+            var dir = Path.Combine(Path.GetTempPath(), table);
+            CreateTable(p, table);
+            try
+            {
+                // As DataExportDialog.ExportData sets them for a folder target.
+                var options = new DataExportOptions { ExportType = DataExportType.CSV, WriteHeader = true, Encloser = "\"",
+                    Tables = new List<DbObject> { Table(p, table) }, FolderPath = dir, MultipleExport = true };
+                Directory.CreateDirectory(dir);
+                var manager = ExportManagerService.GetExportManager(p, false);
+                var error = Wait<Exception>(done => { manager.OnExportFinishedEvent += (s, m, e) => done(e); manager.ExportData(p, options); });
+                Assert.Null(error);
+                var lines = File.ReadAllLines(Path.Combine(dir, table + ".csv"));
+                Assert.Equal("\"id\";\"name\";\"note\"", lines[0]);
+                Assert.Equal("\"1\";\"plain\";\"\"", lines[1]);
+                Assert.Equal("\"2\";\"semi;colon, \"q\" it's\";\"x\"", lines[2]);
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Theory]
+        [InlineData(ExportFileFormat.JSON_FILE)]
+        [InlineData(ExportFileFormat.XML_FILE)]
+        [InlineData(ExportFileFormat.SQL_FILE)]
+        public void TableToScript(ExportFileFormat format)
+        {
+            var p = Connect("pg");
+            var table = NewName("dl_scr_");
+            var file = Path.Combine(Path.GetTempPath(), table + (format == ExportFileFormat.JSON_FILE ? ".json" : format == ExportFileFormat.XML_FILE ? ".xml" : ".sql"));
+            CreateTable(p, table);
+            try
+            {
+                // As ScriptExportDialog.InitSettings and ExportData set them.
+                var settings = new ScriptExportSettings { ExportFormat = format, FilePath = file, ExportData = true,
+                    JsonDataExport = format == ExportFileFormat.JSON_FILE, XmlDataExport = format == ExportFileFormat.XML_FILE, SqlDataExport = format == ExportFileFormat.SQL_FILE,
+                    ExportType = format == ExportFileFormat.JSON_FILE ? DataExportType.Json : format == ExportFileFormat.XML_FILE ? DataExportType.Xml : DataExportType.Sql };
+                var manager = new ScriptExportManager(p);
+                var error = Wait<Exception>(done => { manager.OnExportFinishedEvent += (s, m, e) => done(e); manager.ExportScript(p.CurrentDatabaseName, new List<DbObject> { Table(p, table) }, settings); });
+                Assert.Null(error);
+                var text = File.ReadAllText(file);
+                if (format == ExportFileFormat.JSON_FILE)
+                {
+                    var rows = (JArray)JObject.Parse(text)[table];
+                    Assert.Equal("semi;colon, \"q\" it's", (string)rows[1]["name"]);
+                    Assert.Equal(JTokenType.Null, rows[0]["note"].Type);
+                }
+                else if (format == ExportFileFormat.XML_FILE)
+                {
+                    var rows = XDocument.Parse(text).Root.Elements(table).ToList();
+                    Assert.Equal("semi;colon, \"q\" it's", (string)rows[1].Element("name"));
+                    Assert.Null(rows[0].Element("note"));
+                }
+                else
+                {
+                    // The script runs into a copy of the table.
+                    p.ExecuteNonQuery("DELETE FROM " + table);
+                    foreach (var line in File.ReadAllLines(file))
+                        if (line.StartsWith("INSERT"))
+                            p.ExecuteNonQuery(line);
+                    var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
+                    Assert.Equal("semi;colon, \"q\" it's", t.Rows[1][0]);
+                    Assert.Equal(DBNull.Value, t.Rows[0][1]);
+                }
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                File.Delete(file);
+            }
+        }
+    }
+}
