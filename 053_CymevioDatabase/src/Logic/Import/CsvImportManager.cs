@@ -128,7 +128,7 @@ namespace Cymevio.Database.Logic.Import
             cancelImport = false;
 
             // Reads in slices of 500 rows; each slice arrives in SubResult.
-            csvEngine.ReadCsv(this, 500, null, filePath, cipars.encoding.BodyName, 1, Int32.MaxValue, cipars.hasHeaders, cipars.fieldSeperator, cipars.fieldEncloser);
+            csvEngine.ReadCsv(this, 500, new DataTable(tableName), filePath, cipars.encoding.BodyName, 1, Int32.MaxValue, cipars.hasHeaders, cipars.fieldSeperator, cipars.fieldEncloser);
 
             // Not in a finally block, so a read error leaves the connection open.
             dialect.ForceCloseConnection();

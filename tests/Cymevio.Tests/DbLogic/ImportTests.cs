@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.IO;
+using Cymevio.Database.Logic.Import;
+using Cymevio.Scripting.Engine;
+using Xunit;
+
+namespace Cymevio.Tests.DbLogic
+{
+    /// <summary>DM-14: the CSV and SQL script import dialogs' managers.</summary>
+    public class ImportTests : DbLogicTest
+    {
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void CsvIntoTable(bool tableExists)
+        {
+            var p = Connect("pg");
+            var table = NewName("dl_ci_");
+            var file = Path.Combine(Path.GetTempPath(), NewName("other_") + ".csv");
+            File.WriteAllLines(file, new[] { "id,name,note", "1,'x y',", "2,'two','n'" });
+            if (tableExists)
+                CreateTable(p, table, false);
+            try
+            {
+                // As CsvImportDialog.StartImport sets them (header row, "," separator).
+                var parameters = new CsvImportParameters { Files = new[] { file }, Provider = p, TableName = table, hasHeaders = true, fieldSeperator = ',', logPath = file + ".log" };
+                var manager = new CsvImportManager();
+                var messages = new List<string>();
+                manager.OnEIEvent += (s, step, msg) => { lock (messages) messages.Add(msg); };
+                Wait<string>(done => { manager.OnEIEventFinished += (s, m) => done(m); manager.ImportData(parameters); });
+                if (!tableExists)
+                {
+                    Assert.Contains("Total:2 Success:0 Failed:2", messages);
+                    return;
+                }
+                Assert.Contains("Total:2 Success:2 Failed:0", messages);
+                var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
+                Assert.Equal("x y", t.Rows[0][0]);
+                Assert.Equal(System.DBNull.Value, t.Rows[0][1]);
+                Assert.Equal("n", t.Rows[1][1]);
+            }
+            finally
+            {
+                if (tableExists)
+                    p.ExecuteNonQuery("DROP TABLE " + table);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SqlScriptIntoTable()
+        {
+            var p = Connect("maria");
+            var table = NewName("dl_si_");
+            var file = Path.Combine(Path.GetTempPath(), table + ".sql");
+            File.WriteAllText(file, $@"-- a comment
+CREATE TABLE {table} (id INT PRIMARY KEY,
+  name VARCHAR(40));
+INSERT INTO {table} VALUES (1, 'a;b');
+INSERT INTO {table}_missing VALUES (2, 'lost');
+DELIMITER $$
+INSERT INTO {table}
+  VALUES (3, 'c')$$
+");
+            try
+            {
+                var manager = new ScriptImportManager(file + ".log", p, ScriptEngineType.SQL);
+                var finish = Wait<string>(done => { manager.OnEIEventFinished += (s, m) => done(m); manager.DoImportData(p, file, 10, ScriptImportManager.ImportType.SQL); });
+                Assert.EndsWith("Total:4 Success:3 Error:1", finish);
+                var t = p.ExecuteQuery($"SELECT name FROM {table} ORDER BY id");
+                Assert.Equal(new object[] { "a;b", "c" }, new[] { t.Rows[0][0], t.Rows[1][0] });
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
+                File.Delete(file);
+                File.Delete(file + ".log");
+            }
+        }
+    }
+}
