@@ -1,13 +1,34 @@
 using System;
 using System.IO;
 using System.Text;
+using Cymevio.Database.Logic.Backup;
 using Cymevio.Database.Provider;
+using Ionic.Zip;
 
 namespace Cymevio.Database.Logic.Import
 {
     // 043's overload: runs a .sql/.jql data file statement by statement (DELIMITER aware).
     public partial class BackupImportManager
     {
+        // The backup dialog's backups (043's SqlBackupService) hold schema and data scripts, whatever the
+        // engine; only a MetaInfo of type File names an engine backup file inside the zip.
+        private bool IsScriptBackup(string backupFile)
+        {
+            if (!ZipFile.IsZipFile(backupFile))
+                return false;
+            using (var stream = new MemoryStream())
+            {
+                ExtractFile(backupFile, MetaInfo.MetaInfoFile, stream);
+                return MetaInfo.Deserialize(stream).BackupType != MetaInfo.DbBackupType.File;
+            }
+        }
+
+        private static bool IsScriptFile(string filePath)
+        {
+            string ext = Path.GetExtension(filePath);
+            return ext.Equals(".sql", StringComparison.OrdinalIgnoreCase) || ext.Equals(".jql", StringComparison.OrdinalIgnoreCase);
+        }
+
         private string ImportData(DatabaseProvider provider, string tableName, string filePath, string dataFormat)
         {
             string fileExt = Path.GetExtension(filePath);

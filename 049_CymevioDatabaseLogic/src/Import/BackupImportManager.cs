@@ -280,17 +280,18 @@ namespace Cymevio.Database.Logic.Import
             {
                 // Engines with a native backup restore straight from the supplied file, with no
                 // zip handling.
-                if (provider.SupportsSystemBackup)
+                bool scriptBackup = IsScriptBackup(backupFile);
+                if (!scriptBackup && provider.SupportsSystemBackup)
                 {
                     provider.RestoreDatabase(this, backupFile, targetDBName);
                 }
                 else
-                    if (provider.IsFileBaseDatabase && provider.SupportsBackup)
+                    if (!scriptBackup && provider.IsFileBaseDatabase && provider.SupportsBackup)
                     {
                         provider.RestoreDatabase(this, backupFile, targetDBName);
                     }
                     else
-                        if (provider.SupportsBackup)
+                        if (!scriptBackup && provider.SupportsBackup)
                         {
                             // Zip-packed engine backup: MetaInfo.xml names the entry that holds
                             // the engine's backup file.
@@ -416,9 +417,9 @@ namespace Cymevio.Database.Logic.Import
                                     // Each data file is extracted to disk under tempFolder,
                                     // keeping its Data/ sub-path.
                                     string exportFolder = ExtractFile(backupFile,
-                                                                      SchemaInfo.DataFolder + "/" + item.Name, tempFolder);
+                                                                      item.FilePath, tempFolder);
 
-                                    String result = ImportData(provider, item.Name, exportFolder);
+                                    String result = IsScriptFile(exportFolder) ? ImportData(provider, item.Name, exportFolder, string.Empty) : ImportData(provider, item.Name, exportFolder);
 
                                     backWorker.ReportProgress(50, result);
                                     log.WriteToBuffer(result);

@@ -30,6 +30,7 @@ namespace Cymevio.Database.Provider
             QuotePrefix = "\"";
             QuoteSuffix = "\"";
             Offset = 1;
+            Host.DbProvider = this;
         }
 
         /// <summary>

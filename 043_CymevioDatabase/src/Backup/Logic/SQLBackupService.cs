@@ -308,7 +308,9 @@ namespace Cymevio.Database.Backup.Logic
                     expengine.CloseFile();
                     
 
-                    AddFile(options.FilePath, file, SchemaInfo.DataFolder, tmpFile);
+                    // OpenFile wrote to tmpFile plus the engine's extension.
+                    AddFile(options.FilePath, file, SchemaInfo.DataFolder, expengine.fileFullPath);
+                    File.Delete(expengine.fileFullPath);
                     DataItem bu = new DataItem(dbo.QualifiedName, file, SchemaInfo.DataFolder);
                     backupInfo.DataItems.Add(bu);
                     File.Delete(tmpFile);
