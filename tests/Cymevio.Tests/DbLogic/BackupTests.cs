@@ -1,21 +1,75 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
-using BackupExportManager = Cymevio.Database.Backup.BackupExportManager;
+using Cymevio.Database.Backup.Logic;
 using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Logic.Import;
 using Cymevio.Database.Provider;
 using Xunit;
+using BackupExportManager = Cymevio.Database.Backup.BackupExportManager;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-15: the backup module's dialogs: BackupExportManager writes the backup, BackupImportManager restores it.</summary>
+    /// <summary>DM-15: backup and restore of a database.</summary>
     public class BackupTests : DbLogicTest
     {
+        /// <summary>The backup module's dialogs: BackupExportManager writes the backup, BackupImportManager restores it.</summary>
         [Theory]
         [InlineData("maria")]
         [InlineData("pg")]
         [InlineData("sqlite")]
         public void BackupAndRestore(string engine)
+        {
+            WithDatabase(engine, (p, file) =>
+            {
+                var backup = new BackupExportManager();
+                var error = Wait<Exception>(done => { backup.OnExportFinishedEvent += (s, m, e) => done(e); backup.BackupDatabase(p, p.CurrentDatabaseName, new BackupExportSettings { FilePath = file }); });
+                Assert.Null(error);
+                // On SQLite the restore loads the data only (BackupImportManager).
+                p.ExecuteNonQuery(engine == "sqlite" ? "DELETE FROM items" : "DROP TABLE items");
+                var restore = new BackupImportManager(file + ".log", p);
+                Wait<string>(done => { restore.OnEIEventFinished += (s, m) => done(m); restore.DoImportData(file, p.CurrentDatabaseName, 10); });
+            });
+        }
+
+        /// <summary>043's engine services that run the server's own tools (mysqldump and mysql, pg_dump and pg_restore).</summary>
+        [Theory]
+        [InlineData("maria")]
+        [InlineData("pg")]
+        public void BackupAndRestoreWithServerTools(string engine)
+        {
+            WithDatabase(engine, (p, file) =>
+            {
+                IDbBackupService service = engine == "maria" ? (IDbBackupService)new MySQLBackupService() : new PostgreSQLBackupService();
+                var log = new ToolLog();
+                service.BackupDatabase(p, log, new BackupExportSettings(), file, true, p.CurrentDatabaseName);
+                p.ExecuteNonQuery("DROP TABLE items");
+                service.RestoreDatabase(p, log, file, p.CurrentDatabaseName);
+                Assert.Empty(log.Errors);
+            });
+        }
+
+        [Fact]
+        public void FailedServerToolIsReported()
+        {
+            var p = Connect("pg");
+            var log = new ToolLog();
+            var file = Path.Combine(Path.GetTempPath(), NewName("dl_bk_") + ".tar");
+            new PostgreSQLBackupService().BackupDatabase(p, log, new BackupExportSettings(), file, true, NewName("missing_"));
+            Assert.Contains(log.Errors, m => m.Contains("pg_dump exited with code 1"));
+            File.Delete(file);
+        }
+
+        private class ToolLog : IDbLogService
+        {
+            public readonly List<string> Errors = new List<string>();
+            public void Log(int step, string msg) { }
+            public void LogError(int step, string msg) { lock (Errors) Errors.Add(msg); }
+        }
+
+        /// <summary>A new database (a new file for SQLite) with the table items; the action backs it up to the
+        /// given file and restores it; the rows must be back.</summary>
+        private static void WithDatabase(string engine, Action<DatabaseProvider, string> backupAndRestore)
         {
             var admin = Connect(engine);
             var db = NewName("dl_bk_");
@@ -31,15 +85,7 @@ namespace Cymevio.Tests.DbLogic
             try
             {
                 CreateTable(p, "items");
-                var settings = new BackupExportSettings { FilePath = file };
-                var backup = new BackupExportManager();
-                var error = Wait<Exception>(done => { backup.OnExportFinishedEvent += (s, m, e) => done(e); backup.BackupDatabase(p, p.CurrentDatabaseName, settings); });
-                Assert.Null(error);
-
-                // On SQLite the restore loads the data only (BackupImportManager).
-                p.ExecuteNonQuery(engine == "sqlite" ? "DELETE FROM items" : "DROP TABLE items");
-                var restore = new BackupImportManager(file + ".log", p);
-                Wait<string>(done => { restore.OnEIEventFinished += (s, m) => done(m); restore.DoImportData(file, p.CurrentDatabaseName, 10); });
+                backupAndRestore(p, file);
                 var t = p.ExecuteQuery("SELECT name, note FROM items ORDER BY id");
                 Assert.Equal(2, t.Rows.Count);
                 Assert.Equal("semi;colon, \"q\" it's", t.Rows[1][0]);

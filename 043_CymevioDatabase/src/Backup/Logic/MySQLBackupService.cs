@@ -49,10 +49,10 @@ namespace Cymevio.Database.Backup.Logic
                 // multi-row inserts, and --force continues past errors.
                 var parameters0 = @"-C -B --host={0} --port={1} --user={2} --password={3} --force --triggers --events --skip-comments --verbose --no-data --result-file=""{5}"" -e {4}";
                 var parameters = @"-C -B --host={0} --port={1} --user={2} --password={3} --force --triggers --events --skip-comments --verbose --result-file=""{5}"" -e {4}";
-                // The first run writes schema only to filePath, and the second writes a full dump
-                // to tempSchemaFile.
-                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), filePath);
-                var parameters2 = string.Format(parameters, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), tempSchemaFile);
+                // The first run writes schema only to tempSchemaFile, and the second writes the full
+                // dump to filePath.
+                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), tempSchemaFile);
+                var parameters2 = string.Format(parameters, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), filePath);
 
                 // The executable runs from tempDir, which is also passed as its working directory.
                 var exec = Path.Combine(tempDir, "mysqldump.exe");
@@ -79,7 +79,7 @@ namespace Cymevio.Database.Backup.Logic
 
                 // The \. command is the mysql client's source command, so the file is executed as
                 // a script against the target database.
-                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --password={3} --force {4} --dBase={4} -e ""\. {5}""";
+                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --password={3} --force {4} --database={4} -e ""\. {5}""";
                 var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(targetDbName), filePath);
 
                 var exec = Path.Combine(tempDir, "mysql.exe");

@@ -55,7 +55,7 @@ namespace Cymevio.Database.Backup.Logic
             string pass = SqlUtil.GetValue("Password", connParts);
 
             // For example, targetDbName sales becomes --dbname="sales".
-            string parameters = string.Format("--host={0} --port={1} --username={2} --dbname={3} --clean --format=tar --verbose \"{4}\" ",
+            string parameters = string.Format("--host={0} --port={1} --username={2} --dbname={3} --clean --if-exists --format=tar --verbose \"{4}\" ",
                 builder.Host, builder.Port, builder.Username, QuoteArg(targetDbName), backupFile);
 
             p.StartProcess(dblog, "pg_restore.exe", parameters, pass, "");
