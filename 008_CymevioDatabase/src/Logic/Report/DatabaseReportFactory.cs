@@ -105,7 +105,7 @@ namespace Cymevio.Database.Logic.Report {
         /// used.
         /// </summary>
         public static ReportData GetReport(ProviderType providerType, DbObjectType dbobjType, DbObject dbo) {
-            switch (dbobjType) {
+            switch (DbObjectTypes.Canonical(dbobjType)) {
                 case DbObjectType.Table:
                     if (providerType == ProviderType.MySql) {
                         return new Cymevio.Database.Logic.Report.MySql.MySqlTableReport();

@@ -101,7 +101,7 @@ namespace Cymevio.Database.Provider.MySQL
 
         protected override void LoadUserList(DbObjectCollection<DbObject> dbos)
         {
-            GetDbObjectList(dbos, DbObjectType.User, "SELECT * FROM mysql.user ORDER BY User", "User");
+            GetDbObjectList(dbos, DbObjectType.User, typeof(Cymevio.Database.Data.User.MySQL.MySQLDbUser), "SELECT * FROM mysql.user ORDER BY User", "User", string.Empty);
         }
 
         public override List<string> GetSupportedTypes()
