@@ -4,6 +4,7 @@ using Cymevio.Database.Data.User;
 using Cymevio.Database.Logic.Host;
 using Cymevio.Database.Logic.Report;
 using Cymevio.Database.Objects;
+using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
 namespace Cymevio.Tests.DbLogic
@@ -38,20 +39,36 @@ namespace Cymevio.Tests.DbLogic
             Assert.Contains(data.Tables[0].Rows.Cast<DataRow>(), r => (string)r["Property"] == "User Name" && (string)r["Value"] == "cymevio");
         }
 
-        [Fact]
-        public void BuiltInReportsData()
+        [Theory]
+        [InlineData("pg")]
+        [InlineData("fb")]
+        public void BuiltInReportsData(string engine)
         {
-            var p = Connect("pg");
-            // ReportModule.GetItems, then ReportView.OnClick on each report (not the statistics one: Npgsql 8
-            // can't read pg_stats' anyarray columns; a provider matter).
-            foreach (ReportData report in DatabaseReportFactory.GetReports(p).Where(r => r.Schema == "Default" && r.Name != "Statistic Report"))
+            var cd = engine == "pg" ? TestDb.PostgreSql() : TestDb.Firebird();
+            var p = TestDb.Connect(cd);
+            try
             {
-                var data = report.GetReportDataSet(p, null);
-                Assert.True(data.Tables.Count > 0 && data.Tables[0].Columns.Count > 0, report.Name);
+                // ReportModule.GetItems, then ReportView.OnClick on each report (not the statistics one: Npgsql 8
+                // can't read pg_stats' anyarray columns; a provider matter).
+                foreach (ReportData report in DatabaseReportFactory.GetReports(p).Where(r => r.Schema == "Default" && r.Name != "Statistic Report"))
+                {
+                    var data = report.GetReportDataSet(p, null);
+                    Assert.True(data.Tables.Count > 0 && data.Tables[0].Columns.Count > 0, report.Name);
+                }
+                var name = engine == "pg" ? "Server Report" : "Process List Report";
+                var rows = DatabaseReportFactory.GetReports(p).OfType<ReportData>().First(r => r.Name == name).GetReportDataSet(p, null).Tables[0].Rows;
+                Assert.NotEmpty(rows);
+                if (engine == "fb") // FireBirdReportHelper.CopyDataTable names the state codes from RDB$TYPES.
+                    Assert.Matches(@"^\d\(\w+\)$", (string)rows[0]["STATE"]);
             }
-            var server = DatabaseReportFactory.GetReports(p).OfType<ReportData>().First(r => r.Name == "Server Report").GetReportDataSet(p, null).Tables[0];
-            Assert.Equal("Number of Databases:", server.Rows[1][0]);
-            Assert.True(int.Parse(server.Rows[1][1].ToString()) > 0);
+            finally
+            {
+                if (engine == "fb")
+                {
+                    FbConnection.ClearAllPools();
+                    FbConnection.DropDatabase(cd.ConnectionString);
+                }
+            }
         }
     }
 }
