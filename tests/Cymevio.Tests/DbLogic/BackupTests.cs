@@ -93,7 +93,9 @@ namespace Cymevio.Tests.DbLogic
             }
             finally
             {
-                if (engine != "sqlite")
+                if (engine == "sqlite")
+                    File.Delete(p.DataSource);
+                else
                 {
                     p.Disconnect();
                     admin.ExecuteNonQuery("DROP DATABASE " + db + (engine == "pg" ? " WITH (FORCE)" : ""));

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Cymevio.Database.Logic.Maintenance;
+using Cymevio.Database.Search;
+using Xunit;
+
+namespace Cymevio.Tests.DbLogic
+{
+    /// <summary>DM-16 maintenance (the Maintenance controls' calls), DM-24 search (the search controls' calls).</summary>
+    public class ToolTests : DbLogicTest
+    {
+        [Theory]
+        [InlineData("maria")]
+        [InlineData("pg")]
+        public void MaintainTable(string engine)
+        {
+            var p = Connect(engine);
+            var table = NewName("dl_mt_");
+            CreateTable(p, table);
+            try
+            {
+                    var tables = new List<string> { table };
+                    if (engine == "maria")
+                        Assert.Equal("OK", new MySQLMaintenance(null).Check(p, tables).Rows[0]["Msg_text"]);
+                    else
+                    {
+                        // A null result means the maintenance showed an error.
+                        Assert.NotNull(new PostgreMaintenance(null).DoVacuum(p, PostgreMaintenance.VacuumTypes.FULL, "ANALYZE", tables));
+                        Assert.NotNull(new PostgreMaintenance(null).DoReIndex(p, tables));
+                    }
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SearchTable(bool fullText)
+        {
+            var p = Connect("sqlite");
+            CreateTable(p, "items");
+            try
+            {
+            var sd = new SearchDefinition { TableName = "items", SearchType = fullText ? SearchFunction.FullTextSearch : SearchFunction.Search };
+            sd.FullTextSearch = fullText;
+            if (fullText)
+                sd.Search.SearchText = "colon";
+            else
+                sd.Conditions.Add(new SearchCondition { Id = 1, FieldName = "name", FieldType = typeof(string), Operator = SearchOperator.Contains, SearchValueAsText = "colon" });
+            // SearchControl.DoSearch
+            var schema = p.ExecuteQuery("items", p.GetSelectCmd(sd.Schema, "items", null), 1, 1).Clone();
+            var manager = new SearchManager();
+            var found = Wait<Tuple<DataTable, Exception>>(done => { manager.OnSearchEvent += (s, step, m) => { }; manager.OnSearchResultEvent += (s, r, e) => done(Tuple.Create(r, e)); manager.DoSearch(p, schema, sd); });
+            Assert.Null(found.Item2);
+            Assert.Equal(2L, Convert.ToInt64(((DataRow)Assert.Single(found.Item1.Rows))["id"]));
+            }
+            finally
+            {
+                System.IO.File.Delete(p.DataSource);
+            }
+        }
+    }
+}
