@@ -241,7 +241,7 @@ namespace Cymevio.Database.Logic.CodeFactory
                 // path; for example Temp\123\src\_ProjectName becomes src\Shop.
                 var temp = fileFolder.Replace(settings.TemplateFolder, " ").TrimStart();
 
-                temp = temp.TrimStart('\\');
+                temp = temp.TrimStart('\\', '/');
 
                 temp = StringUtil.Replace(temp, "_ProjectName", settings.ProjectName);
 

@@ -1,0 +1,65 @@
+using System.IO;
+using System.IO.Compression;
+using Cymevio.Database.Logic.CodeFactory;
+using Cymevio.Database.Logic.Sql;
+using Cymevio.Database.Objects;
+using Xunit;
+
+namespace Cymevio.Tests.DbLogic
+{
+    /// <summary>DM-10 "Script table as" (TableSqlCodeDialog), DM-27 code factory (CodeFactoryDialog).</summary>
+    public class CodeTests : DbLogicTest
+    {
+        [Fact]
+        public void ScriptTableAs()
+        {
+            var p = Connect("maria");
+            var table = NewName("dl_sq_");
+            CreateTable(p, table);
+            try
+            {
+                var dbTable = (DbTable)Table(p, table);
+                Assert.Equal(2, p.ExecuteQuery(SqlCreatorFactory.GetTableSql(p, SqlStatement.Select, dbTable)).Rows.Count);
+                var create = dbTable.GetCreateStatement(false);
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                p.ExecuteNonQuery(create);
+                Assert.Equal(3, p.ExecuteQuery("SELECT * FROM " + table).Columns.Count);
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
+            }
+        }
+
+        [Fact]
+        public void CodeFromTemplate()
+        {
+            var p = Connect("pg");
+            var table = NewName("dl_cf_");
+            var dir = Path.Combine(Path.GetTempPath(), table);
+            Directory.CreateDirectory(Path.Combine(dir, "tpl", "src"));
+            Directory.CreateDirectory(Path.Combine(dir, "out"));
+            File.WriteAllText(Path.Combine(dir, "tpl", "src", "Entity_TableName.cs"),
+                "class _TableName {\n<foreachfield>public _FieldType _FieldName;</foreachfield>\n}");
+            ZipFile.CreateFromDirectory(Path.Combine(dir, "tpl"), Path.Combine(dir, "tpl.zip"));
+            CreateTable(p, table);
+            try
+            {
+                var settings = new CodeFactorySettings { ProjectName = "Shop", OutputFolder = Path.Combine(dir, "out"), TemplateFile = Path.Combine(dir, "tpl.zip"), TargetLanguage = Cymevio.Database.Logic.CodeFactory.Language.CSharp };
+                settings.TableList.Add(table);
+                var manager = new CodeFactoryManager();
+                manager.OnCodeEvent += (s, step, m) => { };
+                Wait<string>(done => { manager.OnCodeResultEvent += (s, m, e) => done(m); manager.GenerateCode(p, settings); });
+                var code = File.ReadAllText(Path.Combine(dir, "out", "src", "Entity" + table + ".cs"));
+                Assert.Contains("class " + table, code);
+                Assert.Contains("public int id;", code);
+                Assert.Contains("public string name;", code);
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
