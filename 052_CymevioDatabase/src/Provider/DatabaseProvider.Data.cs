@@ -141,7 +141,7 @@ namespace Cymevio.Database.Provider
         {
             LoadRelations(false);
             var conditions = new List<string>();
-            foreach (DbRelationship rel in CurrentDatabase[DbObjectType.Relation].OfType<DbRelationship>())
+            foreach (RelationData rel in CurrentDatabase[DbObjectType.Relation].OfType<RelationData>())
             {
                 var info = (object[])rel.Tag;
                 if (!string.Equals((string)info[0], parentdt.TableName, StringComparison.OrdinalIgnoreCase)

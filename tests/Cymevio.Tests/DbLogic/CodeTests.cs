@@ -1,13 +1,15 @@
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
 using Cymevio.Database.Logic.CodeFactory;
+using Cymevio.Database.Logic.Report;
 using Cymevio.Database.Logic.Sql;
 using Cymevio.Database.Objects;
 using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-10 "Script table as" (TableSqlCodeDialog), DM-27 code factory (CodeFactoryDialog).</summary>
+    /// <summary>DM-10 "Script table as" (TableSqlCodeDialog), DM-20 the ER diagram's data (EntityDesigner), DM-27 code factory (CodeFactoryDialog).</summary>
     public class CodeTests : DbLogicTest
     {
         [Fact]
@@ -28,6 +30,32 @@ namespace Cymevio.Tests.DbLogic
             finally
             {
                 p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
+            }
+        }
+
+        [Fact]
+        public void DiagramRelations()
+        {
+            var p = Connect("pg");
+            var parent = NewName("dl_dp_");
+            var child = NewName("dl_dc_");
+            CreateTable(p, parent, false);
+            p.ExecuteNonQuery($"CREATE TABLE {child} (id INT PRIMARY KEY, parent_id INT REFERENCES {parent}(id))");
+            try
+            {
+                // EntityDesigner's loading: tables, then relations, each child found by name.
+                p.GetDbObjects(DbObjectType.Table, p.CurrentDatabase, true);
+                p.LoadRelations(true);
+                var rel = p.CurrentDatabase[DbObjectType.Relation].OfType<Cymevio.Database.Provider.Data.Database.RelationData>().Single(r => r.ParentTable == parent);
+                Assert.Equal(child, rel.ChildTable);
+                Assert.Equal(child, p.CurrentDatabase[DbObjectType.Table][rel.ChildTable].Name);
+                // The database description report lists it too.
+                var relations = new DatabaseDescReport().GetReportDataSet(p, null).Tables["Relation"];
+                Assert.Contains(relations.Rows.Cast<System.Data.DataRow>(), r => (string)r["ChildTable"] == child && (string)r["ChildKey"] == "parent_id");
+            }
+            finally
+            {
+                p.ExecuteNonQuery($"DROP TABLE {child}; DROP TABLE {parent}");
             }
         }
 

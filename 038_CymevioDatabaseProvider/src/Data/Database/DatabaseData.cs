@@ -151,7 +151,7 @@ namespace Cymevio.Database.Provider.Data.Database
                     break;
                 case DbObjectType.Relation:
                     relations = new List<RelationData>();
-                    foreach (DbRelationship rel in dbos.OfType<DbRelationship>())
+                    foreach (RelationData rel in dbos.OfType<RelationData>())
                     {
                         var info = (object[])rel.Tag;
                         var pCols = (List<string>)info[1];
