@@ -44,6 +44,17 @@ namespace Cymevio.Database.Provider
             return CreateAdapter(table.GetBaseSelectCommandText(filter));
         }
 
+        /// <summary>
+        /// Frees the adapter's commands (Firebird keeps a table in use while a statement on it is
+        /// prepared).
+        /// </summary>
+        protected static void ReleaseAdapter(DbDataAdapter adapter)
+        {
+            foreach (var cmd in new[] { adapter.SelectCommand, adapter.InsertCommand, adapter.UpdateCommand, adapter.DeleteCommand })
+                cmd?.Dispose();
+            adapter.Dispose();
+        }
+
         public virtual DbCommandBuilder CreateCommandBuilder(DbDataAdapter adapter)
         {
             var builder = Factory.CreateCommandBuilder();
@@ -195,7 +206,11 @@ namespace Cymevio.Database.Provider
         {
             var table = resultTable ?? new DataTableEx(string.IsNullOrEmpty(tableName) ? "Result" : tableName);
             if (DataClient != null)
-                return DataClient.GetDataTable(tableName, table as DataTableEx ?? new DataTableEx(table.TableName), DataClient.GetSelectParser(), queryCmd);
+            {
+                var parser = DataClient.GetSelectParser();
+                parser.Parse(queryCmd);
+                return DataClient.GetDataTable(parser.TableName, table as DataTableEx ?? new DataTableEx(table.TableName), parser, queryCmd);
+            }
 
             try
             {
@@ -294,6 +309,7 @@ namespace Cymevio.Database.Provider
                 var adapter = CreateAdapter(queryCmd);
                 runningCommand = adapter.SelectCommand;
                 adapter.Fill(ds, string.IsNullOrEmpty(tableName) ? "Result" : tableName);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -476,7 +492,7 @@ namespace Cymevio.Database.Provider
         public virtual long GetRowCountAsLong(string qualifiedName)
         {
             if (DataClient != null)
-                return DataClient.GetRowCount(qualifiedName);
+                return DataClient.GetRowCount(qualifiedName.Replace(QuotePrefix, string.Empty).Replace(QuoteSuffix, string.Empty));
             var value = ExecuteScaler("SELECT COUNT(*) FROM " + qualifiedName);
             return value == null || value == DBNull.Value ? 0 : Convert.ToInt64(value);
         }
