@@ -52,6 +52,8 @@ namespace Cymevio.Tests.DbLogic
             var table = NewName("dl_scr_");
             var file = Path.Combine(Path.GetTempPath(), table + (format == ExportFileFormat.JSON_FILE ? ".json" : format == ExportFileFormat.XML_FILE ? ".xml" : ".sql"));
             CreateTable(p, table);
+            // More rows than one page (1000) of the manager.
+            p.ExecuteNonQuery($"INSERT INTO {table} SELECT g, 'r', NULL FROM generate_series(3, 1002) g");
             try
             {
                 // As ScriptExportDialog.InitSettings and ExportData set them.
@@ -65,12 +67,14 @@ namespace Cymevio.Tests.DbLogic
                 if (format == ExportFileFormat.JSON_FILE)
                 {
                     var rows = (JArray)JObject.Parse(text)[table];
+                    Assert.Equal(1002, rows.Count);
                     Assert.Equal("semi;colon, \"q\" it's", (string)rows[1]["name"]);
                     Assert.Equal(JTokenType.Null, rows[0]["note"].Type);
                 }
                 else if (format == ExportFileFormat.XML_FILE)
                 {
                     var rows = XDocument.Parse(text).Root.Elements(table).ToList();
+                    Assert.Equal(1002, rows.Count);
                     Assert.Equal("semi;colon, \"q\" it's", (string)rows[1].Element("name"));
                     Assert.Null(rows[0].Element("note"));
                 }
@@ -82,6 +86,7 @@ namespace Cymevio.Tests.DbLogic
                         if (line.StartsWith("INSERT"))
                             p.ExecuteNonQuery(line);
                     var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
+                    Assert.Equal(1002, t.Rows.Count);
                     Assert.Equal("semi;colon, \"q\" it's", t.Rows[1][0]);
                     Assert.Equal(DBNull.Value, t.Rows[0][1]);
                 }

@@ -560,7 +560,6 @@ namespace Cymevio.Database.Logic.Export
                         exportEngine.WriteLine(st + ",");
                     }
                 }
-                exportEngine.WriteLine("],");
                 var prog = (step * 90 / step) + 1;
                 if (backWorker != null)
                     this.backWorker.ReportProgress(prog, string.Format("Exporting Data: '{0}'  from:{1}  to:{2}  ...", dbo.QualifiedName, page, page + count - 1));
@@ -568,6 +567,8 @@ namespace Cymevio.Database.Logic.Export
                 page += limit;
             }
             while (limit <= count && count <= limit);
+            // The table's array closes after its last page.
+            exportEngine.WriteLine("],");
         }
 
         internal void ExportXmlData(DatabaseProvider provider, BaseDataExportEngine exportEngine, DbObject dbo, ScriptExportSettings options)
