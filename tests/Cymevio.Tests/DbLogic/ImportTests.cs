@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using Cymevio.Database.Logic.Import;
 using Cymevio.Scripting.Engine;
@@ -25,15 +24,11 @@ namespace Cymevio.Tests.DbLogic
                 // As CsvImportDialog.StartImport sets them (header row, "," separator).
                 var parameters = new CsvImportParameters { Files = new[] { file }, Provider = p, TableName = table, hasHeaders = true, fieldSeperator = ',', logPath = file + ".log" };
                 var manager = new CsvImportManager();
-                var messages = new List<string>();
-                manager.OnEIEvent += (s, step, msg) => { lock (messages) messages.Add(msg); };
-                Wait<string>(done => { manager.OnEIEventFinished += (s, m) => done(m); manager.ImportData(parameters); });
+                // The summary is the last progress message (progress reaches a test in any order).
+                var summary = Wait<string>(done => { manager.OnEIEvent += (s, step, m) => { if (m.StartsWith("Total:")) done(m); }; manager.ImportData(parameters); });
+                Assert.Equal(tableExists ? "Total:2 Success:2 Failed:0" : "Total:2 Success:0 Failed:2", summary);
                 if (!tableExists)
-                {
-                    Assert.Contains("Total:2 Success:0 Failed:2", messages);
                     return;
-                }
-                Assert.Contains("Total:2 Success:2 Failed:0", messages);
                 var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
                 Assert.Equal("x y", t.Rows[0][0]);
                 Assert.Equal(System.DBNull.Value, t.Rows[0][1]);

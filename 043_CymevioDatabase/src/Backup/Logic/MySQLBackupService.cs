@@ -63,6 +63,7 @@ namespace Cymevio.Database.Backup.Logic
             finally
             {
                 DeleteDirectory(tempDir);
+                File.Delete(tempSchemaFile);
             }
         }
 
