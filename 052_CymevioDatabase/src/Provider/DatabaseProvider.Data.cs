@@ -66,6 +66,7 @@ namespace Cymevio.Database.Provider
                 var adapter = CreateAdapter(GetSelectCmd(string.IsNullOrEmpty(command) ? GetSelectCmd(schemaName, tableName, null) : command, start, count));
                 adapter.MissingSchemaAction = MissingSchemaAction.AddWithKey;
                 adapter.Fill(table);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -141,7 +142,7 @@ namespace Cymevio.Database.Provider
         {
             LoadRelations(false);
             var conditions = new List<string>();
-            foreach (DbRelationship rel in CurrentDatabase[DbObjectType.Relation].OfType<DbRelationship>())
+            foreach (RelationData rel in CurrentDatabase[DbObjectType.Relation].OfType<RelationData>())
             {
                 var info = (object[])rel.Tag;
                 if (!string.Equals((string)info[0], parentdt.TableName, StringComparison.OrdinalIgnoreCase)
@@ -215,6 +216,7 @@ namespace Cymevio.Database.Provider
                 OpenConnection();
                 var adapter = CreateUpdateAdapter(sql_cmd);
                 adapter.Update(dataTable);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -227,7 +229,9 @@ namespace Cymevio.Database.Provider
             try
             {
                 OpenConnection();
-                CreateUpdateAdapter(selectCmd).Update(dataRow);
+                var adapter = CreateUpdateAdapter(selectCmd);
+                adapter.Update(dataRow);
+                ReleaseAdapter(adapter);
             }
             finally
             {
@@ -274,7 +278,13 @@ namespace Cymevio.Database.Provider
             try
             {
                 OpenConnection();
-                var adapter = targetAdapter ?? CreateUpdateAdapter("SELECT * FROM " + QuoteObjectName(targetTableName));
+                var adapter = targetAdapter;
+                if (adapter == null)
+                {
+                    // Only inserts: a table without a key has no UPDATE or DELETE commands.
+                    adapter = CreateAdapter("SELECT * FROM " + QuoteObjectName(targetTableName));
+                    adapter.InsertCommand = CreateCommandBuilder(adapter).GetInsertCommand(true);
+                }
                 adapter.Update(copy);
                 return adapter;
             }
