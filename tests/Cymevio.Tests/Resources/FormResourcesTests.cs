@@ -37,9 +37,11 @@ namespace Cymevio.Tests.Resources
         [InlineData("Cymevio.Framework.Dialogs.ConnectionSetupForm")]
         [InlineData("Cymevio.Scripting.Editor.BaseNetScriptWorkControl")]
         [InlineData("Cymevio.Scripting.Editor.BaseScriptEditor")]
+        [InlineData("Cymevio.Database.Main.Controls.Maintenance.MySqlControl, Cymevio.Database.Win")]
+        [InlineData("Cymevio.Database.Monitoring.Controls.MonitorContainerControl, Cymevio.Database.Win")]
         public void FormBuildsFromItsResources(string typeName)
         {
-            var type = typeof(Cymevio.Common.ImageLib).Assembly.GetType(typeName, true);
+            var type = Type.GetType(typeName.Contains(",") ? typeName : typeName + ", Cymevio.Common.Framework", true);
             var ctor = type.GetConstructors().OrderBy(c => c.GetParameters().Length).First();
             var provider = TestDb.Connect(TestDb.Sqlite());
             var args = ctor.GetParameters().Select(p => Argument(p.ParameterType, provider)).ToArray();
