@@ -47,6 +47,8 @@ namespace Cymevio.App.Shell.Logic
             try
             {
                 this.ConnectionWorker.ReportProgress(20, "Connecting");
+                // The script engines check the provider for the freemium statement limit.
+                cd.DbProvider.IsFreemium = Cymevio.App.LicenseManager.Logic.NLicenseManager.NLicenseStatus == Cymevio.Common.Framework.Data.NLicenseStatus.Freemium;
                 cd.DbProvider.Connect(cd.DbProvider.ConnectionString, true);
 
                 this.ConnectionWorker.ReportProgress(25, "Connecting");
