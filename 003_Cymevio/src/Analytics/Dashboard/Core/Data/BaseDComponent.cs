@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Cymevio.Dashboard.Core.Components;
 using Cymevio.Dashboard.Core.Data;
 using System.Xml.Serialization;
 
@@ -26,7 +25,7 @@ namespace Cymevio.Analytics.Dashboard.Core.Data
         Color backColor1  = Color.White;
         Color backColor2  = Color.White;  
 
-        StyleSettings style = new StyleSettings();
+        NStyleSettings style = new NStyleSettings();
 
         public string Title
         {
@@ -115,7 +114,7 @@ namespace Cymevio.Analytics.Dashboard.Core.Data
             }
         }
 
-        public StyleSettings Style
+        public NStyleSettings Style
         {
             get { return style; }
             set { style = value; }

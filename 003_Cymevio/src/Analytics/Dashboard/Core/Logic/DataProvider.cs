@@ -7,6 +7,7 @@ using Cymevio.Dashboard.Core.Data;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Database.Provider.Util;
+using NQueryInfoCollection = Cymevio.Analytics.Dashboard.Core.Data.NQueryInfoCollection;
 
 namespace Cymevio.Analytics.Dashboard.Core.Logic
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Cymevio.Database.Provider;
 using Cymevio.Dashboard.Core.Logic;
-using Cymevio.Analytics.Dashboard.Logic.Logic;
 namespace Cymevio.Analytics.Dashboard.Core.Logic
 {
     /// <summary>
