@@ -85,7 +85,7 @@ namespace Cymevio.Database.Logic.Export
         /// <param name="lastField">if set to <c>true</c> [last field].</param>
         public override void WriteValue(object value, string tag, Type type, object defaultValue, bool lastField)
         {
-            var data = formater.FormatValue(value, tag, type, defaultValue, lastField);
+            var data = formater.encloser + formater.FormatValue(null, value, tag, type, defaultValue, lastField, options.ExportCultureInfo, provider.GetDateTimeFormat()) + formater.encloser + formater.seperator;
             // On the last field the final character of the formatted text is cut so the record
             // does not end with a separator; the formatted text must then hold at least one
             // character for Remove to succeed.
