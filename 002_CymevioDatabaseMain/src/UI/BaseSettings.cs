@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Cymevio.Database.Main.UI
+{
+    public class BaseSettings : UserControl
+    {
+    }
+}
