@@ -173,15 +173,13 @@ namespace Cymevio.App.Shell.Logic
         /// </summary>
         public ProjectItem AddItem(string moduleName, Type dataType, List<ProviderType> pList, string contents, DataSourceOption dsoption, string ext, Image img)
         {
-            int n = 1;
-            while (GetProjectItem(moduleName, moduleName + n + ext) != null)
-                n++;
+            string name = NewItemName(moduleName, ext);
             var item = new ProjectItem
             {
                 ModuleName = moduleName,
-                Name = moduleName + n + ext,
+                Name = name,
                 Extension = ext,
-                FilePath = NProjectDefinition.ProjectFilePathExt + moduleName + Path.DirectorySeparatorChar + moduleName + n + ext,
+                FilePath = NProjectDefinition.ProjectFilePathExt + moduleName + Path.DirectorySeparatorChar + name,
                 ItemStatus = ProjectItem.Status.New,
                 DataAsStream = new MemoryStream(Encoding.UTF8.GetBytes(contents ?? string.Empty))
             };
@@ -194,6 +192,17 @@ namespace Cymevio.App.Shell.Logic
             }
             AddItem(item);
             return item;
+        }
+
+        /// <summary>
+        /// The first free name of the module's numbered items ("Report1.rep", "Report2.rep", ...).
+        /// </summary>
+        public string NewItemName(string moduleName, string ext)
+        {
+            int n = 1;
+            while (GetProjectItem(moduleName, moduleName + n + ext) != null)
+                n++;
+            return moduleName + n + ext;
         }
 
         /// <summary>
