@@ -47,7 +47,7 @@ namespace Cymevio.Web.Controls.Browser
         /// <summary>
         /// Relative links of the page resolve against the folder of sourcePath when one is given.
         /// </summary>
-        public void ViewHtml(string html, string moduleName, string sourcePath, IProjectService ips)
+        public void ViewHtml(string html, string moduleName, string sourcePath = null, IProjectService ips = null)
         {
             this.html = html ?? string.Empty;
             string text = this.html;

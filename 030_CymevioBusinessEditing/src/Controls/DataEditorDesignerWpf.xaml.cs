@@ -39,7 +39,7 @@ namespace Cymevio.Business.Editing.Controls
             {
                 // Serialize the form first so the item holds the current layout; that same stream
                 // is then written to the project file.
-                item.DataAsStream = deform.SaveAsStream();
+                item.DataAsStream = deform.SaveAsStream<NEntityEditor>();
                 ips.SaveFile(item.ModuleName, item.Name, item.DataAsStream);
             };
         }

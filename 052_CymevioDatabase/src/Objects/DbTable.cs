@@ -110,6 +110,26 @@ namespace Cymevio.Database.Objects
             DbProvider.SaveTable(dataTable, this);
         }
 
+        /// <summary>
+        /// An empty DataTable of this design: one column per column, typed from its type name, the primary key kept.
+        /// </summary>
+        public DataTable GetAsDataTable()
+        {
+            var table = new DataTable(Name);
+            var key = new List<DataColumn>();
+            foreach (DbColumn col in Columns)
+            {
+                var dc = table.Columns.Add(col.Name, DatabaseProvider.GetNetType(col.ColumnTypeName));
+                dc.AllowDBNull = !col.NotNull;
+                dc.AutoIncrement = col.AutoIncrement;
+                dc.Unique = col.Unique;
+                if (col.IsPrimaryKey)
+                    key.Add(dc);
+            }
+            table.PrimaryKey = key.ToArray();
+            return table;
+        }
+
         public string GetBaseSelectCommandText(DbTableFilter filter)
         {
             var sql = "SELECT * FROM " + QualifiedName;

@@ -106,6 +106,30 @@ namespace Cymevio.Database.Provider
         }
 
         /// <summary>
+        /// The .NET type of values of a column type name (SQL or .NET names, as GetDbType reads them).
+        /// </summary>
+        internal static Type GetNetType(string typeName)
+        {
+            switch (GetDbType(typeName))
+            {
+                case DbType.Int32: return typeof(int);
+                case DbType.Int64: return typeof(long);
+                case DbType.Int16: return typeof(short);
+                case DbType.Byte: return typeof(byte);
+                case DbType.Boolean: return typeof(bool);
+                case DbType.Decimal: return typeof(decimal);
+                case DbType.Double: return typeof(double);
+                case DbType.Single: return typeof(float);
+                case DbType.Date: case DbType.DateTime: return typeof(DateTime);
+                case DbType.Time: return typeof(TimeSpan);
+                case DbType.DateTimeOffset: return typeof(DateTimeOffset);
+                case DbType.Guid: return typeof(Guid);
+                case DbType.Binary: return typeof(byte[]);
+                default: return typeof(string);
+            }
+        }
+
+        /// <summary>
         /// The placeholder of the i-th value in SQL this provider builds ("@p0"; "?" for ODBC and
         /// OLE DB, ":p0" for Oracle).
         /// </summary>

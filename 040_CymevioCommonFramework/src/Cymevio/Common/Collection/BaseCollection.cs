@@ -6,5 +6,6 @@ namespace Cymevio.Common.Collection
     /// </summary>
     public class BaseCollection<T> : Cymevio.Database.Main.Data.BaseCollection<T>
     {
+        protected System.Collections.Generic.List<T> innerList => this;
     }
 }
