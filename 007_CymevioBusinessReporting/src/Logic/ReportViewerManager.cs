@@ -15,7 +15,6 @@ using Cymevio.Database.Objects;
 using Cymevio.Framework.Services;
 using System.IO.Compression;
 using Cymevio.Framework.Data;
-using Cymevio.Database.Shared.Objects;
 
 
 namespace Cymevio.Business.Reporting.Logic

@@ -8,7 +8,6 @@ using Cymevio.Business.Reporting.Logic;
 using Cymevio.Common.Framework;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
-using Cymevio.Database.Shared.Objects;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Framework.Data;

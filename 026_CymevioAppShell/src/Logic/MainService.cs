@@ -357,6 +357,16 @@ namespace Cymevio.App.Shell.Logic
             return result;
         }
 
+        public DataTable GetDataTable(string tableName, DatabaseProvider provider)
+        {
+            return provider.ExecuteQuery(tableName, "SELECT * FROM " + provider.QuoteObjectName(tableName));
+        }
+
+        public DataTable GetSchema(string tableName, DatabaseProvider provider)
+        {
+            return provider.InitTableSchema(tableName);
+        }
+
         public DataSet GetDefaultDataSet(string dataSourceName, Dictionary<string, string> paramsDic)
         {
             return GetDataSetList(null, dataSourceName, paramsDic).FirstOrDefault();

@@ -64,7 +64,7 @@ namespace Cymevio.Business.Framework
 
 		List<DataSet> GetDataSetList(ProjectItem pitem, string dataSourceName, Dictionary<string, string> paramsDic = null);
 
-		DataSet GetDefaultDataSet(string dataSourceName, Dictionary<string, string> paramsDic);
+		DataSet GetDefaultDataSet(string dataSourceName, Dictionary<string, string> paramsDic = null);
 
 		IProjectService ProjectService { get; set; }
 

@@ -140,6 +140,7 @@ namespace Cymevio.Common.Framework.Controls
         /// System-wide main service
         /// </summary>
         public IMainService mainService { get; set; }
+        public bool UsesBlockingAnimation { get; set; }
 
         /// <summary>
         /// Sets/Gets inherited message service reference

@@ -26,6 +26,7 @@ namespace Cymevio.Common.Framework.Controls
         }
 
         public string ModuleName { get; set; } = string.Empty;
+        public string FilePath { get; set; }
         public IDockContainerItem docItem { get; set; }
         public ProjectItem ProjectItem { get; set; }
         public object hint { get; set; }

@@ -1,3 +1,6 @@
+using System.Data;
+using Cymevio.Database.Provider;
+
 namespace Cymevio.Common.Framework.Controls
 {
     /// <summary>
@@ -5,5 +8,10 @@ namespace Cymevio.Common.Framework.Controls
     /// </summary>
     public interface IDataService
     {
+        /// <summary>The rows of a table of the provider.</summary>
+        DataTable GetDataTable(string tableName, DatabaseProvider provider);
+
+        /// <summary>The columns of a table of the provider, without rows.</summary>
+        DataTable GetSchema(string tableName, DatabaseProvider provider);
     }
 }
