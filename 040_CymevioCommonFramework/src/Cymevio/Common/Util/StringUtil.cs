@@ -131,16 +131,28 @@ namespace Cymevio.Common.Util
         }
 
         /// <summary>
-        /// The non-empty, trimmed tokens between the separators.
+        /// The non-empty, trimmed tokens between the separator (the first char); it does not split
+        /// inside a pair of the second and third chars, which stay in the token: "M.[a.b].[c]" with
+        /// '.', '[', ']' gives "M", "[a.b]", "[c]".
         /// </summary>
         public static string[] SplitToTokens(string text, params char[] separators)
         {
             var tokens = new List<string>();
-            foreach (string s in text.Split(separators, StringSplitOptions.RemoveEmptyEntries))
+            char open = separators.Length > 1 ? separators[1] : separators[0];
+            char close = separators.Length > 2 ? separators[2] : open;
+            int depth = 0, start = 0;
+            for (int i = 0; i <= text.Length; i++)
             {
-                string t = s.Trim();
+                if (i < text.Length && text[i] != separators[0] || i < text.Length && depth > 0)
+                {
+                    if (text[i] == close && depth > 0) depth--;
+                    else if (text[i] == open) depth++;
+                    continue;
+                }
+                string t = text.Substring(start, i - start).Trim();
                 if (t.Length > 0)
                     tokens.Add(t);
+                start = i + 1;
             }
             return tokens.ToArray();
         }
