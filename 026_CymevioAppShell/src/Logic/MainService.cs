@@ -342,16 +342,22 @@ namespace Cymevio.App.Shell.Logic
         #region data sets
 
         /// <summary>
-        /// A data source names a project item as "Module.Item"; its data sets are what running
-        /// the item gives.
+        /// A data source names a project item as "Module.Item" (DataSourceHelper): a data set
+        /// (.dset) or a list of them (.dsetlist) runs through the DataSetManager (so the DataSets
+        /// module, which asks here, is not asked again), any other item gives what running it gives.
         /// </summary>
         public List<DataSet> GetDataSetList(ProjectItem pitem, string dataSourceName, Dictionary<string, string> paramsDic)
         {
-            int dot = dataSourceName.IndexOf('.');
-            if (dot <= 0)
+            if (dataSourceName.IndexOf('.') <= 0)
                 throw new InvalidOperationException("The data source '" + dataSourceName + "' is not a project item.");
+            var path = DataSourceHelper.ParseDataSource(dataSourceName);
+            var dsm = new DataSetManager(this, projectService);
+            if (path.itemName.EndsWith(".dsetlist", StringComparison.OrdinalIgnoreCase))
+                return dsm.GetDataSetList(projectService, projectService.GetProjectItem(path.moduleName, path.itemName), paramsDic, false);
+            if (path.itemName.EndsWith(".dset", StringComparison.OrdinalIgnoreCase))
+                return new List<DataSet> { dsm.GetDataSet(path.moduleName, path.itemName, paramsDic) };
             string err;
-            var result = projectService.ExecuteItem(dataSourceName.Substring(0, dot), dataSourceName.Substring(dot + 1), paramsDic, out err);
+            var result = projectService.ExecuteItem(path.moduleName, path.itemName, paramsDic, out err);
             if (result == null)
                 throw new InvalidOperationException(err);
             return result;

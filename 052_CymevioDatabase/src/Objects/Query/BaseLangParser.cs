@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Cymevio.Database.Provider;
 
 namespace Cymevio.Database.Objects
@@ -339,7 +340,18 @@ namespace Cymevio.Database.Objects
             var part = text.Substring(start, end - start);
             if (part.Trim().Length == 0)
                 return;
-            var query = RemoveComments(part).Trim();
+            // Directive lines "#Key: value" are no SQL: #Name names the statement's result (a data
+            // set's table), #Connection the project connection it runs on, #DataSetName the data set.
+            string name = string.Empty, connection = string.Empty;
+            var sql = Regex.Replace(part, @"^[ \t]*#(\w+):[ \t]*(.*?)[ \t]*$", m =>
+            {
+                if (m.Groups[1].Value.Equals("Name", StringComparison.OrdinalIgnoreCase))
+                    name = m.Groups[2].Value;
+                else if (m.Groups[1].Value.Equals("Connection", StringComparison.OrdinalIgnoreCase))
+                    connection = m.Groups[2].Value;
+                return string.Empty;
+            }, RegexOptions.Multiline);
+            var query = RemoveComments(sql).Trim();
             // Line and column of the statement's first character (after white space and
             // comments; of the comment when the part holds only comments).
             int first = start;
@@ -372,6 +384,8 @@ namespace Cymevio.Database.Objects
             }
             var info = new ExpressionInfo
             {
+                Name = name,
+                Connection = connection,
                 Query = query,
                 FullQuery = query,
                 OriginalQuery = part,

@@ -63,8 +63,12 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
+        /// <summary>
+        /// Kept in an object field: a field's type loads with the class, and this one needs WPF.
+        /// </summary>
         [XmlIgnore]
-        public BaseWorkControlWpf WpfControl { get; set; }
+        public BaseWorkControlWpf WpfControl { get { return (BaseWorkControlWpf)wpfControl; } set { wpfControl = value; } }
+        private object wpfControl;
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.

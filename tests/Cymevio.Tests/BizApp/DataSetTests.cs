@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Text;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Framework.Project;
+using Cymevio.Business.Logic;
+using Xunit;
+
+namespace Cymevio.Tests.BizApp
+{
+    public class DataSetTests
+    {
+        /// <summary>A new project archive in the temp folder, behind the project service of 032.</summary>
+        public static ProjectManager NewProject()
+        {
+            var files = new ZipFileManager("test");
+            files.NewProject(Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".bizapp"));
+            return new ProjectManager(files.Project, files, null, null, null);
+        }
+
+        public static Stream Text(string s) => new MemoryStream(Encoding.UTF8.GetBytes(s));
+
+        /// <summary>A .dset of the DataSets module run as the shell's data set provider runs it (DataSetManager).</summary>
+        [Fact]
+        public void DataSetFromQuery()
+        {
+            var provider = TestDb.Connect(TestDb.MariaDb());
+            string t = "ds_" + Guid.NewGuid().ToString("N");
+            provider.ExecuteNonQuery("CREATE TABLE " + t + " (id INT, region VARCHAR(20))");
+            try
+            {
+                provider.ExecuteNonQuery("INSERT INTO " + t + " VALUES (1, 'North'), (2, 'South')");
+                var ips = NewProject();
+                ips.AddFile("DataSets", "Sales.dset", Text("#DataSetName: Sales\n#Name:Orders\nSELECT * FROM " + t + " ORDER BY id;"), null, null);
+                var item = new ProjectItem { Name = "Sales.dset", ModuleName = "DataSets", DbProvider = provider };
+
+                string err;
+                DataSet ds = new DataSetManager(null, ips).GetDataSet(ips, item, null, false, out err);
+
+                Assert.Equal("", err);
+                Assert.Equal(new object[] { "North", "South" }, new[] { ds.Tables["Orders"].Rows[0]["region"], ds.Tables["Orders"].Rows[1]["region"] });
+            }
+            finally
+            {
+                provider.ExecuteNonQuery("DROP TABLE " + t);
+            }
+        }
+
+        /// <summary>How a data source names its module, connection and item.</summary>
+        [Theory]
+        [InlineData("{Tables.[Local].[Orders]}", "Tables", "Local", "Orders")]
+        [InlineData("Sales.dset", "DataSets", "", "Sales.dset")]
+        [InlineData("DataSets.[Sales].[dset]", "DataSets", "", "Sales.dset")]
+        [InlineData("Scripts.report.r", "Scripts", "", "report.r")]
+        public void ParsesDataSource(string source, string module, string connection, string item)
+        {
+            var path = DataSourceHelper.ParseDataSource(source);
+            Assert.Equal(new[] { module, connection, item }, new[] { path.moduleName, path.connectionName, path.itemName });
+        }
+    }
+}
