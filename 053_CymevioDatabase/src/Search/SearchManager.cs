@@ -404,7 +404,7 @@ namespace Cymevio.Database.Search
 
             CompilerResults results = cpd.CompileAssemblyFromSource(cparams, new string[] { code });
 
-            if (results.Errors.Count == 0)
+            if (!results.Errors.HasErrors)
             {
                 // Get the type
                 object instance = results.CompiledAssembly.CreateInstance(
