@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Data;
 using Cymevio.Common.SystemX;
 using System.Text;
@@ -415,7 +416,7 @@ namespace Cymevio.Database.Search
             else
             {
                 // Only the first compiler error is reported.
-                throw new Exception(results.Errors[0].ErrorText);
+                throw new Exception(results.Errors.Cast<CompilerError>().First(er => !er.IsWarning).ErrorText);
             }
 
         }

@@ -63,12 +63,11 @@ namespace Cymevio.Business.Data.Base
         [XmlIgnore]
         public BaseWorkControlWin Control { get; set; }
 
-        /// <summary>
-        /// Kept in an object field: a field's type loads with the class, and this one needs WPF.
-        /// </summary>
+        // Held as object: a field of a WPF type keeps the class from loading where WPF is missing (Mono).
+        private object wpfControl;
+
         [XmlIgnore]
         public BaseWorkControlWpf WpfControl { get { return (BaseWorkControlWpf)wpfControl; } set { wpfControl = value; } }
-        private object wpfControl;
 
         /// <summary>
         /// The item's data source as a list; empty while DataSource is not set.

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Framework;
+using Cymevio.Common.Framework.Services;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using Cymevio.Framework.Services;
+
+namespace Cymevio.Tests.DatabaseWin
+{
+    /// <summary>
+    /// The shell's services as modules and commands reach them (the real MainService needs the WPF MainFrame): every
+    /// service interface is this one proxy. AddWorkbenchControl makes and initialises the control as
+    /// WorkbenchManager.CreateEditor does; an error dialog fails the test; other calls return defaults. Under Mono an
+    /// interface with WPF types in its signatures (IMessageService) can't be proxied: GetService gives null for it.
+    /// </summary>
+    public class Shell : RealProxy, IRemotingTypeInfo
+    {
+        public readonly List<IBaseWorkControl> Opened = new List<IBaseWorkControl>();
+        public ConnectionData ActiveConnection;
+
+        public Shell() : base(typeof(IMainService)) { }
+
+        public string TypeName { get; set; }
+        public bool CanCastTo(Type fromType, object o) => fromType.IsInterface && Loadable(fromType);
+
+        private static bool Loadable(Type type)
+        {
+            try
+            {
+                return type.GetMethods().All(m => m.ReturnType != null && m.GetParameters().All(p => p.ParameterType != null)) && type.GetInterfaces().All(Loadable);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public T As<T>() => (T)GetTransparentProxy();
+
+        /// <summary>A module bound to a connection, as AppCommandManager.GetModule makes it.</summary>
+        public BaseModule Module(BaseModule module, ConnectionData cd)
+        {
+            module.Init(As<IApplicationService>(), As<IFrameworkServiceProvider>(), As<IProjectService>());
+            return module.Clone(cd, null);
+        }
+
+        /// <summary>A module's command with the services ExecuteItem gives it.</summary>
+        public BaseAppCommand Command(BaseModule module, ConnectionData cd, string name)
+        {
+            var cmd = Module(module, cd).Commands.First(c => c.Name == name);
+            cmd.ims = CanCastTo(typeof(IMessageService), null) ? As<IMessageService>() : null;
+            cmd.ips = As<IProjectService>();
+            return cmd;
+        }
+
+        /// <summary>AppCommandManager.ExecuteItem for a command on an item: the command's control opens first, then OnClick.</summary>
+        public void Execute(BaseAppCommand cmd, DbObject item)
+        {
+            if (cmd.ControlType != null)
+                As<IMainService>().AddWorkbenchControl(cmd.ControlType, item as ProjectItem, cmd.SmallIcon, true);
+            if (!cmd.OnClick(this, item))
+                cmd.OnClick(this, new List<object> { item });
+        }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            var call = (IMethodCallMessage)msg;
+            var method = (MethodInfo)call.MethodBase;
+            var args = call.Args;
+            object ret = null;
+            switch (method.Name)
+            {
+                case "GetService":
+                    ret = CanCastTo(method.GetGenericArguments()[0], null) ? GetTransparentProxy() : null;
+                    break;
+                case "get_ActiveConnection":
+                    ret = ActiveConnection;
+                    break;
+                case "ShowErrorDialog":
+                    throw new Exception("Error dialog: " + string.Join(" ", args.Select(a => a is Exception e ? e.ToString() : a)));
+                case "AddWorkbenchControl":
+                    var module = args.OfType<BaseModule>().FirstOrDefault();
+                    var type = method.IsGenericMethod ? method.GetGenericArguments()[0] : args.OfType<Type>().FirstOrDefault() ?? module.ControlType;
+                    var cd = args.OfType<ConnectionData>().FirstOrDefault();
+                    var pitem = args.OfType<ProjectItem>().FirstOrDefault();
+                    var ctrl = (IBaseWorkControl)Activator.CreateInstance(type);
+                    ctrl.ProjectItem = pitem;
+                    ctrl.InitShield = true;
+                    ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
+                    ctrl.InitShield = false;
+                    ctrl.DbConnection = cd;
+                    Opened.Add(ctrl);
+                    ret = ctrl;
+                    break;
+                default:
+                    if (method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+                        ret = Activator.CreateInstance(method.ReturnType);
+                    break;
+            }
+            return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+        }
+    }
+}
