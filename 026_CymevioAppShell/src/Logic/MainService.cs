@@ -16,6 +16,8 @@ using Cymevio.Common.Framework.Data;
 using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Common.Framework.Query;
 using Cymevio.Common.Framework.Services;
+using Cymevio.Common.Framework.Settings;
+using Cymevio.Common.Framework.Core;
 using Cymevio.Database.Logic.Report;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
@@ -27,16 +29,19 @@ namespace Cymevio.App.Shell.Logic
 {
     /// <summary>
     /// The running program as its services see it: the main service the modules and controls
-    /// use, the framework's service provider, the message service and the connection service.
-    /// The licence members follow the status NLicenseManager read.
+    /// use, the framework's service provider, the message, connection, editor and report services.
+    /// GetService also hands out the project, its file system, the progress window and the
+    /// settings (ConfigManager). The licence members follow the status NLicenseManager read.
     /// </summary>
-    public class MainService : IMainService, IFrameworkServiceProvider, IMessageService, IConnectionService
+    public class MainService : IMainService, IFrameworkServiceProvider, IMessageService, IConnectionService, IEditorService, IReportService
     {
         private readonly MainFrame frame;
         private readonly AppInfo appInfo;
         private readonly ConfigManager cm;
         private readonly ProjectService projectService;
         private readonly AppCommandManager cmdManager;
+        private readonly FileSystemService fileSystem;
+        private readonly ProgressBarManager progress = new ProgressBarManager();
         private ConnectionData activeConnection;
 
         public MainService(MainFrame frame, AppInfo appInfo, ConfigManager cm)
@@ -46,6 +51,7 @@ namespace Cymevio.App.Shell.Logic
             this.cm = cm;
             projectService = new ProjectService(appInfo, this) { ConnectionService = this };
             ProjectService = projectService;
+            fileSystem = new FileSystemService(projectService, this);
             AppManager = new MainAppManager(this);
             Workbench = new WorkbenchManager(null, this, this, this) { AppManager = AppManager, DataService = this };
             cmdManager = new AppCommandManager(this, this, this, projectService, this, this, new System.Windows.Controls.TreeView(), appInfo);
@@ -65,7 +71,7 @@ namespace Cymevio.App.Shell.Logic
 
         public T GetService<T>() where T : class
         {
-            return this as T ?? projectService as T ?? cm as T;
+            return this as T ?? projectService as T ?? fileSystem as T ?? progress as T ?? cm as T;
         }
 
         public T GetSettings<T>() where T : class
@@ -85,6 +91,10 @@ namespace Cymevio.App.Shell.Logic
         {
             return defaultValue;
         }
+
+        public Forms.Form ParentFrame { get { return null; } }
+        public string AppPath { get { return MainAppManager.StartupPath; } }
+        public EditorSettings EditorSettings { get { return cm.AppSettings.EditorSettings; } }
 
         #endregion
 
@@ -109,35 +119,22 @@ namespace Cymevio.App.Shell.Logic
             get { return AppLicense == NLicenseStatus.Freemium; }
         }
 
-        /// <summary>
-        /// Any run without a verified full licence (commercial or basic) or freeware status.
-        /// </summary>
         public bool IsDemoVersion
         {
-            get
-            {
-                var s = AppLicense;
-                return s != NLicenseStatus.Commercial && s != NLicenseStatus.Licensed && s != NLicenseStatus.Basic && s != NLicenseStatus.Freeware;
-            }
+            get { return NLicenseManager.IsDemoVersion; }
         }
 
-        /// <summary>
-        /// True when no licence or running trial allows the trial features (IntelliSense).
-        /// </summary>
         public bool TrialExpired()
         {
-            var s = AppLicense;
-            return s == NLicenseStatus.Free || s == NLicenseStatus.Expired || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            return NLicenseManager.TrialExpired;
         }
 
         /// <summary>
-        /// True (the function is blocked) in the free and unlicensed states; tells the user why.
+        /// True (the function is blocked) in the free version; tells the user why.
         /// </summary>
         public bool CheckFreeVersion()
         {
-            var s = AppLicense;
-            bool blocked = s == NLicenseStatus.Free || s == NLicenseStatus.Freemium || s == NLicenseStatus.Expired
-                || s == NLicenseStatus.LicenseRequired || s == NLicenseStatus.TimeOutCrackAttempt;
+            bool blocked = NLicenseManager.IsFreeVersion;
             if (blocked)
                 ShowWarningDialog("This function is not available in the free version of " + appInfo.AppName + ".\n" + NLicenseManager.LicenseInfo);
             return blocked;
