@@ -149,13 +149,13 @@ namespace Cymevio.Language.Extensions
 		{
 			string[] cols = columns.Split(',');
 			string[] rws = rows.Split(',');
-			Cymevio.Business.Table.Aggregate summ = GetAggregate(aggregate);
+			Cymevio.Database.Data.Query.Aggregate summ = GetAggregate(aggregate);
 			pte = new PivotTableEngine(table);
 			return pte.GetPivotData(table, dataField, summ, false, cols, rws, true);
 		}
-		private Cymevio.Business.Table.Aggregate GetAggregate(string aggregate)
+		private Cymevio.Database.Data.Query.Aggregate GetAggregate(string aggregate)
 		{
-			var ret = (Cymevio.Business.Table.Aggregate) Enum.Parse(typeof(Cymevio.Business.Table.Aggregate), aggregate, true);
+			var ret = (Cymevio.Database.Data.Query.Aggregate) Enum.Parse(typeof(Cymevio.Database.Data.Query.Aggregate), aggregate, true);
 			return ret;
 		}
 	}

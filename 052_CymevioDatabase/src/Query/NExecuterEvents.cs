@@ -29,7 +29,7 @@ namespace Cymevio.Database.Query{
         Summary = 6,
         Log = 7,
         OK, Successful, Completed, Finished, Failed, Cancel, Cancelled, Executing, InvalidQuery, PENDING, Scanning, StepInfo,
-        ERROR = Error, WARNING = Warning, Ok = OK, Erred = Error, Message = Log
+        ERROR = Error, WARNING = Warning, Ok = OK, Erred = Error, Message = Log, Done = Finished
     }
 
     /// <summary>

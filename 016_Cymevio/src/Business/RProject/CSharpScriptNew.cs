@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using Cymevio.Common;
+using Cymevio.Common.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Business.Framework;
 using Cymevio.Scripting.Engine.Editor;
