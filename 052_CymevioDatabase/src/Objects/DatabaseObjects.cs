@@ -120,12 +120,12 @@ namespace Cymevio.Database.Objects
         FUNCTION_CALL,
         JSFUNCTION_CALL, EXPRESSION, ASSIGNMENT, FOREACH, IF, ELSE, NONE,
         Text, Explain, COMMENT, AssignExtensionValue, AssignVariable, AssignVariableNoNewLine, Batch, Blank, CallFunction, CmdVariable, Declare, EOF,
-        EmptyScale, Escaped, Exec, Executable, ExecutableNonQuery, Execute, ExecuteFunction, Ext, ExtCommandName, ExtUssdCommand, Go, InnerQuery,
+        EmptyScale, Escaped, Executable, ExecutableNonQuery, Execute, ExecuteFunction, Ext, ExtCommandName, ExtUssdCommand, Go, InnerQuery,
         Input, InsertQuery, LibFunc, NoResultSet, NoSql, NonQuery, NonSelecQuery, Query, QueryCommand, RecordsAffected, Remove, ResultSet,
         SINSERT, Schema, Script, Search, SelectQuery, SelectSubQuery, SelectVariable, SetQuery, Source, Sp, Statement, Truncate, UpdateQuery,
         With, plQuery,
         Procedure = PROCEDURE, Insert = INSERT, Delete = DELETE, Update = UPDATE, Select = SELECT, Print = PRINT, Save = SAVE,
-        Distinct = DISTINCT, Eval = EVAL, Function = FUNCTION, Package = PACKAGE, Error = ERROR, Extension = EXTENSION, Comment = COMMENT
+        Distinct = DISTINCT, Eval = EVAL, Exec = Executable, Function = FUNCTION, Package = PACKAGE, Error = ERROR, Extension = EXTENSION, Comment = COMMENT
     }
 
 }

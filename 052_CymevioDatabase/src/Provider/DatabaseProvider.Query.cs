@@ -282,6 +282,12 @@ namespace Cymevio.Database.Provider
             return ds;
         }
 
+        // What a C# script's Query(sql) returns (061's script templates).
+        public virtual DataSet ExecuteQueryAsDataset(string sqlQuery)
+        {
+            return ExecuteQueryAsDS(null, sqlQuery);
+        }
+
         /// <summary>
         /// A query that returns several result sets, each in its own table of the DataSet.
         /// </summary>

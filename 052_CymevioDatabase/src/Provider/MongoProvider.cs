@@ -116,7 +116,7 @@ namespace Cymevio.Database.Provider
             throw NotConnected();
         }
 
-        public DataSet ExecuteQueryAsDataset(string cmd)
+        public override DataSet ExecuteQueryAsDataset(string cmd)
         {
             throw NotConnected();
         }

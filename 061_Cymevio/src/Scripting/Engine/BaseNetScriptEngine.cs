@@ -479,7 +479,7 @@ namespace Cymevio.Scripting.Engine
             fullRef.Add(typeof(XDocument).Assembly.Location);
             fullRef.Add(typeof(ConflictMode).Assembly.Location);
 
-            fullRef.Add(typeof(System.Reflection.Binder).Assembly.Location);
+            fullRef.Add(typeof(Microsoft.CSharp.RuntimeBinder.Binder).Assembly.Location);
             AddCustomAssembliesFullPath(ref fullRef);
             foreach (string s in References)
             {
