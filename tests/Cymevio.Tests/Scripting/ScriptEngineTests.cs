@@ -3,16 +3,17 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Cymevio.Database.Objects;
-using Cymevio.Database.Provider;
+using Cymevio.Database.Query;
 using Cymevio.Scripting.Engine;
 using Xunit;
+
 namespace Cymevio.Tests.Scripting
 {
     using Language = Cymevio.Language.Framework.Language;
 
+    // The engines as the query editors make them: ScriptEngineFactory (061), results through the engine's worker.
     public class ScriptEngineTests
     {
-        // What an editor shows: every result the engine reports through its worker.
         static List<BaseQueryInfo> Results(IScriptEngine engine)
         {
             var list = new List<BaseQueryInfo>();
@@ -20,8 +21,10 @@ namespace Cymevio.Tests.Scripting
             return list;
         }
 
+        static string Cell(DataTable t) => t.Rows[0][0].ToString();
+
         [Fact]
-        public void SqlScriptRunsBothStatements()
+        public void SqlScriptRunsEachStatement()
         {
             var provider = TestDb.Connect(TestDb.MariaDb());
             string table = "q_" + Guid.NewGuid().ToString("N");
@@ -32,11 +35,9 @@ namespace Cymevio.Tests.Scripting
                 var results = Results(engine);
                 var ds = new DataSet();
                 engine.ExecuteScriptSynch(provider, new List<DataSet> { ds }, null,
-                    $"INSERT INTO {table} VALUES (1, 'a'), (2, 'b');\nSELECT name FROM {table} ORDER BY id;", null);
-                var done = results.Where(r => r.QueryStatus == Cymevio.Database.Query.QueryStatus.Completed).ToList();
-                Assert.Equal(2, done.Count);
-                Assert.Equal("2 rows affected", done[0].Description);
-                Assert.Equal(new[] { "a", "b" }, ds.Tables[0].Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                    $"INSERT INTO {table} VALUES (1, 'a'), (2, 'b');\nSELECT name FROM {table} WHERE id = 2;\nSELECT COUNT(*) FROM {table};", null);
+                Assert.Equal("2 rows affected", results.Single(r => r.Id == 1).Description);
+                Assert.Equal(new[] { "b", "2" }, ds.Tables.Cast<DataTable>().Select(Cell));
             }
             finally
             {
@@ -49,11 +50,57 @@ namespace Cymevio.Tests.Scripting
         {
             var provider = TestDb.Connect(TestDb.Sqlite());
             var engine = (BaseNetScriptEngine)ScriptEngineFactory.CreateEngine(ScriptEngineType.LinqToDataSet, Language.CSharp, null, null, provider);
-            var results = Results(engine);
             string code = engine.AllCode("DataSet ds = Query(\"SELECT 2 AS a UNION SELECT 3\");\nreturn ds.Tables[0].AsEnumerable().Sum(r => Convert.ToInt32(r[\"a\"]));\n");
             var result = engine.ExecuteScriptSynch(provider, null, (Dictionary<string, string>)null, code, null);
             Assert.Empty(result.Errors);
             Assert.Equal(5, result.QueryResult[0]);
+        }
+
+        [Theory]
+        [InlineData(true, 5)]
+        [InlineData(false, 7)]
+        public void FreemiumStopsAfterFiveStatements(bool freemium, int run)
+        {
+            var provider = TestDb.Connect(TestDb.Sqlite());
+            provider.IsFreemium = freemium;
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.JQL, Language.Jql, null, null, provider);
+            var results = Results(engine);
+            engine.ExecuteScriptSynch(provider, null, null, string.Join("\n", Enumerable.Range(1, 7).Select(i => $"print(\"{i}\")")), null);
+            Assert.Equal(run, results.Count(r => r.QueryType == QueryCommandType.Print));
+            Assert.Equal(freemium, results.Any(r => (r.Value as string)?.StartsWith("FREEMIUM") == true));
+        }
+
+        [Fact]
+        public void SqlErrorIsReportedAndNextStatementRuns()
+        {
+            var provider = TestDb.Connect(TestDb.Sqlite());
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, provider);
+            var results = Results(engine);
+            engine.ExecuteScriptSynch(provider, null, null, "SELECT * FROM no_such_table; SELECT 2", null);
+            Assert.Contains("no_such_table", results.Single(r => r.Id == 1 && r.QueryStatus == QueryStatus.Error).Description);
+            var total = results.Last().TotalInfo;
+            Assert.Equal(new[] { 2, 1, 1 }, new[] { total.TotalCounter, total.SuccessCounter, total.ErrorCounter });
+        }
+
+        [Fact]
+        public void CSharpCompileErrorIsReported()
+        {
+            var engine = (BaseNetScriptEngine)ScriptEngineFactory.CreateEngine(ScriptEngineType.LinqToDataSet, Language.CSharp, null, null, null);
+            var results = Results(engine);
+            var result = engine.ExecuteScriptSynch(null, null, (Dictionary<string, string>)null, engine.AllCode("int x = \"text\";"), null);
+            Assert.Contains(result.Errors, e => e.ErrorNumber == "CS0029");
+            Assert.Contains(results, r => r.QueryStatus == QueryStatus.Error);
+        }
+
+        [Theory]
+        [InlineData("SELECT 'a;b' AS x; SELECT 2", "SELECT 'a;b' AS x|SELECT 2")]
+        [InlineData("SELECT 'it''s; here';\nSELECT \"q;x\"", "SELECT 'it''s; here'|SELECT \"q;x\"")]
+        [InlineData("-- first; line\nSELECT 1; /* two; */ SELECT 2;", "SELECT 1|SELECT 2")]
+        [InlineData("SELECT 1 -- no split;\n; SELECT 2", "SELECT 1|SELECT 2")]
+        public void SqlScriptIsSplitAtSemicolonsOutsideStringsAndComments(string script, string statements)
+        {
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, TestDb.Connect(TestDb.Sqlite()));
+            Assert.Equal(statements, string.Join("|", engine.ParseScript(script).Select(q => q.Query)));
         }
     }
 }

@@ -121,7 +121,13 @@ namespace Cymevio.Scripting.Engine
                             // Only the AfterQuery table goes into the DataSet.
                             DataTable afterTable = AfterQuery(resultTable, qd);
                             if (ds != null)
+                            {
+                                // Unnamed statements' tables all come back as "Result"; a taken
+                                // name gives way to the DataSet's next free one (Table1, ...).
+                                if (ds.Tables.Contains(afterTable.TableName))
+                                    afterTable.TableName = string.Empty;
                                 ds.Tables.Add(afterTable);
+                            }
 
                             // The status text is the table's "Metrics" extended property, or empty
                             // when that property is absent.
