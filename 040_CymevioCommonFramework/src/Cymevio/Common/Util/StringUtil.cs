@@ -131,16 +131,27 @@ namespace Cymevio.Common.Util
         }
 
         /// <summary>
-        /// The non-empty, trimmed tokens between the separators.
+        /// The non-empty, trimmed tokens between the separator (chars[0]); text between the bracket
+        /// pair chars[1] and chars[2] is not split: "M.[a.b].t" with '.', '[', ']' gives M, [a.b]
+        /// and t (as 062's StringExtension.SplitToTokens).
         /// </summary>
-        public static string[] SplitToTokens(string text, params char[] separators)
+        public static string[] SplitToTokens(string text, params char[] chars)
         {
             var tokens = new List<string>();
-            foreach (string s in text.Split(separators, StringSplitOptions.RemoveEmptyEntries))
+            int depth = 0, start = 0;
+            for (int i = 0; i <= text.Length; i++)
             {
-                string t = s.Trim();
-                if (t.Length > 0)
-                    tokens.Add(t);
+                if (i < text.Length && chars.Length > 2 && text[i] == chars[1])
+                    depth++;
+                else if (i < text.Length && chars.Length > 2 && text[i] == chars[2])
+                    depth--;
+                else if (i == text.Length || (text[i] == chars[0] && depth == 0))
+                {
+                    string t = text.Substring(start, i - start).Trim();
+                    if (t.Length > 0)
+                        tokens.Add(t);
+                    start = i + 1;
+                }
             }
             return tokens.ToArray();
         }
