@@ -66,12 +66,12 @@ namespace Cymevio.Business.Data.Project
 
         /// <summary>
         /// Framework assemblies are resolved by name, and the rest come from this assembly's
-        /// directory, so those files must sit next to it. The list contains repeated entries.
+        /// directory, so those files must sit next to it.
         /// </summary>
         public List<string> InitAssemblies()
         {
             List<string> files = new List<string>();
-            string appPath = System.IO.Path.GetDirectoryName(this.GetType().Assembly.Location) +"\\" ;
+            string appPath = System.IO.Path.GetDirectoryName(this.GetType().Assembly.Location) + System.IO.Path.DirectorySeparatorChar;
             
             files.Add("System.dll");
             files.Add("System.Data.dll");
@@ -83,21 +83,11 @@ namespace Cymevio.Business.Data.Project
             files.Add(appPath + "DevComponents.DotNetBar2.dll");
             files.Add("System.Data.Linq.dll");
             files.Add("System.Runtime.Serialization.dll");
-            files.Add(appPath + "Cymevio.Database.Provider.dll");
+            // The old Database.Provider, Business.Data/Framework, App.Shell, Database.Core/Shared(.Win)
+            // and Common.Utility DLLs are all in Cymevio.Common.Framework; Dashboard.Win's dialogs in
+            // Cymevio.Dashboard.Main.
             files.Add(appPath + "Cymevio.Common.Framework.dll");
-            files.Add(appPath + "Cymevio.Common.Framework.dll");
-            files.Add(appPath + "Cymevio.Business.Data.dll");
-            files.Add(appPath + "Cymevio.Business.Framework.dll");
-            files.Add(appPath + "Cymevio.Common.Framework.dll");
-            files.Add(appPath + "Cymevio.Database.Provider.dll");
-            
-            files.Add(appPath + "Cymevio.App.Shell.dll");
-            files.Add(appPath + "Cymevio.Dashboard.Win.dll");
-            files.Add(appPath + "Cymevio.Database.Core.dll");
-            files.Add(appPath + "Cymevio.Database.Shared.dll");
-            files.Add(appPath + "Cymevio.Database.Shared.Win.dll");
-            files.Add(appPath + "Cymevio.Common.Utility.dll");
-            files.Add(appPath + "Cymevio.Common.Utility.dll");
+            files.Add(appPath + "Cymevio.Dashboard.Main.dll");
             
             return files;
         }

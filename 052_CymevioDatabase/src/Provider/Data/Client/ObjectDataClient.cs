@@ -637,9 +637,7 @@ namespace Cymevio.Database.Provider.Data.Client
             core.Add("System.Data.Linq.dll");
             core.Add("System.Runtime.Serialization.dll");
 
-            core.Add("Cymevio.Scripting.Engine.dll");
-            core.Add("Cymevio.Scripting.Framework.dll");
-            core.Add("Cymevio.Database.Shared.dll");
+            core.Add("Cymevio.Common.Framework.dll");
 
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
