@@ -131,27 +131,28 @@ namespace Cymevio.Common.Util
         }
 
         /// <summary>
-        /// The non-empty, trimmed tokens between the separator (chars[0]); text between the bracket
-        /// pair chars[1] and chars[2] is not split: "M.[a.b].t" with '.', '[', ']' gives M, [a.b]
-        /// and t (as 062's StringExtension.SplitToTokens).
+        /// The non-empty, trimmed tokens between the separator (the first char); it does not split
+        /// inside a pair of the second and third chars, which stay in the token: "M.[a.b].[c]" with
+        /// '.', '[', ']' gives "M", "[a.b]", "[c]".
         /// </summary>
-        public static string[] SplitToTokens(string text, params char[] chars)
+        public static string[] SplitToTokens(string text, params char[] separators)
         {
             var tokens = new List<string>();
+            char open = separators.Length > 1 ? separators[1] : separators[0];
+            char close = separators.Length > 2 ? separators[2] : open;
             int depth = 0, start = 0;
             for (int i = 0; i <= text.Length; i++)
             {
-                if (i < text.Length && chars.Length > 2 && text[i] == chars[1])
-                    depth++;
-                else if (i < text.Length && chars.Length > 2 && text[i] == chars[2])
-                    depth--;
-                else if (i == text.Length || (text[i] == chars[0] && depth == 0))
+                if (i < text.Length && text[i] != separators[0] || i < text.Length && depth > 0)
                 {
-                    string t = text.Substring(start, i - start).Trim();
-                    if (t.Length > 0)
-                        tokens.Add(t);
-                    start = i + 1;
+                    if (text[i] == close && depth > 0) depth--;
+                    else if (text[i] == open) depth++;
+                    continue;
                 }
+                string t = text.Substring(start, i - start).Trim();
+                if (t.Length > 0)
+                    tokens.Add(t);
+                start = i + 1;
             }
             return tokens.ToArray();
         }
