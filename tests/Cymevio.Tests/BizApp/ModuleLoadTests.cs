@@ -20,7 +20,7 @@ namespace Cymevio.Tests.BizApp
         /// so the same composition runs here over each DLL's exported types.
         /// </summary>
         [Theory]
-        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(5)] [InlineData(6)] [InlineData(7)]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)] [InlineData(7)]
         public void DllExportsItsModules(int index)
         {
             string file = Path.Combine(Path.GetDirectoryName(typeof(ModuleManager).Assembly.Location), Modules.Split('|')[index]);
