@@ -31,15 +31,17 @@ namespace Cymevio.Tests.DbUi
                         dlg.InitExportType(DataExportType.Csv);
                         dlg.UpdateFileName(folder);
                         string progress = null;
+                        var deadline = DateTime.Now.AddMinutes(1);
                         var timer = new Timer { Interval = 100 };
                         timer.Tick += (s, e) =>
                         {
-                            // The progress window closes once the export lets its OK button on.
+                            // The progress window closes once the export lets its OK button on (or,
+                            // so that a stuck export fails instead of hanging, after a minute).
                             var pbar = Application.OpenForms.OfType<ProgressBarDialog>().FirstOrDefault();
-                            if (pbar != null && pbar.Controls.OfType<Button>().First(b => b.Text == "OK").Enabled)
+                            if (pbar != null && (pbar.Controls.OfType<Button>().First(b => b.Text == "OK").Enabled || DateTime.Now > deadline))
                             {
                                 progress = pbar.Controls.OfType<Label>().First().Text;
-                                pbar.Close();
+                                pbar.DialogResult = DialogResult.OK;
                             }
                         };
                         timer.Start();
