@@ -41,16 +41,15 @@ namespace Cymevio.Tests.BizApp
             {
                 control.InitControl(null, null, null, Fake<IFrameworkServiceProvider>.Of((method, args) => null), item);
                 control.Searched += (result, ex) => { found = result; error = ex; done.Set(); };
-                control.DoSearch();
-                // The search ends on the control's thread, through its message loop.
-                for (int i = 0; i < 6000 && !done.IsSet; i++)
-                {
-                    System.Windows.Forms.Application.DoEvents();
-                    done.Wait(10);
-                }
+                // Mono posts a WinForms context's completions to the thread that first made one, which in a
+                // full run is another test's: the worker here reports through a plain context instead.
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+                try { control.DoSearch(); }
+                finally { SynchronizationContext.SetSynchronizationContext(previous); }
+                Assert.True(done.Wait(TimeSpan.FromSeconds(60)));
             }
 
-            Assert.True(done.IsSet);
             Assert.Null(error);
             Assert.Equal(ids, System.Linq.Enumerable.Select(found.Select("", "id"), r => Convert.ToInt32(r["id"])));
         }

@@ -53,17 +53,6 @@ namespace Cymevio.Tests.DatabaseWin
             (DbTable)module.Clone(cd, null).GetItems(true, null, DbObjectType.TABLE).First(t => t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>Runs the WinForms message loop (the controls' workers report through it) until done is set.</summary>
-        private static void Pump(ManualResetEventSlim done)
-        {
-            var until = DateTime.Now.AddSeconds(60);
-            while (!done.IsSet && DateTime.Now < until)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done.IsSet);
-        }
-
         /// <summary>Clicks a button of a control shown in a window, as the user does.</summary>
         private static void Click(Forms.Control control, string button)
         {
@@ -109,8 +98,13 @@ namespace Cymevio.Tests.DatabaseWin
                 Exception error = null;
                 var done = new ManualResetEventSlim();
                 search.Searched += (t, e) => { found = t; error = e; done.Set(); };
-                search.DoSearch();
-                Pump(done);
+                // Mono posts a WinForms context's completions to the thread that first made one, which in a
+                // full run is another test's: the worker here reports through a plain context instead.
+                var previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+                try { search.DoSearch(); }
+                finally { SynchronizationContext.SetSynchronizationContext(previous); }
+                Assert.True(done.Wait(TimeSpan.FromSeconds(60)));
                 Assert.Null(error);
                 Assert.Equal(2L, Convert.ToInt64(found.Rows.Cast<DataRow>().Single()["id"]));
             });
