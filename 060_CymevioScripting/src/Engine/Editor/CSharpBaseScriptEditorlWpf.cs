@@ -18,7 +18,6 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// C# script editor; the file filter, extension and module must be set before the engine
     /// starts.
