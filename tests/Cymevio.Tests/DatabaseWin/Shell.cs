@@ -93,7 +93,16 @@ namespace Cymevio.Tests.DatabaseWin
                     var ctrl = (IBaseWorkControl)Activator.CreateInstance(type);
                     ctrl.ProjectItem = pitem;
                     ctrl.InitShield = true;
-                    ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
+                    try
+                    {
+                        ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
+                    }
+                    catch
+                    {
+                        // A control that fails to start is dropped, so its timers (MonitorWorkbench's) don't tick into later tests.
+                        (ctrl as IDisposable)?.Dispose();
+                        throw;
+                    }
                     ctrl.InitShield = false;
                     ctrl.DbConnection = cd;
                     Opened.Add(ctrl);
