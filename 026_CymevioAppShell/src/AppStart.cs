@@ -31,6 +31,9 @@ namespace Cymevio.App.Shell
                 var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "crash.txt");
                 File.WriteAllText(path, ex?.ToString() ?? "null");
             };
+            // Then the exception dialog, which can send a report.
+            AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+            System.Windows.Forms.Application.ThreadException += AppThreadException;
 
             Cymevio.Business.Logic.AppInfo.Instance = ai;
 
@@ -164,6 +167,8 @@ namespace Cymevio.App.Shell
 
             UnhandledExceptionDialog ued = new UnhandledExceptionDialog(_appInfo.AppTitle, exp, ApplicationVersion, ReplyEmailAddress);
             ued.OnSendExceptionClick += ued_OnSendExceptionClick;
+            if (ued.ShowDialog() == System.Windows.Forms.DialogResult.Yes)
+                Environment.Exit(1);
         }
 
         /// <summary>

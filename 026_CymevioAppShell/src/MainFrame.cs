@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -6,13 +7,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
+using System.Windows.Threading;
 using Cymevio.App.LicenseManager.Logic;
 using Cymevio.App.Shell.Controls;
+using Cymevio.App.Shell.Dialogs;
 using Cymevio.App.Shell.Logic;
+using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
+using Cymevio.Business.Framework.Controls;
 using Cymevio.Business.Gui.Win;
 using Cymevio.Business.Logic;
 using Cymevio.Common.Controls;
+using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Common.Utility;
 
@@ -185,6 +191,8 @@ namespace Cymevio.App.Shell
             file.Items.Add(Item("_Save Project", () => service.Project.SaveProject()));
             file.Items.Add(Item("Save Project _As...", () => service.Project.SaveAsProject()));
             file.Items.Add(new Separator());
+            file.Items.Add(Item("Se_ttings...", ShowSettings));
+            file.Items.Add(new Separator());
             file.Items.Add(Item("E_xit", Close));
             menu.Items.Add(file);
 
@@ -221,6 +229,14 @@ namespace Cymevio.App.Shell
                 }
             }
 
+            if (appInfo.EnableSlider)
+            {
+                var slides = new MenuItem { Header = "S_lides" };
+                slides.Items.Add(Item("Slide _Show...", ShowSlides));
+                slides.Items.Add(Item("_Presentation", ShowPresentation));
+                menu.Items.Add(slides);
+            }
+
             var help = new MenuItem { Header = "_Help" };
             if (appInfo.ShowHelpButton && !string.IsNullOrEmpty(appInfo.HelpFile))
                 help.Items.Add(Item("User _Manual", () => Start(Path.Combine(MainAppManager.StartupPath, appInfo.HelpFile))));
@@ -230,6 +246,7 @@ namespace Cymevio.App.Shell
                 help.Items.Add(Item("_Activate...", service.ActivateSoftware));
                 help.Items.Add(Item("Request an _Evaluation Licence...", () => new TrialKeyWpf(service, appInfo.AppName, appInfo.LicenseExtension) { Owner = this }.ShowDialog()));
             }
+            help.Items.Add(Item("Check for _Updates...", CheckForUpdates));
             help.Items.Add(Item("_About", ShowAbout));
             menu.Items.Add(help);
             return menu;
@@ -278,6 +295,71 @@ namespace Cymevio.App.Shell
             {
                 service.ShowInfoDialog(NLicenseManager.LicenseInfo);
             }
+        }
+
+        private void ShowSettings()
+        {
+            var settings = new SettingsWindow { Owner = this };
+            settings.Init(appInfo, cm.AppSettings, service, service);
+            settings.ShowDialog();
+        }
+
+        private void CheckForUpdates()
+        {
+            using (var form = new UpdateCheckForm(appInfo.AppName, appInfo.UpdateUrl, new Version(appInfo.Version)))
+                form.ShowDialog();
+        }
+
+        /// <summary>
+        /// Once SlideSettingsWpf asks to start, the open documents as slides that turn every
+        /// SlideInterval of the project.
+        /// </summary>
+        private void ShowSlides()
+        {
+            var settings = new SlideSettingsWpf { Owner = this };
+            settings.Init(cm.AppSettings);
+            if (settings.ShowDialog() != true || !settings.StartSliding)
+                return;
+            var slider = new SliderWindow { Owner = this };
+            var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(service.Project.Project.SlideInterval) };
+            timer.Tick += (s, e) =>
+            {
+                if (slider.BarItems.Count > 0)
+                    slider.BringIntoView(null, (slider.FlipView1st.SelectedIndex + 1) % slider.BarItems.Count);
+            };
+            slider.Closed += (s, e) => timer.Stop();
+            Present(slider, slider);
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The open documents in a PresentationWindow, whose list opens them again.
+        /// </summary>
+        private void ShowPresentation()
+        {
+            var presentation = new PresentationWindow(service) { Owner = this };
+            presentation.lvItems.ItemsSource = Present(presentation, presentation);
+        }
+
+        /// <summary>
+        /// Shows the window full screen as the workbench's document bar, in presentation mode, and
+        /// opens the items of the open documents in it; closing it gives the bar back.
+        /// </summary>
+        private List<ProjectItem> Present(Window window, IControlBar bar)
+        {
+            var items = documents.BarItems.OfType<IDockContainerItem>().Select(d => d.ProjectItem).Where(p => p != null).ToList();
+            service.Workbench.mainBar = bar;
+            service.AppManager.PresentationMode = true;
+            window.Closed += (s, e) =>
+            {
+                service.Workbench.mainBar = documents;
+                service.AppManager.PresentationMode = false;
+            };
+            window.WindowState = WindowState.Maximized;
+            window.Show();
+            foreach (var item in items)
+                service.ExecuteItem(item, null);
+            return items;
         }
 
         private void ShowAbout()

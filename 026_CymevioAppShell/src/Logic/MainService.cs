@@ -107,7 +107,7 @@ namespace Cymevio.App.Shell.Logic
         public string ProductName { get { return appInfo.AppName; } }
         public string WorkSpace { get { return Business.Logic.Project.Management.StoreContainer.LocalAppsFolder; } }
         public string SharedPath { get { return string.IsNullOrEmpty(appInfo.ApplicationDataFolder) ? MainAppManager.StartupPath : appInfo.ApplicationDataFolder; } }
-        public bool UseMobileView { get { return false; } }
+        public bool UseMobileView { get { return cm.AppSettings.GeneralSettings.UseMobileView; } }
 
         public NLicenseStatus AppLicense
         {

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Cymevio.App.LicenseManager.Logic;
+using Cymevio.App.Shell.Dialogs;
+using Cymevio.Business.Logic;
+using Xunit;
+
+namespace Cymevio.Tests.Start
+{
+    public class ShellDialogTests
+    {
+        /// <summary>
+        /// Help > Check for Updates (MainFrame) with the program's name, update URL and version: the
+        /// update server can't be reached here, so the check reports the error.
+        /// </summary>
+        [Fact]
+        public void UpdateCheckReportsAnUnreachableServer()
+        {
+            var ai = new AppInfo { AppName = "BizApp Studio", Version = "26.0.0.0126" };
+            using (var form = new UpdateCheckForm(ai.AppName, ai.UpdateUrl, new Version(ai.Version)))
+            {
+                form.UpdateCheck();
+                Assert.StartsWith("Error:", form.Controls["lbInfo"].Text);
+            }
+        }
+
+        /// <summary>
+        /// The exception dialog as AppStart.HandleException makes and shows it (AppStart itself
+        /// can't load under Mono: its MainFrame field is a WPF window): Send raises the report with
+        /// the exception, Continue closes the dialog.
+        /// </summary>
+        [Fact]
+        public void ExceptionDialogSendsTheReport()
+        {
+            var ai = new AppInfo { AppTitle = "BizApp Studio 2026", Version = "26.0.0.0126" };
+            UnhandledExceptionDialog.SendExceptionClickEventArgs sent = null;
+            using (var ued = new UnhandledExceptionDialog(ai.AppTitle, new InvalidOperationException("i21 lost connection"), ai.AppTitle + " " + ai.Version, ""))
+            using (var timer = new Timer { Interval = 100 })
+            {
+                ued.OnSendExceptionClick += (o, a) => sent = a;
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    var buttons = ued.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToList();
+                    buttons.Single(b => b.Text == "Send Report").PerformClick();
+                    buttons.Single(b => b.Text == "Continue").PerformClick();
+                };
+                timer.Start();
+                Assert.Equal(DialogResult.No, ued.ShowDialog());
+            }
+            Assert.NotNull(sent);
+            Assert.Equal("BizApp Studio 2026: InvalidOperationException", sent.ExceptionTitle);
+            Assert.Contains("i21 lost connection", sent.ExceptionMsg);
+        }
+    }
+}
