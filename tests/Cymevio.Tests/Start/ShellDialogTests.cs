@@ -26,9 +26,10 @@ namespace Cymevio.Tests.Start
         }
 
         /// <summary>
-        /// The exception dialog as AppStart.HandleException makes and shows it (AppStart itself
-        /// can't load under Mono: its MainFrame field is a WPF window): Send raises the report with
-        /// the exception, Continue closes the dialog.
+        /// The exception dialog as AppStart.HandleException makes it (AppStart itself can't load
+        /// under Mono: its MainFrame field is a WPF window): Send raises the report with the
+        /// exception, Continue answers No. Shown modeless, so no message loop runs other tests'
+        /// timers.
         /// </summary>
         [Fact]
         public void ExceptionDialogSendsTheReport()
@@ -36,18 +37,13 @@ namespace Cymevio.Tests.Start
             var ai = new AppInfo { AppTitle = "BizApp Studio 2026", Version = "26.0.0.0126" };
             UnhandledExceptionDialog.SendExceptionClickEventArgs sent = null;
             using (var ued = new UnhandledExceptionDialog(ai.AppTitle, new InvalidOperationException("i21 lost connection"), ai.AppTitle + " " + ai.Version, ""))
-            using (var timer = new Timer { Interval = 100 })
             {
                 ued.OnSendExceptionClick += (o, a) => sent = a;
-                timer.Tick += (s, e) =>
-                {
-                    timer.Stop();
-                    var buttons = ued.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToList();
-                    buttons.Single(b => b.Text == "Send Report").PerformClick();
-                    buttons.Single(b => b.Text == "Continue").PerformClick();
-                };
-                timer.Start();
-                Assert.Equal(DialogResult.No, ued.ShowDialog());
+                ued.Show();
+                var buttons = ued.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToList();
+                buttons.Single(b => b.Text == "Send Report").PerformClick();
+                buttons.Single(b => b.Text == "Continue").PerformClick();
+                Assert.Equal(DialogResult.No, ued.DialogResult);
             }
             Assert.NotNull(sent);
             Assert.Equal("BizApp Studio 2026: InvalidOperationException", sent.ExceptionTitle);
