@@ -176,9 +176,13 @@ namespace Cymevio.Business.Framework
             return string.IsNullOrEmpty(FileExtension) || item.Name.EndsWith(FileExtension, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// A click with no item; overrides of OnClick(sender, obj) call it as their base, so it
+        /// must not call them back.
+        /// </summary>
         public virtual bool OnClick(object sender)
         {
-            return OnClick(sender, (object)null);
+            return false;
         }
 
         /// <summary>
