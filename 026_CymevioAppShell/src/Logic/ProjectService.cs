@@ -213,6 +213,10 @@ namespace Cymevio.App.Shell.Logic
         {
             try
             {
+                // An item the project doesn't hold (a run of Running Lists) has nothing stored:
+                // it keeps the data it has in memory.
+                if (!item.FileLink && !Items.Contains(item))
+                    return true;
                 var ms = new MemoryStream();
                 if (item.FileLink)
                 {

@@ -12,9 +12,10 @@ namespace Cymevio.CmdRunner.Core.Logic
 	/// Runs the programs of a command list one after the other on a background thread. Each
 	/// program's output and exit code go to the log file (LogFile), its state to Statuses. A
 	/// failed program, or Cancel, ends the run; the programs after it are skipped. DoStart runs
-	/// the list again from the start, stopping a run still going.
+	/// the list again from the start, stopping a run still going. The run is itself the list it
+	/// runs (its programs and error codes), so Running Lists' Continue (Executeproclist) runs it again.
 	/// </summary>
-	public class ProcessExecuter
+	public class ProcessExecuter : ProcessDefinitionContainer
 	{
 		private readonly object logLock = new object();
 		private CancellationTokenSource cancel;
@@ -37,8 +38,13 @@ namespace Cymevio.CmdRunner.Core.Logic
 			Cancel();
 			cancel = new CancellationTokenSource();
 			Statuses.Clear();
+			ErrorCodes = new List<int>(pdc.ErrorCodes);
+			Items.Clear();
 			foreach (ProcessDefinition pd in pdc.Items)
+			{
+				Items.Add(pd);
 				Statuses.Add(new ProcessStatus(pd));
+			}
 
 			LogFile = Path.Combine(Path.GetTempPath(), "CommandRunner_" + Guid.NewGuid().ToString("N") + ".txt");
 			System.IO.File.WriteAllText(LogFile, Title + Environment.NewLine);
