@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using Cymevio.Base.Controls.Wpf;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
@@ -13,7 +14,8 @@ namespace Cymevio.CmdRunner.Controls
 {
     /// <summary>
     /// Work control of the "Running Lists" module: the runs of this session. Stop stops the
-    /// selected run; a double click opens its status and log (CommandLogWinCtrl).
+    /// selected run; a double click opens its status and log (CommandLogWinCtrl). Above them the
+    /// module's commands (View, Continue) run on the selected run, as a module explorer runs them.
     /// </summary>
     public class CommandStatusWinCtrl : BaseWorkControlWpf
     {
@@ -25,7 +27,27 @@ namespace Cymevio.CmdRunner.Controls
             ProcessStatusCtrl psc = new ProcessStatusCtrl();
             psc.Init(new ProcessStatusViewModel(ProcessExecuterContainer.Instance.Items), typeof(CommandLogWinCtrl), mainService, ifsp);
             psc.processList.SelectionChanged += (s, e) => psc.Tag = psc.processList.SelectedItem;
-            AddChild(psc);
+
+            // The run as the double click hands it on: an item whose Data is the ProcessExecuter.
+            BaseModule runs = module.Clone(cd, null);
+            ToolBar bar = new ToolBar();
+            foreach (BaseAppCommand cmd in runs.Commands)
+            {
+                Button btn = new Button { Content = cmd.Title, ToolTip = cmd.Tooltip };
+                btn.Click += (s, e) =>
+                {
+                    ProcessExecuter pe = psc.Tag as ProcessExecuter;
+                    if (pe != null)
+                        mainService.ExecuteItem(new ProjectItem { Name = pe.Title, Data = pe }, runs, cmd);
+                };
+                bar.Items.Add(btn);
+            }
+            DockPanel.SetDock(bar, Dock.Top);
+
+            DockPanel panel = new DockPanel();
+            panel.Children.Add(bar);
+            panel.Children.Add(psc);
+            AddChild(panel);
         }
     }
 }
