@@ -33,6 +33,7 @@ namespace Cymevio.App.Shell.Logic
         {
             this.appInfo = appInfo;
             this.ims = ims;
+            ObjectDataProvider.ProjectFiles = GetFile;
         }
 
         /// <summary>

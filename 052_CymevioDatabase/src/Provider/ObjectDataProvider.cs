@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using Cymevio.Common.XmlClient;
 using Cymevio.Data.Base;
 using Cymevio.Database.Engine;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Objects.Connection.Db;
+using Cymevio.Database.Provider.Util;
 
 namespace Cymevio.Database.Provider
 {
@@ -50,11 +52,27 @@ namespace Cymevio.Database.Provider
             }
         }
 
+        /// <summary>
+        /// The open project's files by folder and name (the shell's project service). A connection
+        /// string with a Folder names a file of the project ("Source=Data/Sales.xml;Database=Sales.xml;Folder=Data"):
+        /// it is read from the project into a temp folder.
+        /// </summary>
+        public static Func<string, string, Stream> ProjectFiles;
+
         internal override void InternConnect(string connectionString)
         {
             ConnectionString = connectionString;
             var conn = new XmlConnectionInfo(connectionString);
             conn.Source = GetFullDbFilePath(conn.Source);
+            var items = SqlUtil.SplitToTokens(connectionString);
+            if (ProjectFiles != null && SqlUtil.GetValue("Folder", items).Length > 0)
+            {
+                conn.Source = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N"), SqlUtil.GetValue("Database", items));
+                Directory.CreateDirectory(Path.GetDirectoryName(conn.Source));
+                using (var data = ProjectFiles(SqlUtil.GetValue("Folder", items), SqlUtil.GetValue("Database", items)))
+                using (var file = File.Create(conn.Source))
+                    data.CopyTo(file);
+            }
             var client = DbEngineFactory.GetDbEngine(conn, ClientType);
             client.Open(conn.ToString(), conn.Source);
             DataClient = client;

@@ -213,6 +213,7 @@ namespace Cymevio.Database.Provider
                 case ProviderType.XMLHttp:
                 case ProviderType.Proxy_XML:
                 case ProviderType.XmlDataProvider:
+                case ProviderType.SQLLITE:
                 case ProviderType.JSON:
                 case ProviderType.JSONHttp:
                 case ProviderType.JSON_File:

@@ -197,7 +197,7 @@ namespace Cymevio.Database.Provider
         Mongodb = MongoDB, MsAccess = MSAccess, MsSql = SQLServer, MySQL5 = MySQL, MySQLServer = MySQL, MySql = MySQL,
         NEO4J = Neo4J, NPgsql = Npgsql, Neo4j = Neo4J, NuoDb = NuoDB, ODBC = Odbc, ORACLE = Oracle,
         OleDB = OleDb, Oledb = OleDb, OracleClient = Oracle, POSTGRESQL = PostgreSQL, Postgre = PostgreSQL, PostgreSql = PostgreSQL,
-        Postgres = PostgreSQL, REDIS = Redis, REST_Service = RESTService, SAPHANA = SapHana, SQLITE = SQLite, SQLLITE = SQLite,
+        Postgres = PostgreSQL, REDIS = Redis, REST_Service = RESTService, SAPHANA = SapHana, SQLITE = SQLite,
         SQLServerSSAS = SSAS, SQL_SERVER = SQLServer, Sap_Hana = SapHana, Shape = ShapeFile, SnowFlake = Snowflake, Spark = ApacheSparkSQL,
         SqLite = SQLite, SqlAzure = SQLAzure, SqlCE = SQLServerCE, SqlCe = SQLServerCE, SqlClient = SQLServer, SqlServer = SQLServer,
         SqlServerCe = SQLServerCE, SqlSvr = SQLServer, Sqlite = SQLite, System_Sqlite = SQLite, Teradata = TeraData, XmlDB = XMLDB,
@@ -217,6 +217,6 @@ namespace Cymevio.Database.Provider
         SqlAnywhere = SQLAnywhere, SqlCeServer40 = 361, SqliteMono = 362, SqlitePCL = 363, SurrealDB = 364, SurrealDb = SurrealDB,
         Sybase = 366, SybaseASA = 367, SybaseASE = 368, TiDb = 369, Unknown = 370, VISIONDB = 371,
         VectorWise = 372, Vertica = 373, VistaDB = 374, VistaDb = VistaDB, WebApi = 376, XMLOleDB = 377,
-        XmlDataProvider = 378
+        XmlDataProvider = 378, SQLLITE = 379
     }
 }

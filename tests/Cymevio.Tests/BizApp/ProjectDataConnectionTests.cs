@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Cymevio.App.Shell.Logic;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.DataSet;
+using Cymevio.Business.Logic;
+using Cymevio.Database.Base;
+using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
+using Cymevio.Tests.DatabaseWin;
+using Xunit;
+
+namespace Cymevio.Tests.BizApp
+{
+    public class ProjectDataConnectionTests
+    {
+        /// <summary>
+        /// A new BizApp project's default data connection, and a data page added to the connections by the Project
+        /// Data module's "Add to Connections" command: each connects as the explorer connects it and lists and shows
+        /// the project's data file (the data view reads a table as DbTableViewCmd does).
+        /// </summary>
+        [Fact]
+        public void ProjectDataConnectionsOpenTheProjectsDataFiles()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "i20_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            var project = new ProjectService(new AppInfo { AddDefaultDataConnection = true }, null);
+            project.NewProject(file, string.Empty);
+            try
+            {
+                var page = new DataSetProvider();
+                page.NewDataSet("", "Sales");
+                var orders = new DataTable("Orders");
+                orders.Columns.Add("region");
+                orders.Rows.Add("North");
+                orders.Rows.Add("South");
+                page.AddTable(orders);
+                project.SaveFile("Data", "Sales.xml", page.SaveToStream(), null, null);
+                var cmd = new Shell().Command(new ProjectDataModule(), null, "Connect");
+                cmd.ips = project;
+                cmd.OnClick(this, new ProjectItem { Name = "Sales.xml", ModuleName = "Data" });
+
+                var connections = project.Project.ConnectionContainer.Connections;
+                var defaultData = connections.Single(c => c.ConnectionName == "Project.Data.Default.xml");
+                Assert.True(defaultData.Connect());
+                Assert.Empty(defaultData.Provider.GetDbObjects(DbObjectType.Table, defaultData.Provider.CurrentDatabase, true));
+
+                var sales = connections.Single(c => c.ConnectionName == "Project.Data.Sales.xml");
+                Assert.True(sales.Connect());
+                var table = sales.Provider.GetDbObjects(DbObjectType.Table, sales.Provider.CurrentDatabase, true).Single();
+                Assert.Equal("Orders", table.Name);
+                DataTable rows = ((DbTable)table).SelectData(1000).DataTable;
+                Assert.Equal(new object[] { "North", "South" }, rows.Rows.Cast<DataRow>().Select(r => r["region"]));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
