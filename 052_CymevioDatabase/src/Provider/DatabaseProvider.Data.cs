@@ -136,27 +136,26 @@ namespace Cymevio.Database.Provider
         }
 
         /// <summary>
-        /// The SELECT of the rows of a child table that belong to a row of its parent table.
+        /// The SELECT of a form's search: the rows of the table whose columns equal the filled-in
+        /// (non-null) fields of the row. The values are parameters, which ExecuteQuery(tableName,
+        /// query) passes with this query.
         /// </summary>
         public string GetSelectQuery(DbTable dbo, DataTable parentdt, DataRow drow)
         {
-            LoadRelations(false);
             var conditions = new List<string>();
-            foreach (RelationData rel in CurrentDatabase[DbObjectType.Relation].OfType<RelationData>())
+            var values = new List<DbParameter>();
+            foreach (DataColumn dc in parentdt.Columns.Cast<DataColumn>().Where(c => drow[c] != DBNull.Value))
             {
-                var info = (object[])rel.Tag;
-                if (!string.Equals((string)info[0], parentdt.TableName, StringComparison.OrdinalIgnoreCase)
-                    || !string.Equals((string)info[3], dbo.Name, StringComparison.OrdinalIgnoreCase))
-                    continue;
-                var pCols = (List<string>)info[1];
-                var cCols = (List<string>)info[2];
-                for (int i = 0; i < pCols.Count; i++)
-                    conditions.Add(QuoteObjectName(cCols[i]) + " = " + ToSqlLiteral(drow[pCols[i]]));
-                break;
+                string marker = ParameterMarker(values.Count);
+                conditions.Add(QuoteObjectName(dc.ColumnName) + " = " + marker);
+                values.Add(CreateParameter(marker == "?" ? "p" + values.Count : marker, drow[dc]));
             }
             var sql = "SELECT * FROM " + dbo.QualifiedName;
-            return conditions.Count > 0 ? sql + " WHERE " + string.Join(" AND ", conditions) : sql;
+            selectQuery = new KeyValuePair<string, DbParameter[]>(conditions.Count > 0 ? sql + " WHERE " + string.Join(" AND ", conditions) : sql, values.ToArray());
+            return selectQuery.Key;
         }
+
+        private KeyValuePair<string, DbParameter[]> selectQuery;
 
         /// <summary>
         /// A value written as an SQL literal (strings quoted with their quotes doubled).

@@ -175,7 +175,7 @@ namespace Cymevio.Database.Provider
 
         public DataTable ExecuteQuery(string tableName, string queryCmd)
         {
-            return ExecuteQuery(null, tableName, queryCmd, null);
+            return ExecuteQuery(null, tableName, queryCmd, queryCmd == selectQuery.Key ? selectQuery.Value : null);
         }
 
         public DataTable ExecuteQuery(DataTable resultTable, string queryCmd)
