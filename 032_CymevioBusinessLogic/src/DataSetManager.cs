@@ -125,7 +125,10 @@ namespace Cymevio.Business.Logic
                 List<DataSet> dsList = new List<DataSet>(1);
                 dsList.Add(customDs);
                 
+                string engineError = string.Empty;
+                scriptEngine.ExecuteWorker.ProgressChanged += (s, e) => { var qi = e.UserState as BaseQueryInfo; if (qi != null && qi.QueryStatus == Cymevio.Database.Query.QueryStatus.Error) engineError += " " + qi.Description; };
                 scriptEngine.ExecuteScriptSynch(pitem.DbProvider,dsList, paramsDic, script, null);
+                errorMsg += engineError;
 
                 dataSetEngine.BuildRelations(customDs, dataSetEngine.Relations);
 
