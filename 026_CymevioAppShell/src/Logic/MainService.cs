@@ -349,8 +349,8 @@ namespace Cymevio.App.Shell.Logic
                 throw new InvalidOperationException("The data source '" + dataSourceName + "' is not a project item.");
             var path = DataSourceHelper.ParseDataSource(dataSourceName);
             var dsm = new DataSetManager(this, projectService);
-            if (path.itemName.EndsWith(".dsetlist", StringComparison.OrdinalIgnoreCase))
-                return dsm.GetDataSetList(projectService, projectService.GetProjectItem(path.moduleName, path.itemName), paramsDic, false);
+            if (dataSourceName.EndsWith(".dsetlist", StringComparison.OrdinalIgnoreCase))
+                return dsm.GetDataSetList(projectService, pitem ?? projectService.GetProjectItem(path.moduleName, path.itemName), paramsDic, false);
             if (path.itemName.EndsWith(".dset", StringComparison.OrdinalIgnoreCase))
                 return new List<DataSet> { dsm.GetDataSet(path.moduleName, path.itemName, paramsDic) };
             string err;
