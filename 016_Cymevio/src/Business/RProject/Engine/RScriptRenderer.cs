@@ -97,7 +97,7 @@ namespace Cymevio.Business.RProject.Engine
             // A file argument such as file={out.csv} splits into name and value; a bare {out.csv}
             // leaves only one token, so that token is used. Anything not starting with a brace is
             // left untouched, so plain R literal paths pass through unchanged.
-            string path = dd.Length > 1 ? GetExpression(dd[1]) : GetExpression(dd[0]);
+            string path = dd.Length > 1 ? GetExpression(dd[1]) : dd.Length > 0 ? GetExpression(dd[0]) : "";
             if (!path.StartsWith("{"))
                 return expression;
 
