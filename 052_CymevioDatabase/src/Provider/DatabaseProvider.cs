@@ -214,7 +214,7 @@ namespace Cymevio.Database.Provider
         public bool SupportMaintenance { get; set; }
         public bool SupportAutoIncrement { get; set; } = true;
         public bool SupportDefaultValue { get; set; } = true;
-        public bool SupportUniqueColumn { get; set; } = true;
+        public bool SupportUniqueColumn { get; set; }
         public bool SupportDateTimePaging { get; set; }
         public bool SupportsBackup { get; set; } = true;
         public bool SupportsCopyBackup { get; set; } = true;
