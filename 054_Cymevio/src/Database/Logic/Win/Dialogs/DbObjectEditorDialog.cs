@@ -29,7 +29,9 @@ namespace Cymevio.Database.Logic.Win.Dialogs
 
         public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, string title, string script)
         {
-            var ims = ifsp.GetService<IMessageService>();
+            // The functions and triggers modules give their commands no services: the error then
+            // shows only in the status line.
+            var ims = ifsp?.GetService<IMessageService>();
             using (var form = new Form { Text = title, Size = new Size(800, 600), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
             {
                 var editor = new ScriptEditor { Dock = DockStyle.Fill };
@@ -49,7 +51,7 @@ namespace Cymevio.Database.Logic.Win.Dialogs
                     catch (Exception ex)
                     {
                         status.Text = ex.Message;
-                        ims.ShowErrorDialog(ex);
+                        ims?.ShowErrorDialog(ex);
                     }
                 };
                 form.Controls.Add(editor);
