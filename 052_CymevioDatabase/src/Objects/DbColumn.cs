@@ -59,5 +59,20 @@ namespace Cymevio.Database.Objects
         {
             return "SELECT " + QuotedName + " FROM " + (ParentData != null ? ParentData.QualifiedName : string.Empty);
         }
+
+        public override string GetDropStatement()
+        {
+            return "ALTER TABLE " + ParentData.QualifiedName + " DROP COLUMN " + QuotedName;
+        }
+
+        /// <summary>
+        /// A column is dropped through its table (the provider's DropDbObject has only the name);
+        /// an error reaches the caller.
+        /// </summary>
+        public override bool Drop()
+        {
+            DbProvider?.ExecuteNonQuery(GetDropStatement());
+            return true;
+        }
     }
 }

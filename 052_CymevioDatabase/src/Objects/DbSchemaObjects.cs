@@ -83,7 +83,17 @@ namespace Cymevio.Database.Objects
 
         public override string GetDropStatement()
         {
-            return "DROP INDEX " + QualifiedName;
+            // MySQL and MariaDB name the index's table.
+            return "DROP INDEX " + QualifiedName + (DbProvider is Cymevio.Database.Provider.MySQL.MySQLProvider ? " ON " + DbProvider.QuoteObjectName(TableName) : string.Empty);
+        }
+
+        /// <summary>
+        /// As a column, an index is dropped with its own statement; an error reaches the caller.
+        /// </summary>
+        public override bool Drop()
+        {
+            DbProvider?.ExecuteNonQuery(GetDropStatement());
+            return true;
         }
     }
 
