@@ -21,6 +21,17 @@ namespace Cymevio.Database.Provider
 
         protected override DbProviderFactory Factory => NpgsqlFactory.Instance;
 
+        /// <summary>
+        /// A value given as text (as a parameter form gives it) is typed by the server where it stands.
+        /// </summary>
+        public override DbParameter CreateParameter(string paramName, object value)
+        {
+            var p = (NpgsqlParameter)base.CreateParameter(paramName, value);
+            if (value is string)
+                p.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
+            return p;
+        }
+
         protected override string SchemaCondition(string schemaColumn, List<object> values)
         {
             return schemaColumn + " NOT IN ('information_schema', 'pg_catalog') AND " + schemaColumn + " NOT LIKE 'pg_toast%' AND " + schemaColumn + " NOT LIKE 'pg_temp%'";
@@ -120,6 +131,16 @@ namespace Cymevio.Database.Provider
         }
 
         /// <summary>
+        /// PostgreSQL's SPECIFIC_NAME is name_oid: the parameters are found through their routine.
+        /// </summary>
+        internal override DataTable GetPrametersAsTable(DbObject dbo)
+        {
+            return SelectWithParameters(@"SELECT p.* FROM information_schema.parameters p JOIN information_schema.routines r
+                ON r.specific_schema = p.specific_schema AND r.specific_name = p.specific_name
+                WHERE r.routine_name = {0} AND r.routine_schema = {1} ORDER BY p.ordinal_position", dbo.Name, SchemaOrPublic(dbo));
+        }
+
+        /// <summary>
         /// A function given as name(args) is read as a table of rows.
         /// </summary>
         public override string GetCallStatement(string call)
@@ -160,6 +181,7 @@ namespace Cymevio.Database.Provider
             var cats = base.GetSchemaObjects();
             cats.Add(new DbObjectCategory("Sequences", DbObjectType.Sequence, ImageLib.Sequence16));
             cats.Add(new DbObjectCategory("Schemas", DbObjectType.Schema, ImageLib.Schema16));
+            cats.Add(new DbObjectCategory("Information Schema", DbObjectType.InfoSchema, ImageLib.Documents16));
             return cats;
         }
 
