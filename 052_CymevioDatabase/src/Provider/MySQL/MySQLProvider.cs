@@ -104,6 +104,13 @@ namespace Cymevio.Database.Provider.MySQL
             GetDbObjectList(dbos, DbObjectType.User, typeof(Cymevio.Database.Data.User.MySQL.MySQLDbUser), "SELECT * FROM mysql.user ORDER BY User", "User", string.Empty);
         }
 
+        public override List<DbObjectCategory> GetSchemaObjects()
+        {
+            var cats = base.GetSchemaObjects();
+            cats.Add(new DbObjectCategory("Information Schema", DbObjectType.InfoSchema, ImageLib.Documents16));
+            return cats;
+        }
+
         public override List<string> GetSupportedTypes()
         {
             return new List<string> { "INT", "BIGINT", "SMALLINT", "TINYINT", "DECIMAL(18,2)", "FLOAT", "DOUBLE", "CHAR(10)", "VARCHAR(255)",

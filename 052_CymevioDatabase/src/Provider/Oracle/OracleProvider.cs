@@ -305,6 +305,7 @@ namespace Cymevio.Database.Provider.Oracle
             var cats = base.GetSchemaObjects();
             cats.Add(new DbObjectCategory("Packages", DbObjectType.Package, ImageLib.Package16));
             cats.Add(new DbObjectCategory("Sequences", DbObjectType.Sequence, ImageLib.Sequence16));
+            cats.Add(new DbObjectCategory("Information Schema", DbObjectType.InfoSchema, ImageLib.Documents16));
             return cats;
         }
 

@@ -208,6 +208,25 @@ namespace Cymevio.Database.Provider.SQLServer
             GetDbObjectList(dbos, DbObjectType.User, "SELECT name, type_desc, default_schema_name, create_date FROM sys.database_principals WHERE type IN ('S', 'U', 'G') ORDER BY name", "name");
         }
 
+        public override List<DbObjectCategory> GetSchemaObjects()
+        {
+            var cats = base.GetSchemaObjects();
+            cats.Add(new DbObjectCategory("Information Schema", DbObjectType.InfoSchema, ImageLib.Documents16));
+            return cats;
+        }
+
+        /// <summary>
+        /// The INFORMATION_SCHEMA views are system views, which INFORMATION_SCHEMA.TABLES leaves out.
+        /// </summary>
+        internal override DbObjectCollection<DbObject> GetInformationSchema()
+        {
+            var dbos = CurrentDatabase[DbObjectType.InfoSchema];
+            dbos.Clear();
+            foreach (DataRow row in ExecuteQuery("SELECT name FROM sys.all_views WHERE schema_id = SCHEMA_ID('INFORMATION_SCHEMA') ORDER BY name").Rows)
+                dbos.Add(new DbInfoTable("INFORMATION_SCHEMA", row[0].ToString(), this));
+            return dbos;
+        }
+
         public override List<string> GetSupportedTypes()
         {
             return new List<string> { "int", "bigint", "smallint", "tinyint", "bit", "decimal(18,2)", "money", "float", "real", "char(10)", "varchar(50)",
