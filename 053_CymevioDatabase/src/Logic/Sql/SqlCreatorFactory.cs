@@ -156,6 +156,7 @@ namespace Cymevio.Database.Logic.Sql
                 sql.Append(item.Name + "=' ', ");
             }
 
+            sql.Remove(sql.Length - 2, 1);
             sql.Append("\nWHERE  ..=' ';");
             return sql.ToString();
         }
