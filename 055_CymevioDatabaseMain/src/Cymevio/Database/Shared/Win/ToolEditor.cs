@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.IO;
 using System.Windows.Forms;
+using System.Xml.Serialization;
 using Cymevio.Business.Data.Base;
 using Cymevio.Common.Framework.Controls;
 using Cymevio.Common.Framework.Services;
@@ -62,11 +64,27 @@ namespace Cymevio.Database.Shared.Win
 
         public DbTool Tool { get; private set; }
 
+        // DbObject keeps Definition out of its XML: a tool is written and read with its SQL.
+        private static readonly XmlSerializer ToolXml = NewToolXml();
+
+        private static XmlSerializer NewToolXml()
+        {
+            var overrides = new XmlAttributeOverrides();
+            overrides.Add(typeof(DbObject), "Definition", new XmlAttributes());
+            return new XmlSerializer(typeof(DbTool), overrides);
+        }
+
         public override void InitControl(Form parent, ConnectionData cd, IDockContainerItem docItem, IFrameworkServiceProvider ifsp, object hint)
         {
             base.InitControl(parent, cd, docItem, ifsp, hint);
             var pitem = hint as ProjectItem;
             Tool = hint as DbTool ?? (pitem != null ? pitem.Data as DbTool : null) ?? new DbTool();
+            // A tool read from the project comes with its XML, which holds the SQL.
+            if (pitem != null && pitem.ItemStatus != ProjectItem.Status.New && pitem.DataAsStream != null && pitem.DataAsStream.Length > 0)
+            {
+                pitem.DataAsStream.Position = 0;
+                Tool = (DbTool)ToolXml.Deserialize(pitem.DataAsStream);
+            }
             if (pitem != null)
             {
                 ProjectItem = pitem;
@@ -122,7 +140,12 @@ namespace Cymevio.Database.Shared.Win
             UpdateTool();
             if (ProjectItem == null || fileSys == null)
                 return true;
+            var xml = new MemoryStream();
+            ToolXml.Serialize(xml, Tool);
+            xml.Position = 0;
+            ProjectItem.Data = xml;
             string file = fileSys.Save<DbTool>(ProjectItem);
+            ProjectItem.Data = Tool;
             IsDirty = false;
             return !string.IsNullOrEmpty(file);
         }
