@@ -24,6 +24,9 @@ namespace Cymevio.Database.Logic.CodeFactory
 
         private List<DataTable> tableList = new List<DataTable>();
 
+        // The table each per-table output file was written for.
+        private Dictionary<string, DataTable> tableFiles = new Dictionary<string, DataTable>();
+
         public CodeFactoryManager()
         {
             InitBackWorker();
@@ -167,6 +170,7 @@ namespace Cymevio.Database.Logic.CodeFactory
                         outputName = StringUtil.Replace(outputName, "_ProjectName", settings.ProjectName);
                         text = StringUtil.Replace(text, "_TableName", dataTable.TableName);
                         File.WriteAllText(Path.Combine(outputPath, outputName), text);
+                        tableFiles[Path.GetFullPath(Path.Combine(outputPath, outputName))] = dataTable;
                     }
                 }
                 else
@@ -214,14 +218,17 @@ namespace Cymevio.Database.Logic.CodeFactory
         }
 
         /// <summary>
-        /// Rewrites every file in OutputFolder in place, including files written for other tables
-        /// and files from earlier runs.
+        /// Rewrites the files in OutputFolder in place, including files from earlier runs, except
+        /// those written for other tables.
         /// </summary>
         public void ConvertTemplates(DataTable dataTable, ICodeService codeService, CodeFactorySettings settings)
         {
             var files = Directory.GetFiles(settings.OutputFolder, "*.*", SearchOption.AllDirectories);
             foreach (var file in files)
             {
+                DataTable owner;
+                if (tableFiles.TryGetValue(Path.GetFullPath(file), out owner) && owner != dataTable)
+                    continue;
                 var content = File.ReadAllText(file);
                 var text = ConvertTableColumns(settings, codeService, dataTable, content);
                 text = ConvertTableNames(settings, codeService, text);
