@@ -24,10 +24,9 @@ namespace Cymevio.Database.Main
     public class DiagramModule : BaseModule
     {
         /// <summary>
-        /// The extension string starts with a space. NewDiagram keeps the same value, and the two
-        /// must stay equal.
+        /// NewDiagram keeps the same value, and the two must stay equal.
         /// </summary>
-        private readonly string Ext = " .erd";
+        private readonly string Ext = ".erd";
 
         public DiagramModule()
         {
@@ -141,7 +140,7 @@ namespace Cymevio.Database.Main
     /// </summary>
     public class NewDiagram : BaseAppCommand
     {
-        private readonly string Ext = " .erd";
+        private readonly string Ext = ".erd";
 
         public NewDiagram()
         {
