@@ -17,7 +17,13 @@ namespace Cymevio.Database.Logic.Gui.Database
             using (var form = NewForm("New Database", nameText, 360, 130))
             {
                 if (form.ShowDialog(owner) == DialogResult.OK && nameText.Text.Trim().Length > 0)
-                    dbmng.CreateDbObject(dbProvider, nameText.Text.Trim());
+                {
+                    var name = nameText.Text.Trim();
+                    // SQLite's manager connects to what it is given: the new file beside the open one.
+                    if (dbmng is SQLiteDatabaseManager)
+                        name = "Data Source=" + System.IO.Path.Combine(System.IO.Path.GetDirectoryName(dbProvider.DataSource), name);
+                    dbmng.CreateDbObject(dbProvider, name);
+                }
             }
         }
 
