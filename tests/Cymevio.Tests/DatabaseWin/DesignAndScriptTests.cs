@@ -99,10 +99,10 @@ namespace Cymevio.Tests.DatabaseWin
                     Click(form, "btnApply");
                 }));
                 Assert.Equal(2, cd.DbProvider.ExecuteQuery("SELECT * FROM " + name).Columns.Count);
-                cd.DbProvider.ExecuteNonQuery("DROP TABLE " + name);
             }
             finally
             {
+                cd.DbProvider.ExecuteNonQuery("DROP TABLE IF EXISTS " + name);
                 Close(cd);
             }
         }
