@@ -309,7 +309,7 @@ namespace Cymevio.App.Shell.Logic
             bool runCmd=true;
             // The free edition blocks a new model item when this module already has exactly
             // NumberOfFreeItems items (4), and shows the free-version notice instead.
-            if (cmd.CommandType == AppCommnadType.APP_CMD_MODEL &&
+            if (cmd.CommandType == AppCommnadType.APP_CMD_MODEL && cmd.StoreInProject &&
                 mainService.AppLicense == NLicenseStatus.Free && 
                 projectService.GetItems(cmd.ModuleName, cmd.ModuleName).Count == NumberOfFreeItems)
             {
@@ -321,7 +321,7 @@ namespace Cymevio.App.Shell.Logic
             if (!runCmd) return;
 
             string title = "";
-            if (cmd.CommandType == AppCommnadType.APP_CMD_MODEL)
+            if (cmd.CommandType == AppCommnadType.APP_CMD_MODEL && cmd.StoreInProject)
             {
                 if (cmd.DataContent != null)
                     title = cmd.DataContent.ToString();

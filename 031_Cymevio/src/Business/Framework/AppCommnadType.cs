@@ -13,15 +13,8 @@ namespace Cymevio.Business.Framework
         GlobalCommand,
         Normal,
         Main,
-        New,
-        NewItem,
-        NewCommand,
-        AddNew,
-        CreateNew,
         Create,
         IsNew,
-        File_New,
-        APP_COMMAND_NEW,
         Open,
         OpenItem,
         OpenView,
@@ -38,13 +31,11 @@ namespace Cymevio.Business.Framework
         Execute,
         GeneralWithExecuteFile,
         Action,
-        Activity,
         Tool,
         Object,
         Data,
         Context,
         Work,
-        ITEM,
         FOLDER,
         ProjectItem,
         AddFile,
@@ -57,7 +48,8 @@ namespace Cymevio.Business.Framework
         Help,
         APP_CMD_Class,
         APP_CMD_MODEL,
-        // Command Runner's New list: the shell makes the new item as for a model command.
-        BatchItem = APP_CMD_MODEL
+        // New commands (Command Runner's New list too): the shell makes the new item as for a model command.
+        BatchItem = APP_CMD_MODEL, New = APP_CMD_MODEL, NewItem = APP_CMD_MODEL, NewCommand = APP_CMD_MODEL, AddNew = APP_CMD_MODEL,
+        CreateNew = APP_CMD_MODEL, File_New = APP_CMD_MODEL, APP_COMMAND_NEW = APP_CMD_MODEL, Activity = APP_CMD_MODEL, ITEM = APP_CMD_MODEL
     }
 }

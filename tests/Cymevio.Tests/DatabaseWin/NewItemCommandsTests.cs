@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Serialization;
+using Cymevio.App.Shell.Logic;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.DataSet;
+using Cymevio.Business.Framework;
+using Cymevio.Business.Logic;
+using Cymevio.Business.NDataSet;
+using Cymevio.Database.Data.Search;
+using Cymevio.Database.Main;
+using Cymevio.Database.Main.Commands;
+using Xunit;
+
+namespace Cymevio.Tests.DatabaseWin
+{
+    public class NewItemCommandsTests
+    {
+        /// <summary>
+        /// A module's New command as AppCommandManager.ExecuteItem runs it (that class holds WPF types, which Mono can't load):
+        /// a model command that stores in the project gets a new numbered item of its module and extension, made by the
+        /// project service; it saves the item, and the reopened project loads it back. A command that creates a database
+        /// object gets no item: it works on the connection.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(ConfigModule), "NewMailCommand", "Config")] // a New Message subcommand
+        [InlineData(typeof(Cymevio.Business.NDataSet.DataSetModule), "NewDataSet", "DataSets")]
+        [InlineData(typeof(ProjectDataModule), "NewDataPage", "Data")]
+        [InlineData(typeof(DiagramModule), "New", "Diagrams")]
+        [InlineData(typeof(AdvancedSearchModule), "New", "DataSearch")]
+        [InlineData(typeof(ViewModule), "DbViewNew", null)]
+        [InlineData(typeof(ColumnsModule), "DbColumnNew", null)]
+        [InlineData(typeof(UsersModule), "NewUser", null)]
+        public void NewCommandGetsANewItemOfItsModule(Type moduleType, string command, string module)
+        {
+            var cmd = new Shell().Module((BaseModule)Activator.CreateInstance(moduleType), null).Commands
+                .SelectMany(c => c.SubCommands.Prepend(c)).First(c => c.Name == command);
+            string file = Path.Combine(Path.GetTempPath(), "i17_" + Guid.NewGuid().ToString("N") + ".dmproj");
+            var project = new ProjectService(new AppInfo(), null);
+            project.NewProject(file, string.Empty);
+            try
+            {
+                // ExecuteItem makes the new item only for these commands; the others get the selected object.
+                bool model = cmd.CommandType == AppCommnadType.APP_CMD_MODEL && cmd.StoreInProject;
+                Assert.Equal(module != null, model);
+                if (!model)
+                    return;
+                var item = project.AddItem(cmd.ModuleName, cmd.DataType, cmd.SupportedProviders, "", cmd.DataSourceOption, cmd.FileExtension, cmd.SmallIcon);
+                Assert.Equal(module + "1" + cmd.FileExtension, item.Name);
+
+                var data = new MemoryStream();
+                if (cmd.DataType == null)
+                    data = new MemoryStream(Encoding.UTF8.GetBytes("SELECT 1"));
+                else
+                    new XmlSerializer(cmd.DataType).Serialize(data, Activator.CreateInstance(cmd.DataType));
+                data.Position = 0;
+                project.SaveFile(module, item.Name, data, null, null);
+
+                var reopened = new ProjectService(new AppInfo(), null);
+                reopened.OpenProject(file, string.Empty);
+                var loaded = reopened.GetProjectItem(module, item.Name);
+                Assert.True(reopened.LoadItem(loaded, cmd.DataType));
+                Assert.Equal(data.Length, loaded.DataAsStream.Length);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+}
