@@ -6,14 +6,14 @@ namespace Cymevio.Database.Query{
     {
         Start = 0,
         Finished = 1,
-        Started, Begin, Done, Ended, OperationFinished, Stop, Error
+        Started = Start, Begin = Start, Done = Finished, Ended = Finished, OperationFinished = Finished, Stop = Finished, Error = 2
     }
 
     public enum QueryResultType
     {
         QueryResult = 0,
         TotalEvent = 1,
-        Added, Query, RowInfo, Total, NonQuery
+        Added = QueryResult, Query = QueryResult, RowInfo = QueryResult, Total = TotalEvent, NonQuery = QueryResult
     }
 
     /// <summary>
@@ -28,7 +28,8 @@ namespace Cymevio.Database.Query{
         None = 5,
         Summary = 6,
         Log = 7,
-        OK, Successful, Completed, Finished, Failed, Cancel, Cancelled, Executing, InvalidQuery, PENDING, Scanning, StepInfo,
+        OK = Success, Successful = Success, Completed = Success, Finished = Success, Failed = Error, Cancel = 8, Cancelled = Cancel, Executing = 9,
+        InvalidQuery = Error, PENDING = Executing, Scanning = Info, StepInfo = Log,
         ERROR = Error, WARNING = Warning, Ok = OK, Erred = Error, Message = Log, Done = Finished
     }
 

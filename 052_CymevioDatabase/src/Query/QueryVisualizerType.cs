@@ -12,7 +12,8 @@ namespace Cymevio.Database.Query
     public enum QueryDataType
     {
         Table, Tree, Html, Xml, Link, Image, Chart, Pdf, Text, None,
-        Auto, DataTable, EndResult, Executered, Json, Output, Query, QueryResult, Result, Single, SqlData, SqlRow, String, TotalInfo, TotalResult, Url,
-        Data
+        Auto, DataTable, Json, Output, QueryResult, Result, String, TotalResult, Url,
+        Query = QueryResult, SqlData = QueryResult, SqlRow = QueryResult, Single = QueryResult, Data = QueryResult, Executered = QueryResult,
+        EndResult = TotalResult, TotalInfo = TotalResult
     }
 }
