@@ -11,6 +11,6 @@ namespace Cymevio.Database.Provider{
     {
         Table = 0,
         Tree = 1,
-        View, Grid, Tabular
+        View = Table, Grid = Table, Tabular = Table
     }
 }

@@ -23,6 +23,6 @@ namespace Cymevio.Database.Provider
         /// </summary>
         [Obsolete("Use Json")]
         Tree = 2,
-        JsonClass = 4, JObject = 8, JSON = Json, DataTable = Table
+        JsonClass = 4, JObject = JsonClass, JSON = Json, DataTable = Table
     }
 }
