@@ -143,7 +143,7 @@ namespace Cymevio.Database.Main
           // With a provider the title looks like "<database>_<providertype>_<n>", e.g.
           // "test_MONGODB_7"; CurrentDatabase must not be null here.
           if (Connection != null && Connection.DbProvider != null)
-            return Connection.DbProvider.CurrentDatabase.ToString() + "_" + Connection.DbProvider.ProviderType.ToString() + "_" + SQLQueryModule.EDITOR_COUNTER.ToString();
+            return Connection.DbProvider.CurrentDatabase.ToString() + "_" + Connection.DbProvider.ProviderType.FirstName() + "_" + SQLQueryModule.EDITOR_COUNTER.ToString();
           else if (Title == "")
             return "JQL_" + SQLQueryModule.EDITOR_COUNTER.ToString();
           // Without a connection both remaining branches give "JQL_<n>", e.g. "JQL_8".

@@ -71,17 +71,17 @@ namespace Cymevio.Database.Main
                 {
                     case ProviderType.MySql:
                         mainService.AddWorkbenchControl<Database.Main.Controls.Maintenance.MySqlControl>(ips.ActiveConnection,
-                            Repair16, cd.DbProvider.ProviderType.ToString(), dControlId, true, null, null);
+                            Repair16, cd.DbProvider.ProviderType.FirstName(), dControlId, true, null, null);
                         break;
 
                     case ProviderType.PostgreSql:
                         mainService.AddWorkbenchControl<PostgreControl>(ips.ActiveConnection,
-                            Repair16, cd.DbProvider.ProviderType.ToString(), dControlId, true, null, null);
+                            Repair16, cd.DbProvider.ProviderType.FirstName(), dControlId, true, null, null);
                         break;
 
                     case ProviderType.SQLite:
                         mainService.AddWorkbenchControl<SQLiteControl>(ips.ActiveConnection,
-                            Repair16, cd.DbProvider.ProviderType.ToString(), dControlId, true, null, null);
+                            Repair16, cd.DbProvider.ProviderType.FirstName(), dControlId, true, null, null);
                         break;
                 }
             }

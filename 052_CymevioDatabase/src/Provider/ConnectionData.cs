@@ -64,7 +64,7 @@ namespace Cymevio.Database.Provider
         {
             // The icon is looked up by the provider type's name at size 16, and Image shares the
             // same instance.
-            Image16 = ImageLibZip.GetResource(ProviderType.ToString(), 16);
+            Image16 = ImageLibZip.GetResource(ProviderType.FirstName(), 16);
             Image = Image16;
         }
 
@@ -380,7 +380,7 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public virtual string GetConnectionName(string info)
         {
-            string t = info.Trim().Length == 0 ? ProviderType.ToString() : info;
+            string t = info.Trim().Length == 0 ? ProviderType.FirstName() : info;
 
             if (userName.Length > 0)
             {

@@ -435,7 +435,7 @@ namespace Cymevio.Database.Provider
 
         public override string ToString()
         {
-            return ServerInfo.Length > 0 ? ServerInfo : ProviderType.ToString();
+            return ServerInfo.Length > 0 ? ServerInfo : ProviderType.FirstName();
         }
     }
 }

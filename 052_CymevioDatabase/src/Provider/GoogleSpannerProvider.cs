@@ -303,7 +303,7 @@ namespace Cymevio.Database.Provider
         {
             try
             {
-                ServerInfo = ProviderType.ToString();
+                ServerInfo = ProviderType.FirstName();
 
                 HostName = "Spanner";
                 HostVersion = connection.ServerVersion;

@@ -54,7 +54,7 @@ namespace Cymevio.Database.Enterprise.Package
             string xmlDocument = "<?xml version=\"1.0\"?>\n" +
                 "<MetaInfo>\n" +
                 "<Version>" + 1 + "</Version>\n" +
-                "<DatabaseEngine>" + provider.ProviderType.ToString() + "</DatabaseEngine>\n" +
+                "<DatabaseEngine>" + Cymevio.Database.Provider.EnumNames.FirstName(provider.ProviderType) + "</DatabaseEngine>\n" +
                 "<EngineVersion>" + provider.GetHostInformation() + "</EngineVersion>\n" +
                 "<CreationTime>" + DateTime.Now + "</CreationTime>\n" +
                 "<Encoding>" + encoding + "</Encoding>\n";

@@ -184,7 +184,7 @@ namespace Cymevio.Database.Logic.Export
         {
             if (settings.ExportType == DataExportType.SQL)
             {
-                exportEngine.Write("-- Database Engine:" + this.provider.ProviderType.ToString() + " " + Environment.NewLine);
+                exportEngine.Write("-- Database Engine:" + this.provider.ProviderType.FirstName() + " " + Environment.NewLine);
                 exportEngine.Write("-- Database Name:" + this.provider.CurrentDatabaseName + " " + Environment.NewLine);
                 exportEngine.Write("-- Culture Info:" + settings.ExportCultureInfo.DisplayName + " " + Environment.NewLine);
                 exportEngine.Write("-- Encoding Name:" + settings.Encoding.EncodingName + " " + Environment.NewLine);

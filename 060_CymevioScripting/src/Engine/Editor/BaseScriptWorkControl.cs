@@ -261,7 +261,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             var txtCell = new DataGridViewTextBoxCell();
             currRow.Cells.Add(txtCell);
-            txtCell.Value = result.QueryStatus.ToString();
+            txtCell.Value = result.QueryStatus.FirstName();
 
             txtCell = new DataGridViewTextBoxCell();
             currRow.Cells.Add(txtCell);

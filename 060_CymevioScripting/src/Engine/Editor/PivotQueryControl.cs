@@ -195,7 +195,7 @@ namespace Cymevio.Scripting.Engine.Editor
                     {
                         foreach (ParserResult p in lstError)
                         {
-                            outputViewer.AddLog(p.LogType.ToString(), qi.Query, p.Message, string.Empty, p.Location);
+                            outputViewer.AddLog(Cymevio.Database.Provider.EnumNames.FirstName(p.LogType), qi.Query, p.Message, string.Empty, p.Location);
                         }
                     }
                 }
@@ -326,7 +326,7 @@ namespace Cymevio.Scripting.Engine.Editor
                     {
                         foreach (ParserResult p in lstError)
                         {
-                            outputViewer.AddLog(p.LogType.ToString(), qi.Query, p.Message, string.Empty, p.Location);
+                            outputViewer.AddLog(Cymevio.Database.Provider.EnumNames.FirstName(p.LogType), qi.Query, p.Message, string.Empty, p.Location);
                         }
                     }
                 }
@@ -455,7 +455,7 @@ namespace Cymevio.Scripting.Engine.Editor
                     {
                         foreach (ParserResult p in lstError)
                         {
-                            outputViewer.AddLog(p.LogType.ToString(), qi.Query, p.Message, string.Empty, p.Location);
+                            outputViewer.AddLog(Cymevio.Database.Provider.EnumNames.FirstName(p.LogType), qi.Query, p.Message, string.Empty, p.Location);
                         }
                     }
                 }

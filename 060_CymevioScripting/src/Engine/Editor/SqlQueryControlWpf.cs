@@ -186,7 +186,7 @@ namespace Cymevio.Scripting.Engine.Editor
                     {
                         foreach (var item in errList)
                         {
-                            outputViewer.AddLog(item.LogType.ToString(), bqInfo.Query, item.Message, string.Empty, item.Location);
+                            outputViewer.AddLog(item.LogType.FirstName(), bqInfo.Query, item.Message, string.Empty, item.Location);
                         }
                     }
                 }

@@ -738,7 +738,7 @@ namespace Cymevio.Scripting.Editor
 
                 DataGridViewRow item = new DataGridViewRow();
                 DataGridViewTextBoxCell cellType = new DataGridViewTextBoxCell();
-                cellType.Value = result.QueryStatus.ToString();
+                cellType.Value = result.QueryStatus.FirstName();
                 item.Cells.Add(cellType);
 
                 DataGridViewTextBoxCell cellInfo = new DataGridViewTextBoxCell();
@@ -785,7 +785,7 @@ namespace Cymevio.Scripting.Editor
             }
 
             DataGridViewTextBoxCell cellType = new DataGridViewTextBoxCell();
-            cellType.Value = result.QueryStatus.ToString();
+            cellType.Value = result.QueryStatus.FirstName();
             item.Cells.Add(cellType);
 
             DataGridViewTextBoxCell cellInfo = new DataGridViewTextBoxCell();

@@ -657,7 +657,7 @@ namespace Cymevio.Framework.Dialogs
 					text2,
 					this.DbConnectionInfo.Host,
 					this.DbConnectionInfo.DatabaseName,
-					this.ConnectionData.ProviderType.ToString()
+					this.ConnectionData.ProviderType.FirstName()
 				});
 				break;
 			}
@@ -665,7 +665,7 @@ namespace Cymevio.Framework.Dialogs
 				// ODBC keeps no default database. A name looks like "MyDsn (ODBC)[Prod]" when
 				// CustomConnectionName is "Prod".
 				this.ConnectionData.DefaultDatabase = "";
-				this.ConnectionData.ConnectionName = string.Format("{0} ({1}){2}", this.DbConnectionInfo.DatabaseName, this.ConnectionData.ProviderType.ToString(), text);
+				this.ConnectionData.ConnectionName = string.Format("{0} ({1}){2}", this.DbConnectionInfo.DatabaseName, this.ConnectionData.ProviderType.FirstName(), text);
 				break;
 			case ProviderType.SQLite:
 			case ProviderType.OleDb:
@@ -683,11 +683,11 @@ namespace Cymevio.Framework.Dialogs
 				// (SQLite)". With no file they show the folder, e.g. "C:\d (CSV)".
 				if (this.DbConnectionInfo.DatabaseFile.Length > 0)
 				{
-					this.ConnectionData.ConnectionName = string.Format("{0}@{1} ({2})", Path.GetFileName(this.DbConnectionInfo.DatabaseFile), this.DbConnectionInfo.DatabaseFile, this.ConnectionData.ProviderType.ToString());
+					this.ConnectionData.ConnectionName = string.Format("{0}@{1} ({2})", Path.GetFileName(this.DbConnectionInfo.DatabaseFile), this.DbConnectionInfo.DatabaseFile, this.ConnectionData.ProviderType.FirstName());
 				}
 				else
 				{
-					this.ConnectionData.ConnectionName = string.Format("{0} ({1})", this.DbConnectionInfo.DatabaseFolder, this.ConnectionData.ProviderType.ToString());
+					this.ConnectionData.ConnectionName = string.Format("{0} ({1})", this.DbConnectionInfo.DatabaseFolder, this.ConnectionData.ProviderType.FirstName());
 				}
 				break;
 			}

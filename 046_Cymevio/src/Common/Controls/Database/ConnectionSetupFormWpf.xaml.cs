@@ -507,7 +507,7 @@ namespace Cymevio.Common.Controls.Database
                 if (!cName.EndsWith(DbConnectionString.Database))
                     cName += "\\" + DbConnectionString.Database;
             }
-            cName += "(" + cd.ProviderType.ToString() + ")";
+            cName += "(" + cd.ProviderType.FirstName() + ")";
             cd.ConnectionName = ReplaceInvalidChars(cName);
         }
 

@@ -74,7 +74,7 @@ namespace Cymevio.Database.Backup
 
             // The XML is built by concatenation, so table names are inserted without any escaping.
             string content = "<?xml version=\"1.0\"?>\n<MetaInfo>\n<Version>" + 1 +
-                             "</Version>\n<DatabaseEngine>" + provider.ProviderType + "</DatabaseEngine>\n<EngineVersion>" +
+                             "</Version>\n<DatabaseEngine>" + provider.ProviderType.FirstName() + "</DatabaseEngine>\n<EngineVersion>" +
                              provider.GetHostInformation() + "</EngineVersion>\n<CreationTime>" + DateTime.Now +
                              "</CreationTime>\n<Encoding>" + encoding + "</Encoding>\n";
 

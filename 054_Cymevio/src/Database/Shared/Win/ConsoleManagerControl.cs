@@ -85,7 +85,7 @@ namespace Cymevio.Database.Shared.Win
             {
                 shellset.ShellPath = frm.FileName;
                 // ProviderName is set only on OK and is the key GetShellSetting matches on.
-                shellset.ProviderName = DbProvider.ProviderType.ToString();
+                shellset.ProviderName = DbProvider.ProviderType.FirstName();
                 iss.StoreData(consoleSettings);
             }
             return shellset;
@@ -96,7 +96,7 @@ namespace Cymevio.Database.Shared.Win
             foreach (var c in consoleSettings.Items)
             {
                 // First match wins; later entries with the same provider name are never returned.
-                if (c.ProviderName.Equals(provider.ProviderType.ToString()))
+                if (c.ProviderName.Equals(provider.ProviderType.FirstName()))
                 {
                     return c;
                 }

@@ -1363,7 +1363,7 @@ namespace Cymevio.Database.Query.Editor
 
             DataGridViewRow row = new DataGridViewRow();
             DataGridViewTextBoxCell type_cell = new DataGridViewTextBoxCell();
-            type_cell.Value = result.QResult.ToString();
+            type_cell.Value = result.QResult.FirstName();
             row.Cells.Add(type_cell);
 
             DataGridViewTextBoxCell info_cell = new DataGridViewTextBoxCell();
@@ -1404,7 +1404,7 @@ namespace Cymevio.Database.Query.Editor
             }
 
             DataGridViewTextBoxCell type_cell = new DataGridViewTextBoxCell();
-            type_cell.Value = result.QResult.ToString();
+            type_cell.Value = result.QResult.FirstName();
             row.Cells.Add(type_cell);
 
             DataGridViewTextBoxCell info_cell = new DataGridViewTextBoxCell();

@@ -111,7 +111,7 @@ namespace Cymevio.Database.Query.Editor
             // Either order gives the same row.
             DataGridViewTextBoxCell r = new DataGridViewTextBoxCell();
             row.Cells.Add(r);
-            r.Value = result.QResult.ToString();
+            r.Value = Cymevio.Database.Provider.EnumNames.FirstName(result.QResult);
 
             DataGridViewTextBoxCell d = new DataGridViewTextBoxCell();
             row.Cells.Add(d);

@@ -214,7 +214,7 @@ namespace Cymevio.Database.Query.Editor
 
             DataGridViewTextBoxCell dgvtc = new DataGridViewTextBoxCell();
             dar.Cells.Add(dgvtc);
-            dgvtc.Value = result.QueryStatus.ToString();
+            dgvtc.Value = Cymevio.Database.Provider.EnumNames.FirstName(result.QueryStatus);
             DataGridViewTextBoxCell dgvtc1 = new DataGridViewTextBoxCell();
             dar.Cells.Add(dgvtc1);
             dgvtc1.Value = result.Description;

@@ -123,7 +123,7 @@ namespace Cymevio.Database.Query.Editor
                     if (errors.Count == 0)
                         outputViewer.AddLog("Success", statement.Query);
                     foreach (var error in errors)
-                        outputViewer.AddLog(error.LogType.ToString(), statement.Query + ": " + error.Message + " " + error.Location);
+                        outputViewer.AddLog(error.LogType.FirstName(), statement.Query + ": " + error.Message + " " + error.Location);
                 }
             }
             catch (Exception exc)

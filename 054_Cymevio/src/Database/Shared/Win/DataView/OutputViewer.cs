@@ -78,7 +78,7 @@ namespace Cymevio.Database.Shared.Win.DataView
 
         public void AddQueryLog(BaseQueryInfo qinfo, TabItem tabItem)
         {
-            AddLog(qinfo.QueryStatus.ToString(), qinfo.Message, qinfo.Description, qinfo.ExecutingTimeAsStr, qinfo.LineColumn);
+            AddLog(qinfo.QueryStatus.FirstName(), qinfo.Message, qinfo.Description, qinfo.ExecutingTimeAsStr, qinfo.LineColumn);
         }
 
         /// <summary>

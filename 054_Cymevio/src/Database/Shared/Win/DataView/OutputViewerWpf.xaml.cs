@@ -587,13 +587,15 @@ namespace Cymevio.Database.Shared.Win.DataView
         }
     }
 
-    public class StatusImageConverter
+    public class StatusImageConverter : System.Windows.Data.IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
             // The value must be a BaseQueryInfo; the status is returned as its enum name.
-            return ((BaseQueryInfo)value).QueryStatus.ToString();
+            return ((BaseQueryInfo)value).QueryStatus.FirstName();
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => throw new NotSupportedException();
     }
 }

@@ -50,7 +50,7 @@ namespace Cymevio.Business.Framework.Dialogs
                 return;
             foreach (ConnectionData cd in projectService.Project.ConnectionContainer.Connections)
             {
-                var item = new ListViewItem(new[] { cd.ConnectionName, cd.ProviderType.ToString(), cd == connService.ActiveConnection ? "*" : string.Empty });
+                var item = new ListViewItem(new[] { cd.ConnectionName, cd.ProviderType.FirstName(), cd == connService.ActiveConnection ? "*" : string.Empty });
                 item.Tag = cd;
                 connectionList.Items.Add(item);
             }

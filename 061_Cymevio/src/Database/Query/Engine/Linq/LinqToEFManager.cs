@@ -171,7 +171,7 @@ namespace Cymevio.Database.Query.Engine.Linq
                             }
                         }
                         if (!found)
-                            throw new Exception("Could not find the EF provider '" + provider.DriverName + "' in " + machineConfigPath + " Please install the ADO.NET (EF) driver for " + provider.ProviderType);
+                            throw new Exception("Could not find the EF provider '" + provider.DriverName + "' in " + machineConfigPath + " Please install the ADO.NET (EF) driver for " + provider.ProviderType.FirstName());
                         if (found)
                             break;
                     }

@@ -32,7 +32,7 @@ namespace Cymevio.Database.Logic.Win.Host
             AddPage("Server", new Dictionary<string, string>
             {
                 { "Connection", provider.ConnectionData != null ? provider.ConnectionData.ConnectionName : string.Empty },
-                { "Provider", provider.ProviderType.ToString() },
+                { "Provider", provider.ProviderType.FirstName() },
                 { "Database", provider.CurrentDatabaseName },
                 { "Server", provider.ServerInfo }
             });
