@@ -29,7 +29,7 @@ namespace Cymevio.App.Shell.Dialogs
         /// </summary>
         public void Init(Framework.Services.IMainService mainService, ConnectionData cd, Common.Framework.Services.IFrameworkServiceProvider ifsp, DbObject dbo)
         {
-            this.Title = dbo.DbObjectType.ToString() + ":" + dbo.DisplayName;
+            this.Title = dbo.DbObjectType.FirstName() + ":" + dbo.DisplayName;
             this.mainService = mainService;
             this.cd = cd;
             this.ifsp = ifsp;
@@ -38,7 +38,7 @@ namespace Cymevio.App.Shell.Dialogs
 
         private void Load()
         {
-            this.Title = dbo.DbObjectType.ToString() + ":" + dbo.DisplayName;
+            this.Title = dbo.DbObjectType.FirstName() + ":" + dbo.DisplayName;
             // Falls back in order: Properties, PropertiesData, PropertiesTable, then dbo itself.
             // The grid therefore always gets a non-null object.
             propertyGrid.SelectedObject = dbo.Properties ?? dbo.Properties;

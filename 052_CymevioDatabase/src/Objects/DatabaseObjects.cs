@@ -84,9 +84,10 @@ namespace Cymevio.Database.Objects
         Routine,
         InfoSchema, DataSet, Script, Graph, Attribute, Item, Topic, Broker, Group, Member,Node, Bucket, Service, Class, PLAN_GUIDE, CLR_TABLE_VALUED_FUNCTION, CLR_STORED_PROCEDURE, CLR_SCALAR_FUNCTION, CLR_TRIGGER, AGGREGATE_FUNCTION, SQL_SCALAR_FUNCTION,
        REPLICATION_FILTER_PROCEDURE, SERVICE_QUEUE, SQL_INLINE_TABLE_VALUED_FUNCTION, SQL_TABLE_VALUED_FUNCTION, EXTENDED_STORED_PROCEDURE, Application, None,
-       Databases, DbUser, Undefined, TABLE, StoredProcedure, ProcedureExecuter, Neo4J, InformationSchema, ForeignTable, DocumentCollection, Diagram, DbDiagram,
-       COLLECTION, Views, Users, Unknown, Tablespaces, Tables, TableIndex, Sequences, Schemas, SchemaItems, Query, Procedures, JsonScript, Functions, Domains,
-       DbConstraint, Container, Collections
+       Databases, DbUser, Undefined, StoredProcedure, ProcedureExecuter, Neo4J, ForeignTable, DocumentCollection, Diagram, DbDiagram,
+       Views, Users, Unknown, Tablespaces, Tables, TableIndex, Sequences, Schemas, SchemaItems, Query, Procedures, JsonScript, Functions, Domains,
+       DbConstraint, Container, Collections,
+       TABLE = Table, COLLECTION = Collection, InformationSchema = InfoSchema
     }
 
     /// <summary>

@@ -140,11 +140,11 @@ namespace Cymevio.Database.Backup.Logic
                 var currentDB = provider.CurrentDatabase;
                 var dboCatList = provider.Host.GetObjects(dbObject,dbObject.DbObjectType, currentDB, true); 
 
-                dblog.Log(percent, $"\nBackup {dbObject.DbObjectType} Structure");
+                dblog.Log(percent, $"\nBackup {dbObject.DbObjectType.FirstName()} Structure");
                 StringBuilder sb = new StringBuilder();
                 foreach (DbObject dbo in dboCatList)
                 {
-                    dblog.Log(percent, $"Backup {dbo.DbObjectType} Structure:{dbo.QualifiedName}");
+                    dblog.Log(percent, $"Backup {dbo.DbObjectType.FirstName()} Structure:{dbo.QualifiedName}");
 
                     // Loads the sub-item categories of each object ahead of scripting; a category
                     // that fails to load is skipped so the rest of the schema backup can go on.
@@ -207,7 +207,7 @@ namespace Cymevio.Database.Backup.Logic
                         var items = provider.Host.GetObjects(dbObject, dboCat.DbObjectType, dbo as DbObjectContainer, false);
                         foreach (DbObject subDBO in items)
                         {
-                            dblog.Log(percent, $"Backup {subDBO.DbObjectType} Structure:{subDBO.QualifiedName}");
+                            dblog.Log(percent, $"Backup {subDBO.DbObjectType.FirstName()} Structure:{subDBO.QualifiedName}");
                             sb.AppendLine(subDBO.GetDropStatement() + delim);
                             sb.AppendLine(subDBO.GetCreateStatement(false) + delim);
                             sb.AppendLine("");

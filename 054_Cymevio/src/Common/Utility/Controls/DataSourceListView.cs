@@ -115,7 +115,7 @@ namespace Cymevio.Common.Utility.Controls
             string displayType = dbo.DbObjectTypeName;
             if (displayType == string.Empty)
 
-                displayType = dbo.DbObjectType.ToString();
+                displayType = dbo.DbObjectType.FirstName();
 
             ListViewItem li = new ListViewItem();
             li.Text = dbo.QualifiedName;

@@ -47,7 +47,7 @@ namespace Cymevio.Database.Shared.Win.Import
                     iconIndex = 2;
 
                 ListViewItem lviTable = new ListViewItem(item.Name);
-                lviTable.SubItems.Add(item.DbObjectType.ToString());
+                lviTable.SubItems.Add(item.DbObjectType.FirstName());
                 lviTable.ImageIndex = iconIndex;
 
                 lvTables.Items.Add(lviTable);
