@@ -46,7 +46,7 @@ namespace Cymevio.App.Shell.Controls
         /// </summary>
         public static string GetSnippetPath(QueryType qtype, string name)
         {
-            return Path.Combine(TemplateFolder + Path.DirectorySeparatorChar + qtype.ToString(), name);
+            return Path.Combine(TemplateFolder + Path.DirectorySeparatorChar + Cymevio.Database.Provider.EnumNames.FirstName(qtype), name);
         }
 
         public static string GetTemplatePath(string topPath, string folderPath)

@@ -9,8 +9,8 @@ namespace Cymevio.Common.Framework.Query
         JSON = 1,
         LINQ = 2,
         Query = 3,
-        Sql = 4,
+        Sql = SQL,
         Script = 5,
-        LinQ = 6
+        LinQ = LINQ
     }
 }

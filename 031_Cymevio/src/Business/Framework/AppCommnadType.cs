@@ -22,7 +22,6 @@ namespace Cymevio.Business.Framework
         OpenFileOutofApp,
         APP_COMMAND_OPEN,
         View,
-        VIEW,
         Edit,
         EditItem,
         EditData,
@@ -48,6 +47,7 @@ namespace Cymevio.Business.Framework
         Help,
         APP_CMD_Class,
         APP_CMD_MODEL,
+        VIEW = View,
         // New commands (Command Runner's New list too): the shell makes the new item as for a model command.
         BatchItem = APP_CMD_MODEL, New = APP_CMD_MODEL, NewItem = APP_CMD_MODEL, NewCommand = APP_CMD_MODEL, AddNew = APP_CMD_MODEL,
         CreateNew = APP_CMD_MODEL, File_New = APP_CMD_MODEL, APP_COMMAND_NEW = APP_CMD_MODEL, Activity = APP_CMD_MODEL, ITEM = APP_CMD_MODEL
