@@ -117,9 +117,9 @@ namespace Cymevio.Database.Main
             // Each provider type gets its own subfolder, so backups of one provider type are never
             // listed for another.
             backupFolderOld = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                @"Database Master\Backup\" + cd.DbProvider.ProviderType);
+                "Database Master", "Backup", cd.DbProvider.ProviderType.ToString());
             DbBackupFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                @"Database Backups\" + cd.DbProvider.ProviderType);
+                "Database Backups", cd.DbProvider.ProviderType.ToString());
             // Only the current folder is created; LoadItems calls Directory.GetFiles on it without
             // a check and would throw if it were missing.
             if (!Directory.Exists(DbBackupFolder))

@@ -265,6 +265,11 @@ namespace Cymevio.Business.Framework
             module.dropCmd = dropCmd == null ? null : dropCmd.Clone(this, module);
             if (ExecuteCommand != null)
                 module.ExecuteCommand = module.FindCopy(ExecuteCommand, commands) ?? ExecuteCommand;
+            // A subclass's fields that hold its own commands (set in Init) point at the copies.
+            for (var t = GetType(); t != typeof(BaseModule); t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    if (f.GetValue(this) is BaseAppCommand cmd && commands.Contains(cmd))
+                        f.SetValue(module, module.FindCopy(cmd, commands));
             if (ItemProvider == this)
                 module.ItemProvider = module as IModuleItemProvider;
             module.subModules = new List<BaseModule>(subModules);
