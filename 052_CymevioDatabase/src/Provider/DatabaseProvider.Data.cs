@@ -183,11 +183,14 @@ namespace Cymevio.Database.Provider
         /// <summary>
         /// An adapter for the table with commands for changed rows made by the command builder.
         /// </summary>
-        private DbDataAdapter CreateUpdateAdapter(string selectCmd)
+        private DbDataAdapter CreateUpdateAdapter(string selectCmd, DataTable changes = null)
         {
             var adapter = CreateAdapter(selectCmd);
             var builder = CreateCommandBuilder(adapter);
             adapter.InsertCommand = builder.GetInsertCommand(true);
+            // Added rows alone (an import) need no key: a table without one has no UPDATE or DELETE commands.
+            if (changes != null && changes.GetChanges(DataRowState.Modified | DataRowState.Deleted) == null)
+                return adapter;
             adapter.UpdateCommand = builder.GetUpdateCommand(true);
             adapter.DeleteCommand = builder.GetDeleteCommand(true);
             return adapter;
@@ -204,6 +207,9 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public void SaveTable(DataTable table, DbTable dbo)
         {
+            // A table described by its columns (a CSV import into a new name) is made first where it isn't there.
+            if (dbo != null && dbo.Columns.Count > 0 && !GetDbObjects(DbObjectType.Table, CurrentDatabase, true).Any(t => t.Name.Equals(dbo.Name, StringComparison.OrdinalIgnoreCase)))
+                CreateTable(dbo);
             SaveTable(dbo, dbo != null ? dbo.Name : table.TableName, table, null);
         }
 
@@ -214,7 +220,7 @@ namespace Cymevio.Database.Provider
             try
             {
                 OpenConnection();
-                var adapter = CreateUpdateAdapter(sql_cmd);
+                var adapter = CreateUpdateAdapter(sql_cmd, dataTable);
                 adapter.Update(dataTable);
                 ReleaseAdapter(adapter);
             }

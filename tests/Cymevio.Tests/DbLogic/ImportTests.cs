@@ -26,7 +26,7 @@ namespace Cymevio.Tests.DbLogic
                 var manager = new CsvImportManager();
                 // The summary is the last progress message (progress reaches a test in any order).
                 var summary = Wait<string>(done => { manager.OnEIEvent += (s, step, m) => { if (m.StartsWith("Total:")) done(m); }; manager.ImportData(parameters); });
-                Assert.Equal(tableExists ? "Total:2 Success:2 Failed:0" : "Total:2 Success:0 Failed:2", summary);
+                Assert.Equal("Total:2 Success:2 Failed:0", summary);
                 if (!tableExists)
                     return;
                 var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
@@ -36,8 +36,7 @@ namespace Cymevio.Tests.DbLogic
             }
             finally
             {
-                if (tableExists)
-                    p.ExecuteNonQuery("DROP TABLE " + table);
+                p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
                 File.Delete(file);
             }
         }
