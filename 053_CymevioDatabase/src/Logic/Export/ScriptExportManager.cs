@@ -339,6 +339,7 @@ namespace Cymevio.Database.Logic.Export
                 exportEngine.WriteLine("<Document>");
             }
 
+            var tables = 0;
             foreach (var dbo in tableList)
             {
                 // Objects that hold no rows (views, routines and the like, per IsDataObject) are
@@ -353,7 +354,11 @@ namespace Cymevio.Database.Logic.Export
                 // The first matching format flag wins. JSON takes precedence over XML, XML over
                 // shell-style inserts, and SQL inserts are the fallback.
                 if (settings.JsonDataExport)
+                {
+                    if (tables++ > 0)
+                        exportEngine.WriteLine(",");
                     ExportJsonData(this.provider, exportEngine, dbo, settings);
+                }
                 else if (settings.XmlDataExport)
                     ExportXmlData(this.provider, exportEngine, dbo, settings);
                 else if (settings.JqlDataExport)
@@ -511,8 +516,8 @@ namespace Cymevio.Database.Logic.Export
         {
             var setting = new JsonWriterSettings();
             setting.Indent = false;
-            // The array for this table is opened here. Each row line that follows ends with a
-            // comma.
+            // The array for this table is opened here. A comma goes before every page or row
+            // after the first.
             exportEngine.WriteLine("\"" + dbo.Name + "\":[");
             _ = provider.GetSelectCmd(dbo.Schema, dbo.Name, dbo);
 
@@ -520,6 +525,7 @@ namespace Cymevio.Database.Logic.Export
             var limit = 1000;
             var page = 1;
             var count = 0;
+            var separator = "";
             do
             {
                 if (backWorker != null && backWorker.CancellationPending)
@@ -535,13 +541,14 @@ namespace Cymevio.Database.Logic.Export
                             var row = (BsonDocument)d;
                             var jsonSettings = new JsonWriterSettings() { OutputMode = JsonOutputMode.Strict };
                             var jsonStr = row.ToJson(jsonSettings);
-                            exportEngine.WriteLine(jsonStr + ",");
+                            exportEngine.WriteLine(separator + jsonStr);
                         }
                         else
                         {
                             var jsonStr = JsonConvert.SerializeObject(d);
-                            exportEngine.WriteLine(jsonStr + ",");
+                            exportEngine.WriteLine(separator + jsonStr);
                         }                       
+                        separator = ",";
                     }
                 }
                 else
@@ -557,7 +564,8 @@ namespace Cymevio.Database.Logic.Export
                         var st = JsonConvert.SerializeObject(dt, options.JsonSerSettings);
                         st = st.TrimStart('[');
                         st = st.TrimEnd(']');
-                        exportEngine.WriteLine(st + ",");
+                        exportEngine.WriteLine(separator + st);
+                        separator = ",";
                     }
                 }
                 var prog = (step * 90 / step) + 1;
@@ -568,7 +576,7 @@ namespace Cymevio.Database.Logic.Export
             }
             while (limit <= count && count <= limit);
             // The table's array closes after its last page.
-            exportEngine.WriteLine("],");
+            exportEngine.WriteLine("]");
         }
 
         internal void ExportXmlData(DatabaseProvider provider, BaseDataExportEngine exportEngine, DbObject dbo, ScriptExportSettings options)
