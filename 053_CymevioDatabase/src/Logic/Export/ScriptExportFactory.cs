@@ -19,6 +19,8 @@ namespace Cymevio.Database.Logic.Export
                 return JsonDataExportFactory.CreateExporter(provider, options);
             if (options.ExportFormat == ExportFileFormat.XML || options.XmlDataExport)
                 return new XmlDataExportEngine(provider, options);
+            if (options.ExportFormat == ExportFileFormat.SQLite)
+                return new SQLiteFileExportEngine(provider, options);
             switch (provider.ProviderType)
             {
                 case ProviderType.Oracle:
