@@ -230,6 +230,7 @@ namespace Cymevio.Database.Main.Dialogs
             else if(status == BaseIEManager.Status.COMPLETED)
             {
                 pbar.Step(100, "Package export has been finished");
+                pbar.EnableButtons(true, false);
             }
             else if(status == BaseIEManager.Status.Started)
             {
@@ -238,6 +239,7 @@ namespace Cymevio.Database.Main.Dialogs
             else if(status == BaseIEManager.Status.Failed || status == BaseIEManager.Status.Inconsistent)
             {
                 pbar.Step(100, "Error:" + msg);
+                pbar.EnableButtons(true, false);
             }
         }
 
