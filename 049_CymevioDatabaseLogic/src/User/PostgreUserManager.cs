@@ -50,10 +50,27 @@ namespace Cymevio.Database.Logic.User {
         }
 
         /// <summary>
-        /// Editing is not supported. It always returns false and shows no dialog.
+        /// Alters the user with the clauses AddUser creates it with; an unchecked CREATEDB becomes
+        /// NOCREATEDB.
         /// </summary>
         public override bool EditUser( DbUser dbUser ) {
-            return false;
+            try {
+                PostgreDbUser postgreUser = dbUser as PostgreDbUser;
+                string query = string.Format( "ALTER USER {0} WITH ", StringUtil.NormalizeSqlName( dbUser.UserName ) );
+                if (postgreUser.IsEncrypted)
+                    query += " ENCRYPTED ";
+                query += string.Format( " PASSWORD '{0}'", EscapeLiteral( postgreUser.UserPassword ) );
+                query += postgreUser.AllowCreateDb ? " CREATEDB " : " NOCREATEDB ";
+                if (postgreUser.AllowCreateUser)
+                    query += " CREATEUSER ";
+
+                provider.ExecuteNonQuery( query );
+                msgService.ShowInfoDialog( "User successfully updated:" + dbUser.UserName );
+                return true;
+            } catch ( Exception e ) {
+                msgService.ShowErrorDialog( e );
+                return false;
+            }
         }
 
         public override bool DeleteUser( DbUser dbUser ) {
