@@ -193,6 +193,8 @@ namespace Cymevio.Tests.DatabaseWin
                 var monitor = (MonitorData)module.GetItems(true, null, string.Empty).Single(m => m.Name == "Postgre Process List");
                 // Under Mono the workbench can't be made: Mono's Chart (the process chart beside the table) is not implemented.
                 Assert.Throws<NotImplementedException>(() => shell.Command(new MonitorModule(), cd, "MonitorView").OnClick(shell, monitor));
+                // The half-made workbench goes, or its 5 s timer ticks on in later tests' message loops.
+                ((Forms.Control)shell.Opened.Single()).Dispose();
                 // The table beside it, as MonitorWorkbench makes and starts each item.
                 var table = monitor.Items.Cast<MonitorSubData>().Single(i => i.Visualize == MonitorSubData.VisualizeStyle.Table);
                 var item = new MonitorItemControl();

@@ -91,12 +91,12 @@ namespace Cymevio.Tests.DatabaseWin
                     var cd = args.OfType<ConnectionData>().FirstOrDefault();
                     var pitem = args.OfType<ProjectItem>().FirstOrDefault();
                     var ctrl = (IBaseWorkControl)Activator.CreateInstance(type);
+                    Opened.Add(ctrl);
                     ctrl.ProjectItem = pitem;
                     ctrl.InitShield = true;
                     ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
                     ctrl.InitShield = false;
                     ctrl.DbConnection = cd;
-                    Opened.Add(ctrl);
                     ret = ctrl;
                     break;
                 default:
