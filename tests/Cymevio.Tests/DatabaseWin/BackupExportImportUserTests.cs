@@ -112,7 +112,7 @@ namespace Cymevio.Tests.DatabaseWin
                 RunDialog<BackupExportDialog>(() => shell.Command(new BackupModule(), cd, "DbBackupNew").OnClick(shell, (object)null), d => (backup = d).Backup(), d => !d.IsRunning);
                 file = backup.BackupFile;
                 Assert.True(backup.BackupSuccess);
-                Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Database Backups", cd.DbProvider.ProviderType.ToString()), Path.GetDirectoryName(file));
+                Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Database Backups", cd.DbProvider.ProviderType.FirstName()), Path.GetDirectoryName(file));
                 cd.DbProvider.ExecuteCommand("DROP TABLE items");
                 RunDialog<BackupImportDialog>(() => shell.Command(new BackupModule(), cd, "DbRestore").OnClick(shell, new ProjectItem { FullPath = file }), d => d.Import(), d => !d.IsImporting);
                 Assert.Equal(new object[] { "a", "b" }, cd.DbProvider.ExecuteQuery("SELECT name FROM items ORDER BY id").Rows.Cast<DataRow>().Select(r => r[0]));
