@@ -25,7 +25,25 @@ namespace Cymevio.Tests.DatabaseWin
         public readonly List<IBaseWorkControl> Opened = new List<IBaseWorkControl>();
         public ConnectionData ActiveConnection;
 
-        public Shell() : base(typeof(IMainService)) { }
+        public Shell() : base(typeof(IMainService))
+        {
+            PostToThisThread();
+        }
+
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts every completion to one control, made on the first thread that
+        /// made a control; a test's thread may be another (xunit's pool), which the completions then never reach. As in the
+        /// program, where one thread runs every window, they go to a control of the thread that runs the shell.
+        /// </summary>
+        internal static void PostToThisThread()
+        {
+            var field = typeof(System.Windows.Forms.WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+            var context = System.Threading.SynchronizationContext.Current;
+            var control = new System.Windows.Forms.Control();
+            control.CreateControl();
+            field?.SetValue(null, control);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+        }
 
         public string TypeName { get; set; }
         public bool CanCastTo(Type fromType, object o) => fromType.IsInterface && Loadable(fromType);

@@ -24,6 +24,7 @@ namespace Cymevio.Tests.DbUi
                 try
                 {
                     // As DbTableDataExport.CsvExport opens it (DataExportDialog.Show), then its Export button.
+                    DatabaseWin.Shell.PostToThisThread();
                     using (var dlg = new DataExportDialog("Csv Export", dbo.DbProvider, null))
                     {
                         dlg.ExportOptions.ExportToSingleFile = false;
