@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 using Cymevio.Database.Provider.Data;
 using Cymevio.Business.Logic.Data;
 using Cymevio.Common.Framework.Data;
@@ -20,6 +21,10 @@ namespace Cymevio.App.Shell.Logic
             Id = SettingsId;
         }
 
+        /// <summary>
+        /// In its own XML namespace: its base (053's BaseSettings) and ProjectConfig's (040's) share the type name.
+        /// </summary>
+        [XmlElement(Namespace = "urn:cymevio:general-settings")]
         public GeneralSettings GeneralSettings { get; set; } = new GeneralSettings();
         public ProjectConfig ProjectSettings { get; set; } = new ProjectConfig();
         public EditorSettings EditorSettings { get; set; } = new EditorSettings();

@@ -220,7 +220,7 @@ namespace Cymevio.App.Shell.Logic
 
         public T AddWorkbenchControl<T>(ProjectItem pitem) where T : class
         {
-            return AddWorkbenchControl(typeof(T), pitem, null, true) as T;
+            return AddWorkbenchControl(typeof(T), null, null, pitem.Name, pitem.Name, true, pitem, pitem) as T;
         }
 
         public IBaseWorkControl AddWorkbenchControl(Type ctrlType, ConnectionData cd, Image icon, string name, string title, bool canAddMore, ProjectItem pitem, object hint)

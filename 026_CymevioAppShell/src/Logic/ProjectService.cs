@@ -208,7 +208,7 @@ namespace Cymevio.App.Shell.Logic
 
         /// <summary>
         /// Reads the item's content into DataAsStream, and into Data as an object of dataType
-        /// when one (other than string) is given. A linked item is read from its file.
+        /// when one is given (its text for string). A linked item is read from its file.
         /// </summary>
         public bool LoadItem(ProjectItem item, Type dataType)
         {
@@ -231,6 +231,8 @@ namespace Cymevio.App.Shell.Logic
                 }
                 ms.Position = 0;
                 item.DataAsStream = ms;
+                if (dataType == typeof(string))
+                    item.Data = new StreamReader(new MemoryStream(ms.ToArray()), Encoding.UTF8).ReadToEnd();
                 if (dataType != null && dataType != typeof(string) && ms.Length > 0)
                 {
                     item.Data = new XmlSerializer(dataType).Deserialize(ms);

@@ -284,6 +284,34 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
 
+        /// <summary>
+        /// A query the SQL editor saved (its text as the item's Data, through the shell's file system) opened from the
+        /// reopened project as ExecuteItem runs the Scripts module's open command: the item is loaded for the command's
+        /// data type, and OpenScript hands its Data to the editor as the text.
+        /// </summary>
+        [Fact]
+        public void SavedScriptReopensWithItsText()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Unique("i25a_") + ".dmproj");
+            try
+            {
+                var project = new ProjectService(new AppInfo(), null);
+                project.NewProject(file, string.Empty);
+                new FileSystemService(project, null).Save<string>(new ProjectItem { ModuleName = "Scripts", Extension = ".sql", Data = "SELECT 25" });
+
+                var reopened = new ProjectService(new AppInfo(), null);
+                reopened.OpenProject(file, string.Empty);
+                var item = reopened.GetProjectItem("Scripts", "Scripts1.sql");
+                // OpenScript is ScriptsModule's ExecuteCommand (the module itself makes WPF sub-modules, which Mono can't load).
+                Assert.True(reopened.LoadItem(item, new OpenScript().DataType));
+                Assert.Equal("SELECT 25", item.Data);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void CodeFactoryWritesEachTablesFields()
         {

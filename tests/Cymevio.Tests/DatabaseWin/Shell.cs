@@ -113,7 +113,7 @@ namespace Cymevio.Tests.DatabaseWin
                     ctrl.InitShield = true;
                     try
                     {
-                        ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : null);
+                        ctrl.InitControl(module, cd, null, null, As<IFrameworkServiceProvider>(), pitem, method.GetParameters().Last().Name == "hint" ? args.Last() : method.IsGenericMethod ? pitem : null);
                     }
                     catch
                     {
