@@ -41,6 +41,7 @@ namespace Cymevio.App.Shell
         private readonly TextBlock status = new TextBlock { Margin = new Thickness(4, 2, 4, 2) };
         private ProjectExplorer projectExplorer;
         private DatabaseExplorer databaseExplorer;
+        private List<BaseModule> modules;
 
         public MainFrame(AppInfo appInfo, ConfigManager cm)
         {
@@ -74,7 +75,10 @@ namespace Cymevio.App.Shell
                         appInfo.AppTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
-            foreach (BaseModule module in appInfo.ModuleList)
+            // The modules and their sub-modules (ScriptsModule's SQL Query, JQL Query, ...), which
+            // GetModuleByName finds too, are initialised and listed alike.
+            modules = appInfo.ModuleList.Concat(appInfo.ModuleList.SelectMany(m => m.SubModules)).ToList();
+            foreach (BaseModule module in modules)
             {
                 module.IsViewerMode = appInfo.IsViewerMode;
                 module.AppLicense = service.AppLicense;
@@ -131,7 +135,7 @@ namespace Cymevio.App.Shell
                 databaseExplorer.InitControl(null, null, null, null, service, null, null);
                 explorers.Items.Add(new TabItem { Header = "Database", Content = databaseExplorer });
             }
-            foreach (BaseModule module in appInfo.ModuleList.Where(m => !appInfo.UnvisibleModules.Contains(m.ModuleName)))
+            foreach (BaseModule module in modules.Where(m => !appInfo.UnvisibleModules.Contains(m.ModuleName)))
                 moduleList.Items.Add(new ListBoxItem { Content = module.Title, Tag = module });
             moduleList.MouseDoubleClick += (s, e) =>
             {
@@ -198,7 +202,7 @@ namespace Cymevio.App.Shell
 
             if (appInfo.AddModulesToMenuBar)
             {
-                foreach (var group in appInfo.ModuleList.Where(m => m.AddToMenuBar).GroupBy(m => string.IsNullOrEmpty(m.RibbonMenuName) ? "Modules" : m.RibbonMenuName))
+                foreach (var group in modules.Where(m => m.AddToMenuBar).GroupBy(m => string.IsNullOrEmpty(m.RibbonMenuName) ? "Modules" : m.RibbonMenuName))
                 {
                     var top = new MenuItem { Header = group.Key };
                     foreach (BaseModule module in group)
@@ -214,8 +218,12 @@ namespace Cymevio.App.Shell
                             entry.Items.Add(moduleItem);
                             foreach (BaseAppCommand cmd in module.Commands.Where(c => c.CommandType == AppCommnadType.Default || c.CommandType == AppCommnadType.APP_CMD_MODEL))
                             {
-                                var cmdItem = Item(cmd.Title, () => service.ExecuteItem(null, module, cmd));
+                                // A command that only holds sub-commands (New) is a sub-menu of them
+                                // and never runs itself, as in ModuleExplorer.
+                                var cmdItem = cmd.SubCommands.Count > 0 ? new MenuItem { Header = cmd.Title } : Item(cmd.Title, () => service.ExecuteItem(null, module, cmd));
                                 cmdItem.Icon = Icon16(cmd.SmallIcon);
+                                foreach (BaseAppCommand sub in cmd.SubCommands)
+                                    cmdItem.Items.Add(Item(sub.Title, () => service.ExecuteItem(null, module, sub)));
                                 entry.Items.Add(cmdItem);
                             }
                             top.Items.Add(entry);
@@ -258,7 +266,7 @@ namespace Cymevio.App.Shell
         private ToolBar BuildToolBar()
         {
             var toolbar = new ToolBar();
-            foreach (BaseModule module in appInfo.ModuleList.Where(m => m.AddToToolBar))
+            foreach (BaseModule module in modules.Where(m => m.AddToToolBar))
             {
                 if (module.BeginGroup && toolbar.Items.Count > 0)
                     toolbar.Items.Add(new Separator());

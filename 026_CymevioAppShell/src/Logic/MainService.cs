@@ -173,7 +173,8 @@ namespace Cymevio.App.Shell.Logic
 
         /// <summary>
         /// Runs cmd on the item; without a command the item is opened with its module's execute
-        /// command, and without an item the module's own explorer is opened.
+        /// command, and without an item the module's own control (or explorer) is opened and handed
+        /// to the module's OnClick.
         /// </summary>
         public void ExecuteItem(ProjectItem item, BaseModule module, BaseAppCommand cmd)
         {
@@ -188,7 +189,8 @@ namespace Cymevio.App.Shell.Logic
                 else if (item != null && module != null)
                     module.Execute(item);
                 else if (module != null)
-                    Workbench.CreateEditor(true, null, module, module.ModuleName, module.Title, null, null);
+                    // The module fills the control opened for it (SQL Query: its welcome text).
+                    module.OnClick(this, Workbench.CreateEditor(true, null, module, module.ModuleName, module.Title, null, null));
             }
             catch (Exception ex)
             {
