@@ -284,7 +284,7 @@ namespace Cymevio.Database.Provider
             DataSource = DbConnection.DataSource;
             HostName = DbConnection.DataSource;
             HostVersion = DbConnection.ServerVersion;
-            ServerInfo = ProviderType + " " + HostVersion;
+            ServerInfo = ProviderType.FirstName() + " " + HostVersion;
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Cymevio.App.LicenseManager.Logic;
 using Cymevio.App.Shell.Dialogs;
 using Cymevio.Business.Logic;
+using Cymevio.Framework.Dialogs;
 using Xunit;
 
 namespace Cymevio.Tests.Start
@@ -48,6 +49,21 @@ namespace Cymevio.Tests.Start
             Assert.NotNull(sent);
             Assert.Equal("BizApp Studio 2026: InvalidOperationException", sent.ExceptionTitle);
             Assert.Contains("i21 lost connection", sent.ExceptionMsg);
+        }
+
+        /// <summary>
+        /// New connection (SH-5, DM-1): ConnectionSetupForm lists the engines under their own names with their icons,
+        /// not under another name the enum gives the same value (MSMySql, PostgreSql, System_Sqlite).
+        /// </summary>
+        [Fact]
+        public void ConnectionSetupListsEnginesUnderTheirNames()
+        {
+            using (var form = new ConnectionSetupForm(null, null))
+            {
+                var items = ((ListView)form.Controls.Find("lvProvides", true)[0]).Items.Cast<ListViewItem>().ToList();
+                foreach (var name in new[] { "MySQL", "PostgreSQL", "SQLite" })
+                    Assert.True(items.Single(i => i.Text == name).ImageIndex >= 0, name);
+            }
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Cymevio.Database.Provider.Util
     {
         public static string GetProviderName(ProviderType pt)
         {
-            return pt.ToString();
+            return pt.FirstName();
         }
 
         public static string GetColumnName(DataTable table, string colNamePrefix)

@@ -269,7 +269,7 @@ namespace Cymevio.Framework.Dialogs
 		/// </summary>
 		private void AddItem(ProviderType provType)
 		{
-			ListViewItem listViewItem = new ListViewItem(provType.ToString(), this.GetImageIndex(provType));
+			ListViewItem listViewItem = new ListViewItem(provType.FirstName(), this.GetImageIndex(provType));
 			listViewItem.Tag = provType;
 			this.lvProvides.Items.Add(listViewItem);
 		}
@@ -428,7 +428,7 @@ namespace Cymevio.Framework.Dialogs
 				this.dbIcon.Image = this.imageList1.Images[listViewItem.ImageIndex];
 			}
 			ProviderType providerType = (ProviderType)listViewItem.Tag;
-			this.lbCon.Text = providerType.ToString() + " Connection";
+			this.lbCon.Text = providerType.FirstName() + " Connection";
 			// One settings control is kept per engine, so switching back brings the earlier
 			// control forward with whatever the user typed.
 			if (this.controls.ContainsKey(providerType))

@@ -57,10 +57,10 @@ namespace Cymevio.Common.Controls.Database
         }
         public System.IO.MemoryStream GetProviderIcon(ProviderType provType)
         {
-            var imageStream = ImageLibZip.GetImageAsStream(provType.ToString(), ImageSize.Image32);
+            var imageStream = ImageLibZip.GetImageAsStream(provType.FirstName(), ImageSize.Image32);
             if (imageStream == null)
             {
-                imageStream = ImageLibZip.GetImageAsStream(provType.ToString(), ImageSize.Image24);
+                imageStream = ImageLibZip.GetImageAsStream(provType.FirstName(), ImageSize.Image24);
             }
             if (imageStream == null && provType == ProviderType.Unknown)
             {
@@ -532,7 +532,7 @@ namespace Cymevio.Common.Controls.Database
                 }
                 else
                 {
-                   if(System.Text.RegularExpressions.Regex.IsMatch(prov.ToString(), System.Text.RegularExpressions.Regex.Escape(tbFilter.Text), System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                   if(System.Text.RegularExpressions.Regex.IsMatch(prov.FirstName(), System.Text.RegularExpressions.Regex.Escape(tbFilter.Text), System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                     {
                         AddItem(prov);
                     }

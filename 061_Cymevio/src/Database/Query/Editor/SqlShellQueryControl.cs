@@ -35,7 +35,7 @@ namespace Cymevio.Database.Query.Editor {
             InitializeShield = false;
             // The prompt shows the provider type, for example "Sql>" when the provider type prints
             // as Sql. The designer default of ">>>" is only shown before Init.
-            textEditor1.Prompt = provider.ProviderType + ">";
+            textEditor1.Prompt = provider.ProviderType.FirstName() + ">";
         }
 
         void textEditor1_CommandEntered(object sender, CommandEnteredEventArgs e) {
