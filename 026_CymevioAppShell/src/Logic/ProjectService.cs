@@ -185,7 +185,7 @@ namespace Cymevio.App.Shell.Logic
                 DataAsStream = new MemoryStream(Encoding.UTF8.GetBytes(contents ?? string.Empty))
             };
             var active = ActiveConnection;
-            if (active != null && dsoption != DataSourceOption.None && dsoption != DataSourceOption.Never && dsoption != DataSourceOption.NoDataSource
+            if (active != null && dsoption != DataSourceOption.Never && dsoption != DataSourceOption.NoDataSource
                 && (pList == null || pList.Count == 0 || pList.Contains(active.ProviderType)))
             {
                 item.DataSource = active.ConnectionName;

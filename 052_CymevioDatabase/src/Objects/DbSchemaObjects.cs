@@ -161,6 +161,15 @@ namespace Cymevio.Database.Objects
         {
             return DbProvider != null ? DbProvider.GetDropTriggerStatement(this) : "DROP TRIGGER " + QualifiedName;
         }
+
+        /// <summary>
+        /// As an index, a trigger is dropped with its own statement; an error reaches the caller.
+        /// </summary>
+        public override bool Drop()
+        {
+            DbProvider?.ExecuteNonQuery(GetDropStatement());
+            return true;
+        }
     }
 
     [Serializable]

@@ -171,6 +171,28 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
 
+        [Fact]
+        public void DropRemovesThePostgreSqlTrigger()
+        {
+            var cd = Connect("pg");
+            var name = Unique("t26a_");
+            cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT); CREATE FUNCTION {name}_f() RETURNS trigger AS 'BEGIN RETURN NEW; END' LANGUAGE plpgsql; " +
+                $"CREATE TRIGGER {name}_tr BEFORE INSERT ON {name} FOR EACH ROW EXECUTE PROCEDURE {name}_f()");
+            try
+            {
+                // The drop command drops each selected item of the triggers module; a failing drop's error reaches it.
+                var trigger = new Shell().Module(new TriggersModule(), cd).GetItems(true, null, (string)null).First(t => t.Name == name + "_tr");
+                trigger.Drop();
+                Assert.Equal(0L, cd.DbProvider.ExecuteScaler($"SELECT COUNT(*) FROM information_schema.triggers WHERE trigger_name = '{name}_tr'"));
+                Assert.ThrowsAny<Exception>(() => trigger.Drop());
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteNonQuery($"DROP TABLE {name}; DROP FUNCTION {name}_f()");
+                Close(cd);
+            }
+        }
+
         [Theory]
         [InlineData("procedure")]
         [InlineData("function")]
@@ -332,11 +354,14 @@ namespace Cymevio.Tests.DatabaseWin
             var file = Path.Combine(Path.GetTempPath(), Unique("i18_") + ".dmproj");
             try
             {
-                var project = new ProjectService(new AppInfo(), null);
+                var shell = new Shell { ActiveConnection = cd };
+                var project = new ProjectService(new AppInfo(), null) { ConnectionService = shell.As<Cymevio.Common.Framework.IConnectionService>() };
                 project.NewProject(file, string.Empty);
-                // The project service adds the new command's item with the command's extension.
-                var cmd = new Shell().Command(new DiagramModule(), cd, "New");
-                Assert.Equal("Diagrams1.erd", project.AddItem(cmd.ModuleName, cmd.DataType, null, string.Empty, cmd.DataSourceOption, cmd.FileExtension, null).Name);
+                // The project service adds the new command's item with the command's extension, on the active connection its OnClick opens.
+                var cmd = shell.Command(new DiagramModule(), cd, "New");
+                var item = project.AddItem(cmd.ModuleName, cmd.DataType, null, string.Empty, cmd.DataSourceOption, cmd.FileExtension, null);
+                Assert.Equal("Diagrams1.erd", item.Name);
+                Assert.Same(cd.DbProvider, item.DbProvider);
             }
             finally
             {
