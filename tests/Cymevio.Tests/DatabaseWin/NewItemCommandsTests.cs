@@ -30,6 +30,12 @@ namespace Cymevio.Tests.DatabaseWin
         [InlineData(typeof(ProjectDataModule), "NewDataPage", "Data")]
         [InlineData(typeof(DiagramModule), "New", "Diagrams")]
         [InlineData(typeof(AdvancedSearchModule), "New", "DataSearch")]
+        [InlineData(typeof(Cymevio.Business.Web.Module.WebModule), "", "Web")] // New Web Page (unnamed)
+        [InlineData(typeof(Cymevio.Business.Charting.Controls.ChartingModule), "", "Charts")] // New Chart (unnamed)
+        [InlineData(typeof(Cymevio.Scripting.Kotlin.KotlinModule), "NewKotlinScript", "Kotlin")]
+        [InlineData(typeof(Cymevio.Scripting.Julia.JuliaModule), "NewJuliaScript", "Julia")]
+        [InlineData(typeof(Cymevio.Scripting.Octave.OctaveModule), "RScriptNew", "Octave")] // NewScriptCmd's subcommand
+        [InlineData(typeof(Cymevio.Business.RProject.RModule), "RScriptNew", "RSta")]
         [InlineData(typeof(ViewModule), "DbViewNew", null)]
         [InlineData(typeof(ColumnsModule), "DbColumnNew", null)]
         [InlineData(typeof(UsersModule), "NewUser", null)]

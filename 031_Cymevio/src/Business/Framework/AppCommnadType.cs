@@ -11,13 +11,11 @@ namespace Cymevio.Business.Framework
         Common,
         CommonCommand,
         GlobalCommand,
-        Normal,
         Main,
         Create,
         IsNew,
         Open,
         OpenItem,
-        OpenView,
         OpenFileWithinApp,
         OpenFileOutofApp,
         APP_COMMAND_OPEN,
@@ -28,7 +26,6 @@ namespace Cymevio.Business.Framework
         Design,
         Delete,
         Execute,
-        GeneralWithExecuteFile,
         Action,
         Tool,
         Object,
@@ -50,6 +47,7 @@ namespace Cymevio.Business.Framework
         VIEW = View,
         // New commands (Command Runner's New list too): the shell makes the new item as for a model command.
         BatchItem = APP_CMD_MODEL, New = APP_CMD_MODEL, NewItem = APP_CMD_MODEL, NewCommand = APP_CMD_MODEL, AddNew = APP_CMD_MODEL,
-        CreateNew = APP_CMD_MODEL, File_New = APP_CMD_MODEL, APP_COMMAND_NEW = APP_CMD_MODEL, Activity = APP_CMD_MODEL, ITEM = APP_CMD_MODEL
+        CreateNew = APP_CMD_MODEL, File_New = APP_CMD_MODEL, APP_COMMAND_NEW = APP_CMD_MODEL, Activity = APP_CMD_MODEL, ITEM = APP_CMD_MODEL,
+        Normal = APP_CMD_MODEL, GeneralWithExecuteFile = APP_CMD_MODEL, OpenView = APP_CMD_MODEL // set only by New Web Page, New Chart, New Kotlin/Julia/Octave script
     }
 }
