@@ -350,7 +350,7 @@ namespace Cymevio.App.Shell.Logic
             var path = DataSourceHelper.ParseDataSource(dataSourceName);
             var dsm = new DataSetManager(this, projectService);
             if (dataSourceName.EndsWith(".dsetlist", StringComparison.OrdinalIgnoreCase))
-                return dsm.GetDataSetList(projectService, pitem ?? projectService.GetProjectItem(path.moduleName, path.itemName), paramsDic, false);
+                return dsm.GetDataSetList(projectService, pitem != null && pitem.Name == dataSourceName ? pitem : projectService.GetProjectItem(path.moduleName, path.itemName), paramsDic, false);
             if (path.itemName.EndsWith(".dset", StringComparison.OrdinalIgnoreCase))
                 return new List<DataSet> { dsm.GetDataSet(path.moduleName, path.itemName, paramsDic) };
             string err;

@@ -47,7 +47,7 @@ namespace Cymevio.Business.NDataSet
         private void AddItem(DbObject dbo)
         {
             BaseProjectItem item = dbo as BaseProjectItem;
-            if (item != null && !(ModuleName.Equals(item.ModuleName, StringComparison.OrdinalIgnoreCase))) return;
+            if (item != null && !(ParentModule.ModuleName.Equals(item.ModuleName, StringComparison.OrdinalIgnoreCase))) return;
 
             if (!ParentModule.Items.Contains(dbo))
             {

@@ -1,10 +1,14 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Cymevio.App.Shell.Logic;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework.Project;
 using Cymevio.Business.Logic;
+using Cymevio.Business.NDataSet;
+using Cymevio.Tests.DatabaseWin;
 using Xunit;
 
 namespace Cymevio.Tests.BizApp
@@ -45,6 +49,28 @@ namespace Cymevio.Tests.BizApp
             {
                 provider.ExecuteNonQuery("DROP TABLE " + t);
             }
+        }
+
+        /// <summary>Files added by the Resources module's New command show in its list; the same file again is refused.</summary>
+        [Fact]
+        public void AddedResourcesShowAndAreNotAddedTwice()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "t27a_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string a = Path.Combine(dir, "a.txt"), b = Path.Combine(dir, "b.txt");
+            File.WriteAllText(a, "a");
+            File.WriteAllText(b, "b");
+            var ps = new ProjectService(new AppInfo(), null);
+            ps.NewProject(Path.Combine(dir, "t27a.bizapp"), string.Empty);
+            var cmd = new Shell().Command(new ResourceModule(), null, "NewResource");
+            cmd.ips = ps;
+
+            Shell.FileDialogs(() => cmd.OnClick(null, (object)null), "\"" + a + "\" \"" + b + "\"");
+            // Under Mono no IMessageService can exist: the refusal's message then fails.
+            Assert.Throws<NullReferenceException>(() => Shell.FileDialogs(() => cmd.OnClick(null, (object)null), a));
+
+            Assert.Equal(new[] { "a.txt", "b.txt" }, cmd.ParentModule.Items.Cast<ProjectItem>().Select(i => i.Name));
+            Directory.Delete(dir, true);
         }
 
         /// <summary>How a data source names its module, connection and item.</summary>

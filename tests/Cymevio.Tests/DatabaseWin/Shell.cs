@@ -24,6 +24,8 @@ namespace Cymevio.Tests.DatabaseWin
     {
         public readonly List<IBaseWorkControl> Opened = new List<IBaseWorkControl>();
         public ConnectionData ActiveConnection;
+        /// <summary>IConfigService's named values (ConfigManager's AppSettings need WPF types under Mono).</summary>
+        public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
 
         public Shell() : base(typeof(IMainService))
         {
@@ -87,6 +89,39 @@ namespace Cymevio.Tests.DatabaseWin
                 cmd.OnClick(this, new List<object> { item });
         }
 
+        /// <summary>
+        /// Runs show; each file dialog it opens (Mono's own) gets the next of picks typed as its file name and Open,
+        /// or is cancelled when picks are used up (or a pick left it open). Returns how many dialogs opened.
+        /// </summary>
+        public static int FileDialogs(Action show, params string[] picks)
+        {
+            int opened = 0;
+            System.Windows.Forms.Form answered = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (form == null)
+                    return;
+                bool again = form == answered;
+                answered = form;
+                if (!again)
+                    opened++;
+                if (again || opened > picks.Length)
+                {
+                    form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    return;
+                }
+                object dlg = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                ((System.Windows.Forms.ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Text = picks[opened - 1];
+                typeof(System.Windows.Forms.FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
+            };
+            timer.Start();
+            try { show(); }
+            finally { timer.Dispose(); }
+            return opened;
+        }
+
         public override IMessage Invoke(IMessage msg)
         {
             var call = (IMethodCallMessage)msg;
@@ -100,6 +135,12 @@ namespace Cymevio.Tests.DatabaseWin
                     break;
                 case "get_ActiveConnection":
                     ret = ActiveConnection;
+                    break;
+                case "GetValue" when method.DeclaringType == typeof(IConfigService):
+                    ret = Values.TryGetValue((string)args[0], out var value) ? value : string.Empty;
+                    break;
+                case "SetValue" when method.DeclaringType == typeof(IConfigService):
+                    Values[(string)args[0]] = (string)args[1];
                     break;
                 case "ShowErrorDialog":
                     throw new Exception("Error dialog: " + string.Join(" ", args.Select(a => a is Exception e ? e.ToString() : a)));

@@ -1,10 +1,18 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using Cymevio.App.Shell.Logic;
+using Cymevio.Business.Data.Base;
+using Cymevio.Business.Logic;
+using Cymevio.Business.RProject;
 using Cymevio.Business.RProject.Engine;
 using Cymevio.Scripting.Engine.Net;
 using Cymevio.Scripting.Engine.Interpreter;
 using Cymevio.Scripting.Python.Engine;
+using Cymevio.Tests.BizApp;
+using Cymevio.Tests.DatabaseWin;
 using Xunit;
 
 namespace Cymevio.Tests.Scripting
@@ -42,6 +50,30 @@ namespace Cymevio.Tests.Scripting
         public void ScriptErrorIsReported(string exe, string script)
         {
             Assert.Contains(Run(exe, script).Errors, e => e.ErrorText.Contains("bad input"));
+        }
+
+        /// <summary>The R path chosen with the R module's Settings command runs an R script item: no dialog asks again.</summary>
+        [Fact]
+        public void RScriptRunsWithThePathChosenInSettings()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "t27a_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            var ps = new ProjectService(new AppInfo(), null);
+            ps.NewProject(file, string.Empty);
+            var item = new ProjectItem { Name = "n.r", ModuleName = RModule.Module_Name, DataAsStream = DataSetTests.Text("write.csv(data.frame(n = 5), file=\"{Total}\", row.names = FALSE)") };
+            ps.AddItem(item);
+            var module = new Shell().Module(new RModule(), null);
+            module.ips = ps;
+            List<DataSet> result = null;
+
+            int dialogs = Shell.FileDialogs(() =>
+            {
+                module.Commands.Single(c => c.Name == "ExePathSelectionCmd").OnClick(null, (object)null);
+                result = module.ExecuteItem(item, null);
+            }, "/usr/bin/Rscript");
+
+            Assert.Equal(1, dialogs);
+            Assert.Equal("5", result[0].Tables["Total"].Rows[0][0]);
+            File.Delete(file);
         }
     }
 }

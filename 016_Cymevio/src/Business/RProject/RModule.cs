@@ -79,7 +79,7 @@ namespace Cymevio.Business.RProject
             string script = ips.GetFileContent(pitem.ModuleName, pitem.Name);
             List<DataSet> dsl = DataSetProvider.GetDataSetList(pitem, pitem.DataSource, paramsDic);
 
-            string rexePath = ScriptingGuiHelper.GetExepath(ifsp, ims, "R", RExePath.GetRExePath());
+            string rexePath = ScriptingGuiHelper.GetExepath(ifsp, ims, RModule.Module_Name, RExePath.GetRExePath());
             var engine = new InterpreterScriptEngine(rexePath, ifsp, new RScriptRenderer());
             ExecuteResultData erd = engine.ExecuteScriptSynch(null, dsl, paramsDic, script);
 

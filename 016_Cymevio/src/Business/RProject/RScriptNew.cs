@@ -61,7 +61,7 @@ namespace Cymevio.Business.RProject
 
             // Resolves the R executable from settings, falling back to the default path from
             // RExePath.
-            string rexePath = ScriptingGuiHelper.GetExepath(ifsp, ims, "R", RExePath.GetRExePath());
+            string rexePath = ScriptingGuiHelper.GetExepath(ifsp, ims, RModule.Module_Name, RExePath.GetRExePath());
             var engine = new InterpreterScriptEngine(rexePath, ifsp, new RScriptRenderer());
             editorControl.InitScriptEngine(engine, Language.R, true);
 
