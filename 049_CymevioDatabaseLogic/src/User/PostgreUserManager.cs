@@ -57,12 +57,16 @@ namespace Cymevio.Database.Logic.User {
             try {
                 PostgreDbUser postgreUser = dbUser as PostgreDbUser;
                 string query = string.Format( "ALTER USER {0} WITH ", StringUtil.NormalizeSqlName( dbUser.UserName ) );
-                if (postgreUser.IsEncrypted)
-                    query += " ENCRYPTED ";
-                query += string.Format( " PASSWORD '{0}'", EscapeLiteral( postgreUser.UserPassword ) );
+                // An empty password box leaves the password as it is.
+                if (!string.IsNullOrEmpty( postgreUser.UserPassword )) {
+                    if (postgreUser.IsEncrypted)
+                        query += " ENCRYPTED ";
+                    query += string.Format( " PASSWORD '{0}'", EscapeLiteral( postgreUser.UserPassword ) );
+                }
                 query += postgreUser.AllowCreateDb ? " CREATEDB " : " NOCREATEDB ";
+                // CREATEUSER was the old spelling of SUPERUSER (gone since PostgreSQL 9.6); the form starts from rolsuper.
                 if (postgreUser.AllowCreateUser)
-                    query += " CREATEUSER ";
+                    query += " SUPERUSER ";
 
                 provider.ExecuteNonQuery( query );
                 msgService.ShowInfoDialog( "User successfully updated:" + dbUser.UserName );

@@ -209,6 +209,17 @@ namespace Cymevio.Database.Provider
             // A table described by its columns (a CSV import into a new name) is made first where it isn't there.
             if (dbo != null && dbo.Columns.Count > 0 && !GetDbObjects(DbObjectType.Table, CurrentDatabase, true).Any(t => t.Name.Equals(dbo.Name, StringComparison.OrdinalIgnoreCase)))
                 CreateTable(dbo);
+            else if (dbo != null)
+            {
+                // Rows typed apart from an existing table (a CSV gives every value as a string) take its column types.
+                var typed = ExecuteQuery("SELECT * FROM " + FullQualifiedName(dbo.Schema, dbo.Name) + " WHERE 1 = 0");
+                if (table.Columns.Cast<DataColumn>().Any(c => typed.Columns.Contains(c.ColumnName) && typed.Columns[c.ColumnName].DataType != c.DataType))
+                {
+                    foreach (DataRow row in table.Rows)
+                        typed.Rows.Add(typed.Columns.Cast<DataColumn>().Select(c => table.Columns.Contains(c.ColumnName) ? row[c.ColumnName] : DBNull.Value).ToArray());
+                    table = typed;
+                }
+            }
             SaveTable(dbo, dbo != null ? dbo.Name : table.TableName, table, null);
         }
 

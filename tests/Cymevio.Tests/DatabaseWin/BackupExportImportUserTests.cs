@@ -135,11 +135,11 @@ namespace Cymevio.Tests.DatabaseWin
         public void CsvWithHeaderImportsEveryRow(string engine, bool tableExists)
         {
             var cd = Connected(engine == "maria" ? TestDb.MariaDb() : TestDb.PostgreSql());
-            var table = Unique("i19_csv_");
+            var table = Unique("t26b_csv_");
             var file = Path.Combine(Path.GetTempPath(), table + ".csv");
-            File.WriteAllLines(file, new[] { "id,name", "1,a", "2,b" });
+            File.WriteAllLines(file, new[] { "id,name,amount", "1,a,1.5", "2,b,2" });
             if (tableExists)
-                cd.DbProvider.ExecuteCommand($"CREATE TABLE {table} (id INT, name VARCHAR(20))");
+                cd.DbProvider.ExecuteCommand($"CREATE TABLE {table} (id INT, name VARCHAR(20), amount NUMERIC(10,2))");
             try
             {
                 var shell = new Shell();
@@ -257,24 +257,44 @@ namespace Cymevio.Tests.DatabaseWin
             });
         }
 
-        [Fact]
-        public void EditChangesThePostgresRole()
+        [Theory]
+        [InlineData("maria")]
+        [InlineData("pg")]
+        public void EditChangesOnlyWhatTheFormChanges(string engine)
         {
-            var cd = Connected(TestDb.PostgreSql());
-            var name = Unique("i19_u_");
-            cd.DbProvider.ExecuteCommand($"CREATE USER {name} WITH PASSWORD 'p'");
-            try
+            var pg = engine == "pg";
+            var cd = Connected(pg ? TestDb.PostgreSql() : TestDb.MariaDb());
+            var name = Unique("t26b_u_");
+            cd.DbProvider.ExecuteCommand($"CREATE USER {name} {(pg ? "WITH PASSWORD" : "IDENTIFIED BY")} 'p'");
+            Action<string> edit = password =>
             {
                 var user = cd.DbProvider.CurrentDatabase.GetObjects((DbObjectCategory)null, DbObjectType.User, cd.DbProvider.CurrentDatabase, true).First(u => u.Name == name);
                 var shell = new Shell();
-                RunDialog<PostgreUserManagerForm>(() => shell.Command(new UsersModule(), cd, "EditUser").OnClick(shell, user), d =>
+                RunDialog<UserManagerForm>(() => shell.Command(new UsersModule(), cd, "EditUser").OnClick(shell, user), d =>
                 {
-                    d.Password = "p";
-                    AllChecks(d).OfType<Forms.CheckBox>().First(c => c.Text == "Can create databases").Checked = true;
+                    if (password != null)
+                        d.Password = password;
+                    else if (pg)
+                        AllChecks(d).OfType<Forms.CheckBox>().First(c => c.Text == "Can create databases").Checked = true;
                     // Under Mono no IMessageService can exist (a WPF type in its signatures): the success message then fails.
                     Assert.Throws<NullReferenceException>(() => d.SaveUser());
                 }, d => true);
-                Assert.True((bool)cd.DbProvider.ExecuteQuery($"SELECT rolcreatedb FROM pg_roles WHERE rolname = '{name}'").Rows[0][0]);
+            };
+            Func<string, bool> logsIn = password =>
+            {
+                var cs = $"Server={TestDb.Host};Port={(pg ? 5432 : 3306)};User ID={name};Password={password};Pooling=false;" + (pg ? "Database=cymevio_test;" : "");
+                using (var c = pg ? (System.Data.Common.DbConnection)new Npgsql.NpgsqlConnection(cs) : new MySql.Data.MySqlClient.MySqlConnection(cs))
+                    try { c.Open(); return true; } catch (Exception) { return false; }
+            };
+            try
+            {
+                // A flag alone (MariaDB's form has none) keeps the password; the password alone keeps the flag.
+                edit(null);
+                Assert.True(logsIn("p"));
+                edit("q");
+                Assert.True(logsIn("q"));
+                if (pg)
+                    Assert.True((bool)cd.DbProvider.ExecuteQuery($"SELECT rolcreatedb FROM pg_roles WHERE rolname = '{name}'").Rows[0][0]);
             }
             finally
             {

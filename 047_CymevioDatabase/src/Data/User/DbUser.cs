@@ -35,7 +35,10 @@ namespace Cymevio.Database.Data.User
 
         public virtual string ToEditUserString()
         {
-            return string.Format("ALTER USER {0} IDENTIFIED BY '{1}'", UserName, (UserPassword ?? string.Empty).Replace("'", "''"));
+            // An empty password box leaves the password as it is.
+            if (string.IsNullOrEmpty(UserPassword))
+                return "ALTER USER " + UserName;
+            return string.Format("ALTER USER {0} IDENTIFIED BY '{1}'", UserName, UserPassword.Replace("'", "''"));
         }
 
         public override string GetCreateStatement(bool refresh = false)

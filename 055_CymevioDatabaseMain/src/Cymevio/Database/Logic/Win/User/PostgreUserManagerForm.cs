@@ -32,7 +32,10 @@ namespace Cymevio.Database.Logic.Win.User
 
         public override void InitData(DbUser user)
         {
-            var pgUser = user as PostgreDbUser ?? new PostgreDbUser { DbProvider = provider, UserName = user.UserName };
+            // A role as listed (a plain DbUser over its pg_roles row) brings its current flags.
+            var role = user.Properties?.Data;
+            var pgUser = user as PostgreDbUser ?? new PostgreDbUser { DbProvider = provider, UserName = user.UserName,
+                AllowCreateDb = role != null && true.Equals(role["rolcreatedb"]), AllowCreateUser = role != null && true.Equals(role["rolsuper"]) };
             base.InitData(pgUser);
             encryptedCheck.Checked = pgUser.IsEncrypted;
             createDbCheck.Checked = pgUser.AllowCreateDb;
