@@ -190,7 +190,7 @@ namespace Cymevio.App.Shell.Logic
                     module.Execute(item);
                 else if (module != null)
                     // The module fills the control opened for it (SQL Query: its welcome text).
-                    module.OnClick(this, Workbench.CreateEditor(true, null, module, module.ModuleName, module.Title, null, null));
+                    module.OnClick(this, module.CustomControl ? null : Workbench.CreateEditor(true, null, module, module.ModuleName, module.Title, null, null));
             }
             catch (Exception ex)
             {

@@ -233,7 +233,8 @@ namespace Cymevio.App.Shell.Logic
                 item.DataAsStream = ms;
                 if (dataType == typeof(string))
                     item.Data = new StreamReader(new MemoryStream(ms.ToArray()), Encoding.UTF8).ReadToEnd();
-                if (dataType != null && dataType != typeof(string) && ms.Length > 0)
+                // A custom-serialized type (a diagram's zip) is read from DataAsStream by its own command.
+                if (dataType != null && dataType != typeof(string) && !typeof(ICustomSerialization).IsAssignableFrom(dataType) && ms.Length > 0)
                 {
                     item.Data = new XmlSerializer(dataType).Deserialize(ms);
                     ms.Position = 0;

@@ -15,6 +15,7 @@ namespace Cymevio.Business.Logic.Data
     {
         public string DownloadLink { get; set; } = "";
 
+        [XmlIgnore]
         public StoreContainer Store;
         public string CurrentVersion { get; set; } = "";
         public string LocalVersion { get; set; } = "...";

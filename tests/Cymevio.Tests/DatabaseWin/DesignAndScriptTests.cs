@@ -9,6 +9,7 @@ using System.Threading;
 using Cymevio.App.Shell.Logic;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Logic;
+using Cymevio.Database.Logic;
 using Cymevio.Database.Logic.CodeFactory;
 using Cymevio.Database.Logic.Win.UI;
 using Cymevio.Database.Main;
@@ -390,6 +391,13 @@ namespace Cymevio.Tests.DatabaseWin
                 var item = project.AddItem(cmd.ModuleName, cmd.DataType, null, string.Empty, cmd.DataSourceOption, cmd.FileExtension, null);
                 Assert.Equal("Diagrams1.erd", item.Name);
                 Assert.Same(cd.DbProvider, item.DbProvider);
+                // The designer's save writes the diagram's zip; ViewDiagram reopens it from the loaded stream.
+                project.SaveFile(cmd.ModuleName, item.Name, new DiagramData { Name = "Sales" }.Serialize(), null, null);
+                var reopened = new ProjectService(new AppInfo(), null);
+                reopened.OpenProject(file, string.Empty);
+                var again = reopened.GetProjectItem("Diagrams", "Diagrams1.erd");
+                Assert.True(reopened.LoadItem(again, typeof(DiagramData)));
+                Assert.Equal("Sales", new DiagramData(again.DataAsStream).Name);
             }
             finally
             {
