@@ -11,6 +11,7 @@ using Cymevio.Business.Data.Project;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Framework.Project;
 using Cymevio.Business.Logic;
+using Cymevio.Common.Data;
 using Cymevio.Common.Framework;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Common.Gui;
@@ -233,8 +234,11 @@ namespace Cymevio.App.Shell.Logic
                 item.DataAsStream = ms;
                 if (dataType == typeof(string))
                     item.Data = new StreamReader(new MemoryStream(ms.ToArray()), Encoding.UTF8).ReadToEnd();
+                // An editor's text (a data set, a script) saved as it is: its file info, as ExecuteItem gives a new one.
+                else if (dataType == typeof(FileInfoData))
+                    item.Data = new FileInfoData(item.Name, new StreamReader(new MemoryStream(ms.ToArray()), Encoding.UTF8).ReadToEnd()) { FilePath = item.FilePath };
                 // A custom-serialized type (a diagram's zip) is read from DataAsStream by its own command.
-                if (dataType != null && dataType != typeof(string) && !typeof(ICustomSerialization).IsAssignableFrom(dataType) && ms.Length > 0)
+                else if (dataType != null && !typeof(ICustomSerialization).IsAssignableFrom(dataType) && ms.Length > 0)
                 {
                     item.Data = new XmlSerializer(dataType).Deserialize(ms);
                     ms.Position = 0;

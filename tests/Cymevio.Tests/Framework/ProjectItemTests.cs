@@ -19,23 +19,24 @@ namespace Cymevio.Tests.Framework
         }
 
         /// <summary>
-        /// A work control saves its new item through the shell's file system (numbered in its
-        /// module); the reopened project lists it and loads its data back from the archive.
+        /// A script editor saves its new item's text through the shell's file system (numbered in its
+        /// module); the reopened project lists it and loads it back from the archive as the file info
+        /// an open command (data set, query, script) asks for.
         /// </summary>
         [Fact]
         public void ItemSavedByAControlIsLoadedFromTheReopenedProject()
         {
             string file = NewProjectFile(out var project);
-            var item = new ProjectItem { ModuleName = "Queries", Extension = ".query", Data = new FileInfoData("Sales", "SELECT 1") };
+            var item = new ProjectItem { ModuleName = "Queries", Extension = ".query", Data = "SELECT 1" };
 
-            string path = new FileSystemService(project, null).Save<FileInfoData>(item);
+            string path = new FileSystemService(project, null).Save<string>(item);
 
             var reopened = new ProjectService(new AppInfo(), null);
             reopened.OpenProject(file, string.Empty);
             var loaded = reopened.GetProjectItem("Queries", "Queries1.query");
             Assert.Equal(path, loaded.FilePath);
             Assert.True(reopened.LoadItem(loaded, typeof(FileInfoData)));
-            Assert.Equal("SELECT 1", ((FileInfoData)loaded.Data).FileData);
+            Assert.Equal("SELECT 1", loaded.Data.ToString());
             File.Delete(file);
         }
 

@@ -22,5 +22,10 @@ namespace Cymevio.Common.Data
         public string Name { get; set; } = string.Empty;
         public string FilePath { get; set; } = string.Empty;
         public string FileData { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The text: what an editor shows of an item's data.
+        /// </summary>
+        public override string ToString() => FileData;
     }
 }
