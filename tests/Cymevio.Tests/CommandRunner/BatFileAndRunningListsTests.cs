@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using Cymevio.App.Shell.Logic;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
@@ -65,28 +63,9 @@ namespace Cymevio.Tests.CommandRunner
                 File.WriteAllText(bat, "echo hi\n");
 
             // The user picks both files in the open dialog (Mono's own file dialog).
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            bool picked = false;
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
-                if (form == null)
-                    return;
-                // A pick that didn't close the dialog cancels it, so the test fails instead of hanging.
-                if (picked)
-                {
-                    form.DialogResult = DialogResult.Cancel;
-                    return;
-                }
-                picked = true;
-                object dlg = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                Func<string, object> field = name => typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-                ((ComboBox)field("fileNameComboBox")).Text = string.Join(" ", bats.Select(b => "\"" + b + "\""));
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
-            };
-            timer.Start();
-            Assert.True(module.Commands.Single(c => c.Name == "NewBatFile").OnClick(null, (object)null));
-            timer.Dispose();
+            bool added = false;
+            Tests.DatabaseWin.Shell.FileDialogs(() => added = module.Commands.Single(c => c.Name == "NewBatFile").OnClick(null, (object)null), string.Join(" ", bats.Select(b => "\"" + b + "\"")));
+            Assert.True(added);
 
             var items = ps.GetItems(BatFileModule.Storage_Name, "").Cast<ProjectItem>().ToList();
             Assert.Equal(bats, items.Select(i => i.FullPath).OrderBy(p => p));
