@@ -142,6 +142,7 @@ namespace Cymevio.Database.Main
         /// </summary>
         public override void Init(IApplicationService iapp, IFrameworkServiceProvider ifsp, IProjectService ips)
         {
+            base.Init(iapp, ifsp, ips);
             jqlMod.RibbonMenuName = RibbonMenuName;
             sqlBuildMod.RibbonMenuName = RibbonMenuName;
             sqlMod.RibbonMenuName = RibbonMenuName;

@@ -308,9 +308,9 @@ namespace Cymevio.Tests.DatabaseWin
         }
 
         /// <summary>
-        /// A query the SQL editor saved (its text as the item's Data, through the shell's file system) opened from the
-        /// reopened project as ExecuteItem runs the Scripts module's open command: the item is loaded for the command's
-        /// data type, and OpenScript hands its Data to the editor as the text.
+        /// A query the SQL editor saved and one the JQL editor saved (its text as the item's Data, through the shell's file
+        /// system) opened from the reopened project as ExecuteItem runs the Scripts module's open command: each item is
+        /// loaded for the command's data type, and OpenScript hands its Data to the editor as the text.
         /// </summary>
         [Fact]
         public void SavedScriptReopensWithItsText()
@@ -321,6 +321,7 @@ namespace Cymevio.Tests.DatabaseWin
                 var project = new ProjectService(new AppInfo(), null);
                 project.NewProject(file, string.Empty);
                 new FileSystemService(project, null).Save<string>(new ProjectItem { ModuleName = "Scripts", Extension = ".sql", Data = "SELECT 25" });
+                new FileSystemService(project, null).Save<string>(new ProjectItem { ModuleName = "Scripts", Extension = ".jql", Data = "$.items[0]" });
 
                 var reopened = new ProjectService(new AppInfo(), null);
                 reopened.OpenProject(file, string.Empty);
@@ -328,6 +329,9 @@ namespace Cymevio.Tests.DatabaseWin
                 // OpenScript is ScriptsModule's ExecuteCommand (the module itself makes WPF sub-modules, which Mono can't load).
                 Assert.True(reopened.LoadItem(item, new OpenScript().DataType));
                 Assert.Equal("SELECT 25", item.Data);
+                var jql = reopened.GetProjectItem("Scripts", "Scripts1.jql");
+                Assert.True(reopened.LoadItem(jql, new OpenScript().DataType));
+                Assert.Equal("$.items[0]", jql.Data);
             }
             finally
             {
