@@ -12,6 +12,8 @@ using Cymevio.Business.NDataSet;
 using Cymevio.Database.Data.Search;
 using Cymevio.Database.Main;
 using Cymevio.Database.Main.Commands;
+using Cymevio.Database.Shared.Win.Dialogs;
+using Cymevio.Framework.Services;
 using Xunit;
 
 namespace Cymevio.Tests.DatabaseWin
@@ -73,6 +75,69 @@ namespace Cymevio.Tests.DatabaseWin
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// New R / Python / C# script ask TemplateScriptHelper.GetContent with their command type and template folder, and
+        /// open their editor unless it reports a cancel (their OnClick holds the WPF editor, which Mono can't load, so the
+        /// test runs that step as they call it). With no Templates folder the dialog lists its Empty entry and OK gives the
+        /// new item an empty text; with a template folder, the picked template's text with the typed name.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(Cymevio.Business.RProject.RModule), "RScriptNew", "Scripts\\R")]
+        [InlineData(typeof(Cymevio.Scripting.Python.PythonModule), "NewPyScript", "Scripts\\Python")]
+        [InlineData(typeof(CSharpModule), "CSharpScriptNew", "Scripts\\CSharp")]
+        public void NewScriptCommandTakesTheEmptyEntryOrAPickedTemplate(Type moduleType, string command, string subFolder)
+        {
+            var shell = new Shell { SharedPath = Path.Combine(Path.GetTempPath(), "t302_" + Guid.NewGuid().ToString("N")) };
+            var cmd = shell.Command((BaseModule)Activator.CreateInstance(moduleType), null, command);
+            try
+            {
+                foreach (bool templates in new[] { false, true })
+                {
+                    if (templates)
+                    {
+                        string folder = Path.Combine(shell.SharedPath, "Templates", subFolder);
+                        Directory.CreateDirectory(folder);
+                        File.WriteAllText(Path.Combine(folder, "Hello" + cmd.FileExtension), "print('$Name')");
+                    }
+                    var item = new ProjectItem { ModuleName = cmd.ModuleName };
+                    string[] listed = null;
+                    bool cancelled;
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        var form = System.Windows.Forms.Application.OpenForms.OfType<Cymevio.Database.Logic.Gui.Snippet.Dialogs.TemplateSelectionDialog>().FirstOrDefault();
+                        if (form == null)
+                            return;
+                        var list = (System.Windows.Forms.ListView)form.Controls.Find("listView1", true)[0];
+                        // With nothing listed (or OK left it open) the user can only cancel.
+                        if (listed != null || list.Items.Count == 0)
+                        {
+                            listed = listed ?? new string[0];
+                            form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                            return;
+                        }
+                        listed = list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray();
+                        list.SelectedItems.Clear();
+                        list.Items[list.Items.Count - 1].Selected = true;
+                        form.Controls.Find("tbName", true)[0].Text = "t302";
+                        ((System.Windows.Forms.IButtonControl)form.Controls.Find("btnOK", true)[0]).PerformClick();
+                    };
+                    timer.Start();
+                    try { cancelled = TemplateScriptHelper.GetContent(shell.As<IMainService>(), item, cmd.CommandType, subFolder); }
+                    finally { timer.Dispose(); }
+
+                    Assert.Equal(templates ? new[] { "Empty", "Hello" + cmd.FileExtension } : new[] { "Empty" }, listed);
+                    Assert.False(cancelled);
+                    Assert.Equal(templates ? "print('t302')" : "", item.Data);
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(shell.SharedPath))
+                    Directory.Delete(shell.SharedPath, true);
             }
         }
     }

@@ -24,6 +24,8 @@ namespace Cymevio.Tests.DatabaseWin
     {
         public readonly List<IBaseWorkControl> Opened = new List<IBaseWorkControl>();
         public ConnectionData ActiveConnection;
+        /// <summary>IMainService.SharedPath (the application data folder).</summary>
+        public string SharedPath;
         /// <summary>IConfigService's named values (ConfigManager's AppSettings need WPF types under Mono).</summary>
         public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
 
@@ -135,6 +137,9 @@ namespace Cymevio.Tests.DatabaseWin
                     break;
                 case "get_ActiveConnection":
                     ret = ActiveConnection;
+                    break;
+                case "get_SharedPath":
+                    ret = SharedPath;
                     break;
                 case "GetValue" when method.DeclaringType == typeof(IConfigService):
                     ret = Values.TryGetValue((string)args[0], out var value) ? value : string.Empty;

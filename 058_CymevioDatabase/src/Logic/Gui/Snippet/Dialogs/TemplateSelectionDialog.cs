@@ -68,11 +68,11 @@ public class TemplateSelectionDialog : Form
 
     /// <summary>
     /// Picks a template of sharedPath\Templates\subFolder and returns its text ("" when
-    /// cancelled).
+    /// cancelled or for the Empty entry, listed even when the folder is missing).
     /// </summary>
     public static string Show(Cymevio.Framework.Services.IMainService mainService, string sharedPath, string subFolder, out bool cancelled)
     {
-        using (var dlg = new TemplateSelectionDialog(Path.Combine(sharedPath, "Templates", subFolder), false, "Templates", "*.*"))
+        using (var dlg = new TemplateSelectionDialog(Path.Combine(sharedPath, "Templates", subFolder), true, "Templates", "*.*"))
         {
             cancelled = dlg.ShowDialog(mainService == null ? null : mainService.MainForm) != DialogResult.OK;
             return cancelled ? string.Empty : dlg.TemplateContent ?? string.Empty;
