@@ -211,9 +211,11 @@ namespace Cymevio.Database.Provider
                 CreateTable(dbo);
             else if (dbo != null)
             {
-                // Rows typed apart from an existing table (a CSV gives every value as a string) take its column types.
+                // Rows with the table's own columns, typed apart from them (a CSV gives every value as a string), take its column types;
+                // rows that don't fit the table are saved as they are and refused as before.
                 var typed = ExecuteQuery("SELECT * FROM " + FullQualifiedName(dbo.Schema, dbo.Name) + " WHERE 1 = 0");
-                if (table.Columns.Cast<DataColumn>().Any(c => typed.Columns.Contains(c.ColumnName) && typed.Columns[c.ColumnName].DataType != c.DataType))
+                if (typed.Columns.Count == table.Columns.Count && table.Columns.Cast<DataColumn>().All(c => typed.Columns.Contains(c.ColumnName))
+                    && table.Columns.Cast<DataColumn>().Any(c => typed.Columns[c.ColumnName].DataType != c.DataType))
                 {
                     foreach (DataRow row in table.Rows)
                         typed.Rows.Add(typed.Columns.Cast<DataColumn>().Select(c => table.Columns.Contains(c.ColumnName) ? row[c.ColumnName] : DBNull.Value).ToArray());

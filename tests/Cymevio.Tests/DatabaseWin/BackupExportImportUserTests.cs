@@ -143,13 +143,32 @@ namespace Cymevio.Tests.DatabaseWin
             try
             {
                 var shell = new Shell();
-                RunDialog<CsvImportDialog>(() => shell.Command(new DataExportImportModule(), cd, "CsvImport").OnClick(shell, (object)null), d =>
+                // The import's log once it has finished.
+                Func<string> import = () =>
                 {
-                    d.FilePath = file;
-                    Field<Forms.TextBox>(d, typeof(FileImportDialog), "tableText").Text = table;
-                    d.Import();
-                }, d => !d.IsImporting);
+                    string log = null;
+                    RunDialog<CsvImportDialog>(() => shell.Command(new DataExportImportModule(), cd, "CsvImport").OnClick(shell, (object)null), d =>
+                    {
+                        d.FilePath = file;
+                        Field<Forms.TextBox>(d, typeof(FileImportDialog), "tableText").Text = table;
+                        d.Import();
+                    }, d => (log = Field<Forms.TextBox>(d, typeof(FileImportDialog), "logText").Text) != null && !d.IsImporting);
+                    return log;
+                };
+                import();
                 Assert.Equal(new object[] { "a", "b" }, cd.DbProvider.ExecuteQuery($"SELECT name FROM {table} ORDER BY id").Rows.Cast<DataRow>().Select(r => r[0]));
+                if (!tableExists)
+                    return;
+                // A header naming a column the table lacks (product, and none for name or amount) is refused: no row is added.
+                File.WriteAllLines(file, new[] { "id,product,price", "20,c,3" });
+                Assert.Contains("Total:1 Success:0 Failed:1", import());
+                Assert.Equal(2L, Convert.ToInt64(cd.DbProvider.ExecuteQuery($"SELECT COUNT(*) FROM {table}").Rows[0][0]));
+                // The error it had before the CSV's strings took the table's column types.
+                var csv = new DataTable(table);
+                foreach (var c in new[] { "id", "product", "price" })
+                    csv.Columns.Add(c);
+                csv.Rows.Add("20", "c", "3");
+                Assert.Contains("Missing the DataColumn 'name'", Assert.ThrowsAny<Exception>(() => cd.DbProvider.SaveTable(csv, new DbTable(csv, cd.DbProvider))).Message);
             }
             finally
             {
