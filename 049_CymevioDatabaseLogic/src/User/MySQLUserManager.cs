@@ -12,15 +12,22 @@ namespace Cymevio.Database.Logic.User {
         private readonly DatabaseProvider dialect;
         private readonly IMessageService messageService;
 
+        public override bool AddUser( DbUser DbUser ) {
+            return SaveUser( DbUser, false );
+        }
+
         /// <summary>
-        /// Runs CREATE USER, one GRANT per database, an optional server-wide GRANT, then FLUSH
+        /// Runs CREATE USER (ALTER USER when editing, where an empty password box leaves the password
+        /// as it is), one GRANT per database, an optional server-wide GRANT, then FLUSH
         /// PRIVILEGES. A failure partway leaves the earlier statements applied.
         /// </summary>
-        public override bool AddUser( DbUser DbUser ) {
+        bool SaveUser( DbUser DbUser, bool edit ) {
             try {
                 MySQLDbUser mUser = DbUser as MySQLDbUser;
 
-                string sql1 = string.Format( "CREATE USER '{0}'@'{1}' IDENTIFIED BY '{2}'", StringUtil.NormalizeSqlName( mUser.UserName ), EscapeLiteral( mUser.Host ), EscapeLiteral( mUser.UserPassword ) );
+                string sql1 = string.Format( "{2} USER '{0}'@'{1}'", StringUtil.NormalizeSqlName( mUser.UserName ), EscapeLiteral( mUser.Host ), edit ? "ALTER" : "CREATE" );
+                if ( !edit || !string.IsNullOrEmpty( mUser.UserPassword ) )
+                    sql1 += string.Format( " IDENTIFIED BY '{0}'", EscapeLiteral( mUser.UserPassword ) );
                 dialect.ExecuteNonQuery( sql1 );
 
                 // Computed once and reused in every GRANT so that it matches the CREATE USER name.
@@ -66,7 +73,7 @@ namespace Cymevio.Database.Logic.User {
                 // Reloads the grant tables so that the new rights take effect.
                 dialect.ExecuteNonQuery( "FLUSH PRIVILEGES" );
 
-                const string message = "User successfully created";
+                string message = edit ? "User successfully updated." : "User successfully created";
                 messageService.ShowInfoDialog( message );
                 return true;
             } catch ( Exception e ) {
@@ -112,11 +119,8 @@ namespace Cymevio.Database.Logic.User {
             }
         }
 
-        /// <summary>
-        /// Editing is not supported. It always returns false.
-        /// </summary>
         public override bool EditUser( DbUser DbUser ) {
-            return false;
+            return SaveUser( DbUser, true );
         }
 
         /// <summary>

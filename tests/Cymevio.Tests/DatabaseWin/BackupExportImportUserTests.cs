@@ -9,6 +9,7 @@ using Cymevio.Common.Framework.Dialogs;
 using Cymevio.Common.Utility.Controls;
 using Cymevio.Database.Logic.Win;
 using Cymevio.Database.Logic.Win.User;
+using Cymevio.Database.Logic.Win.User.MySQL;
 using Cymevio.Database.Main;
 using Cymevio.Database.Main.Dialogs;
 using Cymevio.Database.Objects;
@@ -259,11 +260,15 @@ namespace Cymevio.Tests.DatabaseWin
 
         [Theory]
         [InlineData("maria")]
+        [InlineData("mysql")]
         [InlineData("pg")]
         public void EditChangesOnlyWhatTheFormChanges(string engine)
         {
             var pg = engine == "pg";
-            var cd = Connected(pg ? TestDb.PostgreSql() : TestDb.MariaDb());
+            var cd = pg ? TestDb.PostgreSql() : TestDb.MariaDb();
+            if (engine == "mysql")
+                cd.ProviderType = ProviderType.MySQL; // the MySQL provider on the MariaDB server: its own form and manager
+            Connected(cd);
             var name = Unique("t26b_u_");
             cd.DbProvider.ExecuteCommand($"CREATE USER {name} {(pg ? "WITH PASSWORD" : "IDENTIFIED BY")} 'p'");
             Action<string> edit = password =>
@@ -272,10 +277,13 @@ namespace Cymevio.Tests.DatabaseWin
                 var shell = new Shell();
                 RunDialog<UserManagerForm>(() => shell.Command(new UsersModule(), cd, "EditUser").OnClick(shell, user), d =>
                 {
+                    Assert.Equal("Edit User", d.Text);
                     if (password != null)
                         d.Password = password;
                     else if (pg)
                         AllChecks(d).OfType<Forms.CheckBox>().First(c => c.Text == "Can create databases").Checked = true;
+                    else if (engine == "mysql")
+                        ((MySQLUserManagerForm)d).SetPrivileges("cymevio_test", false, "SELECT");
                     // Under Mono no IMessageService can exist (a WPF type in its signatures): the success message then fails.
                     Assert.Throws<NullReferenceException>(() => d.SaveUser());
                 }, d => true);
@@ -288,13 +296,15 @@ namespace Cymevio.Tests.DatabaseWin
             };
             try
             {
-                // A flag alone (MariaDB's form has none) keeps the password; the password alone keeps the flag.
+                // A flag (a privilege with the MySQL provider; MariaDB's form has none) alone keeps the password; the password alone keeps the flag.
                 edit(null);
                 Assert.True(logsIn("p"));
                 edit("q");
                 Assert.True(logsIn("q"));
                 if (pg)
                     Assert.True((bool)cd.DbProvider.ExecuteQuery($"SELECT rolcreatedb FROM pg_roles WHERE rolname = '{name}'").Rows[0][0]);
+                else if (engine == "mysql")
+                    Assert.Contains(cd.DbProvider.ExecuteQuery($"SHOW GRANTS FOR '{name}'@'%'").Rows.Cast<DataRow>(), r => r[0].ToString().StartsWith("GRANT SELECT ON `cymevio_test`.*"));
             }
             finally
             {

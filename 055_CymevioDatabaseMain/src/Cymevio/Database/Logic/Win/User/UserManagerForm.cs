@@ -16,7 +16,7 @@ namespace Cymevio.Database.Logic.Win.User
     {
         protected readonly DatabaseProvider provider;
         protected readonly UserManager userManager;
-        protected readonly Mode mode;
+        protected Mode mode;
         protected readonly IMessageService ims;
         protected readonly TextBox nameText = new TextBox { Width = 220 };
         protected readonly TextBox passwordText = new TextBox { Width = 220, UseSystemPasswordChar = true };

@@ -45,6 +45,9 @@ namespace Cymevio.Database.Logic.Win.User.MySQL
         {
             if (user == null)
                 return;
+            // EditUser opens this form with Mode.New: loading a user here is what makes it an edit.
+            mode = Mode.Edit;
+            Text = "Edit User";
             InitData(user);
             hostText.Text = user.Host;
             allCheck.Checked = user.AllPrivileges;
