@@ -218,7 +218,7 @@ namespace Cymevio.Database.Provider
                     && table.Columns.Cast<DataColumn>().Any(c => typed.Columns[c.ColumnName].DataType != c.DataType))
                 {
                     foreach (DataRow row in table.Rows)
-                        typed.Rows.Add(typed.Columns.Cast<DataColumn>().Select(c => table.Columns.Contains(c.ColumnName) ? row[c.ColumnName] : DBNull.Value).ToArray());
+                        typed.Rows.Add(typed.Columns.Cast<DataColumn>().Select(c => row[c.ColumnName]).ToArray());
                     table = typed;
                 }
             }
