@@ -1140,8 +1140,9 @@ namespace Cymevio.Database.Main
                         supports.Add(Support.LINQEntitiy, true);
                         break;
                     }
-                // Npgsql and MariaDb get only the basic table, query and search features.
+                // Npgsql, Devart and MariaDb get only the basic table, query and search features.
                 case ProviderType.Npgsql:
+                case ProviderType.Devart:
                 case ProviderType.MariaDb:
                      {
                         supports.Add(Support.Table, true);
