@@ -272,7 +272,7 @@ namespace Cymevio.Database.Main.Controls
             // 
             miDelete.Image = Images.delete_16;
             miDelete.Name = "miDelete";
-            miDelete.ShortcutKeys = Keys.Control | Keys.D;
+            miDelete.ShortcutKeys = Keys.Delete;
             miDelete.Size = new System.Drawing.Size(197, 22);
             miDelete.Text = "Delete";
             miDelete.Click += btnDelete_Click;
