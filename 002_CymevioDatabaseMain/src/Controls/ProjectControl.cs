@@ -1247,15 +1247,22 @@ namespace Cymevio.Database.Main.Controls
             // coordinates before the hit test.
             Point point = new Point(e.X, e.Y);
             point = tree.PointToClient(point);
-            Node node = tree.GetNodeAt(point);
+            Node node = GetRootOrFolderNode(tree.GetNodeAt(point));
+            Node parent = dragNode.Parent;
+            FolderData oldFolderData = parent.Tag as FolderData;
+            if (oldFolderData != null)
+                oldFolderData.SubItems.Remove(itemData);
+            ProjectData oldProjectData = parent.Tag as ProjectData;
+            if (oldProjectData != null)
+                oldProjectData.SubItems.Remove(itemData);
             FolderData folderData = node.Tag as FolderData;
             if (folderData != null)
                 folderData.SubItems.Add(itemData);
             ProjectData pd = node.Tag as ProjectData;
             if (pd != null)
                 pd.SubItems.Add(itemData);
-            // Adds the dragged node under the node at the drop point. The model entry was added
-            // above only if that node holds a folder or the project.
+            // Adds the dragged node under the folder or project at or above the drop point, where
+            // the model entry was added above.
             node.Nodes.Add(dragNode);
         }
 
@@ -1268,8 +1275,8 @@ namespace Cymevio.Database.Main.Controls
         }
 
         /// <summary>
-        /// The item is taken out of its old parent's SubItems as soon as the drag starts, whether
-        /// that parent is a folder or the project. OnNodeDrop puts it back under the drop target.
+        /// The item stays in its old parent's SubItems while the drag runs. OnNodeDrop takes it out
+        /// of that folder or project and puts it under the drop target.
         /// itemData and dragNode carry the item between the two events.
         /// </summary>
         private void OnNodeDragStart(object sender, EventArgs e)
@@ -1278,17 +1285,6 @@ namespace Cymevio.Database.Main.Controls
             itemData = dragNode.Tag as BaseProjectItem;
             if (itemData == null)
                 return;
-            Node parent = dragNode.Parent;
-            FolderData folderData = parent.Tag as FolderData;
-            if (folderData != null)
-            {
-                folderData.SubItems.Remove(itemData);
-                return;
-            }
-            ProjectData projectData = parent.Tag as ProjectData;
-            if (projectData != null)
-                projectData.SubItems.Remove(itemData);
-
         }
     }
 }
