@@ -70,7 +70,7 @@ namespace Cymevio.Database.Main.Data.Settings
                 // BurlyWood is never handed out. Reading the property replaces it with the colour
                 // parsed from the fixed string and stores that result.
                 if (appColor == Color.BurlyWood)
-                    AppColor = ToColor("#2e28b0");
+                    AppColor = ToColor("ff2e28b0");
 
                 return appColor;
             }
