@@ -161,7 +161,8 @@ namespace Cymevio.Database.Main.Dialogs
             // Application.Idle is a static event, so a handler left attached keeps this form
             // reachable after it closes. Delegate removal matches by target and method, so a new
             // wrapper around the stored handler detaches it.
-            Application.Idle -= new EventHandler(idleHandler);
+            if (idleHandler != null)
+                Application.Idle -= new EventHandler(idleHandler);
         }
 
         private void OnAddClick( object x, EventArgs y )
