@@ -114,7 +114,7 @@ namespace Cymevio.Database.Main.Dialogs
             this.m_OKBtn.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.m_OKBtn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.m_OKBtn.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.m_OKBtn.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.m_OKBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.m_OKBtn.Location = new System.Drawing.Point(599, 384);
             this.m_OKBtn.Name = "m_OKBtn";
             this.m_OKBtn.Size = new System.Drawing.Size(85, 26);
@@ -126,7 +126,8 @@ namespace Cymevio.Database.Main.Dialogs
             this.m_CancelBtn.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.m_CancelBtn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.m_CancelBtn.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
-            this.m_CancelBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.m_CancelBtn.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.m_CancelBtn.Click += new System.EventHandler(this.m_CancelBtn_Click);
             this.m_CancelBtn.Location = new System.Drawing.Point(508, 384);
             this.m_CancelBtn.Name = "m_CancelBtn";
             this.m_CancelBtn.Size = new System.Drawing.Size(85, 26);
