@@ -226,7 +226,9 @@ namespace Cymevio.Database.Main.Dialogs
 				{
 					ConnectionData	cdDelete = lvItem.Tag as ConnectionData;
 
-					connectionService.ProjectCurrent.Connections.Remove( cdDelete );
+					data.Connections.Remove( cdDelete );
+					if ( newproject )
+						data.SubItems.Remove( cdDelete );
 					m_connectionList.Items.Remove( lvItem );
 					connectionService.RemoveConnection(cdDelete);
 				}
@@ -370,7 +372,7 @@ namespace Cymevio.Database.Main.Dialogs
 			this.m_deletebtn.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
 			this.m_deletebtn.Name = "m_deletebtn";
 			this.m_deletebtn.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
-			this.m_deletebtn.Click += new System.EventHandler(this.OnEdit);
+			this.m_deletebtn.Click += new System.EventHandler(this.OnDelete);
 			// 
 			// m_connectionList
 			// 
@@ -435,7 +437,7 @@ namespace Cymevio.Database.Main.Dialogs
 			this.m_editbtn.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
 			resources.ApplyResources(this.m_editbtn, "m_editbtn");
 			this.m_editbtn.Name = "m_editbtn";
-			this.m_editbtn.Click += new System.EventHandler(this.OnDelete);
+			this.m_editbtn.Click += new System.EventHandler(this.OnEdit);
 			// 
 			// m_newbtn
 			// 
