@@ -20,6 +20,7 @@ namespace Cymevio.Database.Main.Logic
             {
                 if (settings.UseWildCards)
                 {
+                    regExString = Regex.Escape(regExString);
                     regExString = regExString.Replace(@"\*", @"\B.*");
                     regExString = regExString.Replace(@"\?", @"\B.");
 
