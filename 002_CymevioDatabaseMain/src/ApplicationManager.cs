@@ -479,8 +479,11 @@ namespace Cymevio.Database.Main
         {
             // Lets the current project be saved or abandoned first. Cancel aborts the whole
             // new-project flow.
-            if (projectManager.CheckProjectStatus() == DialogResult.Cancel)
+            DialogResult status = projectManager.CheckProjectStatus();
+            if (status == DialogResult.Cancel)
                 return false;
+            if (status == DialogResult.Yes)
+                projectManager.SaveProject();
 
             DialogResult d = ProjectSetupDialog.Show(parent, ics, this,false, 0);
             if (d == DialogResult.OK)

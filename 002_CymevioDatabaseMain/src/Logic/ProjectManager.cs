@@ -110,6 +110,8 @@ namespace Cymevio.Database.Main.Logic
                 var result = CheckProjectStatus();
                 if(result == DialogResult.Cancel)
                     return;
+                if(result == DialogResult.Yes)
+                    SaveProject();
             }
             // Handlers must come off the old Connections list before it is replaced, or it keeps
             // calling into this manager.
@@ -252,8 +254,8 @@ namespace Cymevio.Database.Main.Logic
         public DialogResult CheckProjectStatus()
         {
             var result = DialogResult.None;
-            // None is returned when nothing changed; only Cancel is treated specially by
-            // CreateNewProject.
+            // None is returned when nothing changed; CreateNewProject saves on Yes and stops on
+            // Cancel.
             if (CurrentProject.IsChanged)
                 result  = MessageBoxEx.Show("Attempted to close database workbench.\r\nWould you like to save the current project?", 
                     "Cymevio Project", 
