@@ -447,8 +447,9 @@ namespace Cymevio.Dashboard.Core
                     return bm.ExecuteItem(pitem, paramsDic);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("ExecuteItem failed for {0}/{1}: {2}", moduleName, itemName, ex);
             }
 
             return new List<DataSet>(0);
