@@ -206,7 +206,7 @@ namespace Cymevio.Dashboard.Core.Data
 			set
 			{
 				_font = value;
-				FontFamily = _font.FontFamily.Name;
+				_fontFamily = _font.FontFamily.Name;
 				_fontSize = _font.Size;
 				_FontStyle = _font.Style;
 				OnPropertyChanged("Font");
