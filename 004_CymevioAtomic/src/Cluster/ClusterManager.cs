@@ -123,7 +123,7 @@ namespace Cymevio.Atomic.Cluster
             }
             else if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                NodeConnection conn = ConnectionContainer.Connections[e.OldStartingIndex];
+                NodeConnection conn = (NodeConnection)e.OldItems[0];
                 if (conn.Address != "DefaultNode")
                 {
                     RemoveClient(conn);
@@ -187,7 +187,6 @@ namespace Cymevio.Atomic.Cluster
                 try
                 {
                     ClusterConfiguration lstContainer = XmlUtility.DeserializeXml<ClusterConfiguration>(conFile);
-                    lstContainer.Connections.Clear();
                     foreach (NodeConnection conn in lstContainer.Connections)
                     {
 
@@ -199,6 +198,7 @@ namespace Cymevio.Atomic.Cluster
                         }
 
                     }
+                    lstContainer.Connections.Clear();
 
                 }
                 catch (Exception ex)
@@ -284,6 +284,12 @@ namespace Cymevio.Atomic.Cluster
                         }
                         MapReduceClusterClient outValue = null;
                         TotalConnections.TryRemove(con, out outValue);
+                        if (outValue.IsConnected)
+                        {
+                            outValue.Disonnect();
+                        }
+                        inclients.Remove(outValue);
+                        UpdateClients();
                         ReportProgress(con,outValue, ClientResponse.Status.Remove);
                         break;
                     }
@@ -386,7 +392,7 @@ namespace Cymevio.Atomic.Cluster
                 if (conn.Address != "DefaultNode")
                 {
 
-                    if ((conn.Status == ConnectionStatus.Disconnect) || (conn.Status == ConnectionStatus.None) || (conn.Status == ConnectionStatus.Error))
+                    if ((conn.Status == ConnectionStatus.Connect) || (conn.Status == ConnectionStatus.Connected) || (conn.Status == ConnectionStatus.Disconnect) || (conn.Status == ConnectionStatus.Deactivete) || (conn.Status == ConnectionStatus.Error))
                     {
                         MapReduceClusterClient client = Connections[conn];
                         {
