@@ -39,9 +39,9 @@ namespace Cymevio.Scripting.GraphViz.Engine
     {
       // Registers a new plot output file so that PostProcessRun can pick it up.
       string outFilepath = AddPlotFile("Plot", "Graph");
-      // For example "in.dot -Tpng -oout.png": the PNG goes to the registered plot path, and any
+      // For example "\"in.dot\" -Tpng -o\"out.png\"": the PNG goes to the registered plot path, and any
       // args passed in are ignored.
-      return string.Format("{0} -Tpng -o{1}", InputFile, outFilepath);
+      return string.Format("\"{0}\" -Tpng -o\"{1}\"", InputFile, outFilepath);
     }
 
     public override string GetProcessPath(string binPath)
