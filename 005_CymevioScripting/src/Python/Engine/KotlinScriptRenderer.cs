@@ -69,8 +69,8 @@ namespace Cymevio.Scripting.Python.Engine
                 functionOutput = AddPlotFile(safeSignalName);
             }
 
-            // Single quotes wrap the path here, while most other renderers use double quotes.
-            var newOutput = "'" + functionOutput + "'";
+            // Double quotes wrap the path here, as Kotlin string literals require.
+            var newOutput = "\"" + functionOutput + "\"";
             expression = expression.Replace(viewName, newOutput);
             return expression;
         }
