@@ -38,8 +38,13 @@ namespace Cymevio.Scripting.Python.Engine
             
             var attributes = StringUtil.CutAndSplit(expression, '(', ')', ',', '\'');
             var viewName = attributes[0];
+            if (element.Equals("saveas", System.StringComparison.OrdinalIgnoreCase) && attributes.Length > 1)
+            {
+                // saveas takes the figure handle first and the file name second.
+                viewName = attributes[1];
+            }
 
-            var signalName = attributes[0];
+            var signalName = viewName;
             signalName = GetExpression(signalName);
 
             if (!signalName.StartsWith("{"))
@@ -57,11 +62,10 @@ namespace Cymevio.Scripting.Python.Engine
             string functionOutput;
             var safeSignalName = GetSafeFilename(signalName2);
 
-            if (element.Equals("open", System.StringComparison.OrdinalIgnoreCase) ||
-                element.Equals("open", System.StringComparison.OrdinalIgnoreCase))
+            if (element.Equals("readtable", System.StringComparison.OrdinalIgnoreCase) ||
+                element.Equals("csvimport", System.StringComparison.OrdinalIgnoreCase))
             {
-                // No registered element is named "open", so readtable and csvimport also fall
-                // through to AddPlotFile below.
+                // readtable and csvimport read an input data file; other elements use AddPlotFile below.
                 functionOutput = ReadFile(fe.Name, fe.Format, fe.Name, attributes, properties);
             }
             else
