@@ -67,9 +67,9 @@ namespace Cymevio.Scripting.Python.Engine
             // is empty.
             var mode = TrimStartEnd(attributes.Length > 1 ? attributes[1] : "");
     
-            // open with mode r reads; modes w, x and a write; any other mode, including an empty
-            // one, falls to AddPlotFile.
-            if (element.Equals("open", System.StringComparison.OrdinalIgnoreCase) && mode == "r")
+            // open with an empty mode or a mode holding r (and none of w, x, a) reads; modes holding
+            // w, x or a write, including binary and update variants; any other mode falls to AddPlotFile.
+            if (element.Equals("open", System.StringComparison.OrdinalIgnoreCase) && mode.IndexOfAny(new[] { 'w', 'x', 'a' }) < 0 && (mode.Length == 0 || mode.Contains("r")))
             {
                 functionOutput = ReadFile(fe.Name, fe.Format, fe.Name, attributes, properties);
             }
@@ -77,7 +77,7 @@ namespace Cymevio.Scripting.Python.Engine
             {
                 functionOutput = AddWriteFile(fe.Name, attributes, properties, this.properties);
             }
-            else if (element.Equals("open", System.StringComparison.OrdinalIgnoreCase) && (mode == "w" || mode == "x" || mode == "a" ))
+            else if (element.Equals("open", System.StringComparison.OrdinalIgnoreCase) && mode.IndexOfAny(new[] { 'w', 'x', 'a' }) >= 0)
             {
                 functionOutput = AddWriteFile(fe.Name, attributes, properties, this.properties);
             }
