@@ -62,8 +62,10 @@ namespace Cymevio.Scripting.Python.Module
         {
           int keySuffixindex = pythonKey.Key.IndexOf("-");
           // A suffix such as "-32" in "3.7-32" is dropped, giving 3.7. A name that is not a valid
-          // version throws, and this loop does not catch it.
-          Version keyVersion = new Version(keySuffixindex > 0 ? pythonKey.Key.Substring(0, keySuffixindex) : pythonKey.Key);
+          // version is skipped.
+          Version keyVersion;
+          if (!Version.TryParse(keySuffixindex > 0 ? pythonKey.Key.Substring(0, keySuffixindex) : pythonKey.Key, out keyVersion))
+            continue;
           int minComp = minVersion.CompareTo(keyVersion);
           int maxComp = mxVersion.CompareTo(keyVersion);
           if (minComp <= 0 && maxComp >= 0)
