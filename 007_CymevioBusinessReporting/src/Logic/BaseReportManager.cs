@@ -122,9 +122,11 @@ namespace Cymevio.Business.Reporting.Logic
             // listed, such as "MainDataSet.Orders".
             foreach (StiDataSource source in report.DataSources)
             { 
-                // Assumes every data source is a StiDataTableSource; any other kind gives null
-                // here and throws on the next line.
+                // Only StiDataTableSource entries are considered; any other kind gives null
+                // here and is skipped.
                 StiDataTableSource tSource = source as StiDataTableSource; 
+                if (tSource == null)
+                    continue;
                 int index = tSource.NameInSource.IndexOf('.');
                 if (index != -1)
                 { 
