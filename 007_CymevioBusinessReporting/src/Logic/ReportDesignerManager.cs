@@ -179,6 +179,7 @@ namespace Cymevio.Business.Reporting.Logic
 
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                ms.Position = 0;
 
                 pitem.PreviewImage = bmp;
 
