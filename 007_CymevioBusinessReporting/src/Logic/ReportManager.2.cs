@@ -57,7 +57,7 @@ namespace Cymevio.Business.Reporting.Logic
             {
                 var retDS = ConvertDataSet(provider, ds);
                 retDS.CaseSensitive = true;
-                RegisterDataSets(report, dsList);
+                report.RegData(retDS.DataSetName, retDS, false);
             }
 
             report.Compile();
