@@ -40,7 +40,9 @@ namespace Cymevio.Business.Reporting.Logic
             }
             else if (reportTemplate.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
             {
-                report = StiReport.GetReportFromAssembly(reportTemplate);
+                MemoryStream stream = new MemoryStream();
+                StiReport.GetReportFromAssembly(reportTemplate).Save(stream);
+                report.Load(stream.ToArray());
             }
 
             // Name and alias both come from the bare file name. For example,
