@@ -55,10 +55,11 @@ namespace Cymevio.Business.Reporting.Module
             ReportConfig.InitConfig(newPath);
 
             NewReportCommand cmd = new NewReportCommand();
+            cmd.Init(iapp, ifsp, ips);
             commands.Add(cmd);
 
             EditReportCommand editcmd = new EditReportCommand();
-            // The new-report command is not initialised here, unlike the edit and view commands.
+            // The new-report command is initialised here, like the edit and view commands.
             editcmd.Init(iapp, ifsp, ips);
             commands.Add(editcmd);
 
