@@ -163,6 +163,10 @@ namespace Cymevio.Business.Reporting
             {
                 ims.ShowErrorDialog(exp);
             }
+            finally
+            {
+                progBarManager.Stop();
+            }
         }
 
         public void ExportReport(IProjectService ips, DatabaseProvider provider,ProjectItem item, string exportFile, string expFormat)
