@@ -34,9 +34,9 @@ namespace BraleMex.ePaper.Shared.ArcGIS.Reports
 
             StiText titleText = new StiText(new RectangleD(1, 0, 19, 2));
             titleText.Border = new StiBorder(StiBorderSides.All, Color.Black, 1, StiPenStyle.Solid);
-            // The format string has no placeholder, so the text is always "Report Failed" and msg
-            // is not shown. A null msg still throws inside FormatMsg.
-            titleText.Text.Value = string.Format("Report Failed", FormatMsg(msg));
+            // The title shows "Report Failed" followed by msg on the next line. A null msg is
+            // treated as empty.
+            titleText.Text.Value = string.Format("Report Failed\n{0}", FormatMsg(msg ?? string.Empty));
             titleText.Name = "titleMsg";
             titleText.Brush = new StiSolidBrush(Color.White);
             titleText.Border.Side = StiBorderSides.None;
