@@ -13,8 +13,8 @@ namespace Cymevio.Database.Logic.Report {
             ReportFileName = "DatabaseDescription.mrt";
         }
         /// <summary>
-        /// Columns are only gathered inside the table loop, and that loop runs only for All or
-        /// Tables, so this yields empty tables.
+        /// Columns are only gathered inside the table loop, which also runs for Columns; the
+        /// table rows then have Print false.
         /// </summary>
         public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj) {
             return GetDataSet(provider, ObjectsToReport.Columns);

@@ -132,9 +132,9 @@ namespace Cymevio.Database.Logic.Report {
             // Declared outside the loop so the child loops can link to the row just added.
             DataRow drTable;
 
-            // Child rows are only gathered inside this loop, so a filter of Columns, Indexes or
-            // Triggers alone never reaches them.
-            if(objToReport == ObjectsToReport.All || objToReport == ObjectsToReport.Tables) {
+            // Child rows are only gathered inside this loop, so it also runs for a filter of
+            // Columns, Indexes or Triggers; their table rows then have Print false.
+            if(objToReport == ObjectsToReport.All || objToReport == ObjectsToReport.Tables || objToReport == ObjectsToReport.Columns || objToReport == ObjectsToReport.Indexes || objToReport == ObjectsToReport.Triggers) {
                 foreach(DbTable dtable in (provider.CurrentDatabase[DbObjectType.Table])) {
                     tablecount++;
                     drTable = dtDatabase.NewRow();
@@ -144,7 +144,7 @@ namespace Cymevio.Database.Logic.Report {
                     drTable[3] = dtable.Schema;
                     drTable[4] = dtable.Catalog;
                     drTable[5] = dtable.Definition;
-                    // Always true here, since this branch runs only for All or Tables.
+                    // True for All or Tables; false when only columns, indexes or triggers are asked for.
                     drTable[7] = ((objToReport == ObjectsToReport.All) || (objToReport == ObjectsToReport.Tables));
                     dtDatabase.Rows.Add(drTable);
                     // A table that fails to load is still listed, with whatever columns it already
