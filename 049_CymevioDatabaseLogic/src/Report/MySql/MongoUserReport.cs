@@ -31,6 +31,9 @@ namespace Cymevio.Database.Logic.Report.MySql
             // Dots in the table name are swapped for underscores, so a name such as system.users
             // becomes system_users.
             table.TableName=table.TableName.Replace('.','_');
+            // A table the query left without a DataSet gets a new one.
+            if (table.DataSet == null)
+                new DataSet().Tables.Add(table);
             return table.DataSet;
         }
         #endregion

@@ -37,7 +37,9 @@ namespace Cymevio.Database.Logic.Report.MySql
 			// Dots are replaced with underscores, so system.users becomes system_users.
 			tbl.TableName = tbl.TableName.Replace('.', '_');
 			
-			// The provider's own DataSet is returned; if the table has none, the result is null.
+			// The provider's own DataSet is returned; if the table has none, a new one is made for it.
+			if (tbl.DataSet == null)
+				new DataSet().Tables.Add(tbl);
 			return tbl.DataSet;
 		}
 
