@@ -32,16 +32,19 @@ namespace Cymevio.Database.Reporting
             // it as their master.
             StiDataBand dataBand = CreateMasterTable(report.Pages[0], dataSet.Tables[masterTable]);
 
-            // Every table with a parent relation becomes a child band of the master, even if its
-            // parent is another detail table.
+            // Every table with a parent relation to the master table becomes a child band of the
+            // master.
             foreach (DataTable dataTable in dataSet.Tables)
             {
-                if (dataTable.ParentRelations.Count == 0)
+                DataRelation masterRelation = null;
+                foreach (DataRelation parentRelation in dataTable.ParentRelations)
+                    if (parentRelation.ParentTable == dataSet.Tables[masterTable]) { masterRelation = parentRelation; break; }
+                if (masterRelation == null)
                     continue;
 
-                // Only the first parent relation of each table is used; the dictionary relation is
-                // found by the data set relation's name.
-                StiDataRelation relation = report.Dictionary.Relations[dataTable.ParentRelations[0].RelationName];
+                // Only the first parent relation to the master table is used; the dictionary
+                // relation is found by the data set relation's name.
+                StiDataRelation relation = report.Dictionary.Relations[masterRelation.RelationName];
                 CreateChildReport(report.Pages[0], dataSet, dataTable, dataBand, relation);
             }
         }

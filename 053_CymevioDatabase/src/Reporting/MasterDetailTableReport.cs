@@ -28,14 +28,26 @@ namespace Cymevio.Database.Reporting {
             this.AddRelations(report, dataSet);
             StiDataBand master = this.CreateMasterTable(report.Pages[0], dataSet.Tables[masterTable]);
             // Every non-master table needs at least one parent relation, or ParentRelations[0]
-            // throws; only the first relation is used when a table has several.
+            // throws; the first relation to the master table is used when a table has several.
             foreach (DataTable table in dataSet.Tables) {
                 if (table.TableName == masterTable) {
                     continue;
                 }
+                // Only a relation to the master table links a band to the master band; a table
+                // whose parents are other detail tables gets no band.
+                DataRelation parentRelation = table.ParentRelations[0];
+                foreach (DataRelation r in table.ParentRelations) {
+                    if (r.ParentTable.TableName == masterTable) {
+                        parentRelation = r;
+                        break;
+                    }
+                }
+                if (parentRelation.ParentTable.TableName != masterTable) {
+                    continue;
+                }
                 // This lookup relies on AddRelations having added a relation under the same
                 // RelationName as the DataRelation.
-                StiDataRelation relation = report.Dictionary.Relations[table.ParentRelations[0].RelationName];
+                StiDataRelation relation = report.Dictionary.Relations[parentRelation.RelationName];
                 this.CreateChildReport(report.Pages[0], dataSet, table, master, relation, true);
             }
         }
