@@ -225,6 +225,7 @@ namespace Cymevio.Database.Reporting
 
             StiDataBand headerDataBand = new StiDataBand();
             headerDataBand.DataRelationName = relation.NameInSource;
+            headerDataBand.MasterComponent = masterComp;
             headerDataBand.DataSourceName = data.TableName;
             headerDataBand.Name = data.TableName + "DataBand";
             page.Components.Add(headerDataBand);

@@ -181,9 +181,10 @@ namespace Cymevio.Database.Reporting {
             header.Components.Add(tname);
             //databand
             var band = new StiDataBand();
-            // Unlike the page-one grids, this band sets no master component, so it is linked to
-            // the master only through the relation name.
+            // Like the page-one grids, this band is linked to the master component through the
+            // relation, so it shows the rows of the current master record.
             band.DataRelationName = relation.NameInSource;
+            band.MasterComponent = masterComp;
             band.DataSourceName = data.TableName;
             band.Name = data.TableName + "DataBand";
             page.Components.Add(band);
