@@ -62,9 +62,8 @@ namespace Cymevio.Database.Reporting
             }
             else if (reportTemplate.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
             {
-                // Only the local variable is replaced, so the caller's report object does not
-                // receive the report from the assembly.
-                report = StiReport.GetReportFromAssembly(reportTemplate);
+                // The report from the assembly is copied into the caller's report object.
+                report.Load(StiReport.GetReportFromAssembly(reportTemplate).SaveToByteArray());
             }
             var name = Path.GetFileNameWithoutExtension(reportTemplate);
             report.ReportFile = reportTemplate;

@@ -120,7 +120,12 @@ namespace Cymevio.Database.Reporting
             else if (reportTemplate.EndsWith(".mrz", StringComparison.OrdinalIgnoreCase))
                 report.LoadPackedReport(reportTemplate);
             else if (reportTemplate.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
-                report = StiReport.GetReportFromAssembly(reportTemplate);
+            {
+                // The report from the assembly is copied into the caller's report object.
+                MemoryStream stream = new MemoryStream();
+                StiReport.GetReportFromAssembly(reportTemplate).Save(stream);
+                report.Load(stream.ToArray());
+            }
 
             // The file name without extension becomes both the report name and the alias.
             var name = Path.GetFileNameWithoutExtension(reportTemplate);

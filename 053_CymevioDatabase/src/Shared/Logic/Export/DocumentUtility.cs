@@ -40,9 +40,10 @@ namespace Cymevio.Database.Shared.Logic.Export
             }
             else if (reportTemplate.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
             {
-                // This assigns only the local parameter, so the caller's report object is not
-                // replaced and the settings below apply to the new one.
-                report = StiReport.GetReportFromAssembly(reportTemplate);
+                // The report from the assembly is copied into the caller's report object.
+                MemoryStream stream = new MemoryStream();
+                StiReport.GetReportFromAssembly(reportTemplate).Save(stream);
+                report.Load(stream.ToArray());
             }
 
             // ------set up some basic report info
