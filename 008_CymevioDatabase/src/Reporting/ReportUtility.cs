@@ -39,9 +39,9 @@ namespace Cymevio.Database.Reporting
                 case ReportExportFormat.RtfWinWord: return Stimulsoft.Report.StiExportFormat.RtfWinWord;
                 case ReportExportFormat.Rtf: return Stimulsoft.Report.StiExportFormat.Rtf;
                 case ReportExportFormat.ImageSvg: return Stimulsoft.Report.StiExportFormat.ImageSvg;
-                // Any value not listed, including one added to the enumeration later, silently
-                // falls back to PDF rather than failing.
-                default: return Stimulsoft.Report.StiExportFormat.Pdf;
+                // Any value not listed, including one added to the enumeration later, is matched
+                // by name and fails if the engine has no format of that name.
+                default: return (Stimulsoft.Report.StiExportFormat)System.Enum.Parse(typeof(Stimulsoft.Report.StiExportFormat), expFormat.ToString());
             }
         }
     }
