@@ -25,7 +25,16 @@ namespace Cymevio.Database.Core.Data.Project
         [Browsable(false)]
         public List<BaseProjectItem> SubItems
         {
-            get { return subitems; }
+            get
+            {
+                // Polozky nactene do kolekce Items se presunou do SubItems
+                if (items != null && items.Count > 0)
+                {
+                    subitems.AddRange(items);
+                    items.Clear();
+                }
+                return subitems;
+            }
             set
             {
                 subitems = value;
