@@ -67,12 +67,13 @@ namespace Cymevio.Database.Core.Database.Index
             try
             {
                 // This branch drops and recreates the index with dialogs suppressed. Each call
-                // catches its own error and shows it. Their results go unchecked, so this branch
-                // always returns true.
+                // catches its own error and shows it. If either fails, this branch returns false.
                 if (provider.ProviderType == ProviderType.SQLite)
                 {
-                    DeleteIndex(provider, indexData, true);
-                    CreateIndex(provider, indexData, true);
+                    if (!DeleteIndex(provider, indexData, true))
+                        return false;
+                    if (!CreateIndex(provider, indexData, true))
+                        return false;
                     ims.ShowInfoDialog("The index '" + indexData.Name + "' successfully updated.");
                     return true;
                 }
