@@ -23,6 +23,7 @@ namespace Cymevio.Database.Core.Database
                 dbProvider.Dispose();
 
                 msgService.ShowInfoDialog("Database was successfully created.");
+                return true;
             }
             catch (Exception ex)
             {
