@@ -200,7 +200,7 @@ namespace Cymevio.Database.Core.Database.Table
                             ims.ShowWarningDialog("SQLite doesn't supports dropping  a column.");
                             return false;
                         }
-                        string sql = GetDropColumnCommand(provider, currentTableData, cid);
+                        string sql = GetDropColumnCommand(provider, newTableData, cid);
                         provider.ExecuteCommand(sql);
                     }
                 }
@@ -352,8 +352,9 @@ namespace Cymevio.Database.Core.Database.Table
             switch (prov)
             {
                 case ProviderType.MySql:
-                    // CHANGE needs the old name, the new name and the type together.
-                    return String.Format(mysqlAlterColumnType, table.Name, currentcid.Name, newcid.Name, newcid.ColumnTypeName);
+                    // CHANGE needs the current name, the new name and the type together; any rename
+                    // has already run, so the current name is the new one.
+                    return String.Format(mysqlAlterColumnType, table.Name, newcid.Name, newcid.Name, newcid.ColumnTypeName);
                 case ProviderType.Postgre:
                     return String.Format(postgreAlterColumnType, table.Name, newcid.Name, newcid.ColumnTypeName);
                 case ProviderType.FireBird:
@@ -439,7 +440,7 @@ namespace Cymevio.Database.Core.Database.Table
                 case ProviderType.Oracle:
                     return string.Format(oracleAlterNotNull, table.Name, newcid.Name, notnull);
                 case ProviderType.MsSql2000:
-                    return String.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.Name, newcid.Name, newcid.ColumnTypeName, notnull);
+                    return String.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.Name, newcid.Name, newcid.ColumnTypeName, newcid.NotNull ? " NOT NULL " : " NULL");
                 case ProviderType.Informix:
                 case ProviderType.Ingres:
                 case ProviderType.InformixOdbc:
