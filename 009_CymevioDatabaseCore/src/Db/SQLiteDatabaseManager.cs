@@ -26,13 +26,13 @@ namespace Cymevio.Database.Core.Db
                 dbProvider.Dispose();
 
                 msgService.ShowInfoDialog("Database was successfully created.");
+                return true;
             }
             catch (Exception ex)
             {
                 msgService.ShowErrorDialog(ex.Message);
             }
-            // Returns false even after the success dialog, so callers cannot tell success from
-            // failure by the result.
+            // Returns false when the database could not be created.
             return false;
         }
     }
