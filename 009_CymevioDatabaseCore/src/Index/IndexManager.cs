@@ -65,12 +65,14 @@ namespace Cymevio.Database.Core.Index
             try
             {
                 // SQLite has no ALTER TABLE ... DROP INDEX, so the index is dropped and recreated;
-                // both steps run silently and their return values are ignored, so a failure there
-                // still reaches the "updated" dialog after its own error dialog.
+                // both steps run silently and a failure there returns false after its own error
+                // dialog, without the "updated" dialog.
                 if (provider.ProviderType == ProviderType.SQLite)
                 {
-                    DeleteIndex(provider, DbIndex, true);
-                    CreateIndex(provider, DbIndex, true);
+                    if (!DeleteIndex(provider, DbIndex, true) || !CreateIndex(provider, DbIndex, true))
+                    {
+                        return false;
+                    }
                 }
                 else
                 {
