@@ -172,7 +172,7 @@ namespace Cymevio.Database.Core.Table
                             ims.ShowWarningDialog("SQLite doesn't supports dropping  a column.");
                             return false;
                         }
-                        string sql = GetDropColumnCommand(provider, currentDbTable, colCurrent);
+                        string sql = GetDropColumnCommand(provider, newDbTable, colCurrent);
                         provider.ExecuteNonQuery(sql);
                     }
                 }
@@ -330,9 +330,10 @@ namespace Cymevio.Database.Core.Table
             switch (provider.ProviderType)
             {
                 case ProviderType.MySQL:
-                    // MySQL's CHANGE takes both the old and new column names, and it redefines
-                    // only the type here.
-                    sql = String.Format(mysqlAlterColumnType, table.QualifiedName, currentcid.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName);
+                    // MySQL's CHANGE takes the current and new column names, and it redefines the
+                    // type together with the null and default clauses. Any rename has already run,
+                    // so the current name is the new one.
+                    sql = String.Format(mysqlAlterColumnType, table.QualifiedName, newcid.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName) + notNullCondition;
                     break;
                 case ProviderType.PostgreSQL:
                     // PostgreSQL, Firebird and the default branch change only the type.
@@ -343,12 +344,12 @@ namespace Cymevio.Database.Core.Table
                     sql = String.Format("ALTER TABLE {0} ALTER  COLUMN {1} TYPE {2} ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName);
                     break;
                 case ProviderType.Oracle:
-                    // Oracle and SQL Server restate nullability and the default together with the
-                    // type in one statement.
+                    // Oracle restates nullability and the default, and SQL Server restates
+                    // nullability, together with the type in one statement.
                     sql = String.Format("ALTER TABLE {0} MODIFY ( {1} {2} {3} ) ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, notNullCondition);
                     break;
                 case ProviderType.SQLServer:
-                    sql = string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, notNullCondition);
+                    sql = string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, newcid.NotNull ? " NOT NULL" : " NULL");
                     break;
                 case ProviderType.Informix:
                 case ProviderType.Odbc:
@@ -435,7 +436,7 @@ namespace Cymevio.Database.Core.Table
                     sql = string.Format(oracleAlterNotNull, table.QualifiedName, newcid.QualifiedName, notNullCondition);
                     break;
                 case ProviderType.SQLServer:
-                    sql = string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, notNullCondition);
+                    sql = string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, newcid.NotNull ? " NOT NULL" : " NULL");
                     break;
                 case ProviderType.Ingres:
                 case ProviderType.Informix:
@@ -627,7 +628,7 @@ namespace Cymevio.Database.Core.Table
                 case ProviderType.OleDb:
                     return string.Format("RENAME COLUMN {0}.{1} TO {2}", newDbTable.QualifiedName, currentcid.QualifiedName, newcid.QualifiedName);
                 default:
-                    return string.Format(mysqlAlterColumn, newDbTable.QualifiedName, currentcid.QualifiedName, newcid.QualifiedName, newcid.ColumnTypeName, notNullCondition);
+                    return string.Format(postgresdAlterColumn, newDbTable.QualifiedName, currentcid.QualifiedName, newcid.QualifiedName);
             }
         }
 

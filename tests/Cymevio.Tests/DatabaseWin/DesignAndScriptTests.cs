@@ -410,6 +410,43 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
 
+        /// <summary>
+        /// The table designer's alter on MySQL (here the MariaDB server): a table rename, a column renamed and
+        /// retyped, and a column dropped in one apply; the column keeps NOT NULL and its default.
+        /// </summary>
+        [Fact]
+        public void AlterRenamesRetypesAndDropsOnMySql()
+        {
+            var cd = ConnectionData.NewConnectionData();
+            cd.ProviderType = ProviderType.MySQL;
+            cd.ConnectionString = TestDb.MariaDb().ConnectionString;
+            Assert.True(cd.Connect());
+            var name = Unique("m34k2_t");
+            cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT PRIMARY KEY, a INT NOT NULL DEFAULT 5, b INT)");
+            try
+            {
+                var current = new Cymevio.Database.Provider.Data.Database.TableData(name, cd.DbProvider);
+                var changed = new Cymevio.Database.Provider.Data.Database.TableData(name + "x", cd.DbProvider);
+                foreach (var c in new[] { ("id", "INT", "", true, true), ("a", "INT", "5", true, false), ("b", "INT", "", false, false) })
+                    current.Columns.Items.Add(new Cymevio.Database.Provider.Data.Database.ColumnData { Name = c.Item1, ColumnTypeName = c.Item2, DefaultValue = c.Item3, NotNull = c.Item4, IsPrimaryKey = c.Item5 });
+                changed.Columns.Items.Add(new Cymevio.Database.Provider.Data.Database.ColumnData { Identity = current.Columns.Items[0].Identity, Name = "id", ColumnTypeName = "INT", NotNull = true, IsPrimaryKey = true });
+                changed.Columns.Items.Add(new Cymevio.Database.Provider.Data.Database.ColumnData { Identity = current.Columns.Items[1].Identity, Name = "a2", ColumnTypeName = "BIGINT", DefaultValue = "5", NotNull = true });
+                // Under Mono no IMessageService can exist: the closing message then fails, so the table tells.
+                var manager = new Cymevio.Database.Core.Database.Table.TableManager(cd.DbProvider, null);
+                Assert.Throws<NullReferenceException>(() => manager.AlterTable(current, changed));
+                cd.DbProvider.ExecuteNonQuery($"INSERT INTO {name}x (id) VALUES (1)");
+                var row = cd.DbProvider.ExecuteQuery($"SELECT * FROM {name}x");
+                Assert.Equal(new[] { "id", "a2" }, row.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(5L, Convert.ToInt64(row.Rows[0]["a2"]));
+                Assert.Equal("bigint NO", cd.DbProvider.ExecuteScaler($"SELECT CONCAT(DATA_TYPE, ' ', IS_NULLABLE) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = '{name}x' AND COLUMN_NAME = 'a2'").ToString());
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteNonQuery($"DROP TABLE IF EXISTS {name}, {name}x");
+                cd.Disconnect();
+            }
+        }
+
         [Fact]
         public void CreateWithEditorMakesTheSqliteFile()
         {

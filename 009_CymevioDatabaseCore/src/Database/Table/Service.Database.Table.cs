@@ -323,8 +323,9 @@ namespace Cymevio.Database.Core.Database.Table
         }
 
         /// <summary>
-        /// Builds the command that changes a column's type. Only the Oracle, MsSql2000 and Informix
-        /// branches use the null/default suffix; the others change the type alone.
+        /// Builds the command that changes a column's type. The MySql, Oracle and Informix branches
+        /// use the null/default suffix, MsSql2000 the null option alone; the others change the type
+        /// alone.
         /// </summary>
         public string GetAlterColumnTypeCommand(DatabaseProvider provider, TableData table, ColumnData currentcid, ColumnData newcid)
         {
@@ -353,8 +354,9 @@ namespace Cymevio.Database.Core.Database.Table
             {
                 case ProviderType.MySql:
                     // CHANGE needs the current name, the new name and the type together; any rename
-                    // has already run, so the current name is the new one.
-                    return String.Format(mysqlAlterColumnType, table.Name, newcid.Name, newcid.Name, newcid.ColumnTypeName);
+                    // has already run, so the current name is the new one. It redefines the whole
+                    // column, so the null option and default are restated.
+                    return String.Format(mysqlAlterColumnType, table.Name, newcid.Name, newcid.Name, newcid.ColumnTypeName) + notnull;
                 case ProviderType.Postgre:
                     return String.Format(postgreAlterColumnType, table.Name, newcid.Name, newcid.ColumnTypeName);
                 case ProviderType.FireBird:
@@ -362,7 +364,7 @@ namespace Cymevio.Database.Core.Database.Table
                 case ProviderType.Oracle:
                     return string.Format("ALTER TABLE {0} MODIFY ( {1} {2} {3} ) ", table.Name, newcid.Name, newcid.ColumnTypeName, notnull);
                 case ProviderType.MsSql2000:
-                    return string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.Name, newcid.Name, newcid.ColumnTypeName, notnull);
+                    return string.Format("ALTER TABLE {0} ALTER COLUMN {1} {2} {3} ", table.Name, newcid.Name, newcid.ColumnTypeName, newcid.NotNull ? " NOT NULL" : " NULL");
                 case ProviderType.Informix:
                 case ProviderType.InformixOdbc:
                     // With no default, the Informix branches emit neither a DEFAULT nor a null
