@@ -128,6 +128,7 @@ namespace Cymevio.Dashboard.Controls
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
+                throw;
             }
             finally
             {
@@ -137,17 +138,18 @@ namespace Cymevio.Dashboard.Controls
 
         public static void DeserializeFormFromFile(Form frm, string fileName)
         {
-            frm.Controls.Clear();
             Stream st = File.Open(fileName, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
             try
             {
-                CBFormCtrlItem cbcs = bf.Deserialize(st) as CBFormCtrlItem;
+                CBFormCtrlItem cbcs = (CBFormCtrlItem)bf.Deserialize(st);
+                frm.Controls.Clear();
                 SetControlProperties(frm, cbcs.PropertyList);
             }
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
+                throw;
             }
             finally
             {
