@@ -160,7 +160,7 @@ namespace Cymevio.Dashboard.Controls
             SetPresentationMode();
 
             gridCenter.Width = e.NewSize.Width;
-            gridCenter.Height = e.NewSize.Height - ToolBarHeight;
+            gridCenter.Height = Math.Max(0, e.NewSize.Height - ToolBarHeight);
 
             // The ratios stay 1 when the previous size is 0 (the first layout pass), so nothing is
             // scaled against an empty size and there is no division by zero.
@@ -483,13 +483,13 @@ namespace Cymevio.Dashboard.Controls
             }
         }
         /// <summary>
-        /// Renders the canvas as it is currently laid out, at 100 dpi, into a PNG, then turns it
+        /// Renders the canvas as it is currently laid out, at 96 dpi, into a PNG, then turns it
         /// into a System.Drawing image for saving, printing and the clipboard.
         /// </summary>
         public System.Drawing.Image GetDashboardImage()
         {
 
-            RenderTargetBitmap rtb = new RenderTargetBitmap((int)dboardPanel.ActualWidth, (int)dboardPanel.ActualHeight, 100d, 100d, PixelFormats.Pbgra32);
+            RenderTargetBitmap rtb = new RenderTargetBitmap((int)dboardPanel.ActualWidth, (int)dboardPanel.ActualHeight, 96d, 96d, PixelFormats.Pbgra32);
             rtb.Render(dboardPanel);
 
             PngBitmapEncoder png = new PngBitmapEncoder();
@@ -499,7 +499,10 @@ namespace Cymevio.Dashboard.Controls
             using (MemoryStream memoryStream = new MemoryStream())
             {
                 png.Save(memoryStream);
-                return Image.FromStream(memoryStream);
+                using (Image streamImage = Image.FromStream(memoryStream))
+                {
+                    return new Bitmap(streamImage);
+                }
             }
         }
 
@@ -683,7 +686,7 @@ namespace Cymevio.Dashboard.Controls
         bool _IsWorkingShield = false;
 
         /// <summary>
-        /// Does nothing when the timer is disabled in the dashboard. Otherwise it restarts with the
+        /// Stops any running timer when the timer is disabled in the dashboard. Otherwise it restarts with the
         /// interval in whole minutes. Removing before adding the Tick handler stops repeated calls
         /// from the settings dialog from adding a second handler.
         /// </summary>
@@ -691,6 +694,7 @@ namespace Cymevio.Dashboard.Controls
         {
             if (!_dboard.TimerIsEnabled)
             {
+                dispatcherTimer?.Stop();
                 return;
             }
 
