@@ -51,6 +51,8 @@ namespace Cymevio.Dashboard.Controls.Visualizers
         /// </summary>
         void imgBox_LoadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+                ShowError(e.Error);
             ShowInfo("Loading...", 100);
             StopProgress();
             imgBox.BringToFront();
@@ -72,13 +74,13 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
                 StartProgress();
                 ShowInfo("Loading...", 10);
-                // The "file" source loads Url through PictureBox.Load. Other sources read Path
+                // The "file" source loads Url through PictureBox.LoadAsync. Other sources read Path
                 // with Image.FromFile. Both values pass through GetParameterValues first. An empty
                 // Path leaves the current image in place.
                 if (imgitem.Source == ImageDComponent.ImageSource.Url)
                 {
                     string file = GetParameterValues(imgitem.Url);
-                    imgBox.Load(file);
+                    imgBox.LoadAsync(file);
                 }
                 else
                 {
