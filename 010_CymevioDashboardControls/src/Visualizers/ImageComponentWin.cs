@@ -75,7 +75,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 // a local file path.
                 if (imgitem.Source == ImageDComponent.ImageSource.Url)
                 {
-                    this.ImgBox.Load(this.imgitem.Url);
+                    this.ImgBox.LoadAsync(this.imgitem.Url);
                 }
                 else
                 {
@@ -144,7 +144,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
         public override void Initialize(IComponent comp)
         {
             base.Initialize(comp);
-            ImageComponentWin control = (ImageComponentWin)comp;
+            CommonComponent control = (CommonComponent)comp;
 
             EnableDesignMode(control.ImgBox, "ImgBox");
         }
