@@ -88,7 +88,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                         t = d.Value.ToString(pitem.ValueFormat, CultureInfo.InvariantCulture);
                     }
                 }
-                else if (pitem.ValueFormat != string.Empty)
+                else if (pitem.ValueFormat != string.Empty && pitem.ParameterType != ParameterType.DateTime && pitem.ParameterType != ParameterType.Time)
                 {
                     // The text fills placeholder {0}, so format "'{0}'" with text abc yields
                     // 'abc'. Unbalanced braces make string.Format throw FormatException.
@@ -185,7 +185,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                         tb.Format = DateTimePickerFormat.Custom;
                         // When ValueFormat is set, it replaces this display format, and
                         // GetParameters returns text in that format.
-                        tb.CustomFormat = "dd.MM.yyyy hh:mm:ss";
+                        tb.CustomFormat = "dd.MM.yyyy HH:mm:ss";
                         if (var.ValueFormat != string.Empty)
                         {
                             tb.CustomFormat = var.ValueFormat;
@@ -224,6 +224,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                         tb.Tag = var;
                         if (var.ValueFormat != string.Empty)
                         {
+                            tb.Format = DateTimePickerFormat.Custom;
                             tb.CustomFormat = var.ValueFormat;
                         }
                         else
