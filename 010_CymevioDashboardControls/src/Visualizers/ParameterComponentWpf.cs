@@ -75,7 +75,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 {
                     foreach (ParameterItem parItem in parComp.Items)
                     {
-                        if (parItem.Name.Equals(paramName))
+                        if (parItem.Name.Equals(pi.Name))
                         {
                             val = parItem.DefaultValue;
                             break;
