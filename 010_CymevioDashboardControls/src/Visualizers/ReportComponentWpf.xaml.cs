@@ -76,7 +76,6 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 Dictionary<string, string> prms = this.ids.GetPrameters();
 
                 string dataSource = comp.DataSource != string.Empty ? comp.DataSource : projItem.DataSource ;
-                dataSource = projItem.DataSource;
                 // The data sets are built from the current dashboard parameters on every refresh.
                 List<DataSet> dsL = this.ids.GetDataSetList(null, dataSource, prms);
 
