@@ -182,7 +182,10 @@ namespace Cymevio.Dashboard.Controls.Visualizers
             base.Initialize(comp);
             ScriptComponentWin control = (ScriptComponentWin)comp;
 
-            EnableDesignMode(control.ImgBox, "ImgBox");
+            if (control.ImgBox != null)
+            {
+                EnableDesignMode(control.ImgBox, "ImgBox");
+            }
         }
 
     }
