@@ -64,8 +64,8 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
         #region Method
         /// <summary>
-        /// Builds parameter values from the editors in controlDic, keyed by parameter name; each
-        /// control's Tag must hold a ParameterItem.
+        /// Builds parameter values from the editors in controlDic, keyed by parameter name; an
+        /// editor whose Tag holds no ParameterItem (a TextDComponent) gives its text unchanged.
         /// </summary>
         public Dictionary<string, string> GetParameters()
         {
@@ -78,7 +78,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
                 // Dates use the format string with the invariant culture, e.g. "yyyy-MM-dd" gives
                 // "2020-01-31" on every machine locale.
-                if (item.ParameterType == ParameterType.DateTime)
+                if (item != null && item.ParameterType == ParameterType.DateTime)
                 {
                     DateTimePicker dtp = ctrl as DateTimePicker;
                     // With an empty ValueFormat a date keeps the control's displayed text.
@@ -87,7 +87,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                         value = dtp.Value.ToString(item.ValueFormat, CultureInfo.InvariantCulture);
                     }
                 }
-                else
+                else if (item != null)
                 {
                     if (item.ValueFormat != string.Empty)
                     {
@@ -174,7 +174,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 // Width 310: 85+70+145+10=310, so no change.
                 if (eLeft + 70 + eWidth + 10 > this.Width)
                 {
-                    eWidth = eWidth - 10 - (this.Width - (eLeft + 70 + eWidth + 10));
+                    eWidth = eWidth - 10 - ((eLeft + 70 + eWidth + 10) - this.Width);
                 }
 
                 TextBoxX tb = new TextBoxX();
@@ -186,6 +186,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 tb.Size = new System.Drawing.Size(eWidth, 23);
 
                 this.mainPanel.Controls.Add(tb);
+                controlDic[tc.Name] = tb;
 
                 // Rows are placed 25 pixels apart, 2 pixels more than the 23-pixel control height.
                 nTop += bottomSpace;
