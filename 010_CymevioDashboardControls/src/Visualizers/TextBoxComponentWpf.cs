@@ -79,9 +79,15 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
         protected override void _VisualizeItem(bool designMode)
         {
-            // Rows are reset on every call, but child labels from earlier calls remain in the
-            // grid.
+            // Rows and child labels from earlier calls are reset on every call.
             this.mainGrid.RowDefinitions.Clear();
+            for (int i = this.mainGrid.Children.Count - 1; i >= 0; i--)
+            {
+                if (this.mainGrid.Children[i] is TextLabelComponentWpf)
+                {
+                    this.mainGrid.Children.RemoveAt(i);
+                }
+            }
 
             if (tboxComp.Items.Count == 0)
             {
