@@ -70,8 +70,18 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 return;
 
             _IsWorkingShield = true;
-            _VisualizeItem(DesignMode);
-            _IsWorkingShield = false;
+            try
+            {
+                _VisualizeItem(DesignMode);
+            }
+            catch (Exception exp1)
+            {
+                ShowError(exp1);
+            }
+            finally
+            {
+                _IsWorkingShield = false;
+            }
         }
 
         public void TimerStart()
