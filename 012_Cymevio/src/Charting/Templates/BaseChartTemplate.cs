@@ -44,7 +44,9 @@ namespace Charting.Templates
             chart.Invalidate();
             Stream stream = new MemoryStream();
             chart.SaveImage(stream, ChartImageFormat.Png);
-            imgChart = Image.FromStream(stream);
+            stream.Position = 0;
+            using (var img = Image.FromStream(stream))
+                imgChart = new Bitmap(img);
             stream.Dispose();
             return imgChart;
         }
