@@ -9,12 +9,13 @@ namespace Charting.Templates.Styles
     public class BaseChartAreaStyle
     {
         /// <summary>
-        /// One area instance per style; adding it to a second chart would share the same object.
+        /// The area most recently added to a chart; each call to AddChartArea creates a new one.
         /// </summary>
         public ChartArea chartArea1 = new ChartArea();
 
         public void AddChartArea(Chart chart1)
         {
+            chartArea1 = new ChartArea();
             chartArea1.Name = "Default";
             // Manual position, with both axes hidden, suits the small template preview.
             chartArea1.Position.Auto = false;
@@ -25,11 +26,12 @@ namespace Charting.Templates.Styles
             chartArea1.Position.Height = 100f;
             chartArea1.Position.Width = 100f;
             chartArea1.ShadowColor = Color.Transparent;
+            AddFeatreus();
             chart1.ChartAreas.Add(chartArea1);
         }
 
         /// <summary>
-        /// Subclass colour hook; AddChartArea does not call it.
+        /// Subclass colour hook; AddChartArea calls it before adding the area.
         /// </summary>
         public virtual void AddFeatreus()
         {
