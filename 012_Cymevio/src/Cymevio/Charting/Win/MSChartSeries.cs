@@ -166,9 +166,19 @@ namespace Cymevio.Charting.Win
             // same series as csdata.
             if (currentSerie.YValueMembers.Length > 0)
                 cbValueY.SelectedItem = currentSerie.YValueMembers;
+            else
+            {
+                cbValueY.SelectedIndex = -1;
+                currentSerie.YValueMembers = string.Empty;
+            }
 
             if (currentSerie.XValueMember.Length > 0)
                 cbValueX.SelectedItem = currentSerie.XValueMember;
+            else
+            {
+                cbValueX.SelectedIndex = -1;
+                currentSerie.XValueMember = string.Empty;
+            }
 
             cbShowLabel.Checked = currentSerie.IsValueShownAsLabel;
         }
@@ -377,7 +387,14 @@ namespace Cymevio.Charting.Win
             if (currentSerie == null)
                 return;
 
-            currentSerie.Name = tbSerieName.Text;
+            try
+            {
+                currentSerie.Name = tbSerieName.Text;
+            }
+            catch (ArgumentException)
+            {
+                return;
+            }
 
             // Relies on a list item being selected, because currentSerie is only assigned through
             // the selection handler.
