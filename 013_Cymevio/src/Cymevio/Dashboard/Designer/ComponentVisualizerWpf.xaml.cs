@@ -56,11 +56,12 @@ namespace Cymevio.Dashboard.Designer
             this.toolBar.Visibility = (basecomp.ShowTitle) ? Visibility.Visible : Visibility.Collapsed;
 
             UIElement uic = null;
-            // WinForms visualizers are only docked to fill. Every other visualizer is handled as
-            // BaseComponentWpf.
+            // WinForms visualizers are docked to fill and hosted in a WindowsFormsHost. Every other
+            // visualizer is handled as BaseComponentWpf.
             if (ivisctrl is System.Windows.Forms.UserControl)
             {
                 (ivisctrl as System.Windows.Forms.UserControl).Dock = System.Windows.Forms.DockStyle.Fill;
+                uic = new System.Windows.Forms.Integration.WindowsFormsHost { Child = ivisctrl as System.Windows.Forms.UserControl };
             }
             else
             {
