@@ -91,7 +91,6 @@ namespace Demo.XamlDesigner.Transformer
 					var missingComp = ICSharpCode.XamlDesigner.Shell.Instance.CurrentDocument.Dashboard.Items.GetById(reportId);
 					if (missingComp != null)
 					{
-						missingComp.Id = Guid.Empty;
 						dboard.Items.Add(missingComp);
 					}
 				}
