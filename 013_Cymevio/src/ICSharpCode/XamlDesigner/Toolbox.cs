@@ -48,7 +48,7 @@ namespace ICSharpCode.XamlDesigner
             foreach (var type in assembly.GetExportedTypes())
             {
                 if (IsControl(type))
-                    assemblyNode.Controls.Add(new ControlNode { Type = type });
+                    assemblyNode.Controls.Add(new ControlNode { Name = type.Name, Type = type });
             }
             // Ordered by name so the palette lists an assembly's controls alphabetically, whatever
             // order reflection returns them in.
