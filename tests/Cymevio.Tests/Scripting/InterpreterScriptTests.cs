@@ -38,6 +38,7 @@ namespace Cymevio.Tests.Scripting
         [InlineData("python3", "import csv\nrows = list(csv.DictReader(open('{Sales}', 'r')))\nf = open('{Total}', 'w')\nf.write('n,qty\\n%d,%d\\n' % (len(rows), sum(int(r['qty']) for r in rows)))\nf.close()")]
         [InlineData("python3", "import csv\nrows = list(csv.DictReader(open('{Sales}')))\nf = open('{Total}', 'wb')\nf.write(('n,qty\\n%d,%d\\n' % (len(rows), sum(int(r['qty']) for r in rows))).encode())\nf.close()")]
         [InlineData("Rscript", "d <- read.csv(file=\"{Sales}\")\nwrite.csv(data.frame(n = nrow(d), qty = sum(d$qty)), file=\"{Total}\", row.names = FALSE)")]
+        [InlineData("Rscript", "d <- read.csv2(file=\"{Sales}\")\nwrite.csv(data.frame(n = nrow(d), qty = sum(d$qty)), file=\"{Total}\", row.names = FALSE)")]
         public void ScriptReadsTableAndWritesResult(string exe, string script)
         {
             var result = Run(exe, script);

@@ -137,7 +137,9 @@ namespace Cymevio.Business.RProject.Engine
                 testFile = AddWriteFile(path, arr, dd,  csv2);
             }
             else if (element.Equals("read.table", System.StringComparison.OrdinalIgnoreCase) ||
-                    element.Equals("read.csv", System.StringComparison.OrdinalIgnoreCase))
+                    element.Equals("read.csv", System.StringComparison.OrdinalIgnoreCase) ||
+                    element.Equals("read.csv2", System.StringComparison.OrdinalIgnoreCase) ||
+                    element.Equals("read.delim", System.StringComparison.OrdinalIgnoreCase))
             {
                 testFile = ReadFile(path, f.Format, path, arr, dd);
             }
@@ -177,12 +179,8 @@ namespace Cymevio.Business.RProject.Engine
             
             if (args != null)
             {
-                foreach (char c in args)
-                {
-                    arguments = arguments + " " + string.Join(" ", c);
-                }
+                arguments = arguments + " " + args;
             }
-            arguments = arguments + " " + args;
             arguments = arguments + " --verbose";
             return arguments;
         }
@@ -201,8 +199,11 @@ namespace Cymevio.Business.RProject.Engine
                 // The 64-bit process reads the R64 subkey and the x64 folder, a 32-bit process R
                 // and i386, so the runner matches the process bitness, e.g.
                 // InstallPath\bin\x64\Rscript.exe.
+                var installKey = registryKey.OpenSubKey(is64BitProcess ? "R64" : "R");
+                if (installKey == null)
+                    return "";
                 var parentPath =  Path.Combine(Path.Combine(
-                    (string)registryKey.OpenSubKey(is64BitProcess ? "R64" : "R").GetValue("InstallPath"), "bin"), is64BitProcess ? "x64" : "i386");
+                    (string)installKey.GetValue("InstallPath"), "bin"), is64BitProcess ? "x64" : "i386");
                 var scriptPath = Path.Combine(parentPath, "Rscript.exe");
 
                 return scriptPath;
