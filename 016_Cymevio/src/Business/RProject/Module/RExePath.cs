@@ -16,8 +16,14 @@ namespace Cymevio.Business.RProject.Module
             if (registryKey != null)
             {
                 // Subkey and folder follow process bitness: R64 with x64, or R with i386.
+                RegistryKey rSubKey = registryKey.OpenSubKey(is64BitProcess ? "R64" : "R");
+                if (rSubKey == null)
+                {
+                    return "";
+                }
+
                 var parentPath = Path.Combine(Path.Combine(
-                                      (string)registryKey.OpenSubKey(is64BitProcess ? "R64" : "R").GetValue("InstallPath"), "bin"),
+                                      (string)rSubKey.GetValue("InstallPath"), "bin"),
                                   is64BitProcess ? "x64" : "i386");
 
                 var rPath = Path.Combine(parentPath, "Rscript.exe");
