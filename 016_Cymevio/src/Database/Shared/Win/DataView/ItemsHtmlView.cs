@@ -29,8 +29,10 @@ namespace Cymevio.Database.Shared.Win.DataView
         public void Init(int itemCount, string tableWidth)
         {
             sb.Clear();
+            ColumnCounter = 0;
+            RowCounter = 0;
             xCount = 2;
-            yCount = itemCount / 2;
+            yCount = Math.Max(1, itemCount / 2);
             while (xCount*yCount < itemCount) xCount++;
             // If the cell count is odd, one column is traded for a row, for example 3 by 3 becomes
             // 2 by 4.
