@@ -70,7 +70,8 @@ namespace Cymevio.ChartEx.Core {
 
                 var i = 0;
                 foreach ( object val in vals ) {
-                    var tt = times[i];
+                    if (i >= times.Length) break;
+                    var tt = times[i++];
                     this.AddNewPoint((DateTime)tt, ser, val);
                 }
             
