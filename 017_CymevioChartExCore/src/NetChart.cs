@@ -136,6 +136,9 @@ namespace Cymevio.ChartEx.Core
       }
       catch (Exception)
       {
+        // A new chart item's empty stream still opens a blank chart.
+        if (stream != null && stream.Length > 0)
+          throw;
       }
 
       if (ChartInfo.IsLiveChart)
@@ -190,11 +193,16 @@ namespace Cymevio.ChartEx.Core
       //Chart Node
       MemoryStream ms = new MemoryStream();
 
+      var savedPoints = new List<DataPoint[]>();
       foreach (Series serie in ChartCtrl.Series)
       {
+        savedPoints.Add(serie.Points.ToArray());
         serie.Points.Clear();
       }
       ChartCtrl.Serializer.Save(ms);
+      for (int i = 0; i < savedPoints.Count; i++)
+        foreach (var p in savedPoints[i])
+          ChartCtrl.Series[i].Points.Add(p);
 
 
       ms.Position = 0;
@@ -248,7 +256,8 @@ namespace Cymevio.ChartEx.Core
 
     internal virtual void _Invoke(Timer timer, IChartDataService chartDataService)
     {
-      this.timer = timer;
+      if (timer != null)
+        this.timer = timer;
       if (ChartInfo.UsedCustomCode && instanceType != null)
       {
 
@@ -260,7 +269,7 @@ namespace Cymevio.ChartEx.Core
       }
 
 
-      if (ChartInfo.IsLiveChart && this.timer != null)
+      if (ChartInfo.IsLiveChart && timer != null)
       {
         timer.Tick += RealTimeData_Tick;
         timer.Enabled = true;
@@ -320,7 +329,7 @@ namespace Cymevio.ChartEx.Core
           if (areaInfo != null)
           {
             if (string.IsNullOrEmpty(areaInfo.TableName))
-              return;
+              continue;
             if (dataSet == null || areaInfo == null)
               return;
             DataTable datatable = dataSet.Tables[areaInfo.TableName];
@@ -371,9 +380,9 @@ namespace Cymevio.ChartEx.Core
           if (areaInfo != null)
           {
             if (string.IsNullOrEmpty(areaInfo.TableName))
-              return;
+              continue;
             if (ds == null)
-              return;
+              continue;
             DataTable datatable = ds.Tables[areaInfo.TableName];
             if (datatable != null)
             {
@@ -483,7 +492,7 @@ namespace Cymevio.ChartEx.Core
           {
             //5423,23
             svalue = svalue.Replace(',', '.');
-            double.TryParse(svalue, out d);
+            double.TryParse(svalue, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
 
             dataList.Add(d);
             continue;
