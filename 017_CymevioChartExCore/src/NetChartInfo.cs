@@ -81,9 +81,8 @@ namespace Cymevio.ChartEx.Core {
         public void Save(Stream stream) {
             // Rewinds the given stream before serializing.
             stream.Position = 0;
-            MemoryStream ms2 = new MemoryStream();
-            SerializationUtility.SerializeXml<NetChartInfo>(this, ms2);
-            ms2.Position = 0;
+            SerializationUtility.SerializeXml<NetChartInfo>(this, stream);
+            stream.Position = 0;
         }
 
         public MemoryStream SaveAsStream() {
