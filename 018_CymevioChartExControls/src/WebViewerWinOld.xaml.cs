@@ -43,7 +43,7 @@ namespace Cymevio.ChartEx.Controls
 
         public System.Drawing.Bitmap GenerateScreenshot(string url, int width, int height)
         {
-            WebBrowser wb = this.webBrowser;
+            WebBrowser wb = new WebBrowser();
             wb.Width = width;
             wb.Height = height;
             Bitmap bm = new Bitmap(wb.Width, wb.Height);
