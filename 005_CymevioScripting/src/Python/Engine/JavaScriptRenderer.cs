@@ -84,7 +84,7 @@ namespace Cymevio.Scripting.Python.Engine
         public override string GetProcessArgs(string binPath, string args)
         {
             // The script path alone is the whole argument string; binPath and args are not used.
-            return InputFile;
+            return "\"" + InputFile + "\"";
         }
     }
 }

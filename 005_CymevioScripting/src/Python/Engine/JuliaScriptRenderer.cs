@@ -88,7 +88,7 @@ namespace Cymevio.Scripting.Python.Engine
         public override string GetProcessArgs(string binPath, string args)
         {
             // The script path is the only argument; binPath and args are ignored.
-            return InputFile;
+            return "\"" + InputFile + "\"";
         }
     }
 }

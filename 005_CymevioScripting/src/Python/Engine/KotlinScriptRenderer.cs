@@ -91,7 +91,7 @@ namespace Cymevio.Scripting.Python.Engine
         public override string GetProcessArgs(string binPath, string args)
         {
             // The interpreter gets the script path after -script; binPath and args are not used.
-            return "-script " + InputFile;
+            return "-script \"" + InputFile + "\"";
         }
     }
 }

@@ -88,7 +88,7 @@ namespace Cymevio.Scripting.Python.Engine
         public override string GetProcessArgs(string binPath, string args)
         {
             // The script path alone is passed as the interpreter argument.
-            return InputFile;
+            return "\"" + InputFile + "\"";
         }
     }
 }

@@ -104,7 +104,7 @@ namespace Cymevio.Scripting.Python.Engine
 
         public override string GetProcessArgs(string binPath, string args)
         {
-            return InputFile;
+            return "\"" + InputFile + "\"";
         }
     }
 }

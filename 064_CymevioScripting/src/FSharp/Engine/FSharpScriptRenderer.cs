@@ -80,7 +80,7 @@ namespace Cymevio.Scripting.FSharp.Engine {
     /// The interpreter is given only the rendered input file; the incoming args are ignored.
     /// </summary>
     public override string GetProcessArgs(string binPath, string args) {
-      return base.InputFile; ;
+      return "\"" + base.InputFile + "\""; ;
     }
   }
 

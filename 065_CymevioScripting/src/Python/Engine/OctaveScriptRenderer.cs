@@ -87,7 +87,7 @@ namespace Cymevio.Scripting.Python.Engine
         /// </summary>
         public override string GetProcessArgs(string binPath, string args)
         {
-            return this.InputFile;
+            return "\"" + this.InputFile + "\"";
         }
 
 

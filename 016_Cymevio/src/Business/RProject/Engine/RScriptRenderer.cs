@@ -175,7 +175,7 @@ namespace Cymevio.Business.RProject.Engine
         {
             // The managed input script comes first so the runner treats it as the script to
             // execute; --verbose is always appended last.
-            string arguments = InputFile;
+            string arguments = "\"" + InputFile + "\"";
             
             if (args != null)
             {

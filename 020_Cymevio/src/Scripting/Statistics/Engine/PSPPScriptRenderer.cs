@@ -84,7 +84,7 @@ namespace Cymevio.Scripting.Statistics.Engine
             // A new temp file is made per run, and outputFile keeps the latest one for
             // PostProcessRun.
             outputFile = TempFileHelper.CreateTmpFile(true);
-            return InputFile + " -o " + outputFile + " -O format=html";
+            return "\"" + InputFile + "\" -o \"" + outputFile + "\" -O format=html";
         }
 
         public override void PostProcessRun()
