@@ -81,7 +81,7 @@ namespace Cymevio.Scripting.Statistics.Engine
         {
             // Each run creates a new temp output file, and PostProcessRun reads that file back.
             outputFile = TempFileHelper.CreateTmpFile(true);
-            return InputFile + " -o " + outputFile + " -O format=html";
+            return "\"" + InputFile + "\" -o \"" + outputFile + "\" -O format=html";
         }
 
         public override void PostProcessRun()
