@@ -49,12 +49,27 @@ namespace Cymevio.Common.XmlClient
                 string[] tokens = fromClause.Split(new char[] { ' ' }, 4);
                 tableName = tokens[2];
                 fromIndex = fromClause.IndexOf("(", StringComparison.OrdinalIgnoreCase);
-                // Only trailing ')' characters are trimmed, so a type such as "varchar(10)" at the
-                // end also loses its closing bracket.
-                fromClause = fromClause.Substring(fromIndex + 1).TrimEnd(new char[] { ')' });
-                // Splitting on every comma also splits types like "decimal(10,2)" across two
-                // entries.
-                string[] fromTokens = fromClause.Split(new char[] { ',' });
+                // Only the final ')' closing the column list is removed, so a type such as
+                // "varchar(10)" at the end keeps its closing bracket.
+                fromClause = fromClause.Substring(fromIndex + 1);
+                if (fromClause.EndsWith(")"))
+                    fromClause = fromClause.Substring(0, fromClause.Length - 1);
+                // Commas inside brackets, as in "decimal(10,2)", do not split entries.
+                List<string> fromTokens = new List<string>();
+                int depth = 0;
+                int start = 0;
+                for (int i = 0; i < fromClause.Length; i++)
+                {
+                    char c = fromClause[i];
+                    if (c == '(') depth++;
+                    else if (c == ')') depth--;
+                    else if (c == ',' && depth == 0)
+                    {
+                        fromTokens.Add(fromClause.Substring(start, i - start));
+                        start = i + 1;
+                    }
+                }
+                fromTokens.Add(fromClause.Substring(start));
 
                 foreach (string token in fromTokens)
                 {
