@@ -30,7 +30,7 @@ namespace Cymevio.Common.Data.Editor
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            BsonValue bsonV = BsonTimestamp.Create(value);
+            BsonValue bsonV = new BsonTimestamp(System.Convert.ToInt32(value, culture), 0);
             return bsonV;
         }
 
