@@ -163,6 +163,10 @@ namespace Cymevio.Database.Shared.Wpf
 			DataGridRow dgr = tb.Tag as DataGridRow;
 			DataGridCellInfo dgci = dataGrid.CurrentCell;
 			DataRowView selectedRow = dataGrid.CurrentCell.Item as DataRowView;
+			if (selectedRow == null || dgci.Column == null)
+			{
+				return;
+			}
 			DataRow dr = selectedRow.Row;
 			DataColumn dc = dr.Table.Columns[dgci.Column.Header.ToString()];
 			string val = tb.Text;
