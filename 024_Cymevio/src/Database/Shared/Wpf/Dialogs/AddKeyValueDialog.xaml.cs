@@ -60,9 +60,9 @@ namespace Cymevio.Database.Shared.Wpf.Dialogs
         {
             try
             {
-                // Conversion always reads tbValue's text, whatever editor is visible.
+                // Conversion reads the text of the editor shown for the selected type.
                 BsonType t = (BsonType)cbtypes.SelectedItem;
-                BsonValue value = provider.ConvertToBsonValue(t, tbValue.Text);
+                BsonValue value = provider.ConvertToBsonValue(t, t == BsonType.Boolean ? (cbValue.IsChecked == true).ToString() : tbValue.Text);
                 // BsonDocument.Add throws when the key already exists, and that error is shown
                 // below.
                 bdoc.Add(tbKey.Text, value);
