@@ -70,6 +70,7 @@ namespace Cymevio.Database.Shared.Wpf
 			BsonDocument root = new BsonDocument();
 			for (int i = 0; i < dataList.Count; i++)
 			{
+#if MONGOTREEVIEW_SAMPLE_FIELDS
 				if (i == 0)
 				{
 					byte[] bnData = new byte[10];
@@ -82,6 +83,7 @@ namespace Cymevio.Database.Shared.Wpf
 					doc.Add("BsonBinaryData", new BsonBinaryData(bnData));
 					doc.Add("BsonJavaScript", new BsonJavaScript(" function start() {}"));
 				}
+#endif
 
 				// Each record is keyed by its 1-based position as text, so the first record
 				// appears as "1".
