@@ -32,22 +32,22 @@ namespace Cymevio.Language.Extensions
 
 		public object EvaluateAsList(DataTable table, string statement)
 		{
-			var ret = engine.Evaluate(statement).AsList();
+			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsList();
 			return ret;
 		}
 		public object EvaluateAsNumeric(DataTable table, string statement)
 		{
-			var ret = engine.Evaluate(statement).AsNumeric();
+			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsNumeric();
 			return ret;
 		}
 		public object EvaluateAsDataFrame(DataTable table, string statement)
 		{
-			var ret = engine.Evaluate(statement).AsDataFrame();
+			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsDataFrame();
 			return ret;
 		}
 		public object EvaluateAsInteger(DataTable table, string statement)
 		{
-			var ret = engine.Evaluate(statement).AsInteger();
+			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsInteger();
 			return ret;
 		}
 
