@@ -227,7 +227,10 @@ namespace Cymevio.Language.Extensions
 				myStreamWriter.WriteLine(cmd.Trim('"'));
 				myStreamWriter.WriteLine("exit");
 	
-				System.Drawing.Image resultingImage = System.Drawing.Image.FromStream(myStreamReader.BaseStream);
+				MemoryStream imageStream = new MemoryStream();
+				myStreamReader.BaseStream.CopyTo(imageStream);
+				imageStream.Position = 0;
+				System.Drawing.Image resultingImage = System.Drawing.Image.FromStream(imageStream);
 				
 				myStreamWriter.Dispose();
 				myStreamReader.Dispose();
@@ -388,13 +391,24 @@ namespace Cymevio.Language.Extensions
 			{
 				if(eitem.FullName.EndsWith(excmdp.ClassName, StringComparison.OrdinalIgnoreCase))
 				{
+					ExtensionMethod fallback = null;
 					foreach(ExtensionMethod mitem in eitem.Methods)
 					{
 						if(mitem.FullName.Equals(excmdp.MethodName, StringComparison.OrdinalIgnoreCase))
 						{
-							found = true;
-							return mitem.Invoke(args);
+							if(ArgsMatch(mitem, args))
+							{
+								found = true;
+								return mitem.Invoke(args);
+							}
+							if(fallback == null)
+								fallback = mitem;
 						}
+					}
+					if(fallback != null)
+					{
+						found = true;
+						return fallback.Invoke(args);
 					}
 					break;
 				}
@@ -402,6 +416,18 @@ namespace Cymevio.Language.Extensions
 			if(!found)
 				throw new Exception("Could not find the Extension or Extension Function");
 			return null;
+		}
+		private static bool ArgsMatch(ExtensionMethod mitem, object[] args)
+		{
+			int count = args == null ? 0 : args.Length;
+			if(mitem.Parameters.Length != count)
+				return false;
+			for(int i = 0; i < count; i++)
+			{
+				if(args[i] != null && !mitem.Parameters[i].ParameterType.IsInstanceOfType(args[i]))
+					return false;
+			}
+			return true;
 		}
 	}
 }
