@@ -276,7 +276,7 @@ namespace Cymevio.App.Shell.Controls
         return;
 
       ConnectionData cd = node.Tag as ConnectionData;
-      this.ics.ActiveConnection = cd;
+      ActiveConnection(cd);
     }
 
     /// <summary>
@@ -408,17 +408,22 @@ namespace Cymevio.App.Shell.Controls
       
       expandShield = true;
 
-      if (node.Tag is ConnectionData)
+      try
       {
-        ics.Connect(node.Tag as ConnectionData);
+        if (node.Tag is ConnectionData)
+        {
+          ics.Connect(node.Tag as ConnectionData);
+        }
+        else
+        {
+          this.serverExpViewModel.PopulateChildItems(node, refresh, createManager);
+        }
       }
-      else
+      finally
       {
-        this.serverExpViewModel.PopulateChildItems(node, refresh, createManager);
+        // The shield is released even if the call above throws.
+        expandShield = false;
       }
-      
-      // This line is not reached if the call above throws, which leaves the shield stuck on.
-      expandShield = false;
     }
 
     private void mainTreeView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
