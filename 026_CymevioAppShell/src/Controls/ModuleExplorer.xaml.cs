@@ -961,7 +961,7 @@ namespace Cymevio.App.Shell.Controls
             try
             {
                 List<DbObject> itemList = new List<DbObject>();
-                foreach (DbObject lvObj in lvItems.SelectedItems)
+                foreach (DbObject lvObj in lvItems.SelectedItems.Cast<DbObject>().ToList())
                 {
                     ProjectItem item = lvObj as ProjectItem;
                     if (item != null)
