@@ -143,9 +143,9 @@ namespace Cymevio.App.Shell
                 // Open in a new Tab
                 mainService.AddWorkbenchControl<TableDataView>(this.Connection, SmallIcon, dbo.Name, dbo.Name, false, null, dd);
             }
-            else if (projectitem == null)
+            else if (projectitem != null)
             {
-                mainService.ExecuteItem(projectitem, this.ParentModule, this);
+                mainService.ExecuteItem(projectitem, this.ParentModule, null);
             }
 
             return true;
