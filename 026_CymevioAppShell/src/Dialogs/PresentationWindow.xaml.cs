@@ -51,11 +51,16 @@ namespace Cymevio.App.Shell.Dialogs
         }
 
         /// <summary>
-        /// This only removes the item from _children, and the FlipView keeps the control. Indexes
-        /// of later items then no longer line up.
+        /// Removes the item from _children and its control from the FlipView, so indexes of later
+        /// items still line up.
         /// </summary>
         public void RemoveControl(IDockContainerItem docItem)
         {
+            int idx = _children.IndexOf((LayoutContent)docItem);
+            if (idx >= 0 && idx < FlipView1st.Items.Count)
+            {
+                FlipView1st.Items.RemoveAt(idx);
+            }
             _children.Remove((LayoutContent)docItem);
         }
 
@@ -79,12 +84,13 @@ namespace Cymevio.App.Shell.Dialogs
         }
 
         /// <summary>
-        /// FlipView holds work controls, not dock items, so this cast works only when the control
-        /// itself implements IDockContainerItem.
+        /// FlipView holds work controls, so the dock item added with the selected page is taken
+        /// from _children at the same index; null when nothing is selected.
         /// </summary>
         public IDockContainerItem GetSelectedItem()
         {
-            return (IDockContainerItem)FlipView1st.SelectedItem;
+            int idx = FlipView1st.SelectedIndex;
+            return idx >= 0 && idx < _children.Count ? (IDockContainerItem)_children[idx] : null;
         }
 
         #endregion IControlBar Members
