@@ -67,7 +67,12 @@ namespace Cymevio.App.Shell.Dialogs
 
         public void RemoveControl(IDockContainerItem docItem)
         {
-            this._children.Remove((LayoutContent)docItem);
+            int index = this._children.IndexOf((LayoutContent)docItem);
+            if (index >= 0)
+            {
+                this.FlipView1st.Items.RemoveAt(index);
+                this._children.RemoveAt(index);
+            }
         }
 
         public void BringIntoView(IDockContainerItem docItem, int index)
@@ -80,9 +85,9 @@ namespace Cymevio.App.Shell.Dialogs
         
         public IDockContainerItem GetSelectedItem()
         {
-            // Null when nothing is selected; throws if the selected item does not implement
-            // IDockContainerItem.
-            return (IDockContainerItem)this.FlipView1st.SelectedItem;
+            // Null when nothing is selected; otherwise the dock item added with the selected page.
+            int index = this.FlipView1st.SelectedIndex;
+            return index >= 0 && index < this._children.Count ? (IDockContainerItem)this._children[index] : null;
         }
 
 
