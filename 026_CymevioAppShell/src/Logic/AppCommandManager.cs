@@ -395,7 +395,9 @@ namespace Cymevio.App.Shell.Logic
                         // create a Conroll and set it to item, 
                         if (subCmd.ControlType != null)
                         {
-                            projectItem.WpfControl = (BaseWorkControlWpf) mainService.AddWorkbenchControl(subCmd.ControlType, projectItem, cmd.SmallIcon, true);
+                            var subControl = mainService.AddWorkbenchControl(subCmd.ControlType, projectItem, cmd.SmallIcon, true);
+                            projectItem.Control    = subControl as BaseWorkControlWin;
+                            projectItem.WpfControl = subControl as BaseWorkControlWpf;
                         }
 
                         subCmd.OnClick(this, projectItem);
