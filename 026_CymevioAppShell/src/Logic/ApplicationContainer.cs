@@ -98,12 +98,13 @@ namespace Cymevio.App.Shell.Logic
                 imageKey = dboObjectType;
 
             // Falls back to the module icon, choosing small below 20 px and large otherwise.
-            if (imageKey == "" && wfimg == null)
+            if (wfimg == null)
             {
                 BaseModule module = ApplicationContainer.Instance.GetModuleByName(moduleName);
                 if (module != null)
                 {
-                    imageKey = module.ModuleName;
+                    if (imageKey == "")
+                        imageKey = module.ModuleName;
 
                     if (size < 20)
                         wfimg = module.ItemIcon;
@@ -123,6 +124,9 @@ namespace Cymevio.App.Shell.Logic
 
             if (!imageListCache_Small.TryGetValue(imageKey, out imgsource))
             {
+                if (wfimg == null)
+                    return null;
+
                 imgsource = ImageUtil.CreateImageSource(wfimg);
                 imageListCache_Small.Add(imageKey, imgsource);
             }
