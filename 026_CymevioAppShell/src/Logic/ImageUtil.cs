@@ -35,7 +35,7 @@ namespace Cymevio.Common.Utility
 				{
 					srcRect = new RectangleF(0f, (float)(image2.Height - 10), 10f, 10f);
 				}
-				RectangleF destRect = new RectangleF(0f, 0f, (float)image.Width, (float)image.Height);
+				RectangleF destRect = new RectangleF(0f, 0f, (float)imgToDraw.Width, (float)imgToDraw.Height);
 				graphics.DrawImage(imgToDraw, srcRect, destRect, GraphicsUnit.Pixel);
 			}
 			return image2;
