@@ -33,7 +33,7 @@ namespace Cymevio.App.Shell.Logic
             NewTemplateFullPath = "";
             try
             {
-                string thumbnailPath = templateFullPath + "_Preview.png";
+                string thumbnailPath = fileName + "_Preview.png";
                 string tempName      = Path.GetFileName(fileName);
                 // The directory is taken by cutting the file name out at its first occurrence in
                 // the path, and the new name keeps the old extension.
