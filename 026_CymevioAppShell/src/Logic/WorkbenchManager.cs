@@ -148,7 +148,7 @@ namespace Cymevio.App.Shell.Logic
             var s = filePath;
             if (cd != null)
             {
-                s = @"[" + cd.ConnectionName + @"]\" + cd.DbProvider.CurrentDatabaseName + @"\" + filePath;
+                s = @"[" + cd.ConnectionName + @"]\" + (cd.DbProvider != null ? cd.DbProvider.CurrentDatabaseName : string.Empty) + @"\" + filePath;
             }
             return s;
         }
@@ -212,7 +212,7 @@ namespace Cymevio.App.Shell.Logic
             IBaseWorkControl baseEditor = null;
             var itemtitle = FileUtility.GetShortFilePath(title);
             var longpath = GetLongPath(name, cd);
-            var avoid = AvoidToAdd(canAddMore, longpath);
+            var avoid = AvoidToAdd(canAddMore, name);
 
             IDockContainerItem dockItem;
             if (addToWorkBench && avoid && Contains(longpath, out dockItem))
