@@ -449,11 +449,21 @@ namespace Cymevio.App.Shell.ViewModels
         {
             foreach (Node node in Items)
             {
-                // FindNode returns null when a connection has no top-level child with this name,
-                // and Remove then throws. Each connection in Items is expected to hold a node with
-                // this name.
-                var node2 = FindNode(node, dbData.Name);
-                node2.Remove();
+                // Database nodes sit under the databases category of each connection. A
+                // connection without a node of this name is skipped.
+                foreach (Node catNode in node.Nodes)
+                {
+                    var cat = catNode.Tag as DbObjectCategory;
+                    if (cat == null || cat.DbObjectType != DbObjectType.Databases)
+                    {
+                        continue;
+                    }
+                    var node2 = FindNode(catNode, dbData.Name);
+                    if (node2 != null)
+                    {
+                        node2.Remove();
+                    }
+                }
             }
         }
 
