@@ -119,7 +119,10 @@ namespace Cymevio.Business.Data.Controls
                     DataTable newTable = tableSetup.newDbTable.GetAsDataTable();
 
                     if (CurrentDataTable.TableName != newTable.TableName)
+                    {
                         CurrentDataTable.TableName = newTable.TableName;
+                        this.superTabControl1.SelectedTab.Text = newTable.TableName;
+                    }
 
                     // Columns are matched by name, ignoring case. A match takes the edited casing
                     // and type, and an unmatched name becomes a new column. Changing the type of a
