@@ -23,6 +23,7 @@ namespace Cymevio.Business.Editing.Controls
         NEntityEditor ente;
         IMessageService ims;
         private bool edit = false;
+        private bool saveFailed = false;
         private DataEditorHelper editorHelper = new DataEditorHelper();
         public DataFormControl()
         {
@@ -49,6 +50,7 @@ namespace Cymevio.Business.Editing.Controls
         }
         public void SaveToDb()
         {
+            saveFailed = false;
             try
             {
                 // Field values are read back from the live browser DOM, so the page loaded by
@@ -74,6 +76,7 @@ namespace Cymevio.Business.Editing.Controls
             }
             catch (Exception ex)
             {
+                saveFailed = true;
                 ims.ShowErrorDialog(ex);
             }
         }
@@ -89,9 +92,13 @@ namespace Cymevio.Business.Editing.Controls
             }
             if (mbres == NMessageBoxResult.Yes)
             {
-                // Any failure in this save is reported inside SaveToDb, so the new row still
-                // replaces the current one afterwards.
+                // Any failure in this save is reported inside SaveToDb, and the current row and
+                // page are then kept in place.
                 this.SaveToDb();
+                if (saveFailed)
+                {
+                    return;
+                }
             }
             // The fresh row is shown through the entity's edit view, and edit is reset so the
             // first save takes the new-row path.
