@@ -147,7 +147,7 @@ namespace Cymevio.Business.Editing
                 // hold it in the value attribute.
                 if (node.Name.Equals("textarea", StringComparison.OrdinalIgnoreCase))
                 {
-                    node.InnerHtml = strval;
+                    node.InnerHtml = System.Net.WebUtility.HtmlEncode(strval);
                 }
                 else
                 {
@@ -293,17 +293,17 @@ namespace Cymevio.Business.Editing
                     // "select Code,Name from Status". A query attribute replaces this select, but
                     // the first token is still passed as the table name.
                     DataSourcePath dsp = DataSourceHelper.ParseDataSource(strsource);
-                    string dt = dsp.FirstToken;
+                    string dtname = dsp.FirstToken;
                     string collist = dsp.SecondToken;
                     string[] cols = collist.Split(',');
 
-                    string strselect = "select " + collist + " from " + dt;
+                    string strselect = "select " + collist + " from " + dtname;
                     if (!string.IsNullOrEmpty(query))
                         strselect = query;
 
                     try
                     {
-                        DataTable dt1 = provider.ExecuteQuery(dt, strselect);
+                        DataTable dt1 = provider.ExecuteQuery(dtname, strselect);
                         foreach (DataRow row in dt1.Rows)
                         {
 
@@ -321,7 +321,8 @@ namespace Cymevio.Business.Editing
                                     seltag = " selected='selected' ";
                                 }
 
-                                op = "<option value='" + strdisp + "'  "+ seltag + "> " + strdisp + "</option>";
+                                string strenc = System.Net.WebUtility.HtmlEncode(strdisp);
+                                op = "<option value='" + strenc + "'  "+ seltag + "> " + strenc + "</option>";
 
                             }
                             else
@@ -329,7 +330,7 @@ namespace Cymevio.Business.Editing
                                 op = template??"";
                             }
 
-                            // Each "@Column" is replaced by plain text. For example, the template
+                            // Each "@Column" is replaced by HTML-encoded text. For example, the template
                             // "<option value='@Code'>@Name</option>" with Code=1 and Name=Open
                             // gives "<option value='1'>Open</option>". A match on any listed
                             // column marks the option selected.
@@ -337,7 +338,7 @@ namespace Cymevio.Business.Editing
                             {
                                 string strdisp = row[col].ToString();
 
-                                op = op.Replace("@" + col, (strdisp));
+                                op = op.Replace("@" + col, System.Net.WebUtility.HtmlEncode(strdisp));
 
                                 if (strsavedvalue != string.Empty)
                                     if (strdisp.Equals(strsavedvalue, StringComparison.OrdinalIgnoreCase))
