@@ -36,7 +36,7 @@ namespace Cymevio.Business.Editing
         /// </summary>
         public void Init(IMainService mainService, IProjectService ips, string moduleName, string filter)
         {
-            DbObjectCollection<DbObject> dboc= ips.GetItems(moduleName, "");
+            DbObjectCollection<DbObject> dboc= ips.GetItems(moduleName, filter ?? "");
             lvItems.ItemsSource = dboc;
 
             btnOK.Content = mainService.Localize("Commands", "Ok", "Ok");
