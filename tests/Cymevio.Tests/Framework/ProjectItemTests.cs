@@ -40,6 +40,19 @@ namespace Cymevio.Tests.Framework
             File.Delete(file);
         }
 
+        /// <summary>A file added again with overwrite replaces its entry in the project archive.</summary>
+        [Fact]
+        public void FileAddedWithOverwriteReplacesTheEntry()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            var files = new Cymevio.Business.Framework.Project.ZipFileManager("test");
+            files.NewProject(file);
+            files.AddFile("Scripts", "a.sql", new MemoryStream(new byte[] { (byte)'a' }), null, null, false);
+            files.AddFile("Scripts", "a.sql", new MemoryStream(new byte[] { (byte)'b' }), null, null, true);
+            Assert.Equal("b", files.ExtractFile("Scripts", "a.sql"));
+            File.Delete(file);
+        }
+
         /// <summary>
         /// A file saved by folder and path goes into the archive (listed as an item, except a
         /// preview) or, for a path on disk, into that file.

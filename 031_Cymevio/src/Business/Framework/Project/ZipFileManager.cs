@@ -462,13 +462,14 @@ namespace Cymevio.Business.Framework.Project
 			}
 		}
 		/// <summary>
-		/// This overload never sets Password, so a password-protected archive is written without
-		/// it.
+		/// Applies Password, like the string overload, before writing the entry.
 		/// </summary>
 		public void UpdateFile(string folder, Stream content)
 		{
 			using (ZipFile project = GetZipFile)
 			{
+				if (!(Password == string.Empty)) project.Password = Password;
+
 				project.UpdateEntry(folder, content);
 				project.Save();
 			}
@@ -568,10 +569,10 @@ namespace Cymevio.Business.Framework.Project
 
 				if (fileStream != null)
 				{
-					project.AddEntry(filePath, fileStream);
+					project.UpdateEntry(filePath, fileStream);
 					if (!string.IsNullOrEmpty(subFileName) && subFileContent != null)
 					{
-						project.AddEntry(folder + ZipDirSepChar + subFileName, subFileContent);
+						project.UpdateEntry(folder + ZipDirSepChar + subFileName, subFileContent);
 					}
 					project.Save();
 				}
