@@ -107,6 +107,7 @@ namespace Cymevio.Business.Logic.Project
             // Starts from an empty definition, so the archive always holds a fresh project.
             this.CurrentProject = new NProjectDefinition();
             this.Password = password;
+            this.CurrentProjectFile = projectFile;
 
             using (var zf = new ZipFile(projectFile, Encoding.UTF8))
             {
@@ -267,12 +268,17 @@ namespace Cymevio.Business.Logic.Project
         }
 
         /// <summary>
-        /// This overload never sets the archive password.
+        /// This overload uses the archive password when one is set.
         /// </summary>
         public void UpdateFile(string folder, Stream content)
         {
             using (ZipFile zf = new ZipFile(CurrentProjectFile, Encoding.UTF8))
             {
+                if (this.Password != string.Empty)
+                {
+                    zf.Password = this.Password;
+                }
+
                 zf.UpdateEntry(folder, content);
                 zf.Save();
             }
@@ -358,8 +364,8 @@ namespace Cymevio.Business.Logic.Project
 
                 var filename = folder + ZipDirSepChar + fileName;
 
-                // Without overwrite, an existing entry throws. With overwrite, AddEntry still runs
-                // on a name that already exists.
+                // Without overwrite, an existing entry throws. With overwrite, an existing entry
+                // is replaced.
                 if (!overwrite && zf.ContainsEntry(filename))
                 {
                     throw new Exception("The file '" + fileName + "' already contains");
@@ -369,10 +375,10 @@ namespace Cymevio.Business.Logic.Project
                     // A null fileStream writes nothing, but the method still returns true.
                     if (fileStream != null)
                     {
-                        zf.AddEntry(filename, fileStream);
+                        zf.UpdateEntry(filename, fileStream);
 
                         if (!string.IsNullOrEmpty(subFileName) && subFileContent != null)
-                            zf.AddEntry(folder + ZipDirSepChar + subFileName
+                            zf.UpdateEntry(folder + ZipDirSepChar + subFileName
                                         , subFileContent);
 
                         zf.Save();
@@ -448,9 +454,9 @@ namespace Cymevio.Business.Logic.Project
                 }
                 else
                 {
-                    // OpenOrCreate does not truncate, so if the existing file is longer than the
-                    // entry, its old tail bytes remain after the extracted data.
-                    using (FileStream ms = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write))
+                    // Create truncates an existing file, so no old bytes remain after the
+                    // extracted data.
+                    using (FileStream ms = new FileStream(filePath, FileMode.Create, FileAccess.Write))
                     {
                         entry.Extract(ms);
                     }
