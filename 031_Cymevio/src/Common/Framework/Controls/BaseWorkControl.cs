@@ -359,7 +359,7 @@ namespace Cymevio.Common.Framework.Controls
 
             hint = pitem;
 
-            pitem = data as ProjectItem;
+            pitem = data as ProjectItem ?? pitem;
         }
 
 
@@ -522,9 +522,10 @@ namespace Cymevio.Common.Framework.Controls
         {
             // An empty file name from the file system service means no file was written.
             string file = fileSys.Save<T>(folder, fileName, filter, ext, fileInfo);
-            // IsDirty is cleared whatever the result. Clearing it before setting Title means the
+            // IsDirty is cleared only when a file was written. Clearing it before setting Title means the
             // new title is drawn without a star.
-            IsDirty = false;
+            if (file != string.Empty)
+                IsDirty = false;
             // Title and FilePath change only for a non-empty result. The return value tells the
             // caller whether a file was saved.
             Title = file != string.Empty ? file : Title;
@@ -537,7 +538,8 @@ namespace Cymevio.Common.Framework.Controls
             // Follows the same rules as the overload above, with the target taken from the project
             // item.
             string file = fileSys.Save<T>(item);
-            IsDirty = false;
+            if (file != string.Empty)
+                IsDirty = false;
             Title = file != string.Empty ? file : Title;
             item.FilePath = file != string.Empty ? file : item.FilePath;
             return file != string.Empty;
