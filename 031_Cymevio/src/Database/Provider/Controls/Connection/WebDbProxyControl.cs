@@ -49,10 +49,16 @@ namespace Cymevio.Database.Provider.Controls.Connection
             InitializeComponent();
 
             // Everything before the first case-sensitive "Bin" is kept, e.g. C:\App\Bin\tool.exe
-            // gives C:\App\Config\DbProxies. If the path has no "Bin", pos is -1 and Substring
-            // throws, so the control fails to build.
+            // gives C:\App\Config\DbProxies. Without it, a "bin" folder in any case is used, and
+            // failing that the executable's own folder.
             path = Application.ExecutablePath;
             int pos = path.IndexOf("Bin");
+            if (pos < 0)
+            {
+                pos = path.IndexOf("\\bin\\", StringComparison.OrdinalIgnoreCase);
+                if (pos >= 0) pos++;
+            }
+            if (pos < 0) pos = path.Length - Path.GetFileName(path).Length;
             path = path.Substring(0, pos) + "Config\\DbProxies";
             // Shows the folder that a link click opens.
             linkLabel1.Text = linkLabel1.Text + path;
