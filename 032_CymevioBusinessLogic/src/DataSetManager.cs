@@ -178,8 +178,7 @@ namespace Cymevio.Business.Logic
             
             if (this.ips != null)
             {
-                DataSourcePath path = ParseDataSource(dsetName);
-                ProjectItem item = ips.GetProjectItem(path.moduleName, path.itemName);
+                ProjectItem item = ips.GetProjectItem(moduleName, dsetName);
                 
                 if (item.DbProvider == null)
                     item.DbProvider = ips.GetDbProvider(item.DataSource);
