@@ -72,8 +72,11 @@ namespace Cymevio.Business.Logic
 
             foreach (string line in dsetLines)
             {
+                if (line.StartsWith("--"))
+                    continue;
+
                 // Any line containing "Relation" anywhere, case-insensitive, is treated as a
-                // relation, including comment lines.
+                // relation, except comment lines.
                 int i = line.IndexOf("Relation", StringComparison.OrdinalIgnoreCase);
                 if (i != -1)
                 {

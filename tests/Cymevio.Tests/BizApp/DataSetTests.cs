@@ -73,6 +73,15 @@ namespace Cymevio.Tests.BizApp
             Directory.Delete(dir, true);
         }
 
+        /// <summary>A relation line commented out in a data set script makes no relation.</summary>
+        [Fact]
+        public void CommentedRelationIsNotParsed()
+        {
+            var engine = new DataSetScriptEngine();
+            engine.Parse("#DataSetName: Sales\n-- Relation: ParentTable=Orders, ChildTable=Lines, ParentColumn=id, ChildColumn=order_id\nSELECT 1;");
+            Assert.Empty(engine.Relations);
+        }
+
         /// <summary>How a data source names its module, connection and item.</summary>
         [Theory]
         [InlineData("{Tables.[Local].[Orders]}", "Tables", "Local", "Orders")]
