@@ -16,8 +16,9 @@ namespace Cymevio.Business.Logic.Logic
             {
                 if (settings.UseWildCards)
                 {
-                    regExString = regExString.Replace("*", "\\w*");
-                    regExString = regExString.Replace("?", "\\w");
+                    regExString = Regex.Escape(regExString);
+                    regExString = regExString.Replace("\\*", "\\w*");
+                    regExString = regExString.Replace("\\?", "\\w");
                     // Wildcard patterns are always anchored to word boundaries, so "ab*" matches
                     // the whole word "abc" but not "xabc".
                     regExString = string.Format("{0}{1}{0}", @"\b", regExString);
