@@ -478,7 +478,12 @@ namespace Cymevio.Business.Logic
         {
             string uniqueStorageName = GetUniqueStorageName(provider);
 
-            DbObjectCollection<DbObject> fileList  = dboDicList[dbon.Name];
+            DbObjectCollection<DbObject> fileList;
+            if (!dboDicList.TryGetValue(dbon.Name, out fileList))
+            {
+                fileList = new DbObjectCollection<DbObject>();
+                dboDicList[dbon.Name] = fileList;
+            }
             fileList.Clear();
 
             using (IonicZip zip = new IonicZip())
@@ -679,7 +684,7 @@ namespace Cymevio.Business.Logic
             if (this.ips_extern == null)
                 throw new NotImplementedException();
 
-            ips_extern.ExecuteItem(moduleName, itemName, paramsDic, out errMsg);
+            ips_extern.ExecuteItem(moduleName, itemName, paramsDic, outputStream, false, out errMsg);
         }
 
         public void ExecuteItem(string moduleName, string itemName, Dictionary<string, string> paramsDic, Stream outputStream, bool crossThread, out string errMsg)
