@@ -164,6 +164,7 @@ namespace Cymevio.Business.Gui.Win
             // Enabler runs every time the dispatcher goes idle. This keeps the OK button in step
             // with tab and selection changes without per-control handlers.
             System.Windows.Interop.ComponentDispatcher.ThreadIdle += ComponentDispatcher_ThreadIdle;
+            this.Closed += (s, a) => System.Windows.Interop.ComponentDispatcher.ThreadIdle -= ComponentDispatcher_ThreadIdle;
 
         }
 
@@ -173,7 +174,7 @@ namespace Cymevio.Business.Gui.Win
 
         /// <summary>
         /// Only the branch for the visible tab with a usable choice updates SelectedFile. If none
-        /// matches, the earlier value is kept, starting from "". The value is then copied to the
+        /// matches, nothing is copied and the dialog stays open. Otherwise the value is copied to the
         /// project service and the static path, and the dialog returns true.
         /// </summary>
         private void OK_Close(RoutedEventArgs e) {
@@ -193,6 +194,9 @@ namespace Cymevio.Business.Gui.Win
             }
             else if (tabNewProject.IsSelected && _ProjectSetupControl.tbProjectFile.Text.Length > 0) {
                 psview.SelectedFile = _ProjectSetupControl.tbProjectFile.Text;
+            }
+            else {
+                return;
             }
 
             ips.Project.ProjectFilePath = psview.SelectedFile;
