@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
@@ -592,7 +593,7 @@ namespace Cymevio.Business.Statistics
                 string sql = this.rtfQuery.Text;
                 if (sql.IndexOf("where", StringComparison.OrdinalIgnoreCase) != -1)
                 {
-                    sql = sql.Replace("where", " where 1=2 and ");
+                    sql = Regex.Replace(sql, "where", " where 1=2 and ", RegexOptions.IgnoreCase);
                 }
                 else
                 {
