@@ -75,10 +75,12 @@ namespace Cymevio.Business.Table.Controls
 
         protected override void OnScroll(ScrollEventArgs e)
         {
-            Graphics grap = this.CreateGraphics();
-            // Merged headers are repainted on scroll, before the base scroll handling runs.
-            this.MergeRowHeadersOnScroll(false, grap, this.gridPen, this.brush);
-            this.MergeColumnsAllCellsOnScroll(false, grap, this.gridPen, this.brush);
+            using (Graphics grap = this.CreateGraphics())
+            {
+                // Merged headers are repainted on scroll, before the base scroll handling runs.
+                this.MergeRowHeadersOnScroll(false, grap, this.gridPen, this.brush);
+                this.MergeColumnsAllCellsOnScroll(false, grap, this.gridPen, this.brush);
+            }
             base.OnScroll((ScrollEventArgs)e);
         }
 
@@ -201,7 +203,7 @@ namespace Cymevio.Business.Table.Controls
             SolidBrush selectionBackBrush = new SolidBrush(color);
             grap.FillRectangle(selectionBackBrush, rect);
             grap.DrawRectangle(gridPen, rect);
-            string str = curRow1.Cells[columnIndex].Value.ToString();
+            string str = Convert.ToString(curRow1.Cells[columnIndex].Value);
             // Text sits 2 px from the left and a third of the way down. Example: height 66 puts it
             // 22 px below the top.
             PointF location = new PointF((float)(rect.X + 2), (float)(rect.Y + (rect.Height / 3)));
