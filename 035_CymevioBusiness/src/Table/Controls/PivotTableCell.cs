@@ -50,7 +50,7 @@ namespace Cymevio.Business.Table.Controls
             if ((col.ptDef.DataField.Format != string.Empty) && (value != DBNull.Value))
             {
                // Format is a composite format string applied to the raw cell value.
-               formattedValue = String.Format(col.ptDef.DataField.Format,value);
+               formattedValue = String.Format(col.ptDef.DataField.Format, Decimal.TryParse((string)value, out newvalue) ? (object)newvalue : value);
             }
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue,
                                             errorText, cellStyle,
