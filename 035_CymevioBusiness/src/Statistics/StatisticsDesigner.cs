@@ -591,13 +591,14 @@ namespace Cymevio.Business.Statistics
                 // This reads the query text from the box, not stadata.SourceQuery, so it uses
                 // exactly what the user currently sees.
                 string sql = this.rtfQuery.Text;
-                if (sql.IndexOf("where", StringComparison.OrdinalIgnoreCase) != -1)
+                if (Regex.IsMatch(sql, @"\bwhere\b", RegexOptions.IgnoreCase))
                 {
-                    sql = Regex.Replace(sql, "where", " where 1=2 and ", RegexOptions.IgnoreCase);
+                    sql = Regex.Replace(sql, @"\bwhere\b", " where 1=2 and ", RegexOptions.IgnoreCase);
                 }
                 else
                 {
-                    sql = sql + " where 1=2";
+                    Match clause = Regex.Match(sql, @"\b(group|order)\s+by\b", RegexOptions.IgnoreCase);
+                    sql = clause.Success ? sql.Insert(clause.Index, " where 1=2 ") : sql + " where 1=2";
                 }
 
                 // The appended "where 1=2" is never true, so the query returns no rows and only

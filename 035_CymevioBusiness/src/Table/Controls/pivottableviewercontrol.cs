@@ -97,8 +97,10 @@ namespace Cymevio.Business.Table.Controls
             // Without a definition, an empty table is kept and the next call returns early.
             DataTable dataSource = new DataTable("Data");
 
-            if (ptDef != null)
+            if (ptDef != null && ptDef.UseTableAsSource)
                 dataSource = mainService.GetDataTable(ptDef.SourceTable, provider); 
+            else if (ptDef != null)
+                dataSource = provider.ExecuteQuery(ptDef.SourceQuery);
 
             this.dataSource = dataSource;
             BindData(this.dataSource, ptDef, edit);

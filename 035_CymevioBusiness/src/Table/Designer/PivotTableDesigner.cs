@@ -191,8 +191,10 @@ namespace Cymevio.Business.Table.Designer
                 pivotData.ColumnFields.Add((ColumnHeaderField)item.Tag);
             }
 
-            // Only the first item counts. When the list is empty, pivotData.DataField keeps its
-            // previous value.
+            // Only the first item counts. When the list is empty, pivotData.DataField is an
+            // empty DataField.
+            pivotData.DataField = new DataField();
+            pivotData.DataField.FieldName = string.Empty;
             foreach (ListViewItem item in this.lvDataField.Items)
             {
                 pivotData.DataField = ((DataField)item.Tag);
@@ -227,8 +229,13 @@ namespace Cymevio.Business.Table.Designer
 
         public DataTable GetDataSource()
         {
-            // Reads by pivotData.SourceTable through mainService. SourceQuery is not used here.
-            DataTable t = mainService.GetDataTable(pivotData.SourceTable, this.provider);
+            // Reads by pivotData.SourceTable through mainService, or runs SourceQuery when the
+            // definition uses a query.
+            DataTable t;
+            if (pivotData.UseTableAsSource)
+                t = mainService.GetDataTable(pivotData.SourceTable, this.provider);
+            else
+                t = provider.ExecuteQuery(pivotData.SourceQuery);
             return t;
         }
 
@@ -682,18 +689,22 @@ namespace Cymevio.Business.Table.Designer
             {
                 string query = rtfQuery.Text;
 
-                if (query.IndexOf("where", StringComparison.OrdinalIgnoreCase) != -1)
+                if (Regex.IsMatch(query, @"\bwhere\b", RegexOptions.IgnoreCase))
                 {
-                    // Regex.Replace rewrites every case-insensitive match of "where", so each
+                    // Regex.Replace rewrites every case-insensitive match of the word "where", so each
                     // WHERE in the text gets the guard. For example "select * from Orders where Id
                     // > 5" becomes "select * from Orders  where 1=2 and  Id > 5".
-                    query = Regex.Replace(query, "where", " where 1=2 and ", RegexOptions.IgnoreCase);
+                    query = Regex.Replace(query, @"\bwhere\b", " where 1=2 and ", RegexOptions.IgnoreCase);
                 }
                 else
                 {
-                    // Appending "where 1=2" makes the query return no rows but still carry its
-                    // column schema, which is all RetrieveColumns needs.
-                    query = query + " where 1=2";
+                    // Adding "where 1=2" (before any group by or order by) makes the query return
+                    // no rows but still carry its column schema, which is all RetrieveColumns needs.
+                    Match clause = Regex.Match(query, @"\b(group|order)\s+by\b", RegexOptions.IgnoreCase);
+                    if (clause.Success)
+                        query = query.Insert(clause.Index, " where 1=2 ");
+                    else
+                        query = query + " where 1=2";
                 }
 
                 DataTable t = provider.ExecuteQuery(query);
