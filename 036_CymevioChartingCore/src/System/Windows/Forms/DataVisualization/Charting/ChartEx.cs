@@ -56,11 +56,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 foreach (ChartSerieData cdserie in cdata.Series)
                 {
                     bool found = false;
+                    Series matched = null;
                     foreach (Series s in this.Series)
                     {
                         if (s.Name.Equals(cdserie.Name, StringComparison.OrdinalIgnoreCase))
                         {
                             found = true;
+                            matched = s;
                             break;
                         }
                     }
@@ -74,7 +76,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
                     // The chart type is set again here so that series already in the layout also
                     // follow the stored type.
-                    Series sserie = this.Series[cdserie.Name];
+                    Series sserie = matched ?? this.Series[cdserie.Name];
                     sserie.ChartType = ChartUtility.GetMSChartType(cdserie.ChartType);
                     // Points are cleared so that repeated calls do not append to earlier data.
                     sserie.Points.Clear();
@@ -82,10 +84,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     index = index + 1;
                 }
             }
-
-            // The stored series are emptied after use, so a second call with the same container
-            // updates no series.
-            cdata.Series.Clear();
 
             // DataBind runs last, after every series has its X and Y members set.
             if (dataSet != null && dataSet.Tables.Count > 0)
