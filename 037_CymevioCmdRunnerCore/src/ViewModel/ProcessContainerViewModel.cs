@@ -301,6 +301,7 @@ namespace Cymevio.CmdRunner.Core.ViewModel
 		private void RunSingleCmd()
 		{
 			ProcessDefinition pd = this.SelectedItem as ProcessDefinition;
+			if (pd == null) return;
 			ProcessDefinitionContainer pdc = new ProcessDefinitionContainer();
 			pdc.Items.Add(pd);
 			pdc.Name = this.Definition.Name;
