@@ -94,6 +94,8 @@ namespace Cymevio.Database.Provider.Data.Connection.Db
             {
                 UseUTF16Encoding = true;
             }
+            tmp = SqlUtil.GetValue("BinaryGUID", strings);
+            BinaryGUID = tmp.Equals("true", StringComparison.OrdinalIgnoreCase);
         }
 
         #endregion
