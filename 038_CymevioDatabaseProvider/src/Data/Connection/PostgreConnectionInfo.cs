@@ -8,7 +8,7 @@ namespace Cymevio.Database.Provider.Data.Connection
     {
         public override void ToConnectionString()
         {
-            string str = string.Format("Server={0};Port={1};Database={2};UserId={3};Password={4};Pooling=true;Encoding=UNICODE;Timeout=60;SslMode=Disable;", new object[] { base.Host, base.Port, base.DatabaseName, base.Username, base.Password });
+            string str = string.Format("Server={0};Port={1};Database={2};UserId={3};Password={4};Pooling=true;Encoding=UNICODE;Timeout=60;SslMode=Prefer;", new object[] { base.Host, base.Port, base.DatabaseName, base.Username, base.Password });
             base.ConnectionString = str;
         }
 
