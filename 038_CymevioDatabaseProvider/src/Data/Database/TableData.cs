@@ -298,6 +298,19 @@ namespace Cymevio.Database.Provider.Data.Database
                         columnStr = columnStr.TrimEnd(' ') + ",\n";
                     }
                 }
+                else if ((this.Provider != null) && (this.Provider.ProviderType == ProviderType.DB2))
+                {
+                    columnStr = string.Format(columnFormatMySQL, cd.Name, cd.ColumnTypeName, pkey, notnull, defvalue, autoIncString);
+
+                    columnStr = columnStr.TrimEnd(' ') + ",\n";
+                }
+                else if ((this.Provider != null) && (this.Provider.ProviderType == ProviderType.MSAccess))
+                {
+                    // Access takes AUTOINCREMENT as the column type, not as a clause after it.
+                    columnStr = string.Format(columnFormat, cd.Name, autoIncString.Length > 0 ? autoIncString : cd.ColumnTypeName, pkey, notnull, defvalue);
+
+                    columnStr = columnStr.TrimEnd(' ') + ",\n";
+                }
                 else
                 {
                     // Covers any other provider type and a null provider. No auto-increment text
