@@ -39,8 +39,8 @@ namespace Cymevio.Common.Framework.Compress
 			}
 
 			/// <summary>
-			/// Nothing is saved inside the using block, so this call writes no archive file; the
-			/// password set here is not kept for later calls.
+			/// The archive is saved inside the using block, so this call writes an empty archive
+			/// file; the password set here is not kept for later calls.
 			/// </summary>
 			public void CreateZipFile(string zipFilePath, string password)
 			{
@@ -50,6 +50,7 @@ namespace Cymevio.Common.Framework.Compress
 					{
 						zip.Password = password;
 					}
+					zip.Save();
 				}
 			}
 
@@ -63,9 +64,8 @@ namespace Cymevio.Common.Framework.Compress
 					if (UsePassword)
 						zip.Password = Password;
 
-					// The directory argument is not used here, so the entry sits at the archive
-					// root under fileName.
-					zip.AddEntry(fileName, stream);
+					// The entry is placed under the directory, with the name built by GetFileName.
+					zip.AddEntry(GetFileName(directory, fileName), stream);
 					zip.Save();
 				}
 			}
@@ -153,8 +153,8 @@ namespace Cymevio.Common.Framework.Compress
 					if (UsePassword)
 						zip.Password = Password;
 
-					// As with the stream overload of AddFile, the directory argument is ignored.
-					zip.AddEntry(fileName, content);
+					// As with the stream overload, an existing entry of the same name is replaced.
+					zip.UpdateEntry(GetFileName(directory, fileName), content);
 					zip.Save();
 				}
 			}
