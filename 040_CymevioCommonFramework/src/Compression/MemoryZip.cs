@@ -66,11 +66,12 @@ namespace Cymevio.Common.Framework.Compression
         public void UpdateFile(string dir, string fileName, Stream fileStream)
         {
             string path = GetFileName(dir, fileName);
-            if (File.Exists(path))
+            if (zipFile.ContainsEntry(path))
             {
                 zipFile.UpdateEntry(path, fileStream);
             }
-            zipFile.Save();
+            if (!string.IsNullOrEmpty(zipFile.Name))
+                zipFile.Save();
         }
 
         public Stream ExractFile(string dir, string fileName)
