@@ -36,7 +36,7 @@ namespace Cymevio.Common.Framework
         public void PerformEncryption(ICryptoTransform encryptor, Stream reader, string outputFilePath)
         {
 
-                using (FileStream writer = new FileStream(outputFilePath, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream writer = new FileStream(outputFilePath, FileMode.Create, FileAccess.Write))
                 {
                     PerformEncryption(encryptor, reader, writer);
                 }
@@ -75,7 +75,7 @@ namespace Cymevio.Common.Framework
         protected void PerformDecryption(ICryptoTransform decryptor, string inputFilePath, string outputFilePath)
         {
                 //open the target reader to write to
-                using (FileStream writer = new FileStream(outputFilePath, System.IO.FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream writer = new FileStream(outputFilePath, System.IO.FileMode.Create, FileAccess.Write))
                 {
                     //open the target reader to read from
                     using (FileStream reader = new FileStream(inputFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
@@ -153,9 +153,9 @@ namespace Cymevio.Common.Framework
                 Password, saltBytes);
 
             //Get key
-            byte[] key = pwdBytes.GetBytes(32);
+            byte[] key = pwdBytes.GetBytes(mRc2.KeySize / 8);
             //get IV
-            byte[] IV = pwdBytes.GetBytes(16);
+            byte[] IV = pwdBytes.GetBytes(mRc2.BlockSize / 8);
 
             //create encryptor
             ICryptoTransform encryptor = mRc2.CreateEncryptor(key, IV);
@@ -173,9 +173,9 @@ namespace Cymevio.Common.Framework
                 Password, saltBytes);
 
             //Get key
-            byte[] key = pwdBytes.GetBytes(32);
+            byte[] key = pwdBytes.GetBytes(mRc2.KeySize / 8);
             //get IV
-            byte[] IV = pwdBytes.GetBytes(16);
+            byte[] IV = pwdBytes.GetBytes(mRc2.BlockSize / 8);
 
             //create decryptor
             ICryptoTransform decryptor = mRc2.CreateDecryptor(key, IV);
@@ -218,7 +218,7 @@ namespace Cymevio.Common.Framework
         {
                 //open the target reader to write to
 
-                using (FileStream fs = new FileStream(outputFilePath, System.IO.FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream fs = new FileStream(outputFilePath, System.IO.FileMode.Create, FileAccess.Write))
                 {
                     //perform the actual encryption
                     SerializeAndEncryptFile(obj, fs, Password);
@@ -502,9 +502,9 @@ namespace Cymevio.Common.Framework
                 Password, saltBytes);
 
             //Get key
-            byte[] key = pwdBytes.GetBytes(32);
+            byte[] key = pwdBytes.GetBytes(mTripleDes.KeySize / 8);
             //get IV
-            byte[] IV = pwdBytes.GetBytes(16);
+            byte[] IV = pwdBytes.GetBytes(mTripleDes.BlockSize / 8);
 
             //create encryptor
             ICryptoTransform encryptor = mTripleDes.CreateEncryptor(key, IV);
@@ -522,9 +522,9 @@ namespace Cymevio.Common.Framework
                 Password, saltBytes);
 
             //Get key
-            byte[] key = pwdBytes.GetBytes(32);
+            byte[] key = pwdBytes.GetBytes(mTripleDes.KeySize / 8);
             //get IV
-            byte[] IV = pwdBytes.GetBytes(16);
+            byte[] IV = pwdBytes.GetBytes(mTripleDes.BlockSize / 8);
 
             //create decryptor
             ICryptoTransform decryptor = mTripleDes.CreateDecryptor(key, IV);
