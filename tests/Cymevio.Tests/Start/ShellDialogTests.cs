@@ -65,5 +65,24 @@ namespace Cymevio.Tests.Start
                     Assert.True(items.Single(i => i.Text == name).ImageIndex >= 0, name);
             }
         }
+
+        /// <summary>
+        /// SH-5: clearing the engine selection (a click on the list's empty area) disables OK, which
+        /// would otherwise read the first selected engine of an empty selection.
+        /// </summary>
+        [Fact]
+        public void ConnectionSetupDisablesOkWhenNoEngineIsSelected()
+        {
+            using (var form = new ConnectionSetupForm(null, null))
+            {
+                var list = (ListView)form.Controls.Find("lvProvides", true)[0];
+                var ok = (Button)form.Controls.Find("btnOK", true)[0];
+                form.Show();
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "SQLite").Selected = true;
+                Assert.True(ok.Enabled);
+                list.SelectedItems.Clear();
+                Assert.False(ok.Enabled);
+            }
+        }
     }
 }

@@ -283,7 +283,7 @@ namespace Cymevio.Framework.Dialogs
 			// A ProviderType of None means a new connection; any other value means an existing one
 			// is being edited.
 			this.editConnection = (data.ProviderType != ProviderType.None);
-			int num = lastSelectedItem;
+			int num = this.editConnection ? 0 : lastSelectedItem;
 			if (this.editConnection)
 			{
 				foreach (ListViewItem listViewItem in this.lvProvides.Items)
@@ -416,11 +416,11 @@ namespace Cymevio.Framework.Dialogs
 		{
 			// Clearing a selection also raises this event. Returning here keeps the current
 			// control and icon in place.
+			this.Enabler();
 			if (this.lvProvides.SelectedItems.Count == 0)
 			{
 				return;
 			}
-			this.Enabler();
 			ListViewItem listViewItem = this.lvProvides.SelectedItems[0];
 			// An item with no image leaves the previous icon in dbIcon.
 			if (listViewItem.ImageIndex != -1)
