@@ -187,9 +187,13 @@ namespace Cymevio.Common.Framework.Data
 		{
 			unchecked
 			{
-				// This hashes the array reference and not its contents, so two Binary values that
-				// are equal by content can still get different hash codes.
-				return ((Bytes != null ? Bytes.GetHashCode() : 0) * 397) ^ Subtype.GetHashCode();
+				// This hashes the array contents, so two Binary values that are equal by content
+				// get the same hash code.
+				int hash = 0;
+				if (Bytes != null)
+					foreach (var b in Bytes)
+						hash = hash * 31 + b;
+				return (hash * 397) ^ Subtype.GetHashCode();
 			}
 		}
 		/// <summary>
@@ -223,7 +227,10 @@ namespace Cymevio.Common.Framework.Data
 			reader.MoveToElement();
 			// An empty element means the value has no content, so Bytes is left as it is.
 			if (reader.IsEmptyElement)
+			{
+				reader.Read();
 				return;
+			}
 
 			var base64 = reader.ReadElementContentAsString();
 			if (base64 != null)
