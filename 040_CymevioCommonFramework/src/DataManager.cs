@@ -147,6 +147,7 @@ namespace Cymevio.Common.Framework
                     int i = GetValueColumnIndex(value);
                     if (i != -1)
                     {
+                        for (int j = 1; j < KeyValueTable.Columns.Count; j++) dr[j] = DBNull.Value;
                         dr[i] = value;
                     }
                     else
@@ -342,6 +343,7 @@ namespace Cymevio.Common.Framework
            this.Relations.Clear();
            this.Tables.Clear();
            this.Read(ms);
+           KeyValueTable = this.Tables[MetaInfoTableName] ?? KeyValueTable;
            return this;
         }
 
