@@ -17,7 +17,7 @@ namespace Cymevio.Business.App.Win.Colors
             {
                 double m = l + l - r;
                 double v = (r - m) / r;
-                h *= 6.0;
+                h = (h % 1.0) * 6.0;
                 int sextant = (int)h;
                 double fract = h - sextant;
                 double vsf = r * v * fract;
