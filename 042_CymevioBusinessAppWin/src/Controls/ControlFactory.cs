@@ -93,6 +93,7 @@ namespace Cymevio.Business.App.Win.Controls
 						ctrl = new TextBox();
 
 						break;
+					case "Picture":
 					case "PictureEditor":
 						ctrl = new PictureBox();
 						if (comp == null) comp = new PictureEditor();
@@ -347,6 +348,7 @@ namespace Cymevio.Business.App.Win.Controls
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
+                throw;
             }
             finally
             {
@@ -357,18 +359,19 @@ namespace Cymevio.Business.App.Win.Controls
         public static void DeserializeFormFromFile(Form frm, string fileName)
         {
             Debug.Assert(frm != null);
-            frm.Controls.Clear();
 
             Stream stream = File.Open(fileName, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
             try
             {
-                CBFormCtrlItem item = bf.Deserialize(stream) as CBFormCtrlItem;
+                CBFormCtrlItem item = (CBFormCtrlItem)bf.Deserialize(stream);
+                frm.Controls.Clear();
                 ControlFactory.SetControlProperties(frm, item.PropertyList);
             }
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
+                throw;
             }
             finally
             {
