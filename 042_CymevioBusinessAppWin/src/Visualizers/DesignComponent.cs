@@ -30,7 +30,9 @@ namespace Cymevio.Business.App.Win.Visualizers {
 			imgitem = item;
 			try {
 				using (Stream stream = ips.TryToGetFile(item.ModuleName, item.ItemName + "_Preview.png")) {
-					imgitem.DesignImage = Image.FromStream(stream);
+					using (Image img = Image.FromStream(stream)) {
+						imgitem.DesignImage = new Bitmap(img);
+					}
 				}
 			}
 			catch (Exception) { }
