@@ -99,10 +99,10 @@ namespace Cymevio.Business.App.Win.Visualizers
                 //Getting text
                 val = c.Text;
                 //Getting value from specific controls
-                if (item.ParameterType == ParameterType.Date)
+                if (item.ParameterType == ParameterType.Date || item.ParameterType == ParameterType.DateTime || item.ParameterType == ParameterType.Time)
                 {
-                    // Only Date parameters are read from the picker value; DateTime and Time
-                    // pickers fall through to c.Text formatted by string.Format below.
+                    // Date, DateTime and Time parameters are read from the picker value; other
+                    // controls fall through to c.Text formatted by string.Format below.
                     var dp = c as DateTimePicker;
                     // The format is applied with the invariant culture, so a value such as
                     // 05.03.2024 does not depend on the machine's regional settings.
@@ -223,14 +223,14 @@ namespace Cymevio.Business.App.Win.Visualizers
 
                     dtPickerControl.Tag = param;
                     dtPickerControl.Format = DateTimePickerFormat.Custom;
-                    // Used when the parameter has no ValueFormat; the hh part is the 12-hour
+                    // Used when the parameter has no ValueFormat; the HH part is the 24-hour
                     // clock.
-                    dtPickerControl.CustomFormat = "dd.MM.yyyy hh:mm:ss";
+                    dtPickerControl.CustomFormat = "dd.MM.yyyy HH:mm:ss";
                     if(param.ValueFormat != string.Empty)
                         dtPickerControl.CustomFormat = param.ValueFormat;
                     // Convert.ToDateTime parses with the current culture, and a default that
                     // cannot be parsed throws and stops the rest of the layout.
-                    if (param.DefaultValue != string.Empty)
+                    if (!string.IsNullOrEmpty(param.DefaultValue))
                         dtPickerControl.Value = Convert.ToDateTime(param.DefaultValue);
                     dtPickerControl.Location = new Point(controlLeft, myTop);
                     dtPickerControl.Size = new Size(textBoxlength, 23);
@@ -244,7 +244,7 @@ namespace Cymevio.Business.App.Win.Visualizers
 
                     dtPickerControl.Tag = param;
                     dtPickerControl.Format = DateTimePickerFormat.Short;
-                    if (param.DefaultValue != string.Empty)
+                    if (!string.IsNullOrEmpty(param.DefaultValue))
                         dtPickerControl.Value = Convert.ToDateTime(param.DefaultValue);
                     dtPickerControl.Location = new Point(controlLeft, myTop);
                     dtPickerControl.Size = new Size(textBoxlength, 23);
@@ -257,12 +257,15 @@ namespace Cymevio.Business.App.Win.Visualizers
                     DateTimePicker dtPickerControl = new DateTimePicker();
                     dtPickerControl.Tag = param;
                     // CustomFormat only takes effect when Format is Custom, so with a ValueFormat
-                    // the picker keeps its default format.
+                    // the picker is switched to Custom.
                     if (param.ValueFormat != string.Empty)
+                    {
+                        dtPickerControl.Format = DateTimePickerFormat.Custom;
                         dtPickerControl.CustomFormat = param.ValueFormat;
+                    }
                     else
                         dtPickerControl.Format = DateTimePickerFormat.Time;
-                    if (param.DefaultValue != string.Empty)
+                    if (!string.IsNullOrEmpty(param.DefaultValue))
                         dtPickerControl.Value = Convert.ToDateTime(param.DefaultValue);
                     dtPickerControl.Location = new Point(controlLeft, myTop);
                     dtPickerControl.Size = new Size(textBoxlength, 23);
