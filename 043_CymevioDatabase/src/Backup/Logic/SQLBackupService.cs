@@ -193,9 +193,9 @@ namespace Cymevio.Database.Backup.Logic
                         {
                             continue;
                         }
-                        // delim is not reset to ";" here, so once it has been set to "$$" the
-                        // sub-item statements keep ending with "$$" even when no Delimiter line
-                        // was written for them.
+                        // delim is reset to ";" here, so sub-item statements end with "$$" only
+                        // when a Delimiter line was written for them.
+                        delim = ";";
                         hasDelimiter = false;
                         if (dboCat.DbObjectType == DbObjectType.Table)
                         {
@@ -406,7 +406,7 @@ namespace Cymevio.Database.Backup.Logic
                     }
                     else if (jday != null)
                     {
-                        valStr = jday.ToJson();
+                        valStr = jday.ToString(Formatting.None);
                     }
                     else
                     {
