@@ -63,7 +63,7 @@ namespace Cymevio.Database.Backup.Logic
 
                 dblog.Log(30, "DB-Backup continue...");
 
-                File.Copy(orgDbFile, backupDbFile, true);
+                File.Copy(srcDbFile, backupDbFile, true);
 
                 AddFile(options.FilePath, "db.backup", "Data", backupDbFile);
                 
