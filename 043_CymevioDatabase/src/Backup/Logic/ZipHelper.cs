@@ -18,7 +18,7 @@ namespace Cymevio.Database.Backup.Logic
                
 
                 ZipEntry zipEntry = zip[schemaFile];
-                if (zipEntry.FileName == schemaFile)
+                if (zipEntry != null && zipEntry.FileName == schemaFile)
                 {
                     zipEntry.Extract(stream);
 
