@@ -41,6 +41,7 @@ namespace Cymevio.Database.Logic.Import
         int step = 100;
         int stepValue = 10;
         FileLogger log;
+        private readonly object logLock = new object();
         readonly string logFile;
         private int msgTotal;
         private bool disposed = false;
@@ -60,6 +61,7 @@ namespace Cymevio.Database.Logic.Import
         {
             this.backWorker = new System.ComponentModel.BackgroundWorker();
             backWorker.WorkerReportsProgress = true;
+            backWorker.WorkerSupportsCancellation = true;
             backWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.backWorker_ProgressChanged);
             backWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backWorker_DoWork);
             backWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backWorker_RunWorkerCompleted);
@@ -73,7 +75,9 @@ namespace Cymevio.Database.Logic.Import
             {
                 if (ei.QueryStatus == QueryStatus.Failed)
                 {
-                    log.WriteToBuffer("Error:" + ei.Message);
+                    lock (logLock)
+                        if (log != null)
+                            log.WriteToBuffer("Error:" + ei.Message);
                 }
                 this.FireEvent(e.ProgressPercentage, ei.Message);    
             }
@@ -83,11 +87,14 @@ namespace Cymevio.Database.Logic.Import
                 if (this.error >= breakAfterError)
                 {
                     this.CancelImport();
+                    this.backWorker.CancelAsync();
                 }
             }
             // The log is flushed after every report, so the file holds everything written up to
             // the latest progress step even if the run stops early.
-            log.FlushToFile();
+            lock (logLock)
+                if (log != null)
+                    log.FlushToFile();
         }
 
         private void backWorker_RunWorkerCompleted(
@@ -169,6 +176,7 @@ namespace Cymevio.Database.Logic.Import
                 //Restore Schema Items
                 foreach (DbBackupFile item in schemaInfo.SchemaItems)
                 {
+                    if (this.backWorker.CancellationPending) break;
                     try
                     {
                         this.backWorker.ReportProgress(25, string.Format("Create {0} '{1}' ", item.DbObjectType, item.Name));
@@ -177,7 +185,8 @@ namespace Cymevio.Database.Logic.Import
                     }
                     catch (Exception ex)
                     {
-                        log.WriteToBuffer("Error:" + ex.Message + "  Definition:" + item.Definition.Replace(Environment.NewLine, " "));
+                        lock (logLock)
+                            log.WriteToBuffer("Error:" + ex.Message + "  Definition:" + item.Definition.Replace(Environment.NewLine, " "));
                         this.backWorker.ReportProgress(25, "Error: " + ex.Message);
                         this.error += 1;
                     }
@@ -187,6 +196,7 @@ namespace Cymevio.Database.Logic.Import
                 //Restore Data items                
                 foreach ( DataItem item in schemaInfo.DataItems)
                 {
+                    if (this.backWorker.CancellationPending) break;
                     try
                     {                        
                         this.backWorker.ReportProgress(50, "Import: " + item.Name + " ");
@@ -196,7 +206,8 @@ namespace Cymevio.Database.Logic.Import
                         //执行命令                         
                         string result = this.ImportData(dbProvider, item.Name, sqlFile, schemaInfo.DataFormat);
                         this.backWorker.ReportProgress(50, result);                        
-                        log.WriteToBuffer(result);
+                        lock (logLock)
+                            log.WriteToBuffer(result);
                         //delete the file
                         File.Delete(sqlFile);
                     }
@@ -204,7 +215,8 @@ namespace Cymevio.Database.Logic.Import
                     {
                         // A failure here (extraction or reading) is logged but not added to
                         // `error`; only schema items and individual statements are counted.
-                        log.WriteToBuffer("Error:" + ex.Message);
+                        lock (logLock)
+                            log.WriteToBuffer("Error:" + ex.Message);
                         this.backWorker.ReportProgress(50, "Error: " + ex.Message);
                     }
                 }
@@ -334,6 +346,7 @@ namespace Cymevio.Database.Logic.Import
                 StringBuilder stringBuilder2 = new StringBuilder();
                 while ((cmdText = sr.ReadLine()) != null)
                 {
+                    if (this.backWorker.CancellationPending) break;
                     cmdText = cmdText.TrimEnd();
                     cmdText = cmdText.TrimStart();
                     // Lines are trimmed first, so "--" and "#" comments are skipped even when
@@ -427,12 +440,15 @@ namespace Cymevio.Database.Logic.Import
             success = 0;
             error = 0;
             // A new logger is created for every run; BulkImportFinished disposes it.
+            lock (logLock)
+            {
             log = new Cymevio.Common.IO.FileLogger(this.logFile);
             log.WriteToBuffer("\n---------------------------------------------------------------------------");
             log.WriteToBuffer(DateTime.Now.ToString() + ": Backup Import is started...");
             log.WriteLine("Backup Import from:" + sourceFile + "\n");
             log.WriteLine("");            
             log.FlushToFile();
+            }
         }
 
         private void BulkImportFinished()
@@ -440,6 +456,8 @@ namespace Cymevio.Database.Logic.Import
 
             //calculate total
             total = success + error;
+            lock (logLock)
+            {
             log.WriteLine("");
             log.WriteToBuffer("+-----------------------------Backup Import Summary-------------------------+");
             log.WriteToBuffer("+");
@@ -451,6 +469,8 @@ namespace Cymevio.Database.Logic.Import
             log.FlushToFile();
             // close the writer.
             log.Dispose();
+            log = null;
+            }
         }
         #region IDbLogService 成员
 
