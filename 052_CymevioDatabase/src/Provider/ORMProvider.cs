@@ -51,7 +51,7 @@ namespace Cymevio.Database.Provider
         /// Sorted tables are dropped in sorted order and then created in reverse order; drop
         /// failures are swallowed so tables that do not yet exist do not stop creation.
         /// </summary>
-        public bool CreateSchema<T>(bool dropExisting = true)
+        public bool CreateSchema<T>(bool dropExisting = false)
         {
             var tables = DataSetSorter.Sort(dsserializer.CreateSchema<T>(), false, false);
             var dbtables = new List<DbTable>();

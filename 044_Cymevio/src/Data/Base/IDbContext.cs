@@ -18,7 +18,7 @@ namespace Cymevio.Data.Base
         /// </summary>
         /// <param name="dropExisting">if set to <c>true</c> drops and recreates the database.</param>
         /// <returns></returns>
-        bool CreateSchema<T>(bool dropExisting = true);
+        bool CreateSchema<T>(bool dropExisting = false);
 
         /// <summary>
         /// Drops the specified object.
