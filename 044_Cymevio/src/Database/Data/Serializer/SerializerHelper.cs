@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -55,8 +57,67 @@ namespace Cymevio.Database.Data.Serializer
             using (var stream = new MemoryStream(data))
             {
                 var binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new RequestedTypeBinder(type);
                 stream.Seek(0, SeekOrigin.Begin);
                 return binaryFormatter.Deserialize(stream);
+            }
+        }
+
+        private sealed class RequestedTypeBinder : SerializationBinder
+        {
+            private readonly Type _type;
+            private readonly List<Type> _requested = new List<Type>();
+
+            public RequestedTypeBinder(Type type)
+            {
+                _type = type;
+                AddRequested(type);
+            }
+
+            // The requested type with its element and generic argument types, e.g. Foo for List<Foo>.
+            private void AddRequested(Type t)
+            {
+                _requested.Add(t);
+                if (t.HasElementType)
+                    AddRequested(t.GetElementType());
+                foreach (var arg in t.IsGenericType ? t.GetGenericArguments() : Type.EmptyTypes)
+                    AddRequested(arg);
+            }
+
+            private bool InRequestedAssembly(Type t)
+            {
+                return t.Assembly != typeof(object).Assembly && _requested.Exists(r => r.Assembly == t.Assembly);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var resolved = Type.GetType(typeName + ", " + assemblyName, false);
+                if (resolved == null || !IsAllowed(resolved))
+                    throw new SerializationException("Type not allowed: " + typeName);
+                return resolved;
+            }
+
+            private bool IsAllowed(Type t)
+            {
+                if (t.IsArray)
+                    return IsAllowed(t.GetElementType());
+                if (t == _type || t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)
+                    || t == typeof(DateTime) || t == typeof(TimeSpan) || t == typeof(DateTimeOffset) || t == typeof(Guid))
+                    return true;
+                if (t.IsGenericType)
+                {
+                    var def = t.GetGenericTypeDefinition();
+                    bool known = def == typeof(Nullable<>)
+                        || (def.Assembly == typeof(List<>).Assembly && def.Namespace == "System.Collections.Generic")
+                        || InRequestedAssembly(def);
+                    if (!known)
+                        return false;
+                    foreach (var arg in t.GetGenericArguments())
+                        if (!IsAllowed(arg))
+                            return false;
+                    return true;
+                }
+                return InRequestedAssembly(t);
             }
         }
 
