@@ -42,6 +42,29 @@ namespace Cymevio.Tests.DbLogic
         }
 
         [Fact]
+        public void CsvQuotedFieldKeepsItsSeparator()
+        {
+            var p = Connect("pg");
+            var table = NewName("m34k7_ci_");
+            var file = Path.Combine(Path.GetTempPath(), NewName("m34k7_") + ".csv");
+            File.WriteAllLines(file, new[] { "id,name,note", "1,'a,b','m'", "2,O'Brien,'n'" });
+            CreateTable(p, table, false);
+            try
+            {
+                var parameters = new CsvImportParameters { Files = new[] { file }, Provider = p, TableName = table, hasHeaders = true, fieldSeperator = ',', logPath = file + ".log" };
+                var manager = new CsvImportManager();
+                Wait<string>(done => { manager.OnEIEvent += (s, step, m) => { if (m.StartsWith("Total:")) done(m); }; manager.ImportData(parameters); });
+                var t = p.ExecuteQuery($"SELECT name, note FROM {table} ORDER BY id");
+                Assert.Equal(new object[] { "a,b", "m", "O'Brien", "n" }, new[] { t.Rows[0][0], t.Rows[0][1], t.Rows[1][0], t.Rows[1][1] });
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SqlScriptIntoTable()
         {
             var p = Connect("maria");

@@ -32,6 +32,7 @@ namespace Cymevio.Database.Engine.Csv
         /// still exists.
         /// </summary>
         string tempCsvFile = "";
+        string tempCsvSource = "";
         private readonly StreamHelper streamHelper = new StreamHelper();
 
         /// <summary>
@@ -59,8 +60,8 @@ namespace Cymevio.Database.Engine.Csv
         /// </summary>
         public long RowCount(string filename, string encoding, bool containsHeader)
         {
-            // A ".csv2" file has two header rows, names then types, so its count drops by two
-            // below instead of one.
+            // A ".csv2" file has three header rows, names, types and encoding, so its count drops
+            // by three below instead of one.
             var isCsv2 = filename.EndsWith(".csv2", StringComparison.OrdinalIgnoreCase);
             var tempPath = GetFilePath(filename);
 
@@ -74,9 +75,9 @@ namespace Cymevio.Database.Engine.Csv
                 encodingObj = Encoding.GetEncoding(encoding);
             }
 
-            // Starts at one, so the result is one more than the non-empty lines, less the header
+            // Starts at zero, so the result is the number of non-empty lines, less the header
             // rows below; blank lines are not counted.
-            long rowLength = 1;
+            long rowLength = 0;
             var sline = "";
             var sr = new StreamReader(tempPath, encodingObj);
             while ((sline = sr.ReadLine()) != null)
@@ -87,7 +88,7 @@ namespace Cymevio.Database.Engine.Csv
 
             if (isCsv2)
             {
-                rowLength = rowLength - 2;
+                rowLength = rowLength - 3;
             }
             else
             {
@@ -187,8 +188,9 @@ namespace Cymevio.Database.Engine.Csv
                             continue;
                         }
 
-                        // In a csv2 file the type row is line 2 and line 3 is skipped as well;
-                        // with containsHeader false line 1 is read as data.
+                        // In a csv2 file the type row is line 2 and line 3 (the encoding row
+                        // CsvExport writes) is skipped as well; with containsHeader false line 1
+                        // is read as data.
                         if (isCsv2 && (rowCounter == 2 || rowCounter == 3))
                         {
                             continue;
@@ -455,7 +457,7 @@ namespace Cymevio.Database.Engine.Csv
 
                 // Type.GetType returns null for an unknown name, and the DataColumn then falls
                 // back to string; names other than System types need assembly qualification.
-                var type = Type.GetType(colType);
+                var type = Type.GetType(colType) ?? typeof(string);
                 var col = new DataColumn(colName, type);
                 stable.Columns.Add(col);
             }
@@ -509,8 +511,9 @@ namespace Cymevio.Database.Engine.Csv
         {
             var datarow = table.NewRow();
 
-            // A plain Split, so a separator inside quotes still splits the field.
-            var valArray = inline.Split(seperator);
+            // Splits on the separator only outside quotes; a quote opens only at the start of a
+            // field (or doubled), so O'Brien stays one field. The quote characters stay in the field.
+            var valArray = SplitQuoted(inline, seperator, quote);
             var val_lenth = valArray.Length;
             for (var i = 0; i < num_cols; i++)
             {
@@ -581,9 +584,42 @@ namespace Cymevio.Database.Engine.Csv
                         }
                     }
                 }
+                else
+                {
+                    try
+                    {
+                        datarow[i] = valStr;
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
 
             table.Rows.Add(datarow);
+        }
+
+        private static string[] SplitQuoted(string line, char seperator, char quote)
+        {
+            var fields = new List<string>();
+            var sb = new StringBuilder();
+            var inQuotes = false;
+            foreach (var c in line)
+            {
+                if (c == quote && (inQuotes || sb.Length == 0 || sb[sb.Length - 1] == quote)) inQuotes = !inQuotes;
+                if (c == seperator && !inQuotes)
+                {
+                    fields.Add(sb.ToString());
+                    sb.Clear();
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+
+            fields.Add(sb.ToString());
+            return fields.ToArray();
         }
 
 
@@ -766,9 +802,9 @@ namespace Cymevio.Database.Engine.Csv
             }
             else
             {
-                // A remote path reuses whatever temp file the previous call left, even if it came
-                // from a different URL.
-                if (File.Exists(tempCsvFile))
+                // A remote path reuses the temp file the previous call left only when it came
+                // from the same URL.
+                if (tempCsvSource == csvFilePath && File.Exists(tempCsvFile))
                 {
                     return tempCsvFile;
                 }
@@ -807,7 +843,7 @@ namespace Cymevio.Database.Engine.Csv
                 }
             }
 
-
+            tempCsvSource = csvFilePath;
             return tempCsvFile;
         }
 
