@@ -14,6 +14,6 @@ namespace Cymevio.Database.Objects
         DROP=5,
         ALTER = 6,
         INSERT =7,
-        NONE =7
+        NONE =0
     }
 }
