@@ -25,7 +25,7 @@ namespace Cymevio.Common.Controls.Database
             InitializeComponent();
             EditConnection = editConn;
             NewConnection =!editConn;
-            this.providerList = providerList != null ? providerList : ProviderFactory.Providers;
+            this.providerList = providerList != null && providerList.Count > 0 ? providerList : ProviderFactory.Providers;
             if (providerList != null && providerList.Count > 0)
             {
                 AddProviders(providerList);
@@ -104,8 +104,9 @@ namespace Cymevio.Common.Controls.Database
             int selIndex = lastSelectedItem;
             if (_editConnection)
             {
-                // Adds the provider's position to lastSelectedItem. If no item matches, selIndex
-                // ends as lastSelectedItem plus the item count, and no row gets selected below.
+                // Sets selIndex to the provider's position. If no item matches, selIndex
+                // ends as the item count, and no row gets selected below.
+                selIndex = 0;
                 foreach (ListViewItem item in this.lvProvides.Items)
                 {
                     if ((ProviderType)item.Tag == data.ProviderType)
