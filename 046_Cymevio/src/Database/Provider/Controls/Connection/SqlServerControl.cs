@@ -57,6 +57,7 @@ namespace Cymevio.Database.Provider.Controls.Connection
             database.Init(conStr);
             cbHostName.Text = database.Host;
             this.tbPort.Text = database.Port;
+            tbIP.Text = database.Ip;
             tbUsername.Text = database.Username;
             tbPassword.Text = database.Password;
             // Name mode is checked first because assigning UseIp false below does not check any
