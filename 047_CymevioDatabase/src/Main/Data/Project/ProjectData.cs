@@ -43,6 +43,11 @@ namespace Cymevio.Database.Main.Data.Project
         {
             get
             {
+                if (items != null && items.Count > 0)
+                {
+                    subitems.AddRange(items);
+                    items.Clear();
+                }
                 return subitems;
             }
             set

@@ -42,7 +42,15 @@ namespace Cymevio.Database.Main.Data.Project
         [SE.Browsable(false)]
         public List<BaseProjectItem> SubItems
         {
-            get { return subitems; }
+            get
+            {
+                if (items != null && items.Count > 0)
+                {
+                    subitems.AddRange(items);
+                    items.Clear();
+                }
+                return subitems;
+            }
             set { subitems = value; }
         }
 
