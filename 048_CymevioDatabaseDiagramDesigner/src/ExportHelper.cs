@@ -28,13 +28,12 @@ namespace Cymevio.Database.DiagramDesigner
         }
 
         /// <summary>
-        /// Arranges into w by h, but the bitmap still takes its size from the RenderSize read
-        /// before arranging, so content past that size is cut off.
+        /// Measures and arranges into w by h, and renders a bitmap of that same size.
         /// </summary>
         public static MemoryStream ExportToPng(UIElement target, int w, int h)
         {
             var memoryStream = new MemoryStream();
-            var renderSize = target.RenderSize;
+            var renderSize = new Size(w, h);
             target.Measure(renderSize);
             target.Arrange(new Rect(0.0, 0.0, w, h));
             var renderTargetBitmap = new RenderTargetBitmap((int)renderSize.Width, (int)renderSize.Height, 96.0, 96.0, System.Windows.Media.PixelFormats.Pbgra32);
