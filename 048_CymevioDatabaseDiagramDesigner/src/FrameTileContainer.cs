@@ -158,21 +158,21 @@ namespace Cymevio.Database.DiagramDesigner
         }
 
         /// <summary>
-        /// Adds only the parts where p1 lies right of or below p2, with negatives clamped to 0.
-        /// Example: (120,50) against (100,80) gives 20 + 0 = 20. The result is not symmetric.
+        /// Adds the absolute horizontal and vertical differences between p1 and p2.
+        /// Example: (120,50) against (100,80) gives 20 + 30 = 50. The result is symmetric.
         /// </summary>
         public double GetDistance(PointX p1, PointX p2)
         {
             double xDistance = p1.X - p2.X;
             if (xDistance < 0.0)
             {
-                xDistance = 0.0;
+                xDistance = -xDistance;
             }
 
             double yDistance = p1.Y - p2.Y;
             if (yDistance < 0.0)
             {
-                yDistance = 0.0;
+                yDistance = -yDistance;
             }
 
             return xDistance + yDistance;
