@@ -13,10 +13,10 @@ namespace Cymevio.Database.Logic.CodeFactory
     #region AspNetCodeService
 
     /// <summary>
-    /// This property hides the base one instead of overriding it, so calls through ICodeService
-    /// return the C# extension.
+    /// This property hides the base one; the class re-implements ICodeService so calls through
+    /// the interface return the ASP.NET extension.
     /// </summary>
-    public class AspNetCodeService : CSharpCodeService
+    public class AspNetCodeService : CSharpCodeService, ICodeService
     {
         public string GetFileExtension
         {
