@@ -69,8 +69,8 @@ namespace Cymevio.Database.Logic.CodeFactory
         private void backWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             var info = e.Argument as ThreadInfo;
-            // Any exception inside DoGenerateCode is swallowed, so the completed message is set
-            // even when generation fails.
+            // Any exception inside DoGenerateCode propagates, so the completed message is set
+            // only when generation succeeds.
             DoGenerateCode(info.provider, info.settings);
             e.Result = "Code generating successfully finished.";
         }
@@ -95,8 +95,9 @@ namespace Cymevio.Database.Logic.CodeFactory
                     HasTemplate = true;
                 }
 
-                // Schemas are added to tableList, which is never cleared, so a second run also
-                // includes the tables from the first.
+                // Schemas are added to tableList, which is cleared first, so each run uses only
+                // its own tables.
+                tableList.Clear();
                 foreach (var file in settings.TableList)
                 {
                     var dataTable = provider.GetTableSchema("", file);
@@ -120,6 +121,7 @@ namespace Cymevio.Database.Logic.CodeFactory
             }
             catch (Exception exp)
             {
+                throw;
             }
             finally
             {
