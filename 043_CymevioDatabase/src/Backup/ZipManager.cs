@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using Ionic.Zip;
 using Cymevio.Common.Framework.Compress;
 using Cymevio.Common.IO;
@@ -52,8 +53,8 @@ namespace Cymevio.Database.Backup
 
         public void AddMetaInfo(DatabaseProvider provider, string zipFile, string encoding)
         {
-            // Table and sub-table names are inserted unescaped. They must be free of characters
-            // that need XML escaping, or OpenPackage cannot load the entry.
+            // Table and sub-table names are escaped before they are inserted, so OpenPackage can
+            // load the entry whatever characters they hold.
             var ms = new MemoryStream();
             TextWriter tw = new StreamWriter(ms, System.Text.Encoding.UTF8);
 
@@ -67,10 +68,10 @@ namespace Cymevio.Database.Backup
 
             foreach (var key in this.tableList.Keys)
             {
-                infoStr += string.Format("<Table Name=\"{0}\">\n", key);
+                infoStr += string.Format("<Table Name=\"{0}\">\n", SecurityElement.Escape(key));
                 foreach (var name in this.tableList[key])
                 {
-                    infoStr += string.Format("<SubTableName>{0}</SubTableName>\n", name);
+                    infoStr += string.Format("<SubTableName>{0}</SubTableName>\n", SecurityElement.Escape(name));
                 }
                 infoStr += "</Table>";
             }

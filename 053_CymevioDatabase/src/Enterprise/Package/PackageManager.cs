@@ -2,6 +2,7 @@ using Cymevio.Common.Framework.Compress;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -44,8 +45,8 @@ namespace Cymevio.Database.Enterprise.Package
             }
         }
         /// <summary>
-        /// Builds the manifest by string concatenation, so table and sub-table names go into the
-        /// XML as they are, without escaping.
+        /// Builds the manifest by string concatenation; table and sub-table names are escaped
+        /// before they go into the XML.
         /// </summary>
         public void AddMetaInfo(Provider.DatabaseProvider provider, string zipFile, string encoding)
         {
@@ -63,10 +64,10 @@ namespace Cymevio.Database.Enterprise.Package
             // AddSubTableName was called.
             foreach (string key in tableList.Keys)
             {
-                xmlDocument += string.Format("<Table Name=\"{0}\">\n", key);
+                xmlDocument += string.Format("<Table Name=\"{0}\">\n", SecurityElement.Escape(key));
                 foreach (string s in tableList[key])
                 {
-                    xmlDocument += string.Format("<SubTableName>{0}</SubTableName>\n", s);
+                    xmlDocument += string.Format("<SubTableName>{0}</SubTableName>\n", SecurityElement.Escape(s));
                 }
                 xmlDocument += "</Table>";
             }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Xml;
 using Cymevio.Common.IO;
@@ -72,7 +73,7 @@ namespace Cymevio.Database.Backup
 
             TextWriter writer = new StreamWriter(stream, Encoding.UTF8);
 
-            // The XML is built by concatenation, so table names are inserted without any escaping.
+            // The XML is built by concatenation, so table names are escaped before they are inserted.
             string content = "<?xml version=\"1.0\"?>\n<MetaInfo>\n<Version>" + 1 +
                              "</Version>\n<DatabaseEngine>" + provider.ProviderType.FirstName() + "</DatabaseEngine>\n<EngineVersion>" +
                              provider.GetHostInformation() + "</EngineVersion>\n<CreationTime>" + DateTime.Now +
@@ -80,11 +81,11 @@ namespace Cymevio.Database.Backup
 
             foreach (string table in tableList.Keys)
             {
-                content += string.Format("<Table Name=\"{0}\">\n", table);
+                content += string.Format("<Table Name=\"{0}\">\n", SecurityElement.Escape(table));
                 List<string> subTable = tableList[table];
                 foreach (string subName in subTable)
                 {
-                    content += string.Format("<SubTableName>{0}</SubTableName>\n", subName);
+                    content += string.Format("<SubTableName>{0}</SubTableName>\n", SecurityElement.Escape(subName));
                 }
 
                 content += ("</Table>");
