@@ -367,11 +367,10 @@ namespace Cymevio.Database.Logic.Export
 
                             AddText(dbo.Name + ".sql", SchemaInfo.SchemaFolder, schemaFile.Definition);
 
-                            // The structure loop counts every table in the database, but it
-                            // divides by ti.tableList.Count. Example: with 10 tables in the list,
-                            // the 5th table reports 4*90/10 = 36. If ti.tableList is empty, this
-                            // division throws DivideByZeroException.
-                            int progress = c * 90 / ti.tableList.Count;
+                            // The structure loop counts every table in the database and divides
+                            // by that same total. Example: with 10 tables in the database,
+                            // the 5th table reports 4*90/10 = 36.
+                            int progress = c * 90 / dboList.Count;
                             backWorker.ReportProgress(progress, string.Format("Exporting '{0}' Structure...", dbo.Name));
                             c++;
                         }
