@@ -33,7 +33,7 @@ namespace Cymevio.Database.Logic.Host
             // command.
             if (!long.TryParse(id, out processId))
                 return;
-            dialectProvider.ExecuteCommand("KILL PROCESS " + processId);
+            dialectProvider.ExecuteCommand("KILL " + processId);
         }
 
         public void GetHostInfo()

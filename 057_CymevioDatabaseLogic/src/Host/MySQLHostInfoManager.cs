@@ -50,7 +50,7 @@ namespace Cymevio.Database.Logic.Host
             long processId;
             if (!long.TryParse(id, out processId))
                 return;
-            dialectProvider.ExecuteCommand("KILL PROCESS " + processId);
+            dialectProvider.ExecuteCommand("KILL " + processId);
         }
 
         /// <summary>

@@ -21,6 +21,14 @@ namespace Cymevio.Tests.DbLogic
             Assert.Equal("3306", mysql.HostInfo["port"]);
             Assert.NotEqual("", mysql.UptimeSince);
             Assert.NotEmpty(mysql.ProcessList.Rows);
+            // MySQLServerInfoControl's Kill Process on a selected process.
+            using (var other = new MySql.Data.MySqlClient.MySqlConnection(TestDb.MariaDb().ConnectionString))
+            {
+                other.Open();
+                var id = new MySql.Data.MySqlClient.MySqlCommand("SELECT CONNECTION_ID()", other).ExecuteScalar().ToString();
+                mysql.KillProcess(id);
+                Assert.DoesNotContain(mysql.GetProcessList().Rows.Cast<DataRow>(), r => r["Id"].ToString() == id && r["Command"].ToString() != "Killed");
+            }
             // PostgreInfoControl.AddPages
             var pg = new PostgreSQLInfoManager();
             pg.InitInfo(Connect("pg"));
