@@ -528,8 +528,8 @@ namespace Cymevio.Database.Logic.Import
             using (var reader = new StreamReader(filePath, true))
             {
                 String line;
-                // These locals hide the class counters, so per-table counts never reach the
-                // overall summary.
+                // These locals keep the per-table counts, which are added to the overall
+                // counters once the file has been read.
                 int total = 0, success = 0, error = 0;
                 while ((line = reader.ReadLine()) != null)
                 {
@@ -548,6 +548,11 @@ namespace Cymevio.Database.Logic.Import
                 }
                 strBuilder.AppendLine("Total:" + total + " Success:" + success + " Error:" + error);
                 strBuilder.AppendLine();
+                this.total += total;
+                this.success += success;
+                this.error += error;
+                if (this.error >= breakAfterError)
+                    CancelImport();
             }
 
             return strBuilder.ToString();
