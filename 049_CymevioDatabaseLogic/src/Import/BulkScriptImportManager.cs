@@ -49,7 +49,7 @@ namespace Cymevio.Database.Logic.Import
 			InitializeBackgoundWorker();
 			sqEngine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, provider);
 			// Per-statement results from the engine feed the counters and the log.
-			sqEngine.ExecuteWorker.ProgressChanged += ExecuteWorker_ProgressChanged;
+			sqEngine.ExecuteWorker.ProgressChanged += executeWorker_ProgressChanged;
 			sqEngine.ExecuteWorker.RunWorkerCompleted += ExecuteWorker_RunWorkerCompleted;
 			logFile = log;
 		}
@@ -118,7 +118,7 @@ namespace Cymevio.Database.Logic.Import
 		private void executeWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
 			var queryArg = (BaseQueryInfo) e.UserState;
-			if (queryArg.dataType == QueryDataType.Single)
+			if (queryArg.EventDataType == QueryResultType.RowInfo)
 			{
 				var singleResult = queryArg;
 				if (singleResult.QueryStatus == QueryStatus.Error)
