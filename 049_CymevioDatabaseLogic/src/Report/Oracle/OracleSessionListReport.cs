@@ -21,8 +21,8 @@ namespace Cymevio.Database.Logic.Report.Oracle
 
         public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj)
         {
-            // Several entries lack a trailing comma (CLIENT_INFO, LOGON_TIME, P3), so the next
-            // name is read as an alias for the column before it.
+            // Every entry but the last ends with a comma, so no name is read as an alias
+            // for the column before it.
             string cmdtext = @" select "
             + "   SID, "
             + "   SERIAL# AS SERIAL, "
@@ -50,9 +50,9 @@ namespace Cymevio.Database.Logic.Report.Oracle
             + "   PREV_CHILD_NUMBER, "
 
             + "   MODULE, "
-            + "   CLIENT_INFO "
+            + "   CLIENT_INFO, "
             + "   FIXED_TABLE_SEQUENCE, "
-            + "   LOGON_TIME "
+            + "   LOGON_TIME, "
             + "   LAST_CALL_ET, "
             + "   PDML_ENABLED, "
             + "   FAILOVER_TYPE, "
@@ -73,7 +73,7 @@ namespace Cymevio.Database.Logic.Report.Oracle
             + "   P2TEXT, "
             + "   P2, "
             + "   P3TEXT, "
-            + "   P3 "
+            + "   P3, "
             + "   WAIT_CLASS_ID, "
             + "   WAIT_CLASS, "
             + "   WAIT_TIME, "
