@@ -25,8 +25,8 @@ namespace Cymevio.Database.Logic.Report.SQLServer
             // shown.
             DataTable monitortable = provider.ExecuteQuery(sql);
             DataTable newtable = ReportHelper.Transformtable(monitortable);    
-            // Renames the source table, not newtable, so the added table keeps its default name.
-            monitortable.TableName = "MonitorReport";
+            // Names the pivoted table that is added to the DataSet.
+            newtable.TableName = "MonitorReport";
             dstSQL.Tables.Add(newtable);
 
             return dstSQL;

@@ -29,7 +29,7 @@ namespace Cymevio.Database.Logic.Report.SQLServer
             // The raw sp_monitor result is passed through ReportHelper.Transformtable. Only the
             // table it returns goes into the DataSet.
             DataTable newTable = ReportHelper.Transformtable(table);
-            table.TableName = "MonitorReport";
+            newTable.TableName = "MonitorReport";
             ds.Tables.Add(newTable);
 
             return ds;
