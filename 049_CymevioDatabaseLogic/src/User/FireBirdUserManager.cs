@@ -63,16 +63,19 @@ namespace Cymevio.Database.Logic.User
 
 					dialect.ExecuteCommand(sb.ToString());
 				}
-				// Server-wide grants are always issued; the trailing-comma removal assumes at
-				// least one server privilege.
+				// Server-wide grants are issued only when at least one server privilege is
+				// selected; the trailing-comma removal needs one.
 				var sbSp = new StringBuilder();
 				sbSp.Append("GRANT ");
 				foreach (var p in ud.ServerPriviliges)
 					sbSp.Append(p + ",");
-				//Remove the last preceeding ','
-				sbSp.Remove(sbSp.Length - 1, 1);
-				sbSp.Append(string.Format(" ON *.* TO '{0}'@'{1}'", StringUtil.NormalizeSqlName(ud.UserName), EscapeLiteral(ud.Host)));
-				dialect.ExecuteCommand(sbSp.ToString());
+				if (sbSp.Length > "GRANT ".Length)
+				{
+					//Remove the last preceeding ','
+					sbSp.Remove(sbSp.Length - 1, 1);
+					sbSp.Append(string.Format(" ON *.* TO '{0}'@'{1}'", StringUtil.NormalizeSqlName(ud.UserName), EscapeLiteral(ud.Host)));
+					dialect.ExecuteCommand(sbSp.ToString());
+				}
 				// Runs only after every GRANT succeeded; any failure jumps to the error dialog and
 				// returns false.
 				dialect.ExecuteCommand("FLUSH PRIVILEGES");
