@@ -124,11 +124,14 @@ namespace Cymevio.Database.Logic.User {
         }
 
         /// <summary>
-        /// DROP USER without a host part. A successful drop shows no dialog.
+        /// DROP USER, with the host part when the user carries one. A successful drop shows no dialog.
         /// </summary>
         public override bool DeleteUser( DbUser DbUser ) {
             try {
-                string sql = "DROP USER " + StringUtil.NormalizeSqlName( DbUser.UserName );
+                MySQLDbUser mUser = DbUser as MySQLDbUser;
+                string sql = ( mUser != null && mUser.Host != null )
+                    ? string.Format( "DROP USER '{0}'@'{1}'", StringUtil.NormalizeSqlName( mUser.UserName ), EscapeLiteral( mUser.Host ) )
+                    : "DROP USER " + StringUtil.NormalizeSqlName( DbUser.UserName );
                 dialect.ExecuteNonQuery( sql );
                 return true;
             }

@@ -332,6 +332,28 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
 
+        [Fact]
+        public void DropUserDropsTheListedAccount()
+        {
+            var cd = TestDb.MariaDb();
+            cd.ProviderType = ProviderType.MySQL;
+            Connected(cd);
+            var name = Unique("m34k8_u_");
+            cd.DbProvider.ExecuteCommand($"CREATE USER '{name}'@'localhost' IDENTIFIED BY 'p'");
+            try
+            {
+                // DropUser.OnClick, once its question is answered Yes (no IMessageService under Mono).
+                var user = cd.DbProvider.CurrentDatabase.GetObjects((DbObjectCategory)null, DbObjectType.User, cd.DbProvider.CurrentDatabase, true).First(u => u.Name == name);
+                Assert.True(Cymevio.Database.Logic.User.UserManagerFactory.GetUserManager(cd.DbProvider, null).DeleteUser((Cymevio.Database.Data.User.DbUser)user));
+                Assert.Empty(cd.DbProvider.ExecuteQuery($"SELECT * FROM mysql.user WHERE User = '{name}'").Rows);
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteCommand($"DROP USER IF EXISTS '{name}'@'localhost'");
+                cd.Disconnect();
+            }
+        }
+
         private static IEnumerable<Forms.Control> AllChecks(Forms.Control c) => c.Controls.Cast<Forms.Control>().SelectMany(x => new[] { x }.Concat(AllChecks(x)));
     }
 }

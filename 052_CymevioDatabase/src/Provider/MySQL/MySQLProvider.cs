@@ -102,6 +102,10 @@ namespace Cymevio.Database.Provider.MySQL
         protected override void LoadUserList(DbObjectCollection<DbObject> dbos)
         {
             GetDbObjectList(dbos, DbObjectType.User, typeof(Cymevio.Database.Data.User.MySQL.MySQLDbUser), "SELECT * FROM mysql.user ORDER BY User", "User", string.Empty);
+            // Each row is one account, user@host: the listed user keeps its host for a drop or an edit.
+            foreach (var user in dbos)
+                if (user is Cymevio.Database.Data.User.MySQL.MySQLDbUser mUser)
+                    mUser.Host = user.Properties.Data["Host"].ToString();
         }
 
         public override List<DbObjectCategory> GetSchemaObjects()
