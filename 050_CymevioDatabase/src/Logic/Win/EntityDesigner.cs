@@ -245,6 +245,11 @@ namespace Cymevio.Database.Logic.Win
 
 
                 this.lbInfo.Text = "Add Entities...";
+                foreach (DbTable item in tables)
+                {
+                    item.Parents.Clear();
+                    item.Childs.Clear();
+                }
                 // order entities
                 Dictionary<DbTable, int> tableChilds = new Dictionary<DbTable, int>(tables.Count);
                 foreach (DbTable item in tables)
