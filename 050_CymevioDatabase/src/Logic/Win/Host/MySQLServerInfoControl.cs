@@ -108,7 +108,7 @@ namespace Cymevio.Database.Logic.Win.Host
                 // Shown as data source and port, e.g. "db01" and "3306" give "db01:3306".
                 labelSource.Text = base.provider.DataSource + ":" + him.HostInfo["port"];
                 lbCollation.Text = him.HostInfo["collation_server"];
-                lbCharset.Text = him.HostInfo["character_set_system"];
+                lbCharset.Text = him.HostInfo["character_set_server"];
                 lbDataDir.Text = him.HostInfo["datadir"];
                 lbBaseDir.Text = him.HostInfo["basedir"];
                 lbconCharSet.Text = him.HostInfo["character_set_connection"];
