@@ -26,6 +26,7 @@ namespace Cymevio.Database.Logic.Host {
             string cmdText = "SELECT sess.process, sess.status, sess.username, sess.schemaname as schemaname, "
                              + "sql.sql_text FROM v$session sess, v$sql sql "
                              + " WHERE sql.sql_id(+) = sess.sql_id "
+                             + " AND sql.child_number(+) = sess.sql_child_number "
                              + " AND sess.type = 'USER' ";
 
             ProcessList = ExecuteCommand( provider, cmdText );

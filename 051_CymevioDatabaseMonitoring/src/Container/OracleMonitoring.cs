@@ -43,6 +43,7 @@ namespace Cymevio.Database.Monitoring.Container
             "FROM v$session sess, " +
             "v$sql sql " +
             " WHERE sql.sql_id(+) = sess.sql_id " +
+            " AND sql.child_number(+) = sess.sql_child_number " +
             " AND sess.type = 'USER' ";
 
             MonitorSubData perfMonitor_ActiveSession_SINGLE = new MonitorSubData();
