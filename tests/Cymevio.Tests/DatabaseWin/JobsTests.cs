@@ -210,6 +210,25 @@ namespace Cymevio.Tests.DatabaseWin
         }
     
         [Fact]
+        public void MonitorLoadChartsPoll()
+        {
+            var cd = TestDb.PostgreSql();
+            Assert.True(cd.Connect());
+            try
+            {
+                // MonitorItemControl's polls: before a database is chosen, then with one.
+                var chart = new Cymevio.Database.Monitoring.Container.Postgre.PostgreDatabaseStatChart();
+                Assert.Empty(chart.GetMonitorData(cd.DbProvider).Rows);
+                chart.CurrentParameterValue = "cymevio_test";
+                Assert.Single(chart.GetMonitorData(cd.DbProvider).Rows);
+            }
+            finally
+            {
+                cd.Disconnect();
+            }
+        }
+    
+        [Fact]
         public void SchemaCompareListsTheDifferences()
         {
             WithSqliteTable((source, name) =>

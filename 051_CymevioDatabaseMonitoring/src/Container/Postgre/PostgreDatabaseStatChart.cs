@@ -77,6 +77,8 @@ blks_hit as Buffer
 from pg_stat_database where datname='" + (CurrentParameterValue ?? "").Replace("'", "''") + "'";
             inUse = true;
             ResultTable = provider.ExecuteQuery(statementSQL);
+            if (ResultTable.Rows.Count == 0)
+                return ResultTable;
             // Needs at least one matching row, and the unboxing cast needs bigint columns.
             long blocksHit = (long)ResultTable.Rows[0]["blks_hit"];
             long blocksRead = (long)ResultTable.Rows[0]["blks_read"];
