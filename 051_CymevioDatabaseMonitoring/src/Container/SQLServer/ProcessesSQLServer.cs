@@ -42,7 +42,7 @@ SELECT
             -- session has active request; is blocked; blocking others
             WHEN r2.session_id IS NOT NULL AND r.blocking_session_id = 0 THEN 'Yes' 
             -- session idle; has an open tran; blocking others
-            WHEN r.session_id IS NULL THEN 'Yes' 
+            WHEN r.session_id IS NULL AND EXISTS (SELECT 1 FROM sys.dm_exec_requests b WHERE b.blocking_session_id = s.session_id) THEN 'Yes' 
             ELSE ''
         END,    
    TotalPhyIO_mb    = (s.reads + s.writes) * 8 / 1024, 
