@@ -174,7 +174,7 @@ SELECT ER.session_id,
 	DB_NAME(ER.database_id), 
 	ER.command,
 	ER.blocking_session_id as Blocker, 
-	case when EXISTS(select 1 from sys.dm_exec_requests r where r.blocking_session_id = session_id) then 'Yes' else '' END AS Blocking,
+	case when EXISTS(select 1 from sys.dm_exec_requests r where r.blocking_session_id = ER.session_id) then 'Yes' else '' END AS Blocking,
 	LAST_WAIT_TYPE,
 	SUBSTRING(est.text, (ER.statement_start_offset/2)+1,  
         ((CASE ER.statement_end_offset 
