@@ -23,7 +23,7 @@ DECLARE @filter_state INT, @filter_spid INT
 
 SELECT @filter_state = 0, @filter_spid = 0
 
-DECLARE @BatchType POINTER
+DECLARE @BatchType INT
 
 IF OBJECT_ID('tempdb..##TestData') IS NOT NULL
 BEGIN
@@ -114,6 +114,8 @@ FROM
 ORDER BY 
     start_time,
     tst.session_id
+
+SELECT * FROM ##TestData ORDER BY start_time, session_id
 
 ";
 
