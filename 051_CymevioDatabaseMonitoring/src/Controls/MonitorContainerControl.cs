@@ -154,6 +154,8 @@ namespace Cymevio.Database.Monitoring.Controls
                 mainPanel.Controls.Add(panel);  
             }
 
+            panel.BringToFront();
+
             PrePanel = CurrentPanel;
             CurrentPanel = panel;
 
