@@ -193,8 +193,9 @@ namespace Cymevio.Database.Monitoring.Controls
                 this.tableLayoutPanel1.ColumnCount = 1;
                 this.tableLayoutPanel1.RowCount = 2;
 
-                this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50.0f));
-                this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50.0f));
+                this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100.0f));
+                this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 50.0f));
+                this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 50.0f));
             }
             else if (monGroup.Items.Count == 3 ||
                      monGroup.Items.Count == 4)
@@ -241,7 +242,7 @@ namespace Cymevio.Database.Monitoring.Controls
                 if (row == 0)
                 {
                     row = 1;
-                    column = 0;
+                    column = (total - 1) / 2;
                 }
                 else
                 {
