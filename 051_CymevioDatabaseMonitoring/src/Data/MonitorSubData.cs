@@ -427,6 +427,7 @@ namespace Cymevio.Database.Monitoring.Data
             {
                 ConnectionFailedMsg = e.Message;
                 Connected = false;
+                provider = null;
                 return null;
             }
         }

@@ -229,6 +229,27 @@ namespace Cymevio.Tests.DatabaseWin
         }
     
         [Fact]
+        public void MonitorItemConnectsOnceTheServerAnswers()
+        {
+            var cd = TestDb.PostgreSql();
+            var reachable = cd.ConnectionString;
+            cd.ConnectionString = reachable.Replace("Port=5432", "Port=1");
+            var item = new MonitorSubData { Connection = cd };
+            Assert.Null(item.Connect());
+            cd.ConnectionString = reachable;
+            var provider = item.Connect();
+            try
+            {
+                Assert.True(item.Connected, item.ConnectionFailedMsg);
+                Assert.Equal(1, Convert.ToInt32(provider.ExecuteQuery("SELECT 1").Rows[0][0]));
+            }
+            finally
+            {
+                provider?.Disconnect();
+            }
+        }
+
+        [Fact]
         public void SchemaCompareListsTheDifferences()
         {
             WithSqliteTable((source, name) =>
