@@ -133,9 +133,15 @@ namespace Cymevio.Database.Monitoring.Visualizer
             if (IsBusy) return;
             IsBusy = true;
 
-            DataTable result = this.DoWork(item);
-            this.DoWorkCompleted(result);
-            this.IsBusy = false;
+            try
+            {
+                DataTable result = this.DoWork(item);
+                this.DoWorkCompleted(result);
+            }
+            finally
+            {
+                this.IsBusy = false;
+            }
         }
 
         public virtual DataTable DoWork(MonitorSubData item)

@@ -250,6 +250,24 @@ namespace Cymevio.Tests.DatabaseWin
         }
 
         [Fact]
+        public void MonitorTableRefreshesAfterAFailedFetch()
+        {
+            WithSqliteTable((cd, name) =>
+            {
+                // A table panel whose query fails on one tick (its table isn't there yet) shows the rows on the next.
+                var later = "later_" + name;
+                var table = new MonitorSubData { Visualize = MonitorSubData.VisualizeStyle.Table, DataQuery = "SELECT * FROM " + later, Provider = cd.DbProvider };
+                var item = new MonitorItemControl();
+                item.InitMonitor(cd.DbProvider, table);
+                Assert.ThrowsAny<Exception>(() => item.DoWork());
+                cd.DbProvider.ExecuteCommand($"CREATE TABLE {later} AS SELECT * FROM {name}");
+                item.DoWork();
+                var grid = (Forms.DataGridView)item.Controls.Find("dataGridViewX1", true).Single();
+                Assert.Equal(2, ((DataTable)grid.DataSource).Rows.Count);
+            });
+        }
+
+        [Fact]
         public void SchemaCompareListsTheDifferences()
         {
             WithSqliteTable((source, name) =>
