@@ -17,7 +17,10 @@ namespace Cymevio.Database.Monitoring.Visualizer
             {
                 components.Dispose();
             }
-            DisposeControl();
+            if (disposing && monItem != null)
+            {
+                DisposeControl();
+            }
             base.Dispose(disposing);
         }
 
