@@ -97,12 +97,13 @@ namespace Cymevio.Database.Monitoring.Visualizer
 
             try
             {
-                // RegisterTable runs on the first tick only. isRegistered is set after it returns,
-                // so if it throws, the next tick tries again.
+                // RegisterTable runs on the first tick only. isRegistered is set before it runs,
+                // so if it throws, the error is shown once and later ticks go on fetching.
                 if (!isRegistered)
+                {
+                    isRegistered = true;
                     RegisterTable();
-
-                isRegistered = true;
+                }
 
                 GetData(provider, monItem);
             }
@@ -158,7 +159,7 @@ namespace Cymevio.Database.Monitoring.Visualizer
                 ptSeries.Points.AddXY(timeStamp.ToOADate(), 0);
             }
 
-            if (chart.Series.Count > 0 && chart.Series[0].Points.Count > 0)
+            if (ptSeries.Points.Count > 0)
             {
                 // Keep a constant number of points by removing them from the left
 
@@ -168,10 +169,13 @@ namespace Cymevio.Database.Monitoring.Visualizer
 
                 // Points are appended in time order, so trimming stops at the first point inside
                 // the window. For example, at 18:00 every point before 12:00 is removed.
-                while (ptSeries.Points[0].XValue < startingPoint)
+                while (ptSeries.Points.Count > 0 && ptSeries.Points[0].XValue < startingPoint)
                 {
                     ptSeries.Points.RemoveAt(0);
                 }
+
+                if (ptSeries.Points.Count == 0)
+                    return;
 
                 // The axis runs from the oldest kept point to that point plus six hours, so the
                 // visible span stays a fixed width.
@@ -286,7 +290,7 @@ namespace Cymevio.Database.Monitoring.Visualizer
                 monItem.Name = "Default1";
             }
 
-            ChartArea default1 = new ChartArea("Default1");
+            ChartArea default1 = new ChartArea("Default" + (this.chart.ChartAreas.Count + 1));
             this.chart.ChartAreas.Add(default1);
 
             // Several properties below are set more than once. The last assignment wins: Trebuchet
