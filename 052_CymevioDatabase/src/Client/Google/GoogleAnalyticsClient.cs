@@ -57,12 +57,12 @@ namespace Cymevio.Database.Client.Google
         {
             GoogleAnalyticsQuery gq = new GoogleAnalyticsQuery();
             gq.Count = sqlo.Count;
-            // These three lines copy the new query's own defaults onto itself; only Count comes
-            // from the parsed statement, and dimensions, dates, metrics, filters, sort and segment
-            // from the parser are not passed on.
-            gq.Dimensions = gq.Dimensions;
-            gq.EndDate = gq.EndDate;
-            gq.StartDate = gq.StartDate;
+            // Count, dimensions and dates come from the parsed statement; metrics, filters, sort
+            // and segment from the parser are not passed on.
+            GoogleAnalyticsQueryParser gp = (GoogleAnalyticsQueryParser)sqlo;
+            gq.Dimensions = gp.Dimensions;
+            gq.EndDate = gp.EndDate;
+            gq.StartDate = gp.StartDate;
             return dataClient.GetDataTable(result, gq, tableName);
         }
     }

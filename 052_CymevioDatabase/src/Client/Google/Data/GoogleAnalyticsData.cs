@@ -20,8 +20,8 @@ namespace Cymevio.Database.Client.Google.Data
         public int Count { get; set; } = 1000;
         public string Dimensions { get; set; } = "ga:date";
         public string Metrics { get; set; } = "ga:sessions";
-        public DateTime StartDate { get; set; } = DateTime.Today.AddDays(-30);
-        public DateTime EndDate { get; set; } = DateTime.Today;
+        public string StartDate { get; set; } = DateTime.Today.AddDays(-30).ToString("yyyy-MM-dd");
+        public string EndDate { get; set; } = DateTime.Today.ToString("yyyy-MM-dd");
     }
 
     /// <summary>
