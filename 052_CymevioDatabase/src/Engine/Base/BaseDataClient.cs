@@ -621,6 +621,7 @@ using Cymevio.Database.Provider;
                 {
                     streamHelper.CopyTo(stream, target);
                 }
+                target.Position = 0;
                 return target;
             }
             #endregion
