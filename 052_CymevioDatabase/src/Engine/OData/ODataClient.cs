@@ -144,6 +144,9 @@ namespace Cymevio.Database.Engine.OData {
 
 
                 foreach (XmlNode c in n.ChildNodes) {
+                    if (c.Attributes["Property"] == null) {
+                        continue;
+                    }
                     string parentCol = c.Attributes["Property"].Value;
                     string fkCol = c.Attributes["ReferencedProperty"].Value;
 
