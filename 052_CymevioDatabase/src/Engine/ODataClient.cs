@@ -523,6 +523,13 @@ internal class ODataClient : RestClient
                                 {
                                     continue;
                                 }
+
+                                var keyColumn = dt.Columns[((DataRow)x)["Name"].ToString()];
+
+                                if (keyColumn != null)
+                                {
+                                    primitiveKeys.Add(keyColumn);
+                                }
                             }
                         }
 
