@@ -190,6 +190,10 @@ namespace Cymevio.Database.Engine
 					// duplicate entries.
 					zip.UpdateEntry(GetEntryName(t.TableName), memoryStream);
 				}
+				var dbStream = new MemoryStream();
+				TheDataSet.WriteXml(dbStream, XmlWriteMode.WriteSchema);
+				dbStream.Position = 0;
+				zip.UpdateEntry(GetFullDbPath(_currentDatabase), dbStream);
 				zip.Save();
 			}
 		}
@@ -219,6 +223,7 @@ namespace Cymevio.Database.Engine
 		{
 			// The name is not checked against the archive; an unknown name leaves an empty schema.
 			_currentDatabase = dbName;
+			_currentDatabaseFileName = dbName + Ext;
 			InitSchema();
 		}
 	}
