@@ -101,7 +101,7 @@ internal class RestClient : Base.BaseDataClient
         // place.
         TheDataSet.Tables.Clear();
 
-        foreach (DataTable t in dt.DataSet.Tables)
+        foreach (DataTable t in dt.DataSet != null ? dt.DataSet.Tables : new DataSet().Tables)
         {
             var o = new Objects.DataTableEx(t.TableName);
             o.Tag = t.TableName;
@@ -320,7 +320,7 @@ internal class RestClient : Base.BaseDataClient
         // ReadXml throws on a body that is not XML.
         ds.ReadXml(stream);
 
-        var t = ds.Tables[0];
+        var t = ds.Tables.Count > 0 ? ds.Tables[0] : null;
 
         return ds;
     }
