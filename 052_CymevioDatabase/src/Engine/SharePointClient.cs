@@ -48,8 +48,8 @@ namespace Cymevio.Database.Engine {
             tableName = tableName.TrimStart();
             // Remove leading and trailing [];
             tableName = tableName.Trim(']');
-            // Replace Spaces with underscore
-            tableName = tableName.Replace(' ', '_');
+            // Encode spaces for the request url
+            tableName = tableName.Replace(" ", "%20");
             string look= Path.Combine(connInfo.Source, "_api/lists/getbytitle('" + tableName + "')/items");
             return GetData("lists", "", objectName, look, sql);
         }
