@@ -114,7 +114,7 @@ namespace Cymevio.Database.Engine.TextEngine
 		{
 			// Only files already present in folderPath with the source's extension are loaded; an
 			// empty folder adds no tables.
-			string[] allfiles = Directory.GetFiles(folderPath, "*" + ext);
+			string[] allfiles = Directory.GetFiles(string.IsNullOrEmpty(folderPath) ? "." : folderPath, "*" + ext);
 			foreach (var onedir in allfiles)
 			{
 				string fname = Path.GetFileNameWithoutExtension(onedir);
