@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using Cymevio.Database.Objects;
@@ -66,6 +67,45 @@ namespace Cymevio.Tests.Provider
             {
                 cd.DbProvider.Disconnect();
                 File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// An XML database set to keep its schema in its own file: read as plain XML while there is no .xsd, then
+        /// (data and .xsd written as Save writes them) with the column types from the .xsd.
+        /// </summary>
+        [Fact]
+        public void XmlWithSeparateSchemaKeepsColumnTypes()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "schema_" + Guid.NewGuid().ToString("N") + ".xml");
+            var ds = new DataSet("shop");
+            ds.Tables.Add("items").Columns.Add("id", typeof(int));
+            ds.Tables[0].Rows.Add(1);
+            ds.Tables[0].Rows.Add(2);
+            ds.WriteXml(file, XmlWriteMode.IgnoreSchema);
+            try
+            {
+                foreach (var schemaFile in new[] { false, true })
+                {
+                    if (schemaFile)
+                    {
+                        ds.Clone().WriteXml(Path.ChangeExtension(file, ".xsd"), XmlWriteMode.WriteSchema);
+                    }
+                    var cd = ConnectionData.NewConnectionData();
+                    cd.ProviderType = ProviderType.XML;
+                    cd.ConnectionString = "Source=" + file + ";WriteSchemaToSeparateFile=True;";
+                    Assert.Same(cd, ProviderJobTests.ConnectAsTheShell(cd));
+                    var db = cd.DbProvider.CurrentDatabase;
+                    var data = db.GetObjects(null, DbObjectType.Table, db, true).OfType<DbTable>().Single().SelectData(1000).DataTable;
+                    cd.DbProvider.Disconnect();
+                    Assert.Equal(2, data.Rows.Count);
+                    Assert.Equal(schemaFile ? typeof(int) : typeof(string), data.Columns["id"].DataType);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(Path.ChangeExtension(file, ".xsd"));
             }
         }
     }

@@ -91,10 +91,11 @@ namespace Cymevio.Database.Engine.XMLEngine {
 
                 if (this.cv.WriteSchemaToSeparateFile) {
                     //Read Schema from a seperate file...
-                    if (this.cv.SchemaSource != string.Empty) {
+                    var schemaFile = cv.SchemaSource != string.Empty ? cv.SchemaSource : cv.Source.Replace(".xml", ".xsd");
+                    if (cv.SchemaSource != string.Empty || schemaFile != cv.Source && File.Exists(schemaFile)) {
                         var error = false;
                         try {
-                            this.TheDataSet.ReadXml(cv.SchemaSource, XmlReadMode.ReadSchema);
+                            this.TheDataSet.ReadXml(schemaFile, XmlReadMode.ReadSchema);
                         } catch (Exception ) {
                             error = true;
                         }
