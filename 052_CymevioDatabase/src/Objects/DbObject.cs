@@ -288,7 +288,8 @@ namespace Cymevio.Database.Objects
             set
             {
                 _QualifiedName = value;
-                _QualifiedName = DbProvider?.FullQualifiedName(Schema, Name);
+                if (string.IsNullOrEmpty(_QualifiedName))
+                    _QualifiedName = DbProvider?.FullQualifiedName(Schema, Name) ?? Name;
                 DisplayName = _QualifiedName;
             }
         }
