@@ -49,7 +49,9 @@ namespace Cymevio.Database.Objects
         {
             string s = this.Definition;
 
-            foreach (DbParameterEx parameter in this.Parameters)
+            List<DbParameterEx> ordered = new List<DbParameterEx>(this.Parameters);
+            ordered.Sort((a, b) => b.ParameterName.Length.CompareTo(a.ParameterName.Length));
+            foreach (DbParameterEx parameter in ordered)
             {
                 s = s.Replace("@" + parameter.ParameterName, parameter.Value.ToString());
             }
