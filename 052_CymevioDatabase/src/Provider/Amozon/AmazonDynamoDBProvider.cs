@@ -213,7 +213,7 @@ namespace Cymevio.Database.Provider.Amozon
                     {
                         type = typeof(string);
                     }
-                    else if (item[key].B != null)
+                    else if (item[key].IsBOOLSet)
                     {
                         type = typeof(bool);
                     }
@@ -255,9 +255,21 @@ namespace Cymevio.Database.Provider.Amozon
                     {
                         dr[key] = item[key].S.ToString();
                     }
-                    else
+                    else if (item[key].B != null)
+                    {
+                        dr[ckey] = item[key].B.ToArray();
+                    }
+                    else if (item[key].IsBOOLSet)
                     {
                         dr[key] = item[key].BOOL;
+                    }
+                    else if (item[key].NULL == true)
+                    {
+                        dr[key] = DBNull.Value;
+                    }
+                    else
+                    {
+                        dr[key] = JsonConvert.SerializeObject(item[key]);
                     }
                 }
             }
