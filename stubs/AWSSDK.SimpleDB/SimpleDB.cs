@@ -51,11 +51,13 @@ namespace Amazon.SimpleDB.Model
     public class SelectRequest : AmazonWebServiceRequest
     {
         public string SelectExpression { get; set; }
+        public string NextToken { get; set; }
     }
 
     public class SelectResponse : AmazonWebServiceResponse
     {
         public List<Item> Items { get; set; } = new List<Item>();
+        public string NextToken { get; set; }
     }
 
     public class Item

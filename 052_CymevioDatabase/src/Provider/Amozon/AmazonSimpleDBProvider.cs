@@ -61,6 +61,13 @@ namespace Cymevio.Database.Provider.Amozon
         {
             SelectRequest request = new SelectRequest() { SelectExpression = cmd};
             var response =client.Select(request);
+            var next = response;
+            while (!string.IsNullOrEmpty(next.NextToken) && cmd.IndexOf(" limit ", System.StringComparison.OrdinalIgnoreCase) < 0)
+            {
+                request.NextToken = next.NextToken;
+                next = client.Select(request);
+                response.Items.AddRange(next.Items);
+            }
              
             return GetQueryResult(response, resultdt, tabName);
         }
