@@ -148,7 +148,7 @@ namespace Cymevio.Database.Provider
         {
             string fullName = FullQualifiedName("", tableName);
             string cmd = "FOR doc IN " + fullName + " RETURN doc";
-            string cmd2 = GetSelectCmd(cmd, 1, 100);
+            string cmd2 = GetSelectCmd(cmd, 0, 100);
 
             DataTableEx dtSchema = new DataTableEx(tableName);
             var g = ExecuteQuery(dtSchema, tableName, cmd2, null);
@@ -241,7 +241,7 @@ namespace Cymevio.Database.Provider
             string fullName = FullQualifiedName("", dbo.Name);
             string cmd = string.Format("FOR u IN {0} RETURN u", fullName);
 
-            string cmd2 = GetSelectCmd(cmd, 1, 100);
+            string cmd2 = GetSelectCmd(cmd, GetOffset(start), count);
             IEnumerable<JObject> result = adb.CreateStatement<JObject>(cmd2, null).AsEnumerable();
 
             foreach (JObject jo in result)
