@@ -583,7 +583,7 @@ namespace Cymevio.Database.Provider
                         foreach (BsonValue arrayElement in val as IList<BsonValue>)
                         {
                             // Only document elements become rows in the child table; other
-                            // elements are written to the parent row's column.
+                            // elements stay in the array JSON of the parent row's column.
                             if (arrayElement.BsonType == BsonType.Document)
                             {
                                 BsonDocument child = (BsonDocument)arrayElement;
@@ -596,7 +596,7 @@ namespace Cymevio.Database.Provider
                             else
                             {
                                 // No nested document, plain old array element.
-                                string valStr = arrayElement.ToString();
+                                string valStr = val.ToJson();
 
                                 AddKeyValueColumn(key, val, valStr, val.BsonType.ToString(), parentTable, table, tableRow);
                             }
@@ -677,6 +677,7 @@ namespace Cymevio.Database.Provider
                 // Timestamps share the DateTime type with dates but get their own "_tis" suffix,
                 // so the two never mix in one fallback column.
                 columnType = typeof(DateTime);
+                valstr = BsonUtils.ToDateTimeFromMillisecondsSinceEpoch(value.AsBsonTimestamp.Timestamp * 1000L).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 ColName += "_tis";
             }

@@ -8,6 +8,7 @@ using Cymevio.App.Shell.Logic;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using FirebirdSql.Data.FirebirdClient;
+using MongoDB.Bson;
 using Xunit;
 
 namespace Cymevio.Tests.Provider
@@ -230,6 +231,17 @@ namespace Cymevio.Tests.Provider
             {
                 Close(provider, name, engine != "fb");
             }
+        }
+
+        /// <summary>
+        /// A MongoDB document shown as a table: a timestamp field becomes its date.
+        /// </summary>
+        [Fact]
+        public void DocumentTimestampBecomesADate()
+        {
+            var doc = new BsonDocument { { "name", "a" }, { "ts", new BsonTimestamp(1700000000, 1) } };
+            var t = new BsonDocumentToDataSetConverter().ConvertToDataTable(doc, "c");
+            Assert.Equal(new DateTime(2023, 11, 14, 22, 13, 20), t.Rows[0]["ts"]);
         }
     }
 }
