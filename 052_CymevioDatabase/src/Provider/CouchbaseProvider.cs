@@ -134,6 +134,14 @@ namespace Cymevio.Database.Provider
             {
                 dynamic jobj = JObject.Parse(json);
                 dynamic result = bucket.Insert(Guid.NewGuid().ToString(), jobj);
+                if (result.Success)
+                {
+                    success++;
+                }
+                else
+                {
+                    error++;
+                }
                 return result.ToString();
             }
         }
