@@ -59,6 +59,14 @@ namespace Cymevio.Database.Provider.Data.Client
                     // for example "a.cs;b.cs" gives two files compiled into one assembly.
                     var srcfiles = constr.Split(';');
 
+                    if (!string.IsNullOrEmpty(references))
+                    {
+                        foreach (var r in references.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            this.compParams.ReferencedAssemblies.Add(r.Trim());
+                        }
+                    }
+
                     this.WebServiceAssembly = this.BuildAssemblyFromSourceCode(srcfiles);
                 }
                 else
@@ -348,7 +356,7 @@ namespace Cymevio.Database.Provider.Data.Client
 
             if (!constr.EndsWith(".wsdl", StringComparison.OrdinalIgnoreCase))
             {
-                var data = constr + "?.wsdl";
+                constr = constr + "?.wsdl";
             }
 
             var xmlreader = new XmlTextReader(constr);
@@ -367,7 +375,7 @@ namespace Cymevio.Database.Provider.Data.Client
             catch (Exception)
             {
                 soapProtocol = "SOAP";
-                var src = uri;
+                var src = new Uri(constr);
                 xmlreader = new XmlTextReader(src?.ToString() ?? "");
                 descriptionImporter = BuildServiceDescriptionImporter(xmlreader, soapProtocol);
                 return CompileAssembly(descriptionImporter);
