@@ -187,9 +187,9 @@ namespace Cymevio.Database.Provider
                 var sqlCmd = "SELECT * FROM SYS.TABLE_COLUMNS WHERE TABLE_NAME ='" + EscapeSqlLiteral(dbo.Name) + "' AND SCHEMA_NAME='" + EscapeSqlLiteral(CurrentDatabaseName) + "' ORDER BY POSITION";
                 if (CurrentDatabaseName == "")
                 {
-                    // Without a schema filter, tables with the same name in different schemas add
-                    // their columns to the same list.
-                    sqlCmd = "SELECT * FROM SYS.TABLE_COLUMNS WHERE TABLE_NAME ='" + EscapeSqlLiteral(dbo.Name) + "' ORDER BY POSITION";
+                    // Without a current schema, the table's own schema keeps columns of same-named
+                    // tables in other schemas out of the list.
+                    sqlCmd = "SELECT * FROM SYS.TABLE_COLUMNS WHERE TABLE_NAME ='" + EscapeSqlLiteral(dbo.Name) + "' AND SCHEMA_NAME='" + EscapeSqlLiteral(dbo.Schema) + "' ORDER BY POSITION";
                 }
                 var dt = ExecuteQuery(sqlCmd);
                 foreach (DataRow drv in dt.Rows)
@@ -225,9 +225,13 @@ namespace Cymevio.Database.Provider
         {
             var dcol = CurrentDatabase[DbObjectType.View];
             dcol.Clear();
-            // Unlike the other lists this filters on the name of the passed database, not
-            // CurrentDatabaseName, and has no branch for an empty name.
-            var sqlCmd = "SELECT * FROM \"SYS\".\"VIEWS\" WHERE SCHEMA_NAME = '" + EscapeSqlLiteral(dbData.Name) + "';";
+            // Like the other lists this filters on CurrentDatabaseName and lists every schema when
+            // it is empty.
+            var sqlCmd = "SELECT * FROM \"SYS\".\"VIEWS\" WHERE SCHEMA_NAME = '" + EscapeSqlLiteral(CurrentDatabaseName) + "';";
+            if (CurrentDatabaseName == "")
+            {
+                sqlCmd = "SELECT * FROM \"SYS\".\"VIEWS\";";
+            }
             var dt = ExecuteQuery(sqlCmd);
             foreach (DataRow drv in dt.Rows)
             {
@@ -315,12 +319,13 @@ namespace Cymevio.Database.Provider
             try
             {
                 string[] cola;
-                // The line breaks inside the verbatim string stay in some pieces, so those names
-                // carry newline and indentation text, and the last piece is whitespace only.
+                // The line breaks inside the verbatim string stay in some pieces, so each name is
+                // trimmed and whitespace-only pieces are skipped.
                 cola = schema.Split(',');
                 foreach (var t in cola)
                 {
-                    var dbt = new DbInfoTable(string.Empty, t, this);
+                    if (t.Trim() == "") continue;
+                    var dbt = new DbInfoTable(string.Empty, t.Trim(), this);
                     dbt.Comment = "";
                     dbi.Add(dbt);
                 }
@@ -335,8 +340,7 @@ namespace Cymevio.Database.Provider
         public override DataTable GetSchema(DbObject dbo)
         {
             // The object name is joined to the query as is, so it must be a plain catalog view
-            // name; the entries from GetInformationSchema that carry line breaks or are whitespace
-            // only produce invalid SQL.
+            // name, as the trimmed entries from GetInformationSchema are.
             var dt = ExecuteQuery("select * from sys." + dbo.Name);
             return dt;
         }
