@@ -111,7 +111,8 @@ namespace Cymevio.Database.Provider
         internal override void LoadViewList(DBase dbData, bool refresh)
         {
             var dcol = CurrentDatabase[DbObjectType.View];
-            // The view list is not cleared before this, so a refresh adds the same views again.
+            // The view list is cleared before this, so a refresh does not add the same views again.
+            dcol.Clear();
             var sqlCmd = $"select * from {CurrentDatabaseName}.INFORMATION_SCHEMA.TABLES";
             var dt = ExecuteQuery(sqlCmd);
             foreach (DataRow drv in dt.Rows)
@@ -145,9 +146,11 @@ namespace Cymevio.Database.Provider
             {
 
                 OpenConnection();
-                // Filters only on table name, so same-named tables in different schemas of the
-                // database add their columns together.
+                // Filters on table name and, when the table has a schema, on that schema too, so
+                // same-named tables in other schemas of the database are not mixed in.
                 var sqlCmd = $"select * from {CurrentDatabaseName}.INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = '{EscapeSqlLiteral(dbo.Name)}'";
+                if (!string.IsNullOrEmpty(dbo.Schema))
+                    sqlCmd += $" AND TABLE_SCHEMA = '{EscapeSqlLiteral(dbo.Schema)}'";
                 var dt = ExecuteQuery(sqlCmd);
                 // An early return still runs the finally block, but skips setting IsRead, so a
                 // failed read is tried again later.
