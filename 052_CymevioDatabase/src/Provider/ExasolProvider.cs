@@ -89,9 +89,9 @@ namespace Cymevio.Database.Provider
 
 				var tableSchema = string.Empty;
 
-				// Only rows typed "BASE TABLE" are kept; views and other catalog entries are
+				// Only rows typed "TABLE" are kept; views and other catalog entries are
 				// skipped before the schema is read.
-				if (tableType != "BASE TABLE")
+				if (tableType != "TABLE")
 					continue;
 
 				// TABLE_SCHEMA is read only when the result has that column, otherwise the schema
