@@ -240,9 +240,9 @@ namespace Cymevio.Database.Provider
             }
 
             var connStr = new SpannerConnectionStringBuilder(this.ConnectionString);
-            // The new data source is dbName placed in the same directory as dbFile.
-            var directoryName = Path.GetDirectoryName(dbFile);
-            connStr.DataSource = Path.Combine(directoryName, dbName);
+            // The new data source is dbName placed under the same parent path as the current data source.
+            var directoryName = connStr.DataSource ?? string.Empty;
+            connStr.DataSource = directoryName.Substring(0, directoryName.LastIndexOf('/') + 1) + dbName;
             this.InternConnect(connStr.ToString());
 
             // The database is looked up with an empty schema and the name InternConnect has just
@@ -411,6 +411,10 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public override void AttachDatabases()
         {
+            if (string.IsNullOrEmpty(dbFile))
+            {
+                return;
+            }
 
             var files = SqlUtil.GetFiles(Path.GetDirectoryName(dbFile), ".db3|.sqlite|.db|" + Path.GetExtension(dbFile));
             foreach (var file in files)
