@@ -75,8 +75,10 @@ namespace Cymevio.Database.Provider
 
 		public override DataTable ExecuteQuery(DataTable table, string tabName, string cmd, DbParameter[] parameters)
 		{
-			ISession session = this._driver.Session();
-			return _ExecuteQuery(table, session, cmd);
+			using (ISession session = CreateSession())
+			{
+				return _ExecuteQuery(table, session, cmd);
+			}
 		}
 
 		/// <summary>
@@ -204,8 +206,11 @@ namespace Cymevio.Database.Provider
 
 			// SHOW DATABASES runs on a session with no database named; each returned row needs a
 			// "name" column.
-			ISession session = this._driver.Session();
-			DataTable dt = _ExecuteQuery(null, session, jqd.Query);
+			DataTable dt;
+			using (ISession session = this._driver.Session())
+			{
+				dt = _ExecuteQuery(null, session, jqd.Query);
+			}
 			foreach (DataRow row in dt.Rows)
 			{
 				DBase db = new DBase(row["name"].ToString(), this);
@@ -325,8 +330,8 @@ namespace Cymevio.Database.Provider
 		public override string GetSelectCmd(string sqlCmd, Int32 start, Int32 count)
 		{
 			// Placeholder {2} is count and {1} is start, so start=20, count=10 gives "... RETURN m
-			// LIMIT 10 offset 20"; sqlCmd must bind m.
-			return string.Format("{0} RETURN m LIMIT {2} offset {1} ", sqlCmd, start, count);
+			// SKIP 20 LIMIT 10"; sqlCmd must bind m.
+			return string.Format("{0} RETURN m SKIP {1} LIMIT {2} ", sqlCmd, start, count);
 		}
 
 
@@ -336,11 +341,15 @@ namespace Cymevio.Database.Provider
 
 		public override DataTable ExecuteQuery(string colName, string cmd, int start, int count)
 		{
-			// start is not used, so every call returns the first count nodes of the label.
-			string sql = string.Format("MATCH (n:{0}) RETURN n LIMIT {1}", QuoteLabel(colName), count);
+			// Nodes from row start on (start counts from Offset) are returned, at most count nodes of
+			// the label.
+			string sql = string.Format("MATCH (n:{0}) RETURN n SKIP {1} LIMIT {2}", QuoteLabel(colName), GetOffset(start), count);
 
-			IResult cursor = _driver.Session().Run(sql);
-			return GetResult(null, cursor);
+			using (ISession session = CreateSession())
+			{
+				IResult cursor = session.Run(sql);
+				return GetResult(null, cursor);
+			}
 			
 		}
 
@@ -352,10 +361,13 @@ namespace Cymevio.Database.Provider
 
 		private DataTree _ExecuteQueryAsDataTree(string colName, int start, int count)
 		{
-			string sql = string.Format("MATCH (n:{0}) RETURN n LIMIT {1}", QuoteLabel(colName), count);
+			string sql = string.Format("MATCH (n:{0}) RETURN n SKIP {1} LIMIT {2}", QuoteLabel(colName), GetOffset(start), count);
 
-			IResult cursor = _driver.Session().Run(sql);
-			return GetResultAsDataTree(cursor);
+			using (ISession session = CreateSession())
+			{
+				IResult cursor = session.Run(sql);
+				return GetResultAsDataTree(cursor);
+			}
 		}
 
 		/// <summary>
