@@ -159,8 +159,8 @@ namespace Cymevio.Database.Provider
         }
 
         /// <summary>
-        /// The object is turned into tables through XML; IgnoreSchema means only tables and columns
-        /// already in the new DataSet are read.
+        /// The object is turned into tables through XML; InferSchema builds the tables and columns
+        /// from the serialized object.
         /// </summary>
         public bool Delete<T>(T obj)
         {
@@ -171,7 +171,8 @@ namespace Cymevio.Database.Provider
                 {
                     serializer.Serialize(memStream, obj);
                     memStream.Position = 0;
-                    ds.ReadXml(memStream, XmlReadMode.IgnoreSchema);
+                    ds.ReadXml(memStream, XmlReadMode.InferSchema);
+                    ds.AcceptChanges();
                     memStream.Close();
                 }
 
