@@ -111,7 +111,7 @@ namespace Cymevio.Database.Provider
                 {
                     var dc = table.Columns.Contains(fi.Name)
                       ? table.Columns[fi.Name]
-                      : table.Columns.Add(fi.Name, fi.FieldType);
+                      : table.Columns.Add(fi.Name, Nullable.GetUnderlyingType(fi.FieldType) ?? fi.FieldType);
                     _ordinalMap.Add(fi.Name, dc.Ordinal);
                 }
             }
@@ -122,7 +122,7 @@ namespace Cymevio.Database.Provider
                 {
                     var dc = table.Columns.Contains(pi.Name)
                         ? table.Columns[pi.Name]
-                        : table.Columns.Add(pi.Name, pi.PropertyType);
+                        : table.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                     _ordinalMap.Add(pi.Name, dc.Ordinal);
                 }
             }
@@ -136,7 +136,7 @@ namespace Cymevio.Database.Provider
         public DataTableEx Shred(IEnumerable<object> source, Type type, DataTableEx table, LoadOption? options)
         {
             // Handle the case where the object type is a primitive (e.g. when projecting a single field from a query).
-            if (type.IsPrimitive)
+            if (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime))
                 return ShredPrimitive(source, type, table, options);
 
             if (table == null)

@@ -19,7 +19,7 @@ namespace Cymevio.Scripting.Extensions
             Type type = typeof(T);
             if (table == null)
                 table = new DataTable(type.Name);
-            if (type.IsPrimitive || type == typeof(string))
+            if (type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime))
             {
                 if (!table.Columns.Contains("Value"))
                     table.Columns.Add("Value", type);
@@ -30,7 +30,7 @@ namespace Cymevio.Scripting.Extensions
             table.BeginLoadData();
             foreach (T item in source)
             {
-                object[] values = type.IsPrimitive || type == typeof(string) ? new object[] { item } : ShredObject(table, item);
+                object[] values = type.IsPrimitive || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) ? new object[] { item } : ShredObject(table, item);
                 if (options != null)
                     table.LoadDataRow(values, options.Value);
                 else
