@@ -79,8 +79,15 @@ namespace Cymevio.Database.Provider.SQLServer
                 // The connection is opened for each query and closed again once the cell set has
                 // been fetched.
                 adomdConnection.Open();
-                CellSet cset = cmd.ExecuteCellSet();
-                adomdConnection.Close();
+                CellSet cset;
+                try
+                {
+                    cset = cmd.ExecuteCellSet();
+                }
+                finally
+                {
+                    adomdConnection.Close();
+                }
 
                 return ConvertCellSetToDataSet(cset);
             }
