@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.IO;
@@ -9,6 +10,7 @@ using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using FirebirdSql.Data.FirebirdClient;
 using MongoDB.Bson;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Cymevio.Tests.Provider
@@ -242,6 +244,26 @@ namespace Cymevio.Tests.Provider
             var doc = new BsonDocument { { "name", "a" }, { "ts", new BsonTimestamp(1700000000, 1) } };
             var t = new BsonDocumentToDataSetConverter().ConvertToDataTable(doc, "c");
             Assert.Equal(new DateTime(2023, 11, 14, 22, 13, 20), t.Rows[0]["ts"]);
+        }
+
+        /// <summary>
+        /// The query rows of the JSON engines (Couchbase, Arango) under a culture whose decimal
+        /// separator is a comma keep their numbers.
+        /// </summary>
+        [Fact]
+        public void JsonQueryRowsKeepFractionsUnderCommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var t = Cymevio.Database.Provider.Util.DbUtil.JObjectToDataTable(new List<object> { JObject.Parse("{\"price\": 1.5}") }, null, "items");
+                Assert.Equal(1.5f, t.Rows[0]["price"]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

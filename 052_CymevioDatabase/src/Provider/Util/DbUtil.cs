@@ -664,9 +664,10 @@ namespace Cymevio.Database.Provider.Util
 
                     var colName = prop.Name.ToString();
 
-                    // Every value is written as invariant-culture text and the DataTable converts
-                    // it to the column type, for example "3" into a double column.
-                    row[colName] = Convert.ToString(prop.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    // Text columns get invariant-culture text; other columns get the value
+                    // converted to the column type, for example 3 into a double column.
+                    var colType = resultdt.Columns[colName].DataType;
+                    row[colName] = colType == typeof(string) ? Convert.ToString(prop.Value, System.Globalization.CultureInfo.InvariantCulture) : prop.Value.ToObject(colType);
 
                     nextToken = nextToken.Next;
                 }
@@ -723,10 +724,9 @@ namespace Cymevio.Database.Provider.Util
                                 resultdt.Columns.Add("Id", typeof(long));
                                 resultdt.Columns.Add("Labels", typeof(string));
                                 resultdt.Columns.Add("Properties", typeof(string)); 
-                                // The break ends the column scan for this record as soon as the
-                                // fixed columns are added, so keys after it get columns only while
-                                // a later record is scanned.
-                                break;
+                                // The scan moves on to the next key once the fixed columns are
+                                // added, so keys after it still get their columns.
+                                continue;
                             }
                         }
 
@@ -738,7 +738,7 @@ namespace Cymevio.Database.Provider.Util
                                 resultdt.Columns.Add("Start", typeof(string));
                                 resultdt.Columns.Add("Relationship", typeof(string));
                                 resultdt.Columns.Add("Nodes", typeof(string));
-                                break;
+                                continue;
                             }
                         }
 
@@ -750,7 +750,7 @@ namespace Cymevio.Database.Provider.Util
                                 resultdt.Columns.Add("Children", typeof(string));
                                 resultdt.Columns.Add("Identifiers", typeof(string));
                                 resultdt.Columns.Add("OperatorType", typeof(string));
-                                break;
+                                continue;
                             }
                         }
 
@@ -759,7 +759,7 @@ namespace Cymevio.Database.Provider.Util
                             if(!resultdt.Columns.Contains("Keys"))
                             {
                                 resultdt.Columns.Add("Keys", typeof(string));
-                                break;
+                                continue;
                             }
                         }
 
@@ -770,14 +770,14 @@ namespace Cymevio.Database.Provider.Util
                                 resultdt.Columns.Add("StartNodeId", typeof(long));
                                 resultdt.Columns.Add("EndNodeId", typeof(long));
                                 resultdt.Columns.Add("Type", typeof(string));
-                                break;
+                                continue;
                             }
                         }
 
                         else
 
                         {
-                            resultdt.Columns.Add(k, obj.GetType());
+                            resultdt.Columns.Add(k, obj != null ? obj.GetType() : typeof(object));
                         }
                     }
                 }
@@ -827,14 +827,14 @@ namespace Cymevio.Database.Provider.Util
                     else if (itable != null)
                     {
                         // A nested record goes into a table named after its key in the same
-                        // DataSet. If that table is absent, the helper creates one under the name
-                        // "key".
+                        // DataSet. If that table is absent, the helper creates one under that
+                        // key.
                         var newtable = ds.Tables[k];
-                        _Neo4jRecordsToDataTable(ds, itable, newtable, "key");
+                        _Neo4jRecordsToDataTable(ds, itable, newtable, k);
                     }
                     else
                     {
-                        row1[k] = obj;
+                        row1[k] = obj ?? DBNull.Value;
                     }
                 }
 
@@ -864,7 +864,7 @@ namespace Cymevio.Database.Provider.Util
 
                 if (!resultdt.Columns.Contains(k))
                 {
-                    resultdt.Columns.Add(k, obj.GetType());
+                    resultdt.Columns.Add(k, obj != null ? obj.GetType() : typeof(object));
                 }
             }
 
@@ -874,7 +874,7 @@ namespace Cymevio.Database.Provider.Util
             {
                 var obj = irecord[k];
 
-                row[k] = obj;
+                row[k] = obj ?? DBNull.Value;
             }
             resultdt.Rows.Add(row);
         }
