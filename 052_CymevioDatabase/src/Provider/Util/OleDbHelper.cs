@@ -39,7 +39,7 @@ namespace Cymevio.Database.Provider.Util
             }
             catch
             {
-                return new OleDbConnectionStringBuilder();
+                return builder ?? new OleDbConnectionStringBuilder();
             }
         }
     }
