@@ -29,7 +29,7 @@ namespace BraleMex.ePaper.Shared.ArcGIS.Reports
             StiText msgHeader = new StiText(new RectangleD(1, 0, 19, 2));
             msgHeader.Border = new StiBorder(StiBorderSides.All, System.Drawing.Color.Black, 1, StiPenStyle.Solid);   
             // FormatMsg still runs here, so a null msg throws.
-            msgHeader.Text.Value = string.Format("Report Failed", FormatMsg(msg));
+            msgHeader.Text.Value = string.Format("Report Failed\n{0}", FormatMsg(msg));
             msgHeader.Name = "titleMsg";
             msgHeader.Brush = new StiSolidBrush(System.Drawing.Color.White);
             msgHeader.Border.Side = StiBorderSides.None;
