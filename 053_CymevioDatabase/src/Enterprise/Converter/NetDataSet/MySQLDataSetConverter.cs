@@ -57,13 +57,12 @@ namespace Cymevio.Database.Enterprise.Converter.NetDataSet
 
 					if (col.DataType.Name.Equals("MySqlDateTime", StringComparison.Ordinal))
 					{
-						// Rows are indexed by the source name, so a column whose name held '#' no
-						// longer exists in the new table and the assignment throws.
-						newrow[col.ColumnName] = provider.FormatToNetDateTime(value);
+						// Rows are indexed by the converted name, with '#' replaced by '_'.
+						newrow[col.ColumnName.Replace('#', '_')] = provider.FormatToNetDateTime(value);
 					}
 					else
 					{
-						newrow[col.ColumnName] = value;
+						newrow[col.ColumnName.Replace('#', '_')] = value;
 					}
 				}
 
