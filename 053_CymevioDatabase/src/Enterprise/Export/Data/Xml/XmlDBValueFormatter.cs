@@ -112,6 +112,10 @@ namespace Cymevio.Database.Enterprise.Export.Data.Xml
 	    /// </summary>
 	    public string GetBase64BinaryString(byte[] obj)
 		{
+			if (obj.Length == 0)
+			{
+				return String.Empty;
+			}
 			XmlSerializer ser = new XmlSerializer(typeof(byte[]));
 			MemoryStream ms = new MemoryStream();
 			ser.Serialize(ms, obj);
