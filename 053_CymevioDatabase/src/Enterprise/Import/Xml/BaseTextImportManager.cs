@@ -139,10 +139,9 @@ namespace Cymevio.Database.Enterprise.Import.Xml
         }
 
         /// <summary>
-        /// async void: DoWork returns at the first await, so the worker can report completion while
-        /// the read is still running, and exceptions after that point get no catch from the worker.
+        /// Blocks on the read, so DoWork returns only after the read has finished.
         /// </summary>
-        private async void Import(DoWorkEventArgs dve, DatabaseProvider provider, string importFile, string password, int errorLimit, ImportOptions options)
+        private void Import(DoWorkEventArgs dve, DatabaseProvider provider, string importFile, string password, int errorLimit, ImportOptions options)
         {
             importWorker.ReportProgress(10, new ProgressInfo { LogMsg = "Data import has been started..." });
             LogImportStarted(options.SourceFullPath);
@@ -152,7 +151,7 @@ namespace Cymevio.Database.Enterprise.Import.Xml
                 provider.ForceOpenConnection();
                 // Passes this as the callback, so the reader hands results to DataSetSubResult or
                 // JsonSubResult.
-                await this.importService.ReadFile(this, null, importFile, options.ErrorLimit, options.CultureInfo);
+                this.importService.ReadFile(this, null, importFile, options.ErrorLimit, options.CultureInfo).GetAwaiter().GetResult();
             }
             catch (Exception e)
             {
