@@ -45,8 +45,7 @@ namespace Cymevio.Database.Enterprise
         }
 
         /// <summary>
-        /// A cancelled run also raises Finished right after Cancelled, because this branch does not
-        /// return.
+        /// A cancelled run raises only Cancelled, because this branch returns before Finished.
         /// </summary>
         private void backWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -58,6 +57,7 @@ namespace Cymevio.Database.Enterprise
             if (e.Cancelled)
             {
                 FireEvent(50, "Package export has been canceled", Status.Cancelled);
+                return;
             }
 
             FireEvent(100, "", Status.Finished );
