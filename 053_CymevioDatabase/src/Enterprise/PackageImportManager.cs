@@ -158,7 +158,13 @@ namespace Cymevio.Database.Enterprise
                     importWorker.ReportProgress(progress, "------------------------------------------------------------------------------");
                     importWorker.ReportProgress(progress, string.Format("Importing data from:{0} to:{1}...", tableName, targetTableName));
 
+                    bool tableIsCreated;
+                    if (CreateTargetTable(provider, zipFile, password, tableName, targetTableName, out tableIsCreated))
                     {
+                        if (tableIsCreated)
+                        {
+                            targetTableName = tableName;
+                        }
                         // Throws KeyNotFoundException if a chosen table name is not in the
                         // package.
                         List<string> fileList = fileDic[tableName];
