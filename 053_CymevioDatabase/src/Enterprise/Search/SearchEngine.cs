@@ -355,7 +355,7 @@ namespace Cymevio.Database.Enterprise.Search
         {
             // The whole search text is used as a case-insensitive regular expression, so regex
             // metacharacters in it take effect.
-            Regex regex = new Regex(sd.Search.SearchText, RegexOptions.IgnoreCase);
+            Regex regex = null;
 
             DataTable data = table.Clone();
             data.BeginLoadData();
@@ -389,6 +389,7 @@ namespace Cymevio.Database.Enterprise.Search
                         // appears in the cell, compared case-sensitively with the current culture.
                         if (sd.Search.SearchTextArray.Length == 1)
                         {
+                            if (regex == null) regex = new Regex(sd.Search.SearchText, RegexOptions.IgnoreCase);
                             if (regex.IsMatch(text))
                             {
                                 data.ImportRow(row);
@@ -802,13 +803,13 @@ namespace Cymevio.Database.Enterprise.Search
                     break;
 
                 case ClauseOperator.DateTimeEarlier:
-                    // Matches when the cell's date is the same as or later than the search date.
-                    result = (diff < 0) ? false : true;
+                    // Matches when the cell's date is earlier than the search date.
+                    result = (diff < 0) ? true : false;
                     break;
 
                 case ClauseOperator.DateTimeLater:
-                    // Matches when the cell's date is the same as or earlier than the search date.
-                    result = (diff > 0) ? false : true;
+                    // Matches when the cell's date is later than the search date.
+                    result = (diff > 0) ? true : false;
                     break;
             }
             return result;
