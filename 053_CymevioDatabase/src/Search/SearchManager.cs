@@ -68,7 +68,7 @@ namespace Cymevio.Database.Search
         }
 
         /// <summary>
-        /// Both events are raised without a null check, so handlers must be attached before
+        /// The result event is raised without a null check, so its handler must be attached before
         /// DoSearch is called.
         /// </summary>
         private void backWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -87,7 +87,9 @@ namespace Cymevio.Database.Search
         private void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // Every ReportProgress call in this class passes a string as the user state.
-            OnSearchEvent(this, e.ProgressPercentage, e.UserState.ToString());
+            SearchEventHandler handler = OnSearchEvent;
+            if (handler != null)
+                handler(this, e.ProgressPercentage, e.UserState.ToString());
         }
 
         private void backWorker_DoWork(object sender, DoWorkEventArgs e)

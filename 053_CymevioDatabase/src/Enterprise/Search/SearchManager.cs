@@ -228,8 +228,10 @@ namespace Cymevio.Database.Enterprise.Search
 
         private void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // Throws NullReferenceException if no handler is attached, or if UserState is null.
-            OnSearchEvent(this, e.ProgressPercentage, e.UserState.ToString());
+            // Throws NullReferenceException if UserState is null.
+            SearchEventHandler handler = OnSearchEvent;
+            if (handler != null)
+                handler(this, e.ProgressPercentage, e.UserState.ToString());
         }
 
         private void backWorker_DoWork(object sender, DoWorkEventArgs e)
