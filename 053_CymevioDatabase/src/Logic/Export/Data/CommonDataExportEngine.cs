@@ -79,8 +79,12 @@ namespace Cymevio.Database.Logic.Export.Data
             tabName = tabName.Replace('.', '_');
             dataTable.TableName = tabName;
 
-            // If the file name has no dot this is -1 and the Substring for later tables throws.
+            // If the file name has no dot the suffix is appended at the end of the name.
             int fileextpos = fileName.LastIndexOf('.');
+            if (fileextpos < 0)
+            {
+                fileextpos = fileName.Length;
+            }
             string tabFilePath = fileName;
 
             if (counter > 1)
