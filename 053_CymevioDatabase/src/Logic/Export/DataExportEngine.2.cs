@@ -151,6 +151,8 @@ namespace Cymevio.Database.Logic.Export
                     return "RTF File";
                 case DataExportType.Word2007:
                     return "Microsoft Word 2007 File";
+                case DataExportType.PowerPoint2007:
+                    return "Microsoft PowerPoint 2007 File";
                 case DataExportType.XML:
                 case DataExportType.XMLDB:
                     return "XML File";
