@@ -297,6 +297,10 @@ namespace Cymevio.Database.Logic.Export
             export.NULLValue = options.NullValue;
             string filePath = options.FilePath;
 
+            if (options.DataToExport == null)
+            {
+                options.DataToExport = options.ObjectDataToExport.ToDataTable();
+            }
             if (options.MultipleExport)
             {
                 filePath = Path.Combine(options.FolderPath, options.DataToExport.TableName)
