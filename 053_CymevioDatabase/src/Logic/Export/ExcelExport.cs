@@ -205,7 +205,7 @@ namespace Cymevio.Database.Logic.Export
                     }
                     xmlwriter.WriteStartElement("Cell");
                     xmlwriter.WriteStartElement("Data");
-                    xmlwriter.WriteAttributeString("ss", "Type", null, "DateTime");
+                    xmlwriter.WriteAttributeString("ss", "Type", null, value is DBNull ? "String" : "DateTime");
                     xmlwriter.WriteValue(sFecha2);
                     break;
                 case "System.Boolean":
@@ -220,17 +220,17 @@ namespace Cymevio.Database.Logic.Export
                 case "System.Byte":
                     xmlwriter.WriteStartElement("Cell");
                     xmlwriter.WriteStartElement("Data");
-                    xmlwriter.WriteAttributeString("ss", "Type", null, "Number");
-                    // ToString uses the current culture; for decimals and doubles a culture with a
-                    // comma as decimal separator writes text the Number type may not parse.
+                    xmlwriter.WriteAttributeString("ss", "Type", null, value is DBNull ? "String" : "Number");
+                    // ToString uses the current culture; decimals and doubles below are written with
+                    // the invariant culture so the Number type can parse them.
                     xmlwriter.WriteValue(value.ToString());
                     break;
                 case "System.Decimal":
                 case "System.Double":
                     xmlwriter.WriteStartElement("Cell");
                     xmlwriter.WriteStartElement("Data");
-                    xmlwriter.WriteAttributeString("ss", "Type", null, "Number");
-                    xmlwriter.WriteValue(value.ToString());
+                    xmlwriter.WriteAttributeString("ss", "Type", null, value is DBNull ? "String" : "Number");
+                    xmlwriter.WriteValue(Convert.ToString(value, CultureInfo.InvariantCulture));
                     break;
                 case "System.DBNull":
                     xmlwriter.WriteStartElement("Cell");
