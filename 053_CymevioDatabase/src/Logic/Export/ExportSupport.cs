@@ -199,7 +199,7 @@ namespace Cymevio.Database.Logic.Export
             string val = value.ToString();
 
             if (type == stringType)
-                return val;
+                return System.Net.WebUtility.HtmlEncode(val);
             if (type == boolType)
             {
                 if (val.Length == 0)
