@@ -79,7 +79,7 @@ namespace Cymevio.Database.Logic.Export
         {
             foreach (BsonDocument doc in data as List<BsonDocument>)
             {
-                byte[] bson = doc.ToBson();
+                string bson = doc.ToJson(new JsonWriterSettings { OutputMode = JsonOutputMode.Shell });
                 if(options.ExportMongoCompatible)
                     textWriter.Write("db.{0}.insert({1});\n", tableName, bson);
                 else
