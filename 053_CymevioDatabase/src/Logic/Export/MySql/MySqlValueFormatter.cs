@@ -60,14 +60,14 @@ namespace Cymevio.Database.Logic.Export.MySql
                     string defValue = defaultValue.ToString();
                     if (defValue.Length > 0)
                     {
-                        return defValue;
+                        return System.Net.WebUtility.HtmlEncode(defValue);
                     }
                     else
                     {
                         return "&nbsp";
                     }
                 }
-                return str;
+                return System.Net.WebUtility.HtmlEncode(str);
             }
         }
         public override string FormatValue(Object value, string tag, Type type, object defaultValue, bool lastField)
@@ -78,9 +78,8 @@ namespace Cymevio.Database.Logic.Export.MySql
             {
                 if (str.Length == 0)
                 {
-                    // An empty string returns the default value as it is, with no quoting and no
-                    // separator.
-                    return defaultValue.ToString();
+                    // An empty string is exported as the default value.
+                    str = defaultValue.ToString();
                 }
                 str = StringHelper(str);
                 return (FormatCell(str));
@@ -137,9 +136,9 @@ namespace Cymevio.Database.Logic.Export.MySql
                         return DBNULLValue + seperator;
                     }
                 }
-                // str is already a string, so this leaves it unchanged; a comma separator is kept,
-                // unlike in the SQLite formatter.
-                str = str.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                // Numeric values are written with the invariant culture, so a period is the
+                // decimal separator.
+                str = value is IFormattable ? ((IFormattable)value).ToString(null, System.Globalization.CultureInfo.InvariantCulture) : str;
                 return (FormatCell(str));
             }
             else if (type == BaseValueFormatter.blobType)
@@ -169,11 +168,12 @@ namespace Cymevio.Database.Logic.Export.MySql
             }
         }
         /// <summary>
-        /// Doubles single quotes, then escapes double quotes and semicolons with a backslash: a"b;c
+        /// Doubles backslashes and single quotes, then escapes double quotes and semicolons with a backslash: a"b;c
         /// becomes a\"b\;c.
         /// </summary>
         public override string StringHelper(string str)
         {
+            str = str.Replace(@"\", @"\\");
             int index = str.IndexOf('\'');
             while (index != -1)
             {
