@@ -443,14 +443,27 @@ namespace Cymevio.Database.Logic.Import
                                     {
                                         // The batch is flushed before a new row is added, so a
                                         // table is delivered with exactly Limit rows and every
-                                        // table is emptied together.
+                                        // table is emptied together, except the rows of elements
+                                        // still open, which are kept for the next batch.
                                         if (checkDs.Rows.Count == Limit)
                                         {
+                                            var keptRows = new List<KeyValuePair<DataTable, object[]>>();
+                                            for (int depth = reader.Depth - 1; depth >= 0; depth--)
+                                            {
+                                                var openTable = dset.Tables[dictElementStart[depth].Replace("_x0020_", " ")];
+                                                if (openTable != null && openTable.Rows.Count > 0)
+                                                {
+                                                    keptRows.Add(new KeyValuePair<DataTable, object[]>(openTable, openTable.Rows[openTable.Rows.Count - 1].ItemArray));
+                                                    openTable.Rows.RemoveAt(openTable.Rows.Count - 1);
+                                                }
+                                            }
                                             rescallback.DataSetSubResult(dset);
                                             foreach (DataTable t in dset.Tables)
                                             {
                                                 t.Rows.Clear();
                                             }
+                                            for (int k = keptRows.Count - 1; k >= 0; k--)
+                                                keptRows[k].Key.Rows.Add(keptRows[k].Value);
                                         }
 
                                         currentTable = checkDs;
