@@ -82,8 +82,12 @@ INSERT INTO {table}
             try
             {
                 var manager = new ScriptImportManager(file + ".log", p, ScriptEngineType.SQL);
+                var started = new System.Threading.ManualResetEventSlim();
+                manager.OnEIEvent += (s, step, m) => { if (m == "Import has been started...") started.Set(); };
                 var finish = Wait<string>(done => { manager.OnEIEventFinished += (s, m) => done(m); manager.DoImportData(p, file, 10, ScriptImportManager.ImportType.SQL); });
                 Assert.EndsWith("Total:4 Success:3 Error:1", finish);
+                // The dialog shows the progress messages in its log.
+                Assert.True(started.Wait(System.TimeSpan.FromSeconds(10)));
                 var t = p.ExecuteQuery($"SELECT name FROM {table} ORDER BY id");
                 Assert.Equal(new object[] { "a;b", "c" }, new[] { t.Rows[0][0], t.Rows[1][0] });
             }

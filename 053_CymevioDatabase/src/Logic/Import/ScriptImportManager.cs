@@ -132,8 +132,8 @@ namespace Cymevio.Database.Logic.Import
             backWorker.WorkerSupportsCancellation = true;
             
             backWorker.DoWork += backWorker_DoWork;
-            // ProgressChanged is not subscribed, so ReportProgress calls run no handler in this
-            // class.
+            // ProgressChanged is handled by backWorker_ProgressChanged.
+            backWorker.ProgressChanged += backWorker_ProgressChanged;
             backWorker.RunWorkerCompleted += backWorker_RunWorkerCompleted;
         }
 
@@ -157,9 +157,12 @@ namespace Cymevio.Database.Logic.Import
                 string messg = string.Format("Import is finished.\nTotal:{0} Success:{1} Error:{2}", total, success, error);
                 FireFinishEvent(messg);                
             }
-            // The log is also disposed in ImportFinished, which normally runs before this point.
+            // The log is flushed, closed and disposed here, then a new one is opened for the next
+            // import.
             log.FlushToFile();
             log.CloseFile();
+            log.Dispose();
+            log = new FileLogger(logFile);
         }
 
         void backWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -587,9 +590,7 @@ namespace Cymevio.Database.Logic.Import
 
             this.log.WriteToBuffer(DateTime.Now + ": Import has been finished.");
             this.log.FlushToFile();
-            // The logger is disposed here, but backWorker_RunWorkerCompleted still flushes and
-            // closes it afterwards.
-            this.log.Dispose();
+            // backWorker_RunWorkerCompleted flushes, closes and disposes the logger afterwards.
         }
 
     }//end of ScriptImportManager

@@ -12,6 +12,8 @@ namespace Cymevio.Common.IO
     {
         private readonly string logFile;
         private readonly StringBuilder buffer = new StringBuilder();
+        // An import writes its log from the worker and from its progress handler at once.
+        private static readonly object fileLock = new object();
 
         public FileLogger(string logFile)
         {
@@ -27,15 +29,19 @@ namespace Cymevio.Common.IO
 
         public void WriteLine(string text)
         {
-            System.IO.File.AppendAllText(logFile, text + Environment.NewLine);
+            lock (fileLock)
+                System.IO.File.AppendAllText(logFile, text + Environment.NewLine);
         }
 
         public void FlushToFile()
         {
-            if (buffer.Length == 0)
-                return;
-            System.IO.File.AppendAllText(logFile, buffer.ToString());
-            buffer.Clear();
+            lock (fileLock)
+            {
+                if (buffer.Length == 0)
+                    return;
+                System.IO.File.AppendAllText(logFile, buffer.ToString());
+                buffer.Clear();
+            }
         }
 
         public void CloseFile()
