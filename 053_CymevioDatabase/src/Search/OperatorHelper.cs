@@ -241,8 +241,7 @@ namespace Cymevio.Database.Search
         }
 
         /// <summary>
-        /// There is no case for "ContainsIgnoreCase", though ConvertSearchOperator_ToString
-        /// produces it, so that text throws here. Matching is case-sensitive.
+        /// Maps back every text that ConvertSearchOperator_ToString produces. Matching is case-sensitive.
         /// </summary>
         public static SearchOperator ConvertSearchOperatorFromString(String ope)
         {
@@ -262,6 +261,8 @@ namespace Cymevio.Database.Search
                     return SearchOperator.EndsWith;
                 case "Contains":
                     return SearchOperator.Contains;
+                case "ContainsIgnoreCase":
+                    return SearchOperator.ContainsIgnoreCase;
                 case "IndexOfAny":
                     return SearchOperator.IndexOfAny;
                 case "RegExpression":
