@@ -217,16 +217,16 @@ namespace Cymevio.Database.Search {
                 // Fixed threshold 0.50 against each space-separated word of the row value. The
                 // Fuzziness setting on the definition is not used here.
                 case SearchOperator.FuzzySearch:
-                    rettext = "fuzzy.Search((string)svalues[\"" + name + "_" + Id + "\"]," + "row[\"" + name +
-                              "\"].ToString().Split(' ')" + ",0.50).Count > 0 ? true : false";
+                    rettext = "(fuzzy.Search((string)svalues[\"" + name + "_" + Id + "\"]," + "row[\"" + name +
+                              "\"].ToString().Split(' ')" + ",0.50).Count > 0 ? true : false)";
                     break;
                 case SearchOperator.Wildcard:
                     rettext = "(new Wildcard((string)svalues[\"" + name + "_" + Id +
                               "\"], RegexOptions.IgnoreCase).IsMatch(row[\"" + name + "\"].ToString()))";
                     break;
                 case SearchOperator.IndexOfAny:
-                    rettext = "row[\"" + name + "\"].ToString().IndexOfAny(" + "svalues[\"" + name + "_" + Id +
-                              "\"].ToString().ToCharArray()) != -1 ? true: false";
+                    rettext = "(row[\"" + name + "\"].ToString().IndexOfAny(" + "svalues[\"" + name + "_" + Id +
+                              "\"].ToString().ToCharArray()) != -1 ? true: false)";
                     break;
                 case SearchOperator.Empty:
                     rettext = "row[\"" + name + "\"].ToString() == string.Empty";
@@ -305,7 +305,7 @@ namespace Cymevio.Database.Search {
                     op = numeric + "!= " + rval;
                     break;
                 case SearchOperator.DBNULL:
-                    op = "row[\"" + name + "\"] is DBNull.Value";
+                    op = "row[\"" + name + "\"] is DBNull";
                     break;
             }
 
@@ -329,17 +329,17 @@ namespace Cymevio.Database.Search {
             switch (Operator) {
                 case SearchOperator.Equals:
                 case SearchOperator.DateTimeEquals:
-                    res = op + "== 0 ? true : false";
+                    res = "(" + op + "== 0 ? true : false)";
                     break;
                 case SearchOperator.NotEquals:
                 case SearchOperator.DateTimeNotEquals:
-                    res = op + "!= 0 ? true : false";
+                    res = "(" + op + "!= 0 ? true : false)";
                     break;
                 case SearchOperator.DateTimeEarlier:
-                    res = op + "< 0 ? true : false";
+                    res = "(" + op + "< 0 ? true : false)";
                     break;
                 case SearchOperator.DateTimeLater:
-                    res = op + "> 0 ? true : false";
+                    res = "(" + op + "> 0 ? true : false)";
                     break;
             }
 

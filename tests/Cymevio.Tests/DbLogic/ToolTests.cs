@@ -39,7 +39,8 @@ namespace Cymevio.Tests.DbLogic
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void SearchTable(bool fullText)
+        [InlineData(false, true)]
+        public void SearchTable(bool fullText, bool chained = false)
         {
             var p = Connect("sqlite");
             CreateTable(p, "items");
@@ -49,6 +50,12 @@ namespace Cymevio.Tests.DbLogic
             sd.FullTextSearch = fullText;
             if (fullText)
                 sd.Search.SearchText = "colon";
+            else if (chained)
+            {
+                // Both names hold an "l"; only the note "x" passes the condition joined with AND.
+                sd.Conditions.Add(new SearchCondition { Id = 1, FieldName = "name", FieldType = typeof(string), Operator = SearchOperator.IndexOfAny, SearchValueAsText = "l" });
+                sd.Conditions.Add(new SearchCondition { Id = 2, FieldName = "note", FieldType = typeof(string), Operator = SearchOperator.Equals, SearchValueAsText = "x", GroupOperator = AndOrOperator.And });
+            }
             else
                 sd.Conditions.Add(new SearchCondition { Id = 1, FieldName = "name", FieldType = typeof(string), Operator = SearchOperator.Contains, SearchValueAsText = "colon" });
             // SearchControl.DoSearch
