@@ -296,10 +296,10 @@ namespace Cymevio.Database.Search
                     ret = comp != 0 ? true : false;
                     break;
                 case SearchOperator.DateTimeEarlier:
-                    ret = comp < 0 ? false : true;
+                    ret = comp < 0 ? true : false;
                     break;
                 case SearchOperator.DateTimeLater:
-                    ret = comp > 0 ? false : true;
+                    ret = comp > 0 ? true : false;
                     break;
             }
 

@@ -70,5 +70,16 @@ namespace Cymevio.Tests.DbLogic
                 System.IO.File.Delete(p.DataSource);
             }
         }
+
+        [Theory]
+        [InlineData(SearchOperator.DateTimeEarlier, 2019, true)]
+        [InlineData(SearchOperator.DateTimeEarlier, 2021, false)]
+        [InlineData(SearchOperator.DateTimeLater, 2021, true)]
+        [InlineData(SearchOperator.DateTimeLater, 2019, false)]
+        public void SearchDateOperator(SearchOperator op, int year, bool match)
+        {
+            var sc = new SearchCondition { FieldName = "d", FieldType = typeof(DateTime), Operator = op, SearchValueDate = new DateTime(2020, 1, 1) };
+            Assert.Equal(match, new SearchEngine().CompareDateTimeValues(sc, new DateTime(year, 1, 1)));
+        }
     }
 }
