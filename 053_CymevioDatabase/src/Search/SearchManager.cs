@@ -81,6 +81,12 @@ namespace Cymevio.Database.Search
                 return;
             }
 
+            if (e.Cancelled)
+            {
+                OnSearchResultEvent(this, null, null);
+                return;
+            }
+
             OnSearchResultEvent(this, e.Result as DataTable, null);
         }
 
@@ -168,6 +174,12 @@ namespace Cymevio.Database.Search
                     // Fetching stops once the error flag has been set.
                     if (error)
                         break;
+
+                    if (backWorker.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
 
                     int count2 = selstep_pars[index];
                     DataTable sqldata = provider.ExecuteQuery(info.sd.TableName, selectcmd, index, count2);
