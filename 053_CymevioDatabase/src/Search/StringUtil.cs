@@ -77,7 +77,7 @@ namespace Cymevio.Database.Search
             {
                 strBuilder.Append(str, prevPos, pos - prevPos);
                 strBuilder.Append(replace);
-                strBuilder.Append(pattern);
+                strBuilder.Append(str, pos, count2);
                 prevPos = pos + count2;
                 pos = str.IndexOf(pattern, prevPos, strcomp);
             }
@@ -107,7 +107,7 @@ namespace Cymevio.Database.Search
             while (pos >= 0)
             {
                 strBuilder.Append(str, prevPos, pos - prevPos);
-                strBuilder.Append(pattern);
+                strBuilder.Append(str, pos, count2);
                 strBuilder.Append(replace);
 
                 prevPos = pos + count2;
