@@ -63,5 +63,50 @@ namespace Cymevio.Tests.DbUi
                 }
             });
         }
+
+        [Fact]
+        public void ExportsIntoOneFileAfterAFolderExport()
+        {
+            TableDataViewTests.WithTable("sqlite", (cd, dbo) =>
+            {
+                var folder = Path.Combine(Path.GetTempPath(), "dbui_" + Guid.NewGuid().ToString("N"));
+                var file = Path.Combine(folder, "one.csv");
+                try
+                {
+                    DatabaseWin.Shell.PostToThisThread();
+                    var table = dbo.DbProvider.ExecuteQuery("SELECT * FROM " + dbo.Name);
+                    table.TableName = dbo.Name;
+                    // As DataExportDialog.Show(title, ..., table, parent) opens it: first into the folder, then,
+                    // in the same dialog, into one file.
+                    using (var dlg = new DataExportDialog("Data Export", dbo.DbProvider, null))
+                    using (var timer = new Timer { Interval = 100 })
+                    {
+                        var deadline = DateTime.Now.AddMinutes(2);
+                        timer.Tick += (s, e) =>
+                        {
+                            var pbar = Application.OpenForms.OfType<ProgressBarDialog>().FirstOrDefault();
+                            if (pbar != null && (pbar.Controls.OfType<Button>().First(b => b.Text == "OK").Enabled || DateTime.Now > deadline))
+                                pbar.DialogResult = DialogResult.OK;
+                        };
+                        timer.Start();
+                        dlg.Init(table, null, dbo, null);
+                        dlg.InitExportType(DataExportType.Csv);
+                        dlg.Show();
+                        var export = typeof(DataExportDialog).GetMethod("btnExport_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                        dlg.UpdateFileName(folder);
+                        export.Invoke(dlg, new object[] { null, EventArgs.Empty });
+                        dlg.ExportOptions.ExportToSingleFile = true;
+                        dlg.UpdateFileName(file);
+                        export.Invoke(dlg, new object[] { null, EventArgs.Empty });
+                        Assert.Equal("1500;3000", File.ReadAllLines(file)[1499]);
+                    }
+                }
+                finally
+                {
+                    if (Directory.Exists(folder))
+                        Directory.Delete(folder, true);
+                }
+            });
+        }
     }
 }

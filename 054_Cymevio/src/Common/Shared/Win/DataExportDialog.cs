@@ -242,6 +242,8 @@ namespace Cymevio.Common.Shared.Win
             else
             {
                 expOptions.FilePath = folderOrFilePath;
+                expOptions.FolderPath = string.Empty;
+                expOptions.MultipleExport = false;
             }
 
             // Access and SQLite targets always run as multiple export, even when a file path was
