@@ -189,6 +189,7 @@ namespace Cymevio.Common.Shared.Win
             {
                 // Only works in WPF
                 RemoveWpfChild(userControl.Parent, userControl);
+                AddWpfChild(_originalParent, userControl);
                 window.Close();
                 window = null;
             }
@@ -223,6 +224,7 @@ namespace Cymevio.Common.Shared.Win
 
                 fullScreenForm.FormClosing += new FormClosingEventHandler((d, e) =>
                 {
+                    fullScreenForm.Controls.Remove(userControl);
                 });
                 fullScreenForm.Focus();
                 fullScreenForm.ShowDialog();
