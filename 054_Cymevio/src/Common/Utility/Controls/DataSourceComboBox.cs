@@ -45,8 +45,8 @@ namespace Cymevio.Common.Utility.Controls
                 cbItems.SelectedItem = defaultSourceName;
             }
 
-            // If nothing is selected after the default is applied, the first entry is selected.
-            if (cbItems.SelectedItem == null && cbItems.Items.Count > 0)
+            // If selectFirst is set and nothing is selected after the default is applied, the first entry is selected.
+            if (selectFirst && cbItems.SelectedItem == null && cbItems.Items.Count > 0)
             {
                cbItems.SelectedIndex = 0;                
             }
