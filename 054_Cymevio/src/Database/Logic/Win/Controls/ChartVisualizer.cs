@@ -185,7 +185,7 @@ namespace Cymevio.Database.Logic.Win.Controls
                 for (int j = 0; j < dt.Rows.Count; j++)
                 {
                     object o = dt.Rows[j][i];
-                    dt.Rows[d]["XValueMember"] = o;
+                    dt.Rows[j]["XValueMember"] = o;
                     d++;
                 }
             }
@@ -347,7 +347,10 @@ namespace Cymevio.Database.Logic.Win.Controls
         {
             if (this.chart1 != null)
             {
+                this.Controls.Remove(this.chart1);
                 this.chart1 = chart;
+                this.Controls.Add(this.chart1);
+                this.chart1.BringToFront();
             }
             chart.Dock = DockStyle.Fill;
             this.chart1.Invalidate();
