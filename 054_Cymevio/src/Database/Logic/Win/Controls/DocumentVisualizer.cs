@@ -89,15 +89,17 @@ namespace Cymevio.Database.Logic.Win.Controls
         /// </summary>
         public void VisualieAsXps(string text)
         {
+            XpsDocument xpsdoc = null;
+            string fileName = null;
             try
             {
                 var tmp = System.IO.Path.GetTempPath();
                 var guid = Guid.NewGuid().ToString();
                 // A new GUID per call keeps concurrent views from sharing a file. GetTempPath ends
                 // with a separator, giving for example C:\Temp\<guid>.xps.
-                var fileName = tmp + guid + ".xps";
+                fileName = tmp + guid + ".xps";
                 // Create a XPS document
-                var xpsdoc = new XpsDocument(fileName, FileAccess.ReadWrite);
+                xpsdoc = new XpsDocument(fileName, FileAccess.ReadWrite);
                 var xw = xpsdoc.AddFixedDocumentSequence();
                 var myFixedDoc = xw.AddFixedDocument();
                 // assign this with a FixedPage                
@@ -131,7 +133,8 @@ namespace Cymevio.Database.Logic.Win.Controls
                 System.IO.File.Delete(fileName);
             }catch (Exception ex)
             {
-
+                if (xpsdoc != null) xpsdoc.Close();
+                if (fileName != null) System.IO.File.Delete(fileName);
             }
         }
         public void VisualizeAsWord(string fileName)
@@ -209,6 +212,7 @@ namespace Cymevio.Database.Logic.Win.Controls
                         XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
 
                         writer.Write(fixDoc);
+                        docViewer.Document = fixDoc;
 
                         PackageStore.RemovePackage(uri);
                         doc.Close();
