@@ -225,7 +225,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
                     var dateTimePicker = new DateTimeInput();
                     dateTimePicker.ButtonDropDown.Visible = true;
                     dateTimePicker.Format = eDateTimePickerFormat.Custom;
-                    dateTimePicker.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " hh:mm:ss";
+                    dateTimePicker.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " HH:mm:ss";
                     dateTimePicker.ShowCheckBox = false;
                     dateTimePicker.ShowUpDown = true;
                     dateTimePicker.Dock = DockStyle.Fill;
@@ -240,7 +240,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
 
                     var dateTimePicker = new DateTimeInput();
                     dateTimePicker.Format = eDateTimePickerFormat.Custom;
-                    dateTimePicker.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " hh:mm:ss";
+                    dateTimePicker.CustomFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + " HH:mm:ss";
                     dateTimePicker.ShowCheckBox = false;
                     dateTimePicker.ShowUpDown = true;
                     dateTimePicker.Dock = DockStyle.Fill;
@@ -489,8 +489,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
             object defaultValue = null;
             if (dbColumn != null) {
                 Int32 d = -9999999;
-                Int32.TryParse(dbColumn.DefaultValue.ToString(), out d);
-                if (d != -9999999) {
+                if (Int32.TryParse(dbColumn.DefaultValue.ToString(), out d)) {
                     defaultValue = d;
                 }
             }
@@ -641,6 +640,8 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
                         DateTime date = (DateTime) e.Value;
                         e.Value = date.TimeOfDay;
                     }
+                } else if (e.Value is DateTime) {
+                    e.Value = ((DateTime) e.Value).TimeOfDay;
                 }
             }
         }
