@@ -184,7 +184,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
             // a row to write into.
             if(bindingSource.Position == -1)
             {
-                bindingSource.AddNew();
+                AddNewRow();
             }
             // The binding position is used as an index into dataTable.Rows. It matches only while
             // the bound list is neither sorted nor filtered.
@@ -205,6 +205,10 @@ namespace Cymevio.Database.Logic.Win.DataEdit
 
         void OpenTextEditor()
         {
+            if(bindingSource.Position == -1)
+            {
+                AddNewRow();
+            }
             var row = dataTable.Rows[bindingSource.Position];
             // This is true for byte[] columns, so the editor can treat the value as binary rather
             // than text.
@@ -242,7 +246,12 @@ namespace Cymevio.Database.Logic.Win.DataEdit
             }
         }
         private void addFileToolStripMenuItem_Click(object sender, EventArgs e)
-        {   var row = dataTable.Rows[bindingSource.Position];
+        {
+            if(bindingSource.Position == -1)
+            {
+                AddNewRow();
+            }
+            var row = dataTable.Rows[bindingSource.Position];
             using (var dlg = new FileBrowseForm())
             {
 
@@ -486,8 +495,8 @@ namespace Cymevio.Database.Logic.Win.DataEdit
                     if (((e.Value == null) || (e.Value == DBNull.Value)))
                     {
                         picker.ShowCheckBox = true;
-                        picker.Checked = true;
-                        e.Value = picker.Value.ToLongTimeString();
+                        picker.Checked = false;
+                        e.Value = picker.Value;
                     }
                     else
                     {
