@@ -112,7 +112,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
             this.bindingNavigator.MoveNextItem = this.bindingNavigatorMoveNextItem;
             this.bindingNavigator.MovePreviousItem = this.bindingNavigatorMovePreviousItem;
             this.bindingNavigator.Name = "bindingNavigator";
-            this.bindingNavigator.PositionItem = this.bindingNavigatorSeparator;
+            this.bindingNavigator.PositionItem = this.bindingNavigatorPositionItem;
             this.bindingNavigator.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
             this.bindingNavigator.Size = new System.Drawing.Size(596, 25);
             this.bindingNavigator.TabIndex = 0;
