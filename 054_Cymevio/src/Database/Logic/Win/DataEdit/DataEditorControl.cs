@@ -674,7 +674,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit {
                 if (dtp != null) {
                     if (e.Value == null || e.Value == DBNull.Value) {
                         dtp.ShowCheckBox = true;
-                        dtp.Checked = true;
+                        dtp.Checked = false;
                         e.Value = dtp.Value.ToLongTimeString();
                     } else {
                         dtp.ShowCheckBox = true;

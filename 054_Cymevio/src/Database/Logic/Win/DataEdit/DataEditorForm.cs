@@ -242,7 +242,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
                     lbLabel.ForeColor = dateTimeColor;
                     DateTimePicker dtPicker = new DateTimePicker();
                     dtPicker.Format = DateTimePickerFormat.Custom;
-                    dtPicker.CustomFormat = "dd.MM.yyyy hh:mm:ss";
+                    dtPicker.CustomFormat = "dd.MM.yyyy HH:mm:ss";
                     dtPicker.Location = new Point(xControl, y);
                     dtPicker.Size = new Size(200, 23);
                     dtPicker.DataBindings.Add(DateTimeBinding(column.ColumnName));
@@ -254,7 +254,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
                     lbLabel.Font = fontDateTime;
                     lbLabel.ForeColor = dateTimeColor;
                     DateTimePicker dtPicker = new DateTimePicker();
-                    dtPicker.CustomFormat = "dd.MM.yyyy hh:mm:ss";
+                    dtPicker.CustomFormat = "dd.MM.yyyy HH:mm:ss";
                     dtPicker.Format = DateTimePickerFormat.Custom;
                     dtPicker.Location = new Point(xControl, y);
                     dtPicker.Size = new Size(200, 23);
@@ -728,7 +728,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
         }
 
         /// <summary>
-        /// A null cell leaves the box checked and displays the picker's current time as text.
+        /// A null cell unchecks the box and displays the picker's current time as text.
         /// </summary>
         private void Time_Format(object sender, ConvertEventArgs e)
         {
@@ -741,7 +741,7 @@ namespace Cymevio.Database.Logic.Win.DataEdit
                     if (e.Value == null || e.Value == DBNull.Value)
                     {
                         dt.ShowCheckBox = true;
-                        dt.Checked = true;
+                        dt.Checked = false;
                         e.Value = dt.Value.ToLongTimeString();
                     }
                     else
