@@ -119,7 +119,7 @@ namespace Cymevio.Database.Main.Dialogs
                 importparams.comment = comment;
                 importparams.encoding = encoding;
                 importparams.breakAfterError = breakAterError;
-                importparams.TableName = tableName;
+                importparams.TableName = lvTables.CheckedItems.Count > 0 ? lvTables.CheckedItems[0].Text : tableName;
                 importparams.Files = files;
                 importparams.Provider = provider;
 
