@@ -39,10 +39,10 @@ namespace Cymevio.Database.Main.Dialogs
                                 "MS Excel File (*.xlsx;*.xls;*.xlsb;*.xlsm)|*.xlsx;*.xls;*.xlsb;*.xlsm|All Files(*) |*.*";
 
         /// <summary>
-        /// Starts as an empty ConnectionData, and SetConnectionInfo replaces it as a whole whenever
+        /// Starts as null, and SetConnectionInfo replaces it as a whole whenever
         /// a source is picked.
         /// </summary>
-        private  ConnectionData connectionData = new ConnectionData();
+        private  ConnectionData connectionData = null;
         private DatabaseManager dbManager;
         private string dbName = string.Empty;
         private DataImportManager importManager = null;
