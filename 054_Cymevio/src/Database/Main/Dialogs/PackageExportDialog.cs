@@ -135,26 +135,6 @@ namespace Cymevio.Database.Main.Dialogs
                 return;
             }
 
-            // The user confirms the overwrite and the existing file is deleted before exporting.
-            // If deleting fails, the error is shown and no export runs.
-            if (File.Exists(filePath))
-            {
-                if (ims.ShowQuestionDialog("The file already exists. Overwrite file " + filePath + "?") == NMessageBoxResult.No)
-                {
-                    return;
-                }
-
-                try
-                {
-                    File.Delete(filePath);
-                }
-                catch (Exception e)
-                {
-                    ims.ShowErrorDialog(e);
-                    return;
-                }
-            }
-
             if (!listViewTables.CheckedItems)
             {
                 ims.ShowWarningDialog("Please select a table to export data.");
@@ -174,6 +154,30 @@ namespace Cymevio.Database.Main.Dialogs
                 if (password == string.Empty)
                 {
                     ims.ShowWarningDialog("Password field could not be empty!");
+                    return;
+                }
+            }
+            else
+            {
+                password = string.Empty;
+            }
+
+            // The user confirms the overwrite and the existing file is deleted before exporting.
+            // If deleting fails, the error is shown and no export runs.
+            if (File.Exists(filePath))
+            {
+                if (ims.ShowQuestionDialog("The file already exists. Overwrite file " + filePath + "?") == NMessageBoxResult.No)
+                {
+                    return;
+                }
+
+                try
+                {
+                    File.Delete(filePath);
+                }
+                catch (Exception e)
+                {
+                    ims.ShowErrorDialog(e);
                     return;
                 }
             }
