@@ -76,9 +76,9 @@ namespace Cymevio.Database.Shared.Win.DataView {
                 }
                 else if (viewType == DataViewType.Tab)
                 {
-                    // The tab view passes two tab characters as the separator, so columns are
-                    // separated by a double tab.
-                    this._jsonTextEditor.TextContent = dataTableCopy.ToCsv("\t\t");
+                    // The tab view passes one tab character as the separator, so columns are
+                    // separated by a single tab.
+                    this._jsonTextEditor.TextContent = dataTableCopy.ToCsv("\t");
                 }
                 else if (viewType == DataViewType.Csv)
                 {
