@@ -272,9 +272,8 @@ namespace Cymevio.Database.Shared.Win.DataView
         public void Last()
         {
             var rowCount = DbProvider.GetRowCountAsLong(currentTable);
-            // With 2500 rows and Count 1000, Start becomes 1500 and Count becomes 2500.
-            Start = (int) (rowCount - Count);
-            Count = (int) rowCount;
+            // With 2500 rows and Count 1000, Start becomes 1501 and Count stays 1000.
+            Start = (int) Math.Max(1, rowCount - Count + 1);
             PageData();
         }
 
