@@ -315,12 +315,14 @@ namespace Cymevio.Database.Shared.Win.DataView
         /// <param name="tableName"></param>
         protected void SelectData(string schemaName, string tableName)
         {
-            // A name equal to currentTable, compared case-insensitively, returns before any query,
-            // so the same table is never reloaded here.
-            if (currentTable.Equals(tableName, StringComparison.OrdinalIgnoreCase))
+            // A name and schema equal to currentTable and currentSchema, compared case-insensitively,
+            // return before any query, so the same table is never reloaded here.
+            if (currentTable.Equals(tableName, StringComparison.OrdinalIgnoreCase) &&
+                string.Equals(currentSchema, schemaName, StringComparison.OrdinalIgnoreCase))
                 return; //^ data is already loaded.
 
             currentTable = tableName;
+            currentSchema = schemaName;
             Mouse.OverrideCursor = Cursors.Wait;
             try
             {
@@ -447,10 +449,12 @@ namespace Cymevio.Database.Shared.Win.DataView
         /// <param name="tableName"></param>
         public void ChangeTable(string schema, string tableName)
         {
-            if (tableName.Equals(currentTable, StringComparison.OrdinalIgnoreCase))
+            if (tableName.Equals(currentTable, StringComparison.OrdinalIgnoreCase) &&
+                string.Equals(currentSchema, schema, StringComparison.OrdinalIgnoreCase))
                 return;
 
             currentTable = tableName;
+            currentSchema = schema;
             Start = 1;
 
             sqlCommand = DbProvider.GetSelectCmd(schema, tableName, CurrentData);

@@ -168,9 +168,10 @@ namespace Cymevio.Database.Shared.Win.DataView
 
         protected void SelectData(string schemaName, string tableName, int _start, int _count)
         {
-            // Nothing reloads when the same table name is selected again, whatever its case, even
-            // if the schema is different.
-            if (currentTableName.Equals(tableName, StringComparison.OrdinalIgnoreCase))
+            // Nothing reloads when the same table name in the same schema is selected again,
+            // whatever its case.
+            if (currentTableName.Equals(tableName, StringComparison.OrdinalIgnoreCase) &&
+                string.Equals(currentSchemaName, schemaName, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -178,6 +179,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             // The name is set before loading. If the load fails, a later call with the same name
             // returns at once and does not try again.
             currentTableName = tableName;
+            currentSchemaName = schemaName;
 
             Cursor.Current = Cursors.WaitCursor;
 
@@ -289,9 +291,10 @@ namespace Cymevio.Database.Shared.Win.DataView
 
         public void ChangeTable(string schemaName, string tableName)
         {
-            // Returns without doing anything when the table name is the same, ignoring case, even
-            // when the schema is different.
-            if (tableName.Equals(currentTableName, StringComparison.OrdinalIgnoreCase))
+            // Returns without doing anything when the table name and the schema are the same,
+            // ignoring case.
+            if (tableName.Equals(currentTableName, StringComparison.OrdinalIgnoreCase) &&
+                string.Equals(currentSchemaName, schemaName, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
