@@ -801,6 +801,10 @@ namespace Cymevio.Database.Shared.Win.DataView
             // Takes the DbBaseData stored in the combo entry's Tag by Init and makes it current
             // before the table is changed.
             ComboItem ci = (ComboItem)this.cboxTables.SelectedItem;
+            if (ci == null || ci.Text.Equals(this.currentTable, StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
             this.CurrentData = (DbBaseData) ci.Tag;
 
             this.ChangeTable(ci.Text);
@@ -1167,7 +1171,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             this.cboxTables.ComboWidth = 150;
             this.cboxTables.DropDownHeight = 106;
             this.cboxTables.Name = "cboxTables";
-            this.cboxTables.Click += new System.EventHandler(this.cboxTables_SelectedIndexChanged);
+            this.cboxTables.SelectedIndexChanged += new System.EventHandler(this.cboxTables_SelectedIndexChanged);
             // 
             // lbRows
             // 
