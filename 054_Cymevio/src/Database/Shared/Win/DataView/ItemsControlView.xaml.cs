@@ -256,13 +256,13 @@ namespace Cymevio.Database.Shared.Win.DataView
                     dataTree = new Cymevio.Database.Objects.DataTree();
                 }
 
-                // A List<object> replaces the tree's items entirely. Any other single object is
-                // added as one more item.
+                // A List<object> replaces the tree's items entirely. A DataTree is shown as it is.
+                // Any other single object is added as one more item.
                 if (value is List<object>)
                 {
                     dataTree.Items = value as List<object>;
                 }
-                else
+                else if (!ReferenceEquals(dataTree, value))
                 {
                     ((List<object>)dataTree.Items).Add(value);
                 }
