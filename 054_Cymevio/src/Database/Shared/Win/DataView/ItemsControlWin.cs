@@ -97,6 +97,11 @@ namespace Cymevio.Database.Shared.Win.DataView
 				yCount = 1;
 			}
 
+			if (xCount < 1)
+			{
+				xCount = 1;
+			}
+
 			// Moves one row into a column until the grid covers every item, never going below one
 			// row. Odd counts above 3 therefore end as a single row, e.g. 5 goes 2x2, 3x1, 4x1,
 			// 5x1.
@@ -140,7 +145,10 @@ namespace Cymevio.Database.Shared.Win.DataView
         {
             using (var ms = new MemoryStream(array))
             {
-                return Image.FromStream(ms);
+                using (var img = Image.FromStream(ms))
+                {
+                    return new Bitmap(img);
+                }
             }
         }
 
@@ -234,7 +242,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                 {
                     dataTree.Items = value as List<object>;
                 }
-                else
+                else if (!(value is DataTree))
                 {
                     ((List<object>)dataTree.Items).Add(value);
                 }
