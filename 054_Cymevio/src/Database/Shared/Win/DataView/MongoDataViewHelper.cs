@@ -106,8 +106,7 @@ namespace Cymevio.Database.Shared.Win.DataView
 
         /// <summary>
         /// Adds under an existing parent node without clearing the tree. Items that are not Bson
-        /// values are handed to the object tree helper together with the whole obj, not the single
-        /// item.
+        /// values are handed to the object tree helper one item at a time.
         /// </summary>
         public void Visualize(System.ComponentModel.Component ctrl, System.ComponentModel.Component pnode, object obj, bool visChilds)
         {
@@ -133,7 +132,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                         }
                         else
                         {
-                            AddObject(treeView, parentNode, obj, visChilds);
+                            AddObject(treeView, parentNode, value, visChilds);
                         }
                         nr++;
                     }
