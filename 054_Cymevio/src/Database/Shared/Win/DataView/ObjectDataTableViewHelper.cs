@@ -83,6 +83,8 @@ namespace Cymevio.Database.Shared.Win.DataView
                     }
                 }
             }
+            else if (obj is ValueType || obj is string)
+                WriteValue(tree, parentGridRow, obj.GetType().Name, obj);
             else  if (obj is IEnumerable)
             {
                 var collection = (IEnumerable)obj;
@@ -184,6 +186,10 @@ namespace Cymevio.Database.Shared.Win.DataView
         {
             GridRow subRow = new GridRow();
             subRow.Tag = val;
+            if (parentGridRow != null)
+                parentGridRow.Rows.Add(subRow);
+            else if (tree != null)
+                tree.Rows.Add(subRow);
             return subRow;
         }
     }
