@@ -100,9 +100,9 @@ namespace Cymevio.Database.Shared.Win.DataView
                 foreach (var dicItem in objDic.Keys)
                 {
                     var objValue = objDic[dicItem];
-                    // A null entry value is neither ValueType nor String, so it reaches the else
-                    // branch, where objValue.GetType() throws.
-                    if (objValue is ValueType || objValue is String)
+                    // A null entry value is neither ValueType nor String, so it is routed to
+                    // WriteValue explicitly, which shows it as "null".
+                    if (objValue == null || objValue is ValueType || objValue is String)
                     {
                         this.WriteValue(tree, parentNode, dicItem.ToString(), objValue, visChilds);
                     }
@@ -163,8 +163,8 @@ namespace Cymevio.Database.Shared.Win.DataView
                     
                     foreach (var item in enumrableObj)
                     {                        
-                        // item.GetType() throws for a null element in the collection.
-                        var node = this.Write(tree, subNode, "Item " + i.ToString(), null, "", item.GetType().Name);
+                        // A null element in the collection gets an empty type name.
+                        var node = this.Write(tree, subNode, "Item " + i.ToString(), null, "", item == null ? string.Empty : item.GetType().Name);
                         this.WriteObject(tree, node, item, visChilds);
                         i++;
                         
