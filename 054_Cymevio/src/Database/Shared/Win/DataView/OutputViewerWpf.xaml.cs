@@ -354,8 +354,8 @@ namespace Cymevio.Database.Shared.Win.DataView
                     resultValueType.IsValueType)
                 {
                     string value = resultValue.ToString();
-                    bool http = value.StartsWith(@"http:\", StringComparison.OrdinalIgnoreCase) ||
-                                                   value.StartsWith(@"https:\", StringComparison.OrdinalIgnoreCase) ||
+                    bool http = value.StartsWith(@"http://", StringComparison.OrdinalIgnoreCase) ||
+                                                   value.StartsWith(@"https://", StringComparison.OrdinalIgnoreCase) ||
                                                    value.StartsWith(@"www", StringComparison.OrdinalIgnoreCase);
                     bool filePath = false;
                     if (value.Length > 2)
@@ -460,7 +460,8 @@ namespace Cymevio.Database.Shared.Win.DataView
         {
             foreach (TabItem ti in resultTabControl.Items)
             {
-                TableDataView tritc = ti.Content as TableDataView;
+                System.Windows.Forms.Integration.WindowsFormsHost host = ti.Content as System.Windows.Forms.Integration.WindowsFormsHost;
+                TableDataView tritc = host != null ? host.Child as TableDataView : null;
                 if (tritc != null)
                 {
                     tritc.Dispose();
@@ -482,7 +483,8 @@ namespace Cymevio.Database.Shared.Win.DataView
             // Log tab.
             for (int i = resultTabControl.Items.Count; i > startIndex; i--)
             {
-                TableDataView tritc = ((TabItem)resultTabControl.Items[i - 1]).Content as TableDataView;
+                System.Windows.Forms.Integration.WindowsFormsHost host = ((TabItem)resultTabControl.Items[i - 1]).Content as System.Windows.Forms.Integration.WindowsFormsHost;
+                TableDataView tritc = host != null ? host.Child as TableDataView : null;
                 if (tritc != null)
                 {
                     tritc.Dispose();
