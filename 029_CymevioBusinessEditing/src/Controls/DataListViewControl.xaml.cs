@@ -119,7 +119,7 @@ namespace Cymevio.Business.Editing.Controls
         /// </summary>
         public void ViewItem_Click(object sender, RoutedEventArgs e)
         {
-            if (dataGrid.SelectedItem == null)
+            if (!(dataGrid.SelectedItem is DataRowView))
                 return;
 
             DataRowView drowview = (DataRowView)dataGrid.SelectedItem;
@@ -145,7 +145,7 @@ namespace Cymevio.Business.Editing.Controls
 
         private void EditItem_Click(object sender, RoutedEventArgs e)
         {
-            if (dataGrid.SelectedItem == null)
+            if (!(dataGrid.SelectedItem is DataRowView))
                 return;
 
             DataRowView drowview = (DataRowView)dataGrid.SelectedItem;

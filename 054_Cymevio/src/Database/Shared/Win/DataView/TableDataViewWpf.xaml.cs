@@ -74,7 +74,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             IFrameworkServiceProvider ifsp,
             Cymevio.Business.Data.Base.ProjectItem pitem, object hint1)
         {
-            base.InitBaseControl(parent, cd, base.docItem, ifsp, pitem, hint1);
+            base.InitBaseControl(parent, cd, dockItem, ifsp, pitem, hint1);
 
             dataDoc = (DataDocument)hint1;
             DbProvider = cd.DbProvider;
@@ -600,7 +600,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             // duplicate key.
             Dictionary<string, string> rowFieldDictionary = new Dictionary<string, string>();
             //we get the reference of the DataRowView
-            System.Data.DataRowView selectedRow = (System.Data.DataRowView)dataGridView.SelectedItem;
+            System.Data.DataRowView selectedRow = dataGridView.SelectedItem as System.Data.DataRowView;
 
             if (selectedRow == null)
             {
