@@ -98,7 +98,7 @@ namespace Cymevio.Database.Shared.Win.DataView
             // A null connection leaves DbProvider null, and the helper factory then receives null
             // as the provider.
             DbProvider = cd?.DbProvider;
-            jsonCommand = name;
+            jsonCommand = name ?? "";
 
             // The visualizer is recreated for every result because it depends on both the provider
             // and the data it renders.
@@ -123,8 +123,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                 }
             }
             // Long commands are cut to 150 characters plus "..." so the label stays short;
-            // jsonCommand is never null here because a null name is assigned and Length would
-            // throw.
+            // jsonCommand is never null here because a null name is stored as an empty string.
             lbDescription.Text = jsonCommand.Length < 150 ? jsonCommand : jsonCommand.Substring(0, 150) + "...";
 
             if (dataTree != null)
