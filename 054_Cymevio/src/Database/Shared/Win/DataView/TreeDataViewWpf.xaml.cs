@@ -118,7 +118,7 @@ namespace Cymevio.Database.Shared.Win.DataView
 
             this.DbProvider = cd != null ? cd.DbProvider : null;
 
-            jsonCommand = name;
+            jsonCommand = name ?? "";
 
             this.dataViewHelper = DataViewHelperFactory.CreateObjectVisualizer(this.DbProvider, data);
             this.ObjectName = "Result";
