@@ -131,7 +131,10 @@ namespace Cymevio.Database.Shared.Win.DataView
                 childNode.DataType = value.Value?.GetType().ToString();
 
                 node.Children.Add(childNode);
-                BuildTree(value.Value, childNode);
+                if (!(value.Value is ValueType || value.Value is String))
+                {
+                    BuildTree(value.Value, childNode);
+                }
             }
             else if (item is ArrayList)
             {
@@ -168,7 +171,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                     BuildTree(kvItem, node);                    
                 }
             }            
-            else if (item is IEnumerable)
+            else if (item is IEnumerable && !(item is String))
             {
                 var enumItr = (item as IEnumerable);                
                 var arrItemCount = 0;
@@ -198,7 +201,7 @@ namespace Cymevio.Database.Shared.Win.DataView
                 var str = JsonConvert.SerializeObject(item);
                 Dictionary<string, object> val = jss.Deserialize<Dictionary<string, object>>(str);
                 
-                foreach (var keyItem in (val as Dictionary<string,object>))                
+                foreach (var keyItem in (val ?? new Dictionary<string, object>()))                
                 {
                     TreeNode.BuildTree(keyItem, node);
                 }
