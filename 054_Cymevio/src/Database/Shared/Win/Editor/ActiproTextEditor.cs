@@ -937,6 +937,8 @@ namespace Cymevio.Database.Shared.Win.Editor
         {
             if (e.Cancel)
                 WriteLine("IntelliPromptMemberListClosing: (Cancelled)");
+            else if (editor.IntelliPrompt.MemberList.SelectedItem == null)
+                WriteLine("IntelliPromptMemberListClosing: (None)");
             else
                 WriteLine("IntelliPromptMemberListClosing: Perform auto-complete for " + editor.IntelliPrompt.MemberList.SelectedItem.Text);
         }
