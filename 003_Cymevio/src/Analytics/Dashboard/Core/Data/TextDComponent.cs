@@ -32,15 +32,14 @@ namespace Cymevio.Analytics.Dashboard.Core.Data
         {
             try
             {
-                // "Courier New" is swapped for the generic monospace family at a fixed size of 10,
-                // and the chosen size is not used.
+                // "Courier New" is swapped for the generic monospace family at the chosen size.
                 if (fontArt != "Courier New")
                 {
                     font = new Font(fontArt, fontSize, FontStyle.Regular);
                 }
                 else
                 {
-                    font = new Font(FontFamily.GenericMonospace, 10);
+                    font = new Font(FontFamily.GenericMonospace, fontSize);
                 }
             }
             catch (Exception)

@@ -171,15 +171,14 @@ namespace Cymevio.Database.Shared.Win.Editor
             // this happens in the constructor.
             try
             {
-                // "Courier New" maps to the generic monospace family at a fixed size of 10, so
-                // fontSize is stored but not applied to this font.
+                // "Courier New" maps to the generic monospace family at the stored fontSize.
                 if (fontArt != "Courier New")
                 {
                     font = new Font(fontArt, fontSize, FontStyle.Regular);
                 }
                 else
                 {
-                    font = new Font(FontFamily.GenericMonospace, 10);
+                    font = new Font(FontFamily.GenericMonospace, fontSize);
                 }
             }
             catch (Exception)
