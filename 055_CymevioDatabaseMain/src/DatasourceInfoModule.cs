@@ -44,6 +44,8 @@ namespace Cymevio.Database.Main
             var ms = sprovider.GetService<IMainService>();
 
             var ui = ShowHostInfo(_connService.ActiveConnection, ms);
+            if (ui == null)
+                return false;
 
             ms.AddWorkbenchControl(ui
                   , _connService.ActiveConnection, SmallIcon, "Datasource", _connService.ActiveConnection.ConnectionName, false, null, null);

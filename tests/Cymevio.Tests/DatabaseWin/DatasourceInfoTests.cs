@@ -30,5 +30,13 @@ namespace Cymevio.Tests.DatabaseWin
                 cd.Disconnect();
             }
         }
+
+        /// <summary>Datasource Info clicked while no connection is active (the module needs none) opens nothing.</summary>
+        [Fact]
+        public void OpensNothingWithoutAConnection()
+        {
+            var shell = new Shell();
+            Assert.False(new DatasourceInfoModule().OnClick(shell.As<Cymevio.Common.Framework.Services.IFrameworkServiceProvider>(), null));
+        }
     }
 }
