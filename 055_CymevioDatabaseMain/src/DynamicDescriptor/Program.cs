@@ -156,19 +156,18 @@ namespace DynamicDescriptor
 
             PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes)
             {
-                // Only a null or an empty filter returns the field properties: a null filter fails
-                // the first test and goes to the empty collection, and any non-empty filter also
-                // gets the empty collection.
-                if (attributes != null && attributes.Length == 0)
+                // Only a null or an empty filter returns the field properties; any non-empty
+                // filter gets the empty collection.
+                if (attributes == null || attributes.Length == 0)
                     return ((ICustomTypeDescriptor)this).GetProperties();
                 return PropertyDescriptorCollection.Empty;
             }
 
             object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd)
             {
-                // GetValue below casts its component to the wrapper, so callers must pass the
-                // wrapper itself, not this owner.
-                return _dataRecord;
+                // GetValue below casts its component to the wrapper, so the owner is the
+                // wrapper itself.
+                return this;
             }
 
             public override bool TryGetMember(GetMemberBinder binder, out object result)
