@@ -19,9 +19,9 @@ namespace Cymevio.Database.Main
     public class FunctionExecuterModule : BaseModule
     {
         /// <summary>
-        /// The value starts with a space, and the base module receives it exactly as written.
+        /// The base module receives the value exactly as written.
         /// </summary>
-        internal static readonly string FUNEXEC_Ext = " .funexec";
+        internal static readonly string FUNEXEC_Ext = ".funexec";
 
         public FunctionExecuterModule()
         {
