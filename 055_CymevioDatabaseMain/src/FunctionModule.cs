@@ -48,11 +48,12 @@ namespace Cymevio.Database.Main
         }
 
         /// <summary>
-        /// Commands are added every time this runs, so calling it again for a second connection
-        /// adds the same commands a second time.
+        /// Commands are rebuilt every time this runs, so calling it again for a second connection
+        /// replaces the previous commands.
         /// </summary>
         public override void Init(ConnectionData cd, IFrameworkServiceProvider ifsp)
         {
+            Commands.Clear();
             base.Init(cd, ifsp);
             Commands.Add(new DbFunctionNew
             {
