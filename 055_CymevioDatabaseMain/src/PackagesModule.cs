@@ -38,6 +38,7 @@ namespace Cymevio.Database.Main
             LargeIcon =Cymevio.Common.ImageLib.Package16;
             ConnectionRequired = true;
             ViewPreview = false;
+            viewcmd = new DbPackageExecute();
             Commands.Add(new DbPackageNew { CommandType = AppCommnadType.Tool });
             Commands.Add(new DbPackageEdit());
             // dropCmd comes from the base module, not from this constructor.
@@ -71,8 +72,7 @@ namespace Cymevio.Database.Main
         }
 
         /// <summary>
-        /// Forwards to viewcmd, which is declared readonly and not assigned in the constructor
-        /// shown.
+        /// Forwards to viewcmd, which is created in the constructor.
         /// </summary>
         public override void Execute(Cymevio.Business.Data.Base.ProjectItem item)
         {
