@@ -137,19 +137,19 @@ namespace Cymevio.Database.Main
 
         /// <summary>
         /// Copies the ribbon menu name again in case RibbonMenuName changed after construction.
-        /// mdModule is not initialised here. sqlMod.Init is called twice, so its Init runs both
-        /// times.
+        /// sqlMod, jqlMod and sqlBuildMod are initialised once here; mdModule, whose Init adds its
+        /// commands, is initialised by the host with the other sub-modules.
         /// </summary>
         public override void Init(IApplicationService iapp, IFrameworkServiceProvider ifsp, IProjectService ips)
         {
             base.Init(iapp, ifsp, ips);
+            mdModule.RibbonMenuName = RibbonMenuName;
             jqlMod.RibbonMenuName = RibbonMenuName;
             sqlBuildMod.RibbonMenuName = RibbonMenuName;
             sqlMod.RibbonMenuName = RibbonMenuName;
             sqlMod.Init(iapp, ifsp, ips);
             jqlMod.Init(iapp, ifsp, ips);
             sqlBuildMod.Init(iapp, ifsp, ips);
-            sqlMod.Init(iapp, ifsp, ips);
         }
 
         /// <summary>
