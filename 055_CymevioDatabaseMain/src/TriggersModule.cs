@@ -68,14 +68,16 @@ namespace Cymevio.Database.Main
             Commands.Add(dropCmd);
             var exe = new DbTriggerExecute();
             // Double clicking a trigger runs the query command; it is not added to Commands, so it
-            // does not get the connection or services the loop below assigns.
+            // and its sub commands get the connection and services from the loop below.
             ExecuteCommand = exe;
             Commands.Add(new ShowDefinitionCmd { BeginGroup = true, ims = ims });
             Commands.Add(new DbObjectReport { BeginGroup = true, AddContextMenu = true, AddToToolBar = false });
 
 			// Every command must get the connection and services, or OnClick would run without
 			// them.
-			foreach (BaseAppCommand cmd in Commands)
+			var all = new List<BaseAppCommand>(Commands) { exe };
+			all.AddRange(exe.SubCommands);
+			foreach (BaseAppCommand cmd in all)
 			{
 				cmd.Connection = cd;
 				cmd.ims = ims;
