@@ -53,8 +53,8 @@ namespace Cymevio.Database.Logic.CodeFactory
 
         private void backWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Both events are raised without a null check, so handlers must be attached before
-            // generation starts.
+            // The result event is raised without a null check, so its handler must be attached
+            // before generation starts.
             if (e.Error == null && e.Result != null)
                 OnCodeResultEvent(this, e.Result.ToString(), null);
             else
@@ -63,7 +63,8 @@ namespace Cymevio.Database.Logic.CodeFactory
 
         private void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            OnCodeEvent(this, e.ProgressPercentage, e.UserState.ToString());
+            CodeEventHandler handler = OnCodeEvent;
+            if (handler != null) handler(this, e.ProgressPercentage, e.UserState.ToString());
         }
 
         private void backWorker_DoWork(object sender, DoWorkEventArgs e)

@@ -66,7 +66,8 @@ namespace Cymevio.Database.Logic.CodeFactory
 
         private void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            OnCodeEvent(this, e.ProgressPercentage, e.UserState.ToString());
+            CodeEventHandler handler = OnCodeEvent;
+            if (handler != null) handler(this, e.ProgressPercentage, e.UserState.ToString());
         }
 
         /// <summary>
