@@ -29,7 +29,7 @@ namespace Cymevio.Database.Logic.CodeFactory
 			switch (type.FullName)
 			{
 				case "System.String": 
-					return "string";
+					return "String";
 				case "System.Int16":
 					return "short";
 				case "System.Int32":
@@ -41,13 +41,13 @@ namespace Cymevio.Database.Logic.CodeFactory
 				case "System.Float":
 					return "float";
 				case "System.Decimal":
-					return "decimal";
+					return "java.math.BigDecimal";
 				case "System.Byte[]":
 					return "java.sql.Blob";
 				case "System.Byte":
 					return "byte";
 				case "System.Boolean":
-					return "java.sql.Blob";
+					return "boolean";
 				case "System.Single":
 					return "float";
 				case "System.DateTime":

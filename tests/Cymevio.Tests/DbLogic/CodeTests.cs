@@ -60,6 +60,15 @@ namespace Cymevio.Tests.DbLogic
         }
 
         [Fact]
+        public void JavaFieldTypes()
+        {
+            var java = new JavaCodeService();
+            Assert.Equal("String", java.GetCodeType(typeof(string)));
+            Assert.Equal("java.math.BigDecimal", java.GetCodeType(typeof(decimal)));
+            Assert.Equal("boolean", java.GetCodeType(typeof(bool)));
+        }
+
+        [Fact]
         public void CodeFromTemplate()
         {
             var p = Connect("pg");
