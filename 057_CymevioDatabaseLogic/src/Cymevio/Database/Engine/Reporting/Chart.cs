@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -213,7 +214,7 @@ namespace Cymevio.Database.Engine.Reporting
                                 // The same computed height is written again for the Body below, so
                                 // the body always fits the chart exactly.
                                 tx.WriteStartElement("", "Height", null);
-                                tx.WriteString(height + " in");
+                                tx.WriteString(height.ToString(CultureInfo.InvariantCulture) + " in");
                                 tx.WriteEndElement();
 
                                 tx.WriteStartElement("", "PointWidth", null);
@@ -343,7 +344,7 @@ namespace Cymevio.Database.Engine.Reporting
                         tx.WriteEndElement();
 
                         tx.WriteStartElement("", "Height", null);
-                        tx.WriteString(height + " in");
+                        tx.WriteString(height.ToString(CultureInfo.InvariantCulture) + " in");
                         tx.WriteEndElement();
                     tx.WriteEndElement();
                     tx.WriteStartElement("", "LeftMargin", null);
