@@ -596,7 +596,7 @@ namespace Cymevio.Database.Engine.Reporting
 				xmlWriter.WriteEndElement(); // end TableRows
 			}
 			xmlWriter.WriteEndElement(); // end Footer
-			xmlWriter.WriteStartElement("", "Top", null); xmlWriter.WriteString("0.625in"); xmlWriter.WriteEndElement();
+			xmlWriter.WriteStartElement("", "Top", null); xmlWriter.WriteString((0.625 + this.dataSet.Tables.IndexOf(data) * 0.75).ToString(CultureInfo.InvariantCulture) + "in"); xmlWriter.WriteEndElement();
 			#endregion //Footer
 
 			#region Details
