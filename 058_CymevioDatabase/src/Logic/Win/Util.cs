@@ -10,15 +10,24 @@ public class Util
     {
         var dataType = data.GetType();
 
-        var item = new ListViewItem(data.Name);
+        var item = new ListViewItem();
         item.Tag = data;
+        var first = true;
 
-        // One subitem per public property, in GetProperties order. A null property value becomes
-        // an empty string.
+        // The first public property fills the item text and each later one a subitem, in
+        // GetProperties order. A null property value becomes an empty string.
         foreach (var pi in dataType.GetProperties())
         {
             var value = Convert.ToString(pi.GetValue(data, null));
-            item.SubItems.Add(value);
+            if (first)
+            {
+                item.Text = value;
+                first = false;
+            }
+            else
+            {
+                item.SubItems.Add(value);
+            }
         }
 
         lv.Items.Add(item);
