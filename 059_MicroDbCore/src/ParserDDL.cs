@@ -517,7 +517,7 @@ public class ParserDDL : ParserRoutine
                     {
                         bool cascade = false;
                         read();
-                        SchemaObject sObject = readSchemaObjectName(table.getName(), 5);
+                        SchemaObject sObject = readSchemaObjectName(table.getSchemaName(), 5);
                         if (this.token.tokenType == 484)
                         {
                             read();
@@ -4261,7 +4261,10 @@ public class ParserDDL : ParserRoutine
                 break;
         }
 
-        schemaName = readNewSchemaObjectName(objectType, false);
+        if (schemaName == null)
+        {
+            schemaName = readNewSchemaObjectName(objectType, false);
+        }
         if (grant)
         {
             readThis(283);
