@@ -51,7 +51,7 @@ namespace Cymevio.Scripting.Editor
         {
             // Shared setup runs first so that mainService is available to the output viewer and to
             // BeginEditorInit below.
-            InitBaseControl(parent, cd, this.docItem, ifsp, pitem, hint);
+            InitBaseControl(parent, cd, dockItem, ifsp, pitem, hint);
 
             outputViewer.InitControl(ifsp, mainService, cd);
             outputViewer.TextEditor = textEditor;

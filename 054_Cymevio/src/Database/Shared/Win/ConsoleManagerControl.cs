@@ -32,7 +32,7 @@ namespace Cymevio.Database.Shared.Win
 
         public override void InitControl(BaseModule module, ConnectionData cd, Form parent, IDockContainerItem dockItem, IFrameworkServiceProvider ifsp, ProjectItem pitem, object hint)
         {
-            InitBaseControl(parent, cd, this.docItem, ifsp, pitem, hint);
+            InitBaseControl(parent, cd, dockItem, ifsp, pitem, hint);
             iss = ifsp.GetService<IStorageService>();
             // The Id is fixed by ConsoleSettings, so every instance of this panel reads and writes
             // the same stored record.
