@@ -63,10 +63,12 @@ namespace Cymevio.Scripting.Engine.Editor
             // if the data is a dataset, display all the tables
             else if (result.Value is System.Data.DataSet)
             {
-                // The same tab item is reused for every table, so only the last table stays
-                // attached; an empty DataSet adds no tab but still returns the item.
+                // Each table gets its own tab item and the last one is returned; an empty
+                // DataSet adds no tab but still returns the item.
                 foreach (System.Data.DataTable table in ((System.Data.DataSet)result.Value).Tables)
                 {
+                    ti = new TabItem();
+                    ti.Name = "TabItem" + ResultCounter2.ToString();
                     ti.Text = string.Format(titleFormat, ResultCounter2);
                     TableDataView tdView = new TableDataView();
                     tdView.Dock = DockStyle.Fill;
