@@ -16,6 +16,14 @@ namespace Cymevio.Tests.Core
         }
 
         [Fact]
+        public void InsertValuesWithCommasGiveOneValuePerField()
+        {
+            var parser = new ParseInsertSql("INSERT INTO t (a,b,c) VALUES ('x, y',2,concat('p','q'))");
+
+            Assert.Equal("{'a':'x, y','b':2,'c':concat('p','q')}", parser.ToJson(false));
+        }
+
+        [Fact]
         public void StatementWithoutTableIsRefused()
         {
             Assert.Throws<XmlDbParseSqlException>(() => new ParseCreateSql("SELECT 1"));

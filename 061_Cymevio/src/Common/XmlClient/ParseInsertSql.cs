@@ -31,7 +31,12 @@ namespace Cymevio.Common.XmlClient
             {
                 // Example: "INSERT INTO t (a,b) VALUES (1,2)" gives valueList "1,2" and leaves
                 // "INSERT INTO t (a,b)" in temp.
-                valueList = temp.Substring(startIndex + 8).Trim(' ', '(', ')');
+                var values = temp.Substring(startIndex + 8).Trim(' ');
+                if (values.StartsWith("(", System.StringComparison.Ordinal))
+                    values = values.Substring(1);
+                if (values.EndsWith(")", System.StringComparison.Ordinal))
+                    values = values.Substring(0, values.Length - 1);
+                valueList = values.Trim(' ');
                 temp = temp.Substring(0, startIndex);
             }
             else
@@ -103,7 +108,7 @@ namespace Cymevio.Common.XmlClient
             if (fullCmd)
                 sb.Append("db." + TableName + ".insert(");
             var fields = FieldList.Split(',');
-            var values = ValueList.Split(',');
+            var values = SplitTopLevel(ValueList);
             sb.Append("{");
             var count = 0;
             foreach (var f in fields)
@@ -119,6 +124,36 @@ namespace Cymevio.Common.XmlClient
                 sb.Append(")");
 
             return sb.ToString();
+        }
+
+        private static string[] SplitTopLevel(string text)
+        {
+            var parts = new System.Collections.Generic.List<string>();
+            var depth = 0;
+            var quote = '\0';
+            var start = 0;
+            for (var i = 0; i < text.Length; i++)
+            {
+                var c = text[i];
+                if (quote != '\0')
+                {
+                    if (c == quote)
+                        quote = '\0';
+                }
+                else if (c == '\'' || c == '"')
+                    quote = c;
+                else if (c == '(')
+                    depth++;
+                else if (c == ')')
+                    depth--;
+                else if (c == ',' && depth <= 0)
+                {
+                    parts.Add(text.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            parts.Add(text.Substring(start));
+            return parts.ToArray();
         }
     }
 }
