@@ -221,6 +221,11 @@ namespace Cymevio.Database.Core.JSON
                             string msg = "Item(s):" + tree.Items.Count + " " + GetResultDesc(qd.CmdResult);
                             FireQueryResult(qd, stat, index, qd.FullQuery, msg,
                                 qd.Value, watch.ElapsedMilliseconds);
+                            if (stat == QueryStatus.Error)
+                            {
+                                success--;
+                                error++;
+                            }
                             break;
                     }
                     success++;
