@@ -160,6 +160,8 @@ namespace Cymevio.Database.Core.Linq
             // unless the script is empty.
             FireTotalResult(QueryProcessStatus.Start, 1, 0, 0, "");
             counter = 0;
+            watch.Reset();
+            watch.Start();
             try
             {
                 lingEngine.OutputService = this;
@@ -182,8 +184,8 @@ namespace Cymevio.Database.Core.Linq
             }
             catch (Exception ex)
             {
-                // The stopwatch is never started in this class, so the elapsed times reported from
-                // it stay at zero unless it is started elsewhere.
+                // The stopwatch is started when the run begins, so the elapsed time reported here
+                // covers the run up to the failure.
                 watch.Stop();
                 FireQueryResult(QueryStatus.Error, counter, ex.Message, ex.Message, null, watch.ElapsedMilliseconds);
                 error = error + 1;
@@ -205,6 +207,8 @@ namespace Cymevio.Database.Core.Linq
             int success = 0, error = 0;
             FireTotalResult(QueryProcessStatus.Start, 1, 0, 0, "");
             counter = 0;
+            watch.Reset();
+            watch.Start();
             try
             {
                 lingEngine.OutputService = this;
