@@ -1,6 +1,7 @@
 namespace Cymevio.Database.Core.SQL
 {
 	using System;
+	using System.Text.RegularExpressions;
 	using Objects;
 
 	public class SQLServerParser : SqlParser
@@ -8,6 +9,7 @@ namespace Cymevio.Database.Core.SQL
 		private const string exec = "EXEC";
 		private const string go = "GO";
 		private const string explain = "EXPLAIN";
+		private static readonly Regex goWord = new Regex(@"\bGO\b");
 
 		public SQLServerParser()
 		{
@@ -28,10 +30,12 @@ namespace Cymevio.Database.Core.SQL
 
 		protected override int IndexOf(string sqlText, int start)
 		{
-			// Only upper-case GO is found here. Otherwise the base delimiter search is used.
-			int index = sqlText.IndexOf(go, start);
-			if (index == -1)
-				index = base.IndexOf(sqlText, start);
+			// Only upper-case GO as a whole word is found here. The earlier of it and the base delimiter is used.
+			Match match = goWord.Match(sqlText, start);
+			int index = match.Success ? match.Index : -1;
+			int baseIndex = base.IndexOf(sqlText, start);
+			if (index == -1 || (baseIndex != -1 && baseIndex < index))
+				index = baseIndex;
 			return index;
 		}
 
@@ -55,7 +59,7 @@ namespace Cymevio.Database.Core.SQL
 
 		protected override string ReplaceDelimeters(string sqlText)
 		{
-			string result = sqlText.Replace(go, ";");
+			string result = goWord.Replace(sqlText, ";");
 			return result;
 		}
 
