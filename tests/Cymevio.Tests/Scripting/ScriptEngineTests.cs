@@ -102,5 +102,13 @@ namespace Cymevio.Tests.Scripting
             var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, TestDb.Connect(TestDb.Sqlite()));
             Assert.Equal(statements, string.Join("|", engine.ParseScript(script).Select(q => q.Query)));
         }
+
+        // The SQL shell's Format (SqlShellQueryControl, 061 Database/Core/SQL parser).
+        [Fact]
+        public void SqlFormatKeepsAStatementEndingInAKeyword()
+        {
+            var text = new Cymevio.Database.Core.SQL.SqlParser().FormatQuery("SELECT id FROM t ORDER BY color", Cymevio.Database.Provider.ProviderType.System_Sqlite);
+            Assert.EndsWith("ORDER BY color;", text.TrimEnd());
+        }
     }
 }

@@ -121,8 +121,8 @@ namespace Cymevio.Database.Core.SQL
                         char c = query[idx - 1];
                         int o = idx + s.Length;
                         // When the keyword ends the query exactly, o equals query.Length and
-                        // query[o] is read one past the end.
-                        if (o <= query.Length)
+                        // there is no following character to check.
+                        if (o < query.Length)
                         {
                             char c1 = query[o];
                             // Both neighbours must be spaces; a keyword next to a parenthesis or a
@@ -170,7 +170,7 @@ namespace Cymevio.Database.Core.SQL
             {
                 format = true;
                 // Columns lie between the first '(' and the last ')'; anything after the last ')'
-                // is dropped from the result.
+                // is kept as it is.
                 int start = sqlCmd.IndexOf('(');
                 int end = sqlCmd.LastIndexOf(')');
                 if (start != -1 && end != -1)
@@ -241,7 +241,7 @@ namespace Cymevio.Database.Core.SQL
                         else
                             strBuilder.Append(newcoldesc + Environment.NewLine);
                     }
-                    strBuilder.Append(")");
+                    strBuilder.Append(sqlCmd.Substring(end));
                     return strBuilder.ToString();
                 }
                 return sqlCmd;
@@ -555,8 +555,8 @@ namespace Cymevio.Database.Core.SQL
         protected string ParseInsertCommand(string sqlCmd, string sqlText, int tempstart, out int newstart)
         {
             sqlCmd += ";";
-            int start = 0;
-            // The search starts at 0 and not at tempstart, so an earlier delimiter in the script
+            int start = tempstart;
+            // The search starts at tempstart, so only a delimiter after this statement's start
             // can be chosen.
             int i = sqlText.IndexOf(';', start);
             int idx = i;
@@ -579,15 +579,29 @@ namespace Cymevio.Database.Core.SQL
             return sqlCmd;
         }
 
+        private static bool IsWholeToken(string text, int i, string token)
+        {
+            if (char.IsLetterOrDigit(token[0]) && i > 0 &&
+                (char.IsLetterOrDigit(text[i - 1]) || text[i - 1] == '_'))
+                return false;
+            int e = i + token.Length;
+            if (char.IsLetterOrDigit(token[token.Length - 1]) && e < text.Length &&
+                (char.IsLetterOrDigit(text[e]) || text[e] == '_'))
+                return false;
+            return true;
+        }
+
         /// <summary>
-        /// The search is case-insensitive and plain text, so "END" also matches inside words such
-        /// as "APPEND".
+        /// The search is case-insensitive and matches a token only where it is not part of a
+        /// longer word such as "APPEND".
         /// </summary>
         public int FindProcedureEnd(string sqlText, int start, out int endLen)
         {
             foreach (string s in procedureEndTokens)
             {
                 int i = sqlText.IndexOf(s, start, StringComparison.OrdinalIgnoreCase);
+                while (i != -1 && !IsWholeToken(sqlText, i, s))
+                    i = sqlText.IndexOf(s, i + 1, StringComparison.OrdinalIgnoreCase);
                 if (i != -1)
                 {
                     endLen = s.Length;
