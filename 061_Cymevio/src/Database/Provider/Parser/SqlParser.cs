@@ -511,7 +511,8 @@ namespace Cymevio.Database.Provider.Parser
                 string newStr = str.Substring(idx1 + 1).TrimStart(new char[] { });
                 if (newStr.StartsWith(insert, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(select, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(create, StringComparison.OrdinalIgnoreCase)
                      || newStr.StartsWith(update, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(drop, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(commit, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(grant, StringComparison.OrdinalIgnoreCase)
-                     || newStr.StartsWith(revoke, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(alter, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(trigger, StringComparison.OrdinalIgnoreCase))
+                     || newStr.StartsWith(revoke, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(alter, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(trigger, StringComparison.OrdinalIgnoreCase)
+                     || newStr.StartsWith(delete, StringComparison.OrdinalIgnoreCase))
                     return true;
             }
             return false;
@@ -523,7 +524,7 @@ namespace Cymevio.Database.Provider.Parser
         protected string ParseInsertCommand(string sqlCmd, string sqlText, int tempstart, out int newstart)
         {
             sqlCmd += ";";
-            int start = 0;
+            int start = tempstart;
             int cur_start = sqlText.IndexOf(';', start);
             int prev_start = cur_start;
             while (cur_start != -1)
@@ -571,7 +572,7 @@ namespace Cymevio.Database.Provider.Parser
                 int endLen = 0;
                 int tempStart = 0;
                 int sqlLen = 0;
-                int next_start = 0;
+                int next_start = -1;
 
                 // The procedure text is taken from the start of the whole script up to and
                 // including the first end token.
