@@ -897,6 +897,7 @@ namespace Cymevio.Database.Query.Editor
             if (sqlQuery.Length == 0) return;
 
             this.btnExecuteAll.Enabled = false;
+            this.btnStopQuery.Enabled = true;
             ClearOutputTabs();
             StatusInfo(0, "");
 
@@ -1254,10 +1255,10 @@ namespace Cymevio.Database.Query.Editor
             {
                 Cymevio.Database.Shared.Win.DataView.OutputDataView outDataView;
                 System.Data.DataSet ds = (System.Data.DataSet)result.Data;
-                // One TabItem instance is reused for every table, so Tabs.Add gets the same item
-                // each pass while only the last attached view stays linked to it.
+                // Each table gets its own TabItem; the last one is returned.
                 foreach (System.Data.DataTable table in ds.Tables)
                 {                    
+                    tabItem = new DevComponents.DotNetBar.TabItem();
                     tabItem.Text = string.Format(titleFormat, realCount);
                     outDataView = new Cymevio.Database.Shared.Win.DataView.OutputDataView();
                     outDataView.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -1269,6 +1270,7 @@ namespace Cymevio.Database.Query.Editor
 
                     realCount++;
                 }
+                this.ResultCounter += ds.Tables.Count - 1;
             }
             else if (result.Data is System.Drawing.Image)
             {
@@ -1304,8 +1306,8 @@ namespace Cymevio.Database.Query.Editor
                 this.resultTabControl.Tabs.Add(tabItem);
             }            
 
-            // Counts one per call, not one per tab; a DataSet adds several tabs but still adds
-            // only 1 here, and RunWorkerCompleted trims tabs based on this count.
+            // Counts one per tab; the DataSet branch adds the extra tables above, and
+            // RunWorkerCompleted trims tabs based on this count.
             this.ResultCounter++;            
             return tabItem;
         }
