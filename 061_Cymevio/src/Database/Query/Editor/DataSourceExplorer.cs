@@ -207,12 +207,12 @@ namespace Cymevio.Database.Query.Editor
             {
                 try
                 {
-                    pbd.StepValue(60, "Retrieving Database");
+                    pbd?.StepValue(60, "Retrieving Database");
                     PopulateDatabases(cd);
-                    pbd.StepValue(90, "Populate Database");
+                    pbd?.StepValue(90, "Populate Database");
                     provider.ForceCloseConnection();
-                    pbd.StepValue(100, "");
-                    pbd.CloseDialog();
+                    pbd?.StepValue(100, "");
+                    pbd?.CloseDialog();
                     qeditor.OnConnection(provider);
                 }
                 catch (System.Exception exp)
@@ -226,13 +226,13 @@ namespace Cymevio.Database.Query.Editor
             }
             else if (status == ApplicationManager.ConnectionStatus.Error)
             {
-                pbd.StepContinue(50, msg);
+                pbd?.StepContinue(50, msg);
                 OnConnectionError(conexp);
                 AppManager.OnConnect -= AppManager_OnConnect;
             }
             else
             {
-                pbd.StepValue(step, msg);
+                pbd?.StepValue(step, msg);
             }
         }
 
