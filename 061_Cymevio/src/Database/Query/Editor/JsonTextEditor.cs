@@ -61,9 +61,9 @@ namespace Cymevio.Database.Query.Editor
 
     public override void InitControl(Form parent, ConnectionData cd, DockContainerItem dockItem, IFrameworkServiceProvider ifsp, object hint)
     {
-      // Passes base.docItem rather than the dockItem argument, so the dock item given by the
-      // caller is not what reaches the base class.
-      base.InitControl(parent, cd, base.docItem, ifsp, hint);
+      // Passes the dockItem argument on, so the dock item given by the caller is what reaches
+      // the base class.
+      base.InitControl(parent, cd, dockItem, ifsp, hint);
 
       this.outputViewer.InitControl(ifsp, mainService, cd);
       this.editorService = ifsp.GetService<IEditorService>();
