@@ -53,6 +53,11 @@ namespace Cymevio.Database.Query.Editor
                 DataSet dataset = (DataSet) result.Value;
                 foreach (DataTable table in dataset.Tables)
                 {
+                    if (tabItemEx.AttachedControl != null)
+                    {
+                        tabItemEx = new DevComponents.DotNetBar.TabItem();
+                        tabItemEx.Name = "TabItem" + all;
+                    }
                     tabItemEx.Text = string.Format(titleFormat, all);
                     TableDataView tableDataView = new TableDataView();
                     tableDataView.Dock = DockStyle.Fill;
