@@ -87,7 +87,7 @@ namespace Cymevio.Database.Query.Editor {
             tsbProgressBar.Step = 1;
 
             // Execution and the query builder both require a provider.
-            btnExecuteAll.Enabled = provider != null ? true : false;
+            btnExecuteAll.Enabled = provider != null && (provider.ProviderType != ProviderType.DataSet) ? true : false;
             this.btnQeryBuilder.Enabled = this.btnExecuteAll.Enabled;
             // The IntelliSense toggle is hidden once the trial has expired.
             this.btnEnableInteli.Visible = !iapp.TrialExpired();
