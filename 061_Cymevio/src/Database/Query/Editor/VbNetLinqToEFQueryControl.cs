@@ -18,7 +18,7 @@ namespace Cymevio.Database.Query.Editor
 
         }
 
-        public virtual void BeginEditorInit()
+        public override void BeginEditorInit()
         {
             // Uses the Windows Forms file dialog filter format, with the description and pattern
             // separated by '|'. Keep it in step with FileExtension and ScriptExtension.
