@@ -35,11 +35,6 @@ public object Main(params object[] Parameters)
     this.iout = sservice.GetService<IOutputService>();
     this.provider = sservice.GetService<DatabaseProvider>();
 
-    dynamic cinfo = new ExpandoObject();
-    cinfo.City = ""Afyon"";
-    cinfo.Code = 03500;
-    Output(cinfo);
-
 ";     
         public string BodyEnd = @"return null;                    
 }  
