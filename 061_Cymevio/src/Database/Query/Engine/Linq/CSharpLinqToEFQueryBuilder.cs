@@ -67,7 +67,7 @@ namespace Cymevio.Scripting {
         {
         }
 
-        public void SetQuery(string query)
+        public override void SetQuery(string query)
         {
             Query = query;
         }
