@@ -92,6 +92,16 @@ namespace Cymevio.Tests.Scripting
             Assert.Contains(results, r => r.QueryStatus == QueryStatus.Error);
         }
 
+        [Fact]
+        public void OneColumnQueryAndEmptyFilterBecomeTables()
+        {
+            var strings = (DataTable)new Cymevio.Database.Query.Engine.Linq.ObjectToDataTable().ConvertObject(new[] { "a", "b" }.AsQueryable(), "");
+            Assert.Equal("b", strings.Rows[1]["Value"]);
+            var none = new DataTable().AsEnumerable().Where(r => false);
+            Assert.Empty(((DataTable)new Cymevio.Database.Query.Engine.Linq.ObjectToDataTable().ConvertObject(none, "")).Rows);
+            Assert.Empty(((DataTable)new Cymevio.Scripting.Engine.Net.ObjectToDataTable().ConvertObject(none, "")).Rows);
+        }
+
         [Theory]
         [InlineData("SELECT 'a;b' AS x; SELECT 2", "SELECT 'a;b' AS x|SELECT 2")]
         [InlineData("SELECT 'it''s; here';\nSELECT \"q;x\"", "SELECT 'it''s; here'|SELECT \"q;x\"")]

@@ -167,7 +167,7 @@ namespace Cymevio.Scripting.Engine.Net
             else if (isGeneric && obj is IEnumerable<DataRow>)
             {
                 var query = (IEnumerable<DataRow>)obj;
-                var table = query.CopyToDataTable();
+                var table = query.Any() ? query.CopyToDataTable() : new DataTable("Result");
                 return table;
             }
             else if (!(obj != null && !(obj is ValueType)) || obj is string)

@@ -121,9 +121,9 @@ namespace Cymevio.Database.Query.Engine.Linq
 
         public object ConvertObject(object obj, string message)
         {
-            Type t = obj.GetType();
-            bool isgeneric = t.IsGenericType;
-            if (obj is IQueryable)
+            Type t = obj == null ? null : obj.GetType();
+            bool isgeneric = t != null && t.IsGenericType;
+            if (obj is IQueryable && !IsListedValueType(((IQueryable)obj).ElementType))
             {
                 IQueryable iquery = (obj as IQueryable);
                 DataTable dt = ConvertToDataTable(iquery);
@@ -150,10 +150,10 @@ namespace Cymevio.Database.Query.Engine.Linq
             if (isgeneric && (obj is IEnumerable<DataRow>))
             {
                 IEnumerable<DataRow> rows = (IEnumerable<DataRow>)obj;
-                DataTable dt = rows.CopyToDataTable<DataRow>();
+                DataTable dt = rows.Any() ? rows.CopyToDataTable<DataRow>() : new DataTable("Result");
                 return dt;
             }
-            // Never reached for null: obj.GetType() above has already been called on it.
+            // Null is handled here as well.
             if (obj == null || obj is System.ValueType || obj is string)
             {
                 DataTable dt = new DataTable("Result");
@@ -239,6 +239,13 @@ namespace Cymevio.Database.Query.Engine.Linq
                 return o.ToString();
             
             return "";
+        }
+
+        private bool IsListedValueType(Type t)
+        {
+            return Array.IndexOf(new Type[] { typeof(int), typeof(string), typeof(decimal), typeof(double),
+                typeof(long), typeof(float), typeof(short), typeof(bool), typeof(DateTime),
+                typeof(TimeSpan), typeof(byte[]) }, t) >= 0;
         }
 
     }
