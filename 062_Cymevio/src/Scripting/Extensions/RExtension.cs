@@ -173,9 +173,9 @@ namespace Cymevio.Scripting.Extensions
                 {
                     return false;
                 }
-                // Replaces PATH for the whole process with only the R bin folder, so the R native
-                // libraries can be found before the engine initialises.
-                Environment.SetEnvironmentVariable("PATH", rpath);
+                // Puts the R bin folder first on the process PATH, so the R native libraries can be
+                // found before the engine initialises.
+                Environment.SetEnvironmentVariable("PATH", rpath + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
                 this.engine = REngine.GetInstance();
                 this.engine.Initialize();
                 // Installs the default bitmap device at start-up, so plots drawn before StartPlot

@@ -43,9 +43,9 @@ namespace Cymevio.Database.Query.Engine.LINQ
                    return false;
                 }
 
-                // PATH is replaced, not extended, so the process afterwards searches only the R
-                // binary folder.
-                Environment.SetEnvironmentVariable("PATH", RPath);
+                // PATH is extended with the R binary folder placed first, so the process searches it
+                // before the other folders.
+                Environment.SetEnvironmentVariable("PATH", RPath + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
                 rpath = RPath;
 
                 engine = REngine.CreateInstance("RDotNet");
