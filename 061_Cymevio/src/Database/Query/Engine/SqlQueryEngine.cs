@@ -173,6 +173,8 @@ namespace Cymevio.Database.Query.Engine
                                 bool selectError;
                                 string selectDesc;
                                 qd.Value = extEngine.Execute(provider, qd, queryData, out selectError, out selectDesc);
+                                if (selectError)
+                                    throw new Exception(selectDesc);
                                 FireQueryResult(qd, QueryStatus.Success, count, qd.Query, qd.QueryName, qd.Value, watch.ElapsedMilliseconds);
                             }
                             break;
