@@ -130,7 +130,7 @@ namespace Cymevio.Database.Scripting.Engine
             if (targetEntityFrameworkVersion == null)
                 errors = generateObjectLayer.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration, additionalSchemas);
             else
-                errors = generateObjectLayer.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration);
+                errors = generateObjectLayer.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration, additionalSchemas, targetEntityFrameworkVersion);
 
             HandleErrors(errors);
         }
@@ -292,6 +292,7 @@ namespace Cymevio.Database.Scripting.Engine
             {
                 foreach (EdmSchemaError ese in errors)
                 {
+                    Console.ForegroundColor = GetConsoleColorAndIncrementCount(ese.Severity, ref warningCount, ref errorCount);
                     var info = CreateEdmSchemaErrorMessage(ese);
                     logService.LogMessage(LogType.Error, info);
                 }
