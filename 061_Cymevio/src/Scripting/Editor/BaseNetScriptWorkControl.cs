@@ -630,7 +630,11 @@ namespace Cymevio.Scripting.Editor
             }
 
             if (queryWorker != null)
+            {
+                queryWorker.ProgressChanged -= new System.ComponentModel.ProgressChangedEventHandler(this.backWorker_ProgressChanged);
+                queryWorker.RunWorkerCompleted -= new System.ComponentModel.RunWorkerCompletedEventHandler(this.backWorker_RunWorkerCompleted);
                 queryWorker.Dispose();
+            }
 
             // Result tables are disposed one by one before the tab collection is cleared, since
             // clearing alone does not dispose them.

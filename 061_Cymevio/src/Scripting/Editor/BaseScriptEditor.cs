@@ -280,6 +280,8 @@ namespace Cymevio.Scripting.Editor
             }
             if (queryWorker != null)
             {
+                queryWorker.ProgressChanged -= new ProgressChangedEventHandler(backWorker_ProgressChanged);
+                queryWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backWorker_RunWorkerCompleted);
                 queryWorker.Dispose();
             }
 

@@ -650,7 +650,11 @@ namespace Cymevio.Database.Query.Editor
             }
 
             if (queryWorker != null)
+            {
+                queryWorker.ProgressChanged -= new System.ComponentModel.ProgressChangedEventHandler(backWorker_ProgressChanged);
+                queryWorker.RunWorkerCompleted -= new System.ComponentModel.RunWorkerCompletedEventHandler(backWorker_RunWorkerCompleted);
                 queryWorker.Dispose();
+            }
 
             // Disposes result views before the tab lists are cleared, so views can't be left
             // linked to removed tabs.

@@ -59,6 +59,8 @@ namespace Cymevio.Database.Query.Editor {
                 textEditor1 = null;
             }
             if(queryWorker != null) {
+                queryWorker.ProgressChanged -= new ProgressChangedEventHandler(backWorker_ProgressChanged);
+                queryWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(backWorker_RunWorkerCompleted);
                 queryWorker.Dispose();
             }
             // Result views are disposed explicitly before the tab collections are cleared.
