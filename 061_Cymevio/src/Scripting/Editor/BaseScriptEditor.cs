@@ -614,6 +614,7 @@ namespace Cymevio.Scripting.Editor
                     DataSet ds = (DataSet)result.Data;
                     foreach (DataTable dataTable in ds.Tables)
                     {
+                        tsti = new TabItem();
                         tsti.Text = string.Format(titleFormat, rCi);
                         OutputDataView tableEditor = new OutputDataView();
                         tableEditor.Dock = DockStyle.Fill;
@@ -626,6 +627,7 @@ namespace Cymevio.Scripting.Editor
                         rCi++;
 
                     }
+                    ResultCounter += ds.Tables.Count - 1;
                 }
                 else if (result.Data is System.Drawing.Image)
                 {
@@ -678,7 +680,7 @@ namespace Cymevio.Scripting.Editor
 
 
                 }
-            // This goes up once per call, even when a DataSet adds several tabs.
+            // This goes up once per call. The DataSet branch above adds the extra tables.
             ResultCounter++;
             return tsti;
         }
@@ -734,7 +736,7 @@ namespace Cymevio.Scripting.Editor
         {
             // Data may be null or not a CompilerErrorData. The "as" cast yields null and the row
             // then shows empty text and position.
-            CompilerErrorData data = (CompilerErrorData)result.Data;
+            CompilerErrorData data = result.Data as CompilerErrorData;
             Color cForeColor = Color.Red;
              
 
