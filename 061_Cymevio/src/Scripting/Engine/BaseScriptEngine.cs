@@ -721,7 +721,7 @@ namespace Cymevio.Scripting.Engine
                         qInfo.Name = attrib.Value;
                         break;
                     case "ADD_COLUMN":
-                        if (result.Columns.Contains(attrib.Name))
+                        if (result.Columns.Contains(((Dictionary<string, string>)JsonConvert.DeserializeObject(attrib.Value, typeof(Dictionary<string, string>)))["Name"]))
                         {
                         }
                         else

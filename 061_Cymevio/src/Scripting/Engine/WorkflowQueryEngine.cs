@@ -256,15 +256,13 @@ namespace Cymevio.Scripting.Engine
                     case "ADDCOLUMN":
                     case "ADD_COLUMN":
                         {
-                            // This check compares against the attribute name, not the column name
-                            // from the JSON.
-                            if (result.Columns.Contains(qa.Name)) continue;
                             Dictionary<string, string> colInfo =
                                 JsonConvert.DeserializeObject<Dictionary<string, string>>(qa.Value);
                             // Type and Name are read with the indexer, so JSON that lacks either
                             // key throws KeyNotFoundException.
                             string type = colInfo["Type"];
                             string name = colInfo["Name"];
+                            if (result.Columns.Contains(name)) continue;
                             Type t = null;
                             if (type.Equals("string", StringComparison.OrdinalIgnoreCase))
                                 t = typeof(string);
