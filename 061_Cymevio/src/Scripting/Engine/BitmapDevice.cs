@@ -86,20 +86,22 @@ namespace Cymevio.Scripting.Engine
             var style = GetStyle(context.FontFace);
 
             int width;
+            double scale;
             using (var graphics = this.CreateGraphics())
             {
+                scale = this.Font.SizeInPoints * graphics.DpiY / 72.0 / this.fontFamily.GetEmHeight(style);
                 // The character code is treated as a single UTF-16 unit; codes above 0xFFFF are
                 // cut down by the cast. Truncating to int drops any fractional width.
                 width = (int)graphics.MeasureString(((char)character).ToString(CultureInfo.InvariantCulture), this.Font).Width;
             }
 
             // Ascent and descent come from the font family's design units for the requested style,
-            // not from pixels at the current size, while Width is measured in pixels with the
+            // scaled to pixels at the current Font size, and Width is measured in pixels with the
             // current Font.
             var info = new MetricsInfo
             {
-                Ascent = this.fontFamily.GetCellAscent(style),
-                Descent = this.fontFamily.GetCellDescent(style),
+                Ascent = this.fontFamily.GetCellAscent(style) * scale,
+                Descent = this.fontFamily.GetCellDescent(style) * scale,
                 Width = width
             };
             return info;
