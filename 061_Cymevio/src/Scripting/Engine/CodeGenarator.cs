@@ -146,7 +146,7 @@ namespace Cymevio.Scripting.Engine
             if (targetEntityFrameworkVersion == null)
                 errors = cgen.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration, additionalSchemas);
             else
-                errors = cgen.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration);
+                errors = cgen.GenerateCode(csdlFile, Arguments.OutObjectLayerGeneration, targetEntityFrameworkVersion);
 
             HandleErrors(errors);
         }
@@ -330,6 +330,8 @@ namespace Cymevio.Scripting.Engine
             {
                 foreach (EdmSchemaError error in errors)
                 {
+                     Console.ForegroundColor = this.GetConsoleColorAndIncrementCount(error.Severity, ref warningCount,
+                         ref errorCount);
                      var message = CreateEdmSchemaErrorMessage(error);
 
                      // Every entry is logged at LogType.Error level, warnings included.
