@@ -89,11 +89,13 @@ namespace Cymevio.Scripting.Engine.MasterDetail
                 {
                     var parameterItems = FindParameters(queryInfo.OriginalQuery);
                     var paramValue = "";
+                    var unresolvedText = "";
                     var masterIndex = 0;
                     var queryList = new List<string>();
                     foreach (var masterRow in masterRows)
                     {
                         var query = queryInfo.OriginalQuery;
+                        var unresolved = queryInfo.OriginalQuery;
                         foreach (var parameterItem in parameterItems)
                         {
                             if (parameterItem.ColumnName != "" && masterRow.Table.Columns.Contains(parameterItem.ColumnName))
@@ -101,17 +103,19 @@ namespace Cymevio.Scripting.Engine.MasterDetail
                                 var columnValue = masterRow[parameterItem.ColumnName];
                                 if (columnValue != null)
                                 {
-                                    query = query.Replace("@" + parameterItem.ParameterDef, columnValue.ToString());
+                                    query = query.Replace("@" + parameterItem.ParameterDef, columnValue.ToString().Replace("'", "''"));
+                                    unresolved = unresolved.Replace("@" + parameterItem.ParameterDef, "");
                                 }
                             }
                         }
                         masterIndex++;
                         queryList.Add(query);
                         paramValue += query;
+                        unresolvedText += unresolved;
                         if (masterIndex < masterRows.Count)
                             paramValue += " UNION ";
                     }
-                    if (paramValue.IndexOf('@') != -1)
+                    if (unresolvedText.IndexOf('@') != -1)
                     {
                         dataDocument.DataTable = new DataTable();
                     }
