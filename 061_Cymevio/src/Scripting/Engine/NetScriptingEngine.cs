@@ -152,7 +152,7 @@ namespace Cymevio.Scripting.Engine
             // Without a compiler this returns before AssemblyPath is set.
             if (compiler == null) return;
             var compileResults = compiler.CompileAssemblyFromSource(compileParams, errors.ToArray());
-            AssemblyPath = compileParams.OutputAssembly;
+            AssemblyPath = compileResults.Errors.HasErrors ? null : compileParams.OutputAssembly;
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Cymevio.Scripting.Engine.Net
 
             var sourceList = new List<string>();
             var results = compiler.CompileAssemblyFromSource(compilerParams, sourceList.ToArray());
-            AssemblyPath = compilerParams.OutputAssembly;
+            AssemblyPath = results.Errors.HasErrors ? null : compilerParams.OutputAssembly;
         }
     }
 }
