@@ -102,6 +102,13 @@ namespace Cymevio.Tests.Scripting
             Assert.Empty(((DataTable)new Cymevio.Scripting.Engine.Net.ObjectToDataTable().ConvertObject(none, "")).Rows);
         }
 
+        [Fact]
+        public void FileNameChoosesTheEngineAndNeedsNoProvider()
+        {
+            Assert.IsType<SqlQueryEngine>(ScriptEngineFactory.CreateEngine("notes.txt", null, null, null));
+            Assert.IsType<WorkflowQueryEngine>(ScriptEngineFactory.CreateEngine("load.wfl", null, null, TestDb.Connect(TestDb.Sqlite())));
+        }
+
         [Theory]
         [InlineData("SELECT 'a;b' AS x; SELECT 2", "SELECT 'a;b' AS x|SELECT 2")]
         [InlineData("SELECT 'it''s; here';\nSELECT \"q;x\"", "SELECT 'it''s; here'|SELECT \"q;x\"")]

@@ -32,9 +32,13 @@ namespace Cymevio.Scripting.Engine
         public static IScriptEngine CreateEngine(ScriptEngineType setype, IMainService mainService, IProjectService projectService
             , DatabaseProvider provider)
         {
-            // The recomputed setype is not used afterwards; the engine is chosen from the provider
-            // alone, and a null provider gets a plain SQL engine.
-            if (setype == ScriptEngineType.None)
+            // Workflow and pivot requests get their own engines; otherwise the recomputed setype is
+            // not used afterwards, the engine is chosen from the provider, and a null provider gets a plain SQL engine.
+            if (setype == ScriptEngineType.Workflow)
+                return new WorkflowQueryEngine(mainService, projectService, provider);
+            if (setype == ScriptEngineType.Pivot)
+                return new PivotQueryEngine(mainService, projectService, provider);
+            if (setype == ScriptEngineType.None && provider != null)
                 setype = GetScriptEngineType(provider);
             if (provider == null)
                 return new SqlQueryEngine(mainService, projectService, provider);
