@@ -127,5 +127,12 @@ namespace Cymevio.Tests.Scripting
             var text = new Cymevio.Database.Core.SQL.SqlParser().FormatQuery("SELECT id FROM t ORDER BY color", Cymevio.Database.Provider.ProviderType.System_Sqlite);
             Assert.EndsWith("ORDER BY color;", text.TrimEnd());
         }
+
+        [Fact]
+        public void InsertWithCommaInTextBecomesOneDocument()
+        {
+            var insert = new Cymevio.Scripting.Engine.Sql.ParseInsertSql("INSERT INTO t (a, b) VALUES (1, 'x, y')");
+            Assert.Equal("{'a':1,'b': 'x, y'}", insert.ToJson(false));
+        }
     }
 }

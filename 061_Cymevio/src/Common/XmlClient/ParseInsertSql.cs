@@ -113,7 +113,7 @@ namespace Cymevio.Common.XmlClient
             var count = 0;
             foreach (var f in fields)
             {
-                sb.Append(string.Format("'{0}':{1},", f, values[count]));
+                sb.Append(string.Format("'{0}':{1},", f.Trim(), values[count]));
                 count++;
             }
             // Removes the trailing comma. Split always yields at least one field, so there is

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace Cymevio.Scripting.Engine.Sql
@@ -94,13 +95,13 @@ namespace Cymevio.Scripting.Engine.Sql
                 strBuilder.Append("db." + this.TableName + ".insert(");
 
             string[] fields = this.FieldList.Split(',');
-            string[] values = this.ValueList.Split(',');
+            string[] values = SplitValues(this.ValueList);
             strBuilder.Append("{");
 
             int i = 0;
             foreach (string s in fields)
             {
-                strBuilder.Append("'").Append(s).Append("':").Append(values[i]).Append(",");
+                strBuilder.Append("'").Append(s.Trim()).Append("':").Append(values[i]).Append(",");
                 i++;
             }
 
@@ -112,6 +113,25 @@ namespace Cymevio.Scripting.Engine.Sql
             if (fullCmd)
                 strBuilder.Append(")");
             return strBuilder.ToString();
+        }
+
+        private static string[] SplitValues(string list)
+        {
+            List<string> parts = new List<string>();
+            bool inQuote = false;
+            int start = 0;
+            for (int j = 0; j < list.Length; j++)
+            {
+                if (list[j] == '\'')
+                    inQuote = !inQuote;
+                else if (list[j] == ',' && !inQuote)
+                {
+                    parts.Add(list.Substring(start, j - start));
+                    start = j + 1;
+                }
+            }
+            parts.Add(list.Substring(start));
+            return parts.ToArray();
         }
     }
 }
