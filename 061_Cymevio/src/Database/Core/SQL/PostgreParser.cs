@@ -54,7 +54,7 @@ namespace Cymevio.Database.Core.SQL
             foreach (var s in lines)
             {
                 string temp = s.Trim();
-                if (s == string.Empty)
+                if (temp == string.Empty)
                     continue;
                 if (temp.StartsWith(comment1, System.StringComparison.Ordinal))
                     continue;

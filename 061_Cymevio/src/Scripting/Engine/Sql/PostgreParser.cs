@@ -60,7 +60,7 @@ namespace Cymevio.Scripting.Engine.Sql
                 string line2 = line.Trim();
 
                 // empty lines break parser
-                if (line == string.Empty)
+                if (line2 == string.Empty)
                     continue;
 
                 // whole line comments 
