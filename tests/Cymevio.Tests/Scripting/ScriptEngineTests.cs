@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Scripting.Engine;
 using Xunit;
@@ -133,6 +134,13 @@ namespace Cymevio.Tests.Scripting
         {
             var insert = new Cymevio.Scripting.Engine.Sql.ParseInsertSql("INSERT INTO t (a, b) VALUES (1, 'x, y')");
             Assert.Equal("{'a':1,'b': 'x, y'}", insert.ToJson(false));
+        }
+
+        [Fact]
+        public void SqlServerStatementEndingInGoLettersKeepsThem()
+        {
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, ProviderFactory.CreateProvider(ProviderType.SQLServer));
+            Assert.Equal("TRUNCATE TABLE cargo", engine.ParseScript("TRUNCATE TABLE cargo").Single().Query);
         }
     }
 }

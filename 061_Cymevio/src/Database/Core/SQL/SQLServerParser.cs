@@ -65,8 +65,8 @@ namespace Cymevio.Database.Core.SQL
 
 		protected override string RemoveCommands(string sqlText)
 		{
-			// A trailing GO in any case is cut off, which is 2 characters.
-			if (sqlText.EndsWith(go, StringComparison.OrdinalIgnoreCase))
+			// A trailing GO in any case that stands alone as a word is cut off, which is 2 characters.
+			if (Regex.IsMatch(sqlText, @"\bgo\z", RegexOptions.IgnoreCase))
 				return sqlText.Substring(0, sqlText.Length - 2);
 			return sqlText;
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 
 using Cymevio.Database.Provider;
 using Cymevio.Database.Objects;
@@ -34,9 +35,11 @@ namespace Cymevio.Scripting.Engine.Sql
 
         protected override int IndexOf(string sqlText, int start)
         {
-            // A GO found anywhere ends the statement, even inside a name, because this search is
-            // case-sensitive and takes no account of word limits.
+            // A GO ends the statement only when it stands alone as a word; this search is
+            // case-sensitive.
             int rIdx = sqlText.IndexOf(SQLServerParser.go, start);
+            while (rIdx != -1 && !IsStandaloneGo(sqlText, rIdx))
+                rIdx = sqlText.IndexOf(SQLServerParser.go, rIdx + 1);
             if (rIdx == -1)
                 rIdx = base.IndexOf(sqlText, start);
             return rIdx;
@@ -63,17 +66,28 @@ namespace Cymevio.Scripting.Engine.Sql
 
         protected override string ReplaceDelimeters(string sqlText)
         {
-            // Only upper-case GO becomes ';', and it is replaced inside identifiers too.
-            string val = sqlText.Replace(SQLServerParser.go, ";");
+            // Only upper-case GO standing alone as a word becomes ';'.
+            string val = Regex.Replace(sqlText, @"(?<![\w@#$])" + SQLServerParser.go + @"(?![\w@#$])", ";");
             return val;
         }
 
 		protected override string RemoveCommands(string sqlText)
 		{
-            if (sqlText.EndsWith(SQLServerParser.go, StringComparison.OrdinalIgnoreCase))
+            if (sqlText.EndsWith(SQLServerParser.go, StringComparison.OrdinalIgnoreCase) && IsStandaloneGo(sqlText, sqlText.Length - 2))
                 return sqlText.Substring(0, sqlText.Length - 2);
             else
                 return sqlText;
 		}
+
+        private static bool IsWordChar(char c)
+        {
+            return char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '#' || c == '$';
+        }
+
+        private static bool IsStandaloneGo(string text, int idx)
+        {
+            int end = idx + SQLServerParser.go.Length;
+            return (idx == 0 || !IsWordChar(text[idx - 1])) && (end >= text.Length || !IsWordChar(text[end]));
+        }
 	}
 }
