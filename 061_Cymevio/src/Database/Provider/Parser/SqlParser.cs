@@ -137,7 +137,7 @@ namespace Cymevio.Database.Provider.Parser
 
         /// <summary>
         /// Rewrites "CREATE TABLE name (...)" as the normalised head on one line, then one column
-        /// definition per line. Everything after the last ')' is replaced by a single ")". format
+        /// definition per line. Everything from the last ')' on is kept as it is. format
         /// is true for any CREATE TABLE, even when no parentheses are found.
         /// </summary>
         private string FormatTable(string sqlCmd, out bool format)
@@ -212,7 +212,7 @@ namespace Cymevio.Database.Provider.Parser
                     else
                         sb.Append(column + Environment.NewLine);
                 }
-                sb.Append(")");
+                sb.Append(sqlCmd.Substring(idx2));
                 return sb.ToString();
             }
             return sqlCmd;

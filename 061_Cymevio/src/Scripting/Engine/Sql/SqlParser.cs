@@ -234,7 +234,7 @@ namespace Cymevio.Scripting.Engine.Sql
                             sb.Append(fileName + Environment.NewLine);
                     }
 
-                    sb.Append(")");
+                    sb.Append(sqlCmd.Substring(end));
 
                     return sb.ToString();
                 }
@@ -549,7 +549,8 @@ namespace Cymevio.Scripting.Engine.Sql
 				||c4.StartsWith(grant,StringComparison.OrdinalIgnoreCase) 
 				||c4.StartsWith(revoke,StringComparison.OrdinalIgnoreCase)
 				||c4.StartsWith(alter,StringComparison.OrdinalIgnoreCase)
-				||c4.StartsWith(trigger,StringComparison.OrdinalIgnoreCase))
+				||c4.StartsWith(trigger,StringComparison.OrdinalIgnoreCase)
+				||c4.StartsWith(delete,StringComparison.OrdinalIgnoreCase))
 				return true;
 
 			return false;
@@ -559,9 +560,9 @@ namespace Cymevio.Scripting.Engine.Sql
 		{
 			sqlCmd+=";";	
 			
-			int start=0;
+			int start=tempstart;
 
-			// The search for a delimiter always starts at 0, not at tempstart.
+			// The search for a delimiter starts at tempstart.
 			int ckIdx=sqlText.IndexOf(';',start);
 			int rIdx=ckIdx;
 			while(ckIdx!=-1)
