@@ -38,13 +38,13 @@ namespace Cymevio.Scripting.Engine
         /// </summary>
         public override List<BaseQueryInfo> ParseScript(string text)
         {
-            List<BaseQueryInfo> qList = this.queryParser.ParseQuery(text, this.provider.ProviderType);
+            List<BaseQueryInfo> qList = this.queryParser.ParseQuery(text, this.provider?.ProviderType ?? default(ProviderType));
             return qList;
         }
 
         public override string FormatScript(string sqlQuery)
         {
-            return this.queryParser.FormatQuery(sqlQuery, this.provider.ProviderType);
+            return this.queryParser.FormatQuery(sqlQuery, this.provider?.ProviderType ?? default(ProviderType));
         }
 
         /// <summary>
