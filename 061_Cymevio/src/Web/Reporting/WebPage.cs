@@ -173,10 +173,10 @@ namespace Cymevio.Web.Reporting
 			string xml = "<Content>" + str + "</Content>";
 
 			MemoryStream stream = new MemoryStream();
-			StreamWriter writer = new StreamWriter(stream);
+			StreamWriter writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false, true), 1024, true);
 			writer.Write(xml);
 			writer.Flush();
-			// Disposing the writer also closes the memory stream.
+			// Disposing the writer leaves the memory stream open.
 			writer.Dispose();
 			stream.Position = 0;
 			return stream;
