@@ -28,11 +28,11 @@ namespace Cymevio.Database.Provider.Util
             }
             else if (ntype.Equals("double", System.StringComparison.OrdinalIgnoreCase))
             {
-                return double.Parse(nvalue);
+                return double.Parse(nvalue, CultureInfo.InvariantCulture);
             }
             else if (ntype.Equals("float", System.StringComparison.OrdinalIgnoreCase))
             {
-                return float.Parse(nvalue);
+                return float.Parse(nvalue, CultureInfo.InvariantCulture);
             }
             else if (ntype.Equals("long", System.StringComparison.OrdinalIgnoreCase))
             {
@@ -48,7 +48,7 @@ namespace Cymevio.Database.Provider.Util
             }
             else if (ntype.Equals("single", System.StringComparison.OrdinalIgnoreCase))
             {
-                return float.Parse(nvalue);
+                return float.Parse(nvalue, CultureInfo.InvariantCulture);
             }
             else if (ntype.Equals("Int64", System.StringComparison.OrdinalIgnoreCase))
             {
