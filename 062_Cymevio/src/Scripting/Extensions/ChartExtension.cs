@@ -82,7 +82,8 @@ namespace Cymevio.Scripting.Extensions
             {
                 chart.SaveImage(stream, ChartImageFormat.Png);
                 stream.Position = 0;
-                return Image.FromStream(stream);
+                using (var image = Image.FromStream(stream))
+                    return new Bitmap(image);
             }
         }
 
@@ -144,7 +145,8 @@ namespace Cymevio.Scripting.Extensions
             {
                 chart.SaveImage(stream, ChartImageFormat.Png);
                 stream.Position = 0;
-                return Image.FromStream(stream);
+                using (var image = Image.FromStream(stream))
+                    return new Bitmap(image);
             }
         }
     }
