@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Query;
 using Cymevio.Scripting.Engine;
+using Cymevio.Scripting.Extensions;
 using Xunit;
 
 namespace Cymevio.Tests.Scripting
@@ -141,6 +143,18 @@ namespace Cymevio.Tests.Scripting
         {
             var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, ProviderFactory.CreateProvider(ProviderType.SQLServer));
             Assert.Equal("TRUNCATE TABLE cargo", engine.ParseScript("TRUNCATE TABLE cargo").Single().Query);
+        }
+
+        [Fact]
+        public void TableWrittenToXmlIsReadBack()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".xml");
+            var table = new DataTable("T");
+            table.Columns.Add("name");
+            table.Rows.Add("a");
+            DataTableExtension.WriteToXml(table, "T", file);
+            Assert.Equal("a", Cell((DataTable)DataTableExtension.ReadFromXml("T", file)));
+            File.Delete(file);
         }
     }
 }

@@ -199,8 +199,11 @@ table.Blue tfoot td {
 
         public static object ReadFromXml(string tableName, string filePath)
         {
-            DataTable table = new DataTable(tableName);
-            table.ReadXml(filePath);            
+            DataSet ds = new DataSet();
+            ds.ReadXml(filePath);
+            DataTable table = ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable(tableName);
+            if (!String.IsNullOrEmpty(tableName))
+                table.TableName = tableName;
             return table;
         }
 
@@ -482,9 +485,8 @@ table.Blue tfoot td {
 
             if (sort.Length > 0)
             {
-                // RowFilter and Sort only affect DefaultView; when no column list is given the
-                // returned copy keeps every row in its original order, so filter and sort are
-                // ignored on this path.
+                // RowFilter and Sort only affect DefaultView; they are applied when the result
+                // table is built from the view.
                 dt.DefaultView.Sort = sort;
             }
 
@@ -497,7 +499,7 @@ table.Blue tfoot td {
                 return dt.DefaultView.ToTable(distinct, columnsList);
             }
 
-            return dt;
+            return dt.DefaultView.ToTable();
         }
 
         public static DataTable FindByRegex(DataTable dataTable, string pattern, string columns)
