@@ -66,7 +66,10 @@ namespace Cymevio.Scripting.Extensions
 
                 input.WriteLine(cmd.Trim(new[] {'"'}));
                 input.WriteLine("exit");
-                Image image = Image.FromStream(output.BaseStream);
+                MemoryStream buffer = new MemoryStream();
+                output.BaseStream.CopyTo(buffer);
+                buffer.Position = 0;
+                Image image = Image.FromStream(buffer);
 
                 input.Dispose();
                 output.Dispose();
