@@ -249,19 +249,27 @@ namespace Cymevio.Scripting.Extensions
                 if (parmChars[index] == '"' && !inSingleQuote)
                 {
                     inDoubleQuote = !inDoubleQuote;
-                    parmChars[index] = '\n';
+                    parmChars[index] = '\u0001';
                 }
                 if (parmChars[index] == '\'' && !inDoubleQuote)
                 {
                     inSingleQuote = !inSingleQuote;
-                    parmChars[index] = '\n';
+                    parmChars[index] = '\u0001';
                 }
                 if (!inSingleQuote && !inDoubleQuote && parmChars[index] == ',')
                     parmChars[index] = '\n';
             }
-            string[] result = (new string(parmChars)).Split(new[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
+            string[] pieces = (new string(parmChars)).Split(new[] {'\n'});
+            List<string> result = new List<string>();
+            foreach (string piece in pieces)
+            {
+                if (piece.IndexOf('\u0001') >= 0)
+                    result.Add(piece.Trim().Replace("\u0001", ""));
+                else if (piece.Length > 0)
+                    result.Add(piece);
+            }
 
-            return result;
+            return result.ToArray();
         }
     }
 
