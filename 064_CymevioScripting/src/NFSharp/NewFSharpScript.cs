@@ -93,6 +93,7 @@ MessageBox.Show(helloworld)
     /// set by the NewFSharpScript constructor it inherits.
     /// </summary>
     public override void Init(IApplicationService iapp, IFrameworkServiceProvider ifs, IProjectService ips) {
+      base.Init(iapp, ifs, ips);
       Name = "OpenFSharpScript";
       Title = "Open";
       TitleShort = "Open";
