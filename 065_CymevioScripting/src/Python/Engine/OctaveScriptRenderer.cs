@@ -37,9 +37,9 @@ namespace Cymevio.Scripting.Python.Engine
             string[] exps = StringUtil.CutAndSplit(expression, '(', ')', ',', '\'');
 
             // For the read calls the file is the first comma-separated argument. For print it is
-            // the second, so print needs at least two arguments or exps[1] is out of range.
+            // the second, or the first when print is called with a single argument.
             string exp = exps[0];
-            if (element.Equals("print"))
+            if (element.Equals("print") && exps.Length > 1)
                 exp = exps[1];
 
 
