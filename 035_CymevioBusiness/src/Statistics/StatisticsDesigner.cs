@@ -271,7 +271,7 @@ namespace Cymevio.Business.Statistics
 
             if (result == string.Empty) return;
 
-            AddColumn(result, null);
+            AddColumn(result, new DataColumn(result));
         }
 
         private void btnRemoveColumn_Click(object sender, EventArgs e)

@@ -198,7 +198,7 @@ namespace Cymevio.Business.Statistics
             string colName = "Column1";
             if (colName == String.Empty) return;
 
-            AddColumn(colName, null);
+            AddColumn(colName, new DataColumn(colName));
         }
       
         private void btnRemoveColumn_Click(object sender, EventArgs e)
