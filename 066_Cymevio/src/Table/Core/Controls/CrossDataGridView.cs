@@ -96,9 +96,11 @@ namespace Cymevio.Table.Core.Controls
         {
             // Draws straight onto the control surface so merged headers stay visible while rows
             // scroll, before the normal repaint.
-            Graphics grp = this.CreateGraphics();
-            this.MergeRowHeadersOnScroll(false, grp, gridPen, brush);
-            this.MergeColumnsAllCellsOnScroll(false, grp, gridPen, brush);
+            using (Graphics grp = this.CreateGraphics())
+            {
+                this.MergeRowHeadersOnScroll(false, grp, gridPen, brush);
+                this.MergeColumnsAllCellsOnScroll(false, grp, gridPen, brush);
+            }
             base.OnScroll(e);
         }
         protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
@@ -203,7 +205,7 @@ namespace Cymevio.Table.Core.Controls
             SolidBrush backBrush = new SolidBrush(isSelected ? DefaultCellStyle.SelectionBackColor : colors.ColumnHeaderNormalBackground.End);
             grap.FillRectangle(backBrush, rect);
             grap.DrawRectangle(gridPen, rect);
-            string str = currRow.Cells[columnIndex].Value.ToString();
+            string str = Convert.ToString(currRow.Cells[columnIndex].Value);
 
             // Text sits about a third of the way down, so a tall merged block shows its label near
             // the top part.
