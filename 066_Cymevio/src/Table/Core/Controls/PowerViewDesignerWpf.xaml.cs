@@ -68,6 +68,10 @@ namespace Cymevio.Table.Core.Controls
             this.pview = pview;
             Enabler();
 
+            lvConditions.Items.Clear();
+            lvFooters.Items.Clear();
+            lvColumns.Items.Clear();
+
 
             foreach (DataFieldCondition item in pview.Conditions)
             {

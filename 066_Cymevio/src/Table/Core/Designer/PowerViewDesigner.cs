@@ -64,6 +64,10 @@ namespace Cymevio.Table.Core.Designer
 
             Enabler();
 
+            lvConditions.Items.Clear();
+            lvFooters.Items.Clear();
+            lvColumns.Items.Clear();
+
             //conditions
 
             foreach (DataFieldCondition dc in pview.Conditions)
