@@ -95,7 +95,7 @@ namespace Cymevio.Database.Main.Data.Project
                 // are possible.
                 foreach (BaseProjectItem item in items)
                 {
-                    SubItems.Add(item);
+                    subitems.Add(item);
                 }
                 // Clears the list that was passed in, so the caller's list is emptied too.
                 items.Clear();

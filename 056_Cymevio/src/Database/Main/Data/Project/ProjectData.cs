@@ -81,7 +81,7 @@ namespace Cymevio.Database.Main.Data.Project
                 // would add its items twice.
                 foreach (BaseProjectItem item in items)
                 {
-                    SubItems.Add(item);
+                    subitems.Add(item);
                 }
                 items.Clear();
             }
