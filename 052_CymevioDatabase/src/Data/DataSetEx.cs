@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using Cymevio.Database.Provider;
 
@@ -30,6 +31,8 @@ namespace Cymevio.Database.Data
 
         public string FileName { get; set; } = string.Empty;
 
+        // Kept out of a saved schema, which could not be read back into an object.
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public object Tag { get; set; }
     }
 }

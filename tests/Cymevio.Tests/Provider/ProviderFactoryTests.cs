@@ -41,7 +41,7 @@ namespace Cymevio.Tests.Provider
 
         /// <summary>
         /// File databases the dialogs offer, read through their data clients (XML, JSON) or a
-        /// scratch SQLite copy (CSV): tables, columns, rows and the row count.
+        /// scratch SQLite copy (CSV): tables, columns, rows and the row count; an XML file opens again once closed.
         /// </summary>
         [Theory]
         [InlineData(ProviderType.XML, "<shop><items><id>1</id><name>a</name></items><items><id>2</id><name>b</name></items></shop>")]
@@ -62,6 +62,12 @@ namespace Cymevio.Tests.Provider
                 Assert.Empty(new[] { "id", "name" }.Except(table.GetObjects(null, DbObjectType.Column, table, true).Select(c => c.Name)));
                 Assert.Equal(2, table.SelectData(1000).DataTable.Rows.Count);
                 Assert.Equal(2, cd.DbProvider.GetRowCountAsLong(table.QualifiedName));
+                if (type == ProviderType.XML)
+                {
+                    // Closing saves the file with its schema; it opens again.
+                    cd.DbProvider.Disconnect();
+                    Assert.Same(cd, ProviderJobTests.ConnectAsTheShell(cd));
+                }
             }
             finally
             {
