@@ -118,6 +118,8 @@ namespace Cymevio.Tests.DatabaseWin
                 ((System.Windows.Forms.ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).Text = picks[opened - 1];
                 typeof(System.Windows.Forms.FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
             };
+            // Mono's dialog opens in the folder it showed last (kept under ~/.mono); one deleted since then stops Open on a message box.
+            typeof(System.Windows.Forms.Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { "FileDialog", "LastFolder", Environment.CurrentDirectory });
             timer.Start();
             try { show(); }
             finally { timer.Dispose(); }
