@@ -100,7 +100,7 @@ namespace Cymevio.Table.Core.Controls
 				ListViewItem li = new ListViewItem();
 				li.Tag = f;
 				li.Content = f.FieldName;
-				li.Name = f.FieldName;
+				li.Name = ToElementName(f.FieldName);
 				this.lvRows.Items.Add(li);
 			}
 			foreach (HeaderField f in crossTable.Columns)
@@ -110,7 +110,7 @@ namespace Cymevio.Table.Core.Controls
 					ListViewItem li = new ListViewItem();
 					li.Content = f.FieldName;
 					li.Tag = f;
-					li.Name = f.FieldName;
+					li.Name = ToElementName(f.FieldName);
 					this.lvColumns.Items.Add(li);
 				}
 			}
@@ -120,7 +120,7 @@ namespace Cymevio.Table.Core.Controls
                 ListViewItem li = new ListViewItem();
                 li.Content = crossTable.DataField.FieldName;
                 li.Tag = crossTable.DataField;
-                li.Name = crossTable.DataField.FieldName;
+                li.Name = ToElementName(crossTable.DataField.FieldName);
                 this.lvDataField.Items.Add(li);
 
 				// Conditions are loaded only when a data field is named.
@@ -138,6 +138,12 @@ namespace Cymevio.Table.Core.Controls
 			// item.
 			this.tabpropertyGrid.SelectedObject = this.crossTable.Style;
 			this.InitShield = false;
+		}
+
+		private static string ToElementName(string fieldName)
+		{
+			string name = new string(fieldName.Select(c => char.IsLetterOrDigit(c) ? c : '_').ToArray());
+			return name.Length > 0 && char.IsDigit(name[0]) ? "_" + name : name;
 		}
 
 		#region Drawing
@@ -262,8 +268,8 @@ namespace Cymevio.Table.Core.Controls
 		}
 
 		/// <summary>
-		/// Moves rather than copies. The selected item leaves the source list, and its Tag is
-		/// returned as the column. Gives null when nothing is selected.
+		/// Moves rather than copies. The selected item leaves the source list, and its Tag, or the
+		/// column of that name in the selected table, is returned. Gives null when nothing is selected.
 		/// </summary>
 		private System.Data.DataColumn GetSourceColumn()
 		{
@@ -271,8 +277,12 @@ namespace Cymevio.Table.Core.Controls
 			{
 				ListViewItem li = this.lvSource.SelectedItems[0] as ListViewItem;
 				if (li == null) return null;
+				System.Data.DataColumn col = li.Tag as System.Data.DataColumn;
+				if (col == null && this.ds != null && this.cbTables.SelectedItem != null && this.ds.Tables.Contains(this.cbTables.SelectedItem.ToString()))
+					col = this.ds.Tables[this.cbTables.SelectedItem.ToString()].Columns[li.Content.ToString()];
+				if (col == null) return null;
 				this.lvSource.Items.Remove(li);
-				return (System.Data.DataColumn)li.Tag;
+				return col;
 			}
 			return null;
 		}
@@ -395,7 +405,7 @@ namespace Cymevio.Table.Core.Controls
 
 		private void cbTables_SelectedIndexChanged(object sender, System.Windows.RoutedEventArgs e)
 		{
-			if (this.crossTable == null) return;
+			if (this.crossTable == null || this.cbTables.SelectedItem == null) return;
 			if (this.crossTable.SourceTable != this.cbTables.SelectedItem.ToString())
 			{
 				this.crossTable.SourceTable = this.cbTables.SelectedItem.ToString();
