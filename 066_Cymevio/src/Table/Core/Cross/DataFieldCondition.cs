@@ -67,6 +67,10 @@ namespace Cymevio.Table.Core.Cross
 			// Formats other than JPEG, PNG, GIF, icon or bitmap write nothing, so ImageData
 			// becomes an empty array.
 			set { _Image = value; 
+				if (_Image == null) {
+					_ImageData = null;
+					return;
+				}
 				using (MemoryStream memoryStream = new MemoryStream()) {
                     if (System.Drawing.Imaging.ImageFormat.Jpeg.Equals(_Image.RawFormat)) {
                         _Image.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -91,9 +95,9 @@ namespace Cymevio.Table.Core.Cross
 				try {
 					// Image data that cannot be decoded leaves the previous Image in place while
 					// ImageData already holds the new bytes.
-					using (MemoryStream ms = new MemoryStream(value)) {
-						_Image = Image.FromStream(ms);
-					}
+					// The stream stays open for the lifetime of the image, as GDI+ requires.
+					MemoryStream ms = new MemoryStream(value);
+					_Image = Image.FromStream(ms);
 				} catch(Exception) {
 				}
 			}
