@@ -345,7 +345,7 @@ namespace Cymevio.Table.Core.Cross
                                 if (string.IsNullOrEmpty(curVal)) {
                                     continue;
                                 }
-                                if (curVal.Equals(nextVal, StringComparison.OrdinalIgnoreCase)) {
+                                if (curVal.Equals(nextVal, StringComparison.OrdinalIgnoreCase) && SameParentHeaders(pivotTable, i, c)) {
                                     spannig = true;
                                     spans++;
                                 }
@@ -375,7 +375,7 @@ namespace Cymevio.Table.Core.Cross
                             bool isLastRowSameAsCur = false;
                             if (i > 0) {
                                 DataRow lastRow = pivotTable.Rows[i - 1];
-                                isLastRowSameAsCur = curVal.Equals(lastRow[c].ToString(), StringComparison.OrdinalIgnoreCase);
+                                isLastRowSameAsCur = curVal.Equals(lastRow[c].ToString(), StringComparison.OrdinalIgnoreCase) && SameOuterRowHeaders(lastRow, dr, c);
                             }
                             //if the previous row is the same, and this cell is a rowHeader do not write
                             if (isLastRowSameAsCur) {
@@ -386,7 +386,7 @@ namespace Cymevio.Table.Core.Cross
                                 // Counting the span compares case-sensitively, unlike the
                                 // case-insensitive check against the row above, so values that
                                 // differ only in case can produce a wrong span.
-                                if (!curVal.Equals(nextRowCurColumn)) {
+                                if (!curVal.Equals(nextRowCurColumn) || !SameOuterRowHeaders(pivotTable.Rows[r], dr, c)) {
                                     break;
                                 }
                                 spans++;
@@ -447,6 +447,26 @@ namespace Cymevio.Table.Core.Cross
 
             sb.AppendLine("</table>");
             return sb.ToString();
+        }
+
+        private static bool SameParentHeaders(DataTable pivotTable, int row, int c)
+        {
+            for (int p = 0; p < row; p++) {
+                if (!pivotTable.Rows[p][c].ToString().Equals(pivotTable.Rows[p][c + 1].ToString(), StringComparison.OrdinalIgnoreCase)) {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private static bool SameOuterRowHeaders(DataRow a, DataRow b, int c)
+        {
+            for (int k = 0; k < c; k++) {
+                if (!a[k].ToString().Equals(b[k].ToString(), StringComparison.OrdinalIgnoreCase)) {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public void SetUrlForBytes(System.Web.UI.WebControls.Image img, object byteArray)
