@@ -102,6 +102,10 @@ namespace Cymevio.Table.Core.CrossTable
             this.pivotData = pivotData;
             if (pivotData == null)
             {
+                if (exp != null)
+                {
+                    ims.ShowErrorDialog(exp);
+                }
                 return;
             }
 
@@ -170,7 +174,7 @@ namespace Cymevio.Table.Core.CrossTable
 
         void _Render(DataSet ds, bool edit, string itemPath, IProjectService ips)
         {
-            if (ptDef != null && string.IsNullOrEmpty(ptDef.SourceTable))
+            if (ptDef == null || string.IsNullOrEmpty(ptDef.SourceTable))
             {
                 return;
             }
