@@ -9,11 +9,17 @@ namespace Cymevio.Table.Core.CrossTable.Data
     {
         public string ToDesktopHtml(DataTable dt)
         {
-            string jsonString = JsonConvert.SerializeObject(dt);
+            string jsonString = JsonConvert.SerializeObject(dt, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeHtml });
 
-            return this.Content.Replace("{PivotRow}", dt.Columns[0].ColumnName)
-                    .Replace("{PivotColumn}", dt.Columns[1].ColumnName)
+            return this.Content.Replace("{PivotRow}", EncodeName(dt.Columns[0].ColumnName))
+                    .Replace("{PivotColumn}", EncodeName(dt.Columns[1].ColumnName))
                     .Replace("{PivotData}", jsonString);
+        }
+
+        private static string EncodeName(string name)
+        {
+            string quoted = JsonConvert.ToString(name, '"', StringEscapeHandling.EscapeHtml);
+            return quoted.Substring(1, quoted.Length - 2);
         }
 
         public static string GetPivotHtmlTemplate(DataSet ds)
@@ -28,17 +34,17 @@ namespace Cymevio.Table.Core.CrossTable.Data
             if (ds.Tables.Count > 0)
             {
                 tbl = ds.Tables[0];
-                jsonStr = JsonConvert.SerializeObject(tbl);
+                jsonStr = JsonConvert.SerializeObject(tbl, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeHtml });
             }
 
             string html = Resources.PivotTableTemplate;
             if (tbl != null && tbl.Columns.Count > 0)
             {
-                html = html.Replace("{PivotRow}", tbl.Columns[0].ColumnName);
+                html = html.Replace("{PivotRow}", EncodeName(tbl.Columns[0].ColumnName));
             }
             if (tbl != null && tbl.Columns.Count > 1)
             {
-                html = html.Replace("{PivotColumn}", tbl.Columns[1].ColumnName);
+                html = html.Replace("{PivotColumn}", EncodeName(tbl.Columns[1].ColumnName));
             }
 
             html = html.Replace("{PivotData}", jsonStr);
