@@ -47,6 +47,21 @@ namespace Cymevio.Tests.BizApp
             Assert.Equal(new[] { new[] { "North", "10", "6", "16" }, new[] { "South", "12", "-", "12" }, new[] { "Total", "22", "6", "28" } }, Cells(cross));
         }
 
+        /// <summary>A .pview item run by the power view module and shown as its viewer renders it: cell text stays text.</summary>
+        [Fact]
+        public void PowerViewPageShowsCellText()
+        {
+            var view = new PowerView { SourceTable = "Orders" };
+            view.Columns.Add(new ColumnInfo("City"));
+            var ds = Orders().DataSet;
+            ds.Tables[0].Rows[0]["City"] = "<none>";
+            var module = new PowerViewModule { MainService = Fake<IMainService>.Of((method, args) => method == "GetDataSetList" ? new List<DataSet> { ds } : null) };
+
+            DataTable shown = module.ExecuteItem(new ProjectItem { Name = "Sales.pview", Data = view, DataSource = "DataSets.Sales.dset" }, null)[0].Tables["Orders"];
+
+            Assert.Contains(">&lt;none&gt;</td>", view.ToDesktopHtml(shown));
+        }
+
         /// <summary>The totals aggregate the source rows, not the cells (an average of averages would differ).</summary>
         [Theory]
         [InlineData(Aggregate.Count, "2", "2", "4")]

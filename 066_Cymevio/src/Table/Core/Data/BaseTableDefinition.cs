@@ -237,11 +237,11 @@ namespace Cymevio.Table.Core.Data
             }
             else if (style != null && style.Format != string.Empty)
             {
-                valueStr = string.Format(style.Format, value);
+                valueStr = System.Net.WebUtility.HtmlEncode(string.Format(style.Format, value));
             }
             else
             {
-                valueStr = value.ToString();
+                valueStr = System.Net.WebUtility.HtmlEncode(value.ToString());
             }
 
             return string.Format("<td {0}>{1}</td>", styleString, valueStr);
@@ -416,6 +416,7 @@ namespace Cymevio.Table.Core.Data
         public ColumnInfo(string columnName, Type dataType)
         {
             this.ColumnName = columnName;
+            this.DataType = dataType;
         }
 
         public string Caption
