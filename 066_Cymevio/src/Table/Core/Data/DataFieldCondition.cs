@@ -83,6 +83,11 @@ namespace Cymevio.Table.Core.Data
             set
             {
                 _Image = value;
+                if (_Image == null)
+                {
+                    _ImageData = null;
+                    return;
+                }
                 using (MemoryStream ms = new MemoryStream())
                 {
                     if (ImageFormat.Jpeg.Equals(_Image.RawFormat))
@@ -124,7 +129,7 @@ namespace Cymevio.Table.Core.Data
 
                 try
                 {
-                    using (MemoryStream ms = new MemoryStream(value))
+                    MemoryStream ms = new MemoryStream(value);
                     {
                         _Image = System.Drawing.Image.FromStream(ms);
                     }
