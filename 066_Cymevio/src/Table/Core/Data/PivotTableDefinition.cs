@@ -302,7 +302,7 @@ namespace Cymevio.Table.Core.Data
              if (string.IsNullOrEmpty(base64))
                  return null;
 
-             return "<img width='128' height='128' src='data:image/png;base64," + base64 + "'/>";
+             return "<img width='128' height='128' src='data:image/png;base64," + HtmlEncode(base64) + "'/>";
          }
 
          // Returns formatted conditioned value string, or null if no match
@@ -359,7 +359,7 @@ namespace Cymevio.Table.Core.Data
 
              try
              {
-                 return string.Format(format, asStr);
+                 return string.Format(format, value);
              }
              catch
              {
