@@ -292,6 +292,7 @@ namespace Cymevio.Business.Table.Designer
                 return;
 
             AddRow(field);
+            IsDirty = true;
         }
 
         private bool AddRow(string sourceField)
@@ -318,6 +319,7 @@ namespace Cymevio.Business.Table.Designer
                 this.lvRows.Items.Remove(item);
 
                 this.lvSource.Items.Add(new ListViewItem(item.Text));
+                IsDirty = true;
             }
         }
 
@@ -344,6 +346,7 @@ namespace Cymevio.Business.Table.Designer
                 return;
 
             AddColumn(field);
+            IsDirty = true;
         }
 
         private bool AddColumn(string sourceField)
@@ -365,6 +368,7 @@ namespace Cymevio.Business.Table.Designer
                 ListViewItem item = this.lvColumns.SelectedItems[0];
                 this.lvColumns.Items.Remove(item);
                 AddSourceItem(item.Text);
+                IsDirty = true;
             }
         }
 
@@ -380,6 +384,7 @@ namespace Cymevio.Business.Table.Designer
                 return;
 
             AddDateField(field);
+            IsDirty = true;
         }
 
         /// <summary>
@@ -416,7 +421,7 @@ namespace Cymevio.Business.Table.Designer
             UpdateView();
             // The return value is read only by lvDataField_DragDrop, where true removes the
             // dragged item from its list.
-            return false;
+            return true;
         }
 
         private void btnRemoveDataField_Click(object sender, EventArgs e)
@@ -426,6 +431,7 @@ namespace Cymevio.Business.Table.Designer
                 ListViewItem item = this.lvDataField.SelectedItems[0];
                 this.lvDataField.Items.Remove(item);
                 this.lvSource.Items.Add(new ListViewItem(item.Text));
+                IsDirty = true;
             }
         }
 
@@ -567,6 +573,7 @@ namespace Cymevio.Business.Table.Designer
             ListViewItem item = new ListViewItem(cond.ToString());
             item.Tag = cond;
             lvConditions.Items.Add(item);
+            IsDirty = true;
 
             using (PropertyDialog frm = new PropertyDialog())
             {
@@ -587,6 +594,7 @@ namespace Cymevio.Business.Table.Designer
             // Only the list changes here; pivotData.Conditions catches up on the next
             // RetrieveData.
             item.Remove();
+            IsDirty = true;
         }
 
         private void btnEditCond_Click(object sender, EventArgs e)

@@ -252,6 +252,7 @@ namespace Cymevio.Table.Core.Controls
 			li.Content = sourceField;
 			this.lvRows.Items.Add(li);
 			this.UpdateView();
+			this.IsDirty = true;
 			return false;
 		}
 
@@ -264,6 +265,7 @@ namespace Cymevio.Table.Core.Controls
 				ListViewItem lx = new ListViewItem();
 				lx.Content = li.Content.ToString();
 				lvSource.Items.Add(lx);
+				this.IsDirty = true;
 			}
 		}
 
@@ -304,6 +306,7 @@ namespace Cymevio.Table.Core.Controls
             li.Content = sourceField;
 			this.lvColumns.Items.Add(li);
 			this.UpdateView();
+			this.IsDirty = true;
 			return true;
 		}
 
@@ -315,6 +318,7 @@ namespace Cymevio.Table.Core.Controls
 				lvColumns.Items.Remove(li);
 				this.AddSourceItem(li.Content.ToString());
 				this.UpdateView();
+				this.IsDirty = true;
 			}
 		}
 
@@ -369,6 +373,7 @@ namespace Cymevio.Table.Core.Controls
 			dataFieldDefinition.FieldName = sourceField;
 			li.Content = sourceField;
 			this.UpdateView();
+			this.IsDirty = true;
 			return false;
 		}
 
@@ -387,6 +392,7 @@ namespace Cymevio.Table.Core.Controls
 				lx.Content = li.Content;
 				this.lvSource.Items.Add(lx);
 				this.UpdateView();
+				this.IsDirty = true;
 			}
 		}
 
@@ -461,6 +467,7 @@ namespace Cymevio.Table.Core.Controls
 			li.Content = dfc.ToString();
 			li.Tag = dfc;
 			this.lvConditions.Items.Add(li);
+			this.IsDirty = true;
 			using (PropertyDialog diag = new PropertyDialog())
 			{
 

@@ -273,6 +273,7 @@ namespace Cymevio.Table.Core.Designer
             if (sourceColumn == String.Empty) return;
 
             AddRow(sourceColumn);
+            IsDirty = true;
         }
 
         private bool AddRow(string sourceField)
@@ -294,6 +295,7 @@ namespace Cymevio.Table.Core.Designer
                 ListViewItem lvi = lvRows.SelectedItems[0];
                 lvRows.Items.Remove(lvi);
                 lvSource.Items.Add(new ListViewItem(lvi.Text));
+                IsDirty = true;
             }
         }
 
@@ -320,6 +322,7 @@ namespace Cymevio.Table.Core.Designer
             if (sourceColumn == String.Empty) return;
 
             AddColumn(sourceColumn);
+            IsDirty = true;
         }
 
         private bool AddColumn(string sourceField)
@@ -344,6 +347,7 @@ namespace Cymevio.Table.Core.Designer
                 ListViewItem lvi = lvColumns.SelectedItems[0];
                 lvColumns.Items.Remove(lvi);
                 AddSourceItem(lvi.Text);
+                IsDirty = true;
             }
         }
 
@@ -359,6 +363,7 @@ namespace Cymevio.Table.Core.Designer
             if (sourceColumn == String.Empty) return;
 
             AddDateField(sourceColumn);
+            IsDirty = true;
 
         }
 
@@ -393,7 +398,7 @@ namespace Cymevio.Table.Core.Designer
             UpdateView();
 
 
-            return false;
+            return true;
         }
 
         private void btnRemoveDataField_Click(object sender, EventArgs e)
@@ -403,6 +408,7 @@ namespace Cymevio.Table.Core.Designer
             {
                 ListViewItem lvi = lvDataField.SelectedItems[0];
                 lvDataField.Items.Remove(lvi);
+                IsDirty = true;
                 lvSource.Items.Add(new ListViewItem(lvi.Text));
             }
         }
@@ -537,6 +543,7 @@ namespace Cymevio.Table.Core.Designer
             ListViewItem lvi = new ListViewItem(condition.ToString());
             lvi.Tag = condition;
             lvConditions.Items.Add(lvi);
+            IsDirty = true;
 
             using (PropertyDialog dlg = new PropertyDialog())
             {
@@ -556,6 +563,7 @@ namespace Cymevio.Table.Core.Designer
 
             if (lvConditions.SelectedItems.Count == 0) return;
             lvConditions.SelectedItems[0].Remove();
+            IsDirty = true;
         }
 
         private void btnEditCond_Click(object sender, EventArgs e)
