@@ -109,8 +109,17 @@ namespace Cymevio.Table.Core.Designer
                 li.Name = pview.DataField.FieldName;
                 lvColumns.Items.Add(li);
 
-                foreach (ColumnCondition dc in pview.Conditions)
+                foreach (DataFieldCondition dc in pview.Conditions)
                 {
+                    bool listed = false;
+                    foreach (ListViewItem ci in lvConditions.Items)
+                    {
+                        if (ci.Tag == dc)
+                            listed = true;
+                    }
+                    if (listed)
+                        continue;
+
                     var im = dc.GetAsImage();
                     this.AddImageList(dc.FieldName, im);
 
@@ -203,6 +212,8 @@ namespace Cymevio.Table.Core.Designer
            this.pview.Columns.Clear();
             foreach (ListViewItem item in lvColumns.Items)
             {
+                if (item.Tag == this.pview.DataField)
+                    continue;
                 this.pview.Columns.Add((ColumnInfo)item.Tag);
             }
 
