@@ -41,10 +41,12 @@ namespace Cymevio.Table.Core
 
         public ColumnInfo(string columnName) : this()
         {
+            ColumnName = columnName;
         }
 
         public ColumnInfo(string columnName, Type dataType) : this(columnName)
         {
+            DataType = dataType;
         }
 
         public string Caption
@@ -229,7 +231,7 @@ namespace Cymevio.Table.Core
             {
                 builder.Append("<tr>");
 
-                if (Footers.Count > 0)
+                if (footers != null)
                 {
                     builder.Append("<td>&nbsp;</td>");
                 }
@@ -237,8 +239,8 @@ namespace Cymevio.Table.Core
                 for (int column = 0; column < table.Columns.Count; column++)
                 {
                     DataColumn currentColumn = table.Columns[column];
-                    // Only columns that have a matching entry in Columns produce a cell. Data
-                    // columns without a definition are left out of the body rows.
+                    // Columns that have a matching entry in Columns are formatted through it. Data
+                    // columns without a definition get a plain encoded cell.
                     BaseStyle definition = this.Columns[currentColumn.ColumnName] as BaseStyle;
 
                     if (definition != null)
@@ -250,6 +252,12 @@ namespace Cymevio.Table.Core
                         string htmlCell = FormatValueAsHtml(currentColumn.ColumnName, cellValue, definition, Conditions);
                         builder.Append(htmlCell);
                     }
+                    else
+                    {
+                        builder.Append("<td>");
+                        builder.Append(System.Net.WebUtility.HtmlEncode(Convert.ToString(row[column])));
+                        builder.Append("</td>");
+                    }
                 }
 
                 builder.Append("</tr>");
@@ -260,6 +268,7 @@ namespace Cymevio.Table.Core
                 foreach (DataRow row in footers.Rows)
                 {
                     builder.Append("<tr>");
+                    builder.Append("<td>&nbsp;</td>");
 
                     for (int column = 0; column < table.Columns.Count; column++)
                     {
