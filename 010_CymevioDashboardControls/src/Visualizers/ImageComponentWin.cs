@@ -1,105 +1,108 @@
 using System;
-using System.ComponentModel;
-using System.Drawing.Design;
+using Cymevio.Dashboard.Core;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
-
 using Cymevio.Dashboard.Core.Data;
-using Cymevio.Common.Framework.Services;
-using Cymevio.Business.Framework;
-using Cymevio.Framework.Services;
+using System.ComponentModel;
 
 namespace Cymevio.Dashboard.Controls.Visualizers
 {
     /// <summary>
-    /// Image panel: shows either a remote URL or a local file in a docked PictureBox.
+    /// Shows an image from a file or location, chosen by ImageDComponent.Source. The designer makes
+    /// the inner picture box editable.
     /// </summary>
-    [Designer(typeof(CommonComponentDesigner))]
-    public class CommonComponent : BaseComponent
+    [System.ComponentModel.Designer(typeof(ImageComponentDesigner))]
+    public class ImageComponentWin : BaseComponent
     {
         ImageDComponent imgitem;
-        private System.ComponentModel.IContainer components = null;
 
-        public PictureBox ImgBox { get; set; }
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.PictureBox imgBox;
 
-        public CommonComponent()
+        public ImageComponentWin()
         {
             InitializeComponent();
         }
 
-        /// <summary>
-        /// Visualizes immediately on init, so the image starts loading as soon as the component is
-        /// bound.
-        /// </summary>
-        public override void InitControl(IDashboardService dbService, IProjectService ips, IMainService mainService, IFrameworkServiceProvider ifsp, BaseDComponent item)
+        public override void InitControl(Cymevio.Business.Framework.IDashboardService dbService, Cymevio.Business.Framework.IProjectService ips, Cymevio.Framework.Services.IMainService mainService, Cymevio.Common.Framework.Services.IFrameworkServiceProvider ifsp, BaseDComponent item)
         {
             base.InitControl(dbService, ips, mainService, ifsp, item);
-            imgitem = item as ImageDComponent;
-            _VisualizeItem(false);
+            this.imgitem = item as ImageDComponent;
         }
 
+        /// <summary>
+        /// Each call adds another LoadCompleted handler, so calling it twice runs the completion
+        /// steps twice per load.
+        /// </summary>
         public override void LoadVisualizer()
         {
             try
             {
-                this.ImgBox.BringToFront();
-
-                // Each call adds another handler, so calling LoadVisualizer repeatedly runs the
-                // completion handler that many times.
-                this.ImgBox.LoadCompleted += new AsyncCompletedEventHandler(imgBox_LoadCompleted);
+                imgBox.BringToFront();
+                imgBox.LoadCompleted += new System.ComponentModel.AsyncCompletedEventHandler(imgBox_LoadCompleted);
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ShowError(e);
+                ShowError(ex);
             }
         }
 
         /// <summary>
-        /// Ends the progress started in _VisualizeItem once the PictureBox has loaded an image.
+        /// Completes progress at 100, stops it and keeps the picture box on top.
         /// </summary>
-        void imgBox_LoadCompleted(object sender, AsyncCompletedEventArgs e)
+        void imgBox_LoadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Error != null)
+                ShowError(e.Error);
             ShowInfo("Loading...", 100);
             StopProgress();
-            this.ImgBox.BringToFront(); 
+            imgBox.BringToFront();
         }
 
         protected override void _VisualizeItem(bool designMode)
-        {
+        { 
+ 
+            if (designMode)
+                return;
+
             try
             {
+
+                // imgitem is null if InitControl was not called or the item is not an
+                // ImageDComponent.
+                if (imgitem == null)
+                    return;
+
                 StartProgress();
                 ShowInfo("Loading...", 10);
-
-                // For a remote source the image is loaded from imgitem.Url; any other source reads
-                // a local file path.
+                // The "file" source loads Url through PictureBox.LoadAsync. Other sources read Path
+                // with Image.FromFile. Both values pass through GetParameterValues first. An empty
+                // Path leaves the current image in place.
                 if (imgitem.Source == ImageDComponent.ImageSource.Url)
                 {
-                    this.ImgBox.LoadAsync(this.imgitem.Url);
+                    string file = GetParameterValues(imgitem.Url);
+                    imgBox.LoadAsync(file);
                 }
                 else
                 {
-                    // An empty path skips loading and leaves the current image in place.
                     if (imgitem.Path != string.Empty)
                     {
                         ShowInfo("Loading...", 50);
-                        // Image.FromFile keeps the file locked while the image is in use.
-                        System.Drawing.Image image = System.Drawing.Image.FromFile(this.imgitem.Path);
-
-                        this.ImgBox.Image = image;
+                        // Image.FromFile keeps the file open until the image is disposed.
+                        System.Drawing.Image img=System.Drawing.Image.FromFile(GetParameterValues(imgitem.Path));
+                        imgBox.Image = img;
                     }
                 }
-
-                // Progress stops at 90 here; only the LoadCompleted handler reports 100 and stops
-                // the progress indicator.
+  
                 ShowInfo("Loading...", 90);
-                this.ImgBox.BringToFront();
+                imgBox.BringToFront();
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                ShowError(e);
+                // Errors are displayed rather than rethrown, so one bad image does not stop the
+                // dashboard refresh.
+                ShowError(ex);
             }
-
+ 
         }
 
         protected override void Dispose(bool disposing)
@@ -113,41 +116,46 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
         private void InitializeComponent()
         {
-            this.ImgBox = new PictureBox();
-            ((ISupportInitialize)(this.ImgBox)).BeginInit();
+            this.imgBox = new System.Windows.Forms.PictureBox();
+            ((System.ComponentModel.ISupportInitialize)(this.imgBox)).BeginInit();
             this.SuspendLayout();
             // 
             // imgBox
             // 
-            this.ImgBox.BackColor = System.Drawing.Color.White;
-            this.ImgBox.Dock = DockStyle.Fill;
-            this.ImgBox.Location = new System.Drawing.Point(0, 0);
-            this.ImgBox.Name = "imgBox";
-            this.ImgBox.Size = new System.Drawing.Size(467, 324);
-            this.ImgBox.TabIndex = 0;
-            this.ImgBox.TabStop = false;
+            this.imgBox.BackColor = System.Drawing.Color.White;
+            this.imgBox.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.imgBox.Location = new System.Drawing.Point(0, 0);
+            this.imgBox.Name = "imgBox";
+            this.imgBox.Size = new System.Drawing.Size(467, 324);
+            this.imgBox.TabIndex = 0;
+            this.imgBox.TabStop = false;
             // 
-            // CommonComponent
+            // ImageVisControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.ImgBox);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.imgBox);
             this.Name = "ImageVisControl";
             this.Size = new System.Drawing.Size(467, 324);
-            ((ISupportInitialize)(this.ImgBox)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.imgBox)).EndInit();
             this.ResumeLayout(false);
         }
+
+        public System.Windows.Forms.PictureBox ImgBox
+        {
+            get { return imgBox; }
+            set { imgBox = value; }
+        }
     }
 
-    public class CommonComponentDesigner : System.Windows.Forms.Design.ControlDesigner
+    public class ImageComponentDesigner : System.Windows.Forms.Design.ControlDesigner
     {
-        public override void Initialize(IComponent comp)
+        public override void Initialize(System.ComponentModel.IComponent comp)
         {
             base.Initialize(comp);
-            CommonComponent control = (CommonComponent)comp;
-
-            EnableDesignMode(control.ImgBox, "ImgBox");
+            ImageComponentWin ugCom = (ImageComponentWin)comp;
+            this.EnableDesignMode(ugCom.ImgBox, "ImgBox");
         }
-
     }
+
 }

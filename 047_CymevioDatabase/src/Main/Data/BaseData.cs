@@ -1,38 +1,38 @@
 using System;
+using System.ComponentModel;
 using System.Xml.Serialization;
 
 namespace Cymevio.Database.Main.Data
 {
     /// <summary>
-    /// Both added and removed events use this handler and the same event-args type.
-    /// </summary>
-    public delegate void ChangedEventHandler<T>(System.Object sender, ItemAddedEventArgs<T> e);
-
-    /// <summary>
-    /// List that can raise events on change, but only through AddItem and RemoveItem.
+    /// Base structure for all data items
     /// </summary>
     [Serializable()]
-    public class BaseCollection<T> : System.Collections.Generic.List<T>
+    public class BaseData
     {
-        public event ChangedEventHandler<T> ItemAdded;
-        public event ChangedEventHandler<T> ItemRemoved;
+        private Guid identity = Guid.Empty;
 
-        public void AddItem(T item)
+        public BaseData()
         {
-            // Add and Remove from List raise no events; use these methods when listeners must be
-            // told.
-            this.Add(item);
-            if (ItemAdded != null)
-                ItemAdded(this, new ItemAddedEventArgs<T>(item));
+            // Each new instance gets a new Guid, which deserialization can overwrite since
+            // Identity is not XML-ignored here.
+            Identity = Guid.NewGuid();
         }
 
-        public void RemoveItem(T item)
+        /// <summary>
+        /// Hidden from the property grid but still written to XML, unlike BaseContainer.
+        /// </summary>
+        [Browsable(false), Category("General")]
+        public Guid Identity
         {
-            // The event fires even when the item was not in the list and nothing was removed.
-            this.Remove(item);
-
-            if (ItemRemoved != null)
-                ItemRemoved(this, new ItemAddedEventArgs<T>(item));
+            get
+            {
+                return identity;
+            }
+            set
+            {
+                identity = value;
+            }
         }
     }
 }
