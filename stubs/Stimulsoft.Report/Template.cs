@@ -87,8 +87,8 @@ namespace Stimulsoft.Report
             return o;
         }
 
-        static string Color2(Color c) => c.IsKnownColor ? c.Name : "#" + c.ToArgb().ToString("X8");
-        static Color Color2(string s) => s.StartsWith("#") ? Color.FromArgb(int.Parse(s.Substring(1), NumberStyles.HexNumber)) : Color.FromName(s);
+        static string FormatColor(Color c) => c.IsKnownColor ? c.Name : "#" + c.ToArgb().ToString("X8");
+        static Color ParseColor(string s) => s.StartsWith("#") ? Color.FromArgb(int.Parse(s.Substring(1), NumberStyles.HexNumber)) : Color.FromName(s);
 
         static string Format(object v)
         {
@@ -98,10 +98,10 @@ namespace Stimulsoft.Report
                 case string s: return s;
                 case RectangleD r: return r.ToString();
                 case StiExpression x: return x.Value;
-                case StiSolidBrush b: return Color2(b.Color);
-                case Color c: return Color2(c);
+                case StiSolidBrush b: return FormatColor(b.Color);
+                case Color c: return FormatColor(c);
                 case Font f: return new FontConverter().ConvertToInvariantString(f);
-                case StiBorder b: return FormattableString.Invariant($"{b.Side};{Color2(b.Color)};{b.Size}");
+                case StiBorder b: return FormattableString.Invariant($"{b.Side};{FormatColor(b.Color)};{b.Size}");
                 case StiMargins m: return FormattableString.Invariant($"{m.Left},{m.Right},{m.Top},{m.Bottom}");
                 case StiComponent c: return c.Name;
                 case Image i: using (var ms = new MemoryStream()) { i.Save(ms, System.Drawing.Imaging.ImageFormat.Png); return Convert.ToBase64String(ms.ToArray()); }
@@ -115,14 +115,14 @@ namespace Stimulsoft.Report
             if (t == typeof(string)) return s;
             if (t == typeof(RectangleD)) return RectangleD.Parse(s);
             if (t == typeof(StiExpression)) return new StiExpression { Value = s };
-            if (t == typeof(StiBrush)) return new StiSolidBrush(Color2(s));
-            if (t == typeof(Color)) return Color2(s);
+            if (t == typeof(StiBrush)) return new StiSolidBrush(ParseColor(s));
+            if (t == typeof(Color)) return ParseColor(s);
             if (t == typeof(Font)) return new FontConverter().ConvertFromInvariantString(s);
             if (t == typeof(Image)) return Image.FromStream(new MemoryStream(Convert.FromBase64String(s)));
             if (t == typeof(StiBorder))
             {
                 var b = s.Split(';');
-                return new StiBorder((StiBorderSides)Enum.Parse(typeof(StiBorderSides), b[0]), Color2(b[1]), double.Parse(b[2], Inv), StiPenStyle.Solid);
+                return new StiBorder((StiBorderSides)Enum.Parse(typeof(StiBorderSides), b[0]), ParseColor(b[1]), double.Parse(b[2], Inv), StiPenStyle.Solid);
             }
             if (t == typeof(StiMargins))
             {
