@@ -86,7 +86,7 @@ options(device = function(...) pdf(NULL))";
             var src = Path.Combine(dir, "in.R");
             var output = Path.Combine(dir, "out.txt");
             File.WriteAllText(src, statement, new UTF8Encoding(false));
-            var open = Run($".rn$e('{R(src)}', '{name}', '{R(output)}')", "dev.list()");
+            var open = Run($".rn$e('{Escape(src)}', '{name}', '{Escape(output)}')", "dev.list()");
             foreach (var device in devices.ToArray())
             {
                 if (!open.Contains(device.Number))
@@ -112,12 +112,12 @@ options(device = function(...) pdf(NULL))";
 
         public SymbolicExpression GetSymbol(string name)
         {
-            return Evaluate($"get('{R(name)}', envir = globalenv())");
+            return Evaluate($"get('{Escape(name)}', envir = globalenv())");
         }
 
         public void SetSymbol(string name, SymbolicExpression expression)
         {
-            Evaluate($"assign('{R(name)}', {expression.Expression}, envir = globalenv()); invisible(NULL)");
+            Evaluate($"assign('{Escape(name)}', {expression.Expression}, envir = globalenv()); invisible(NULL)");
         }
 
         public NumericVector CreateNumericVector(IEnumerable<double> vector)
@@ -156,7 +156,7 @@ options(device = function(...) pdf(NULL))";
             throw new InvalidOperationException("R has stopped.");
         }
 
-        static string R(string s)
+        static string Escape(string s)
         {
             return s.Replace("\\", "\\\\").Replace("'", "\\'");
         }
