@@ -19,7 +19,7 @@ using Forms = System.Windows.Forms;
 
 namespace Cymevio.Tests.DatabaseWin
 {
-    /// <summary>Database Master's backup (DM-15), CSV import (DM-14), file exports (DM-13) and user edit (DM-21), each from its module's command and dialog.</summary>
+    /// <summary>Database Master's backup, CSV import, file exports and user edit, each from its module's command and dialog.</summary>
     public class BackupExportImportUserTests
     {
         private static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);

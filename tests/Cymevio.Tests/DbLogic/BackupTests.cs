@@ -10,7 +10,7 @@ using BackupExportManager = Cymevio.Database.Backup.BackupExportManager;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-15: backup and restore of a database.</summary>
+    /// <summary>Backup and restore of a database.</summary>
     public class BackupTests : DbLogicTest
     {
         /// <summary>The backup module's dialogs: BackupExportManager writes the backup, BackupImportManager restores it.</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-10 "Script table as" (TableSqlCodeDialog), DM-20 the ER diagram's data (EntityDesigner), DM-27 code factory (CodeFactoryDialog).</summary>
+    /// <summary>"Script table as" (TableSqlCodeDialog), the ER diagram's data (EntityDesigner), the code factory (CodeFactoryDialog).</summary>
     public class CodeTests : DbLogicTest
     {
         [Fact]

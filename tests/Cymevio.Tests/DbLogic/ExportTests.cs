@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-13: the data export dialog's manager (CSV) and the script export dialog's manager (JSON, XML, SQL).</summary>
+    /// <summary>The data export dialog's manager (CSV) and the script export dialog's manager (JSON, XML, SQL).</summary>
     public class ExportTests : DbLogicTest
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-14: the CSV and SQL script import dialogs' managers.</summary>
+    /// <summary>The CSV and SQL script import dialogs' managers.</summary>
     public class ImportTests : DbLogicTest
     {
         [Theory]

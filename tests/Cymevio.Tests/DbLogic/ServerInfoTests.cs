@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-18 host information, DM-21 users, DM-19 reports, as the modules' controls and commands call them.</summary>
+    /// <summary>Host information, users and reports, as the modules' controls and commands call them.</summary>
     public class ServerInfoTests : DbLogicTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Cymevio.Tests.DbLogic
 {
-    /// <summary>DM-16 maintenance (the Maintenance controls' calls), DM-24 search (the search controls' calls).</summary>
+    /// <summary>Maintenance (the Maintenance controls' calls) and search (the search controls' calls).</summary>
     public class ToolTests : DbLogicTest
     {
         [Theory]

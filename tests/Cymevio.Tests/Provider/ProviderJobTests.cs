@@ -126,7 +126,7 @@ namespace Cymevio.Tests.Provider
         }
 
         /// <summary>
-        /// The structure views of a table (DM-8/9/10/20): foreign key, index, relation, DDL, and a
+        /// The structure views of a table: foreign key, index, relation, DDL, and a
         /// view with its definition.
         /// </summary>
         [Theory]

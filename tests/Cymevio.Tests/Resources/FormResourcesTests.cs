@@ -7,8 +7,8 @@ using Xunit;
 namespace Cymevio.Tests.Resources
 {
     /// <summary>
-    /// The forms and controls of shared/map/resources.tsv whose designer code reads a
-    /// ComponentResourceManager (.resx per form) build and dispose with every key they read present.
+    /// The forms and controls whose designer code reads a ComponentResourceManager (.resx per form)
+    /// build and dispose with every key they read present.
     /// Not here: 002's legacy forms and 054's Database.Main DataExportDialog and SQLExportDialog
     /// (left out of the build), and ChartVisualizer (Mono's Chart.BeginInit is not implemented).
     /// </summary>

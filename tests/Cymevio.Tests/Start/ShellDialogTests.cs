@@ -52,7 +52,7 @@ namespace Cymevio.Tests.Start
         }
 
         /// <summary>
-        /// New connection (SH-5, DM-1): ConnectionSetupForm lists the engines under their own names with their icons,
+        /// New connection: ConnectionSetupForm lists the engines under their own names with their icons,
         /// not under another name the enum gives the same value (MSMySql, PostgreSql, System_Sqlite).
         /// </summary>
         [Fact]
@@ -67,7 +67,7 @@ namespace Cymevio.Tests.Start
         }
 
         /// <summary>
-        /// SH-5: clearing the engine selection (a click on the list's empty area) disables OK, which
+        /// Clearing the engine selection (a click on the list's empty area) disables OK, which
         /// would otherwise read the first selected engine of an empty selection.
         /// </summary>
         [Fact]
