@@ -32,23 +32,19 @@ namespace Cymevio.Language.Extensions
 
 		public object EvaluateAsList(DataTable table, string statement)
 		{
-			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsList();
-			return ret;
+			return (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsList();
 		}
 		public object EvaluateAsNumeric(DataTable table, string statement)
 		{
-			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsNumeric();
-			return ret;
+			return (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsNumeric();
 		}
 		public object EvaluateAsDataFrame(DataTable table, string statement)
 		{
-			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsDataFrame();
-			return ret;
+			return (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsDataFrame();
 		}
 		public object EvaluateAsInteger(DataTable table, string statement)
 		{
-			var ret = (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsInteger();
-			return ret;
+			return (engine ?? (engine = REngine.GetInstance())).Evaluate(statement).AsInteger();
 		}
 
 	}

@@ -155,8 +155,7 @@ namespace Cymevio.Language.Extensions
 		}
 		private Cymevio.Database.Data.Query.Aggregate GetAggregate(string aggregate)
 		{
-			var ret = (Cymevio.Database.Data.Query.Aggregate) Enum.Parse(typeof(Cymevio.Database.Data.Query.Aggregate), aggregate, true);
-			return ret;
+			return (Cymevio.Database.Data.Query.Aggregate) Enum.Parse(typeof(Cymevio.Database.Data.Query.Aggregate), aggregate, true);
 		}
 	}
 	public class GnuPlotSqlExtension : ISqlExtension
