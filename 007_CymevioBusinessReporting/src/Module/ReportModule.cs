@@ -59,7 +59,6 @@ namespace Cymevio.Business.Reporting.Module
             commands.Add(cmd);
 
             EditReportCommand editcmd = new EditReportCommand();
-            // The new-report command is initialised here, like the edit and view commands.
             editcmd.Init(iapp, ifsp, ips);
             commands.Add(editcmd);
 
