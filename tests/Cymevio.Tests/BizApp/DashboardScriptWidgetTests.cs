@@ -36,7 +36,7 @@ namespace Cymevio.Tests.BizApp
             Assert.Equal(moduleName, new Shell().Command(module, null, "ExePathSelectionCmd").ModuleName);
 
             var provider = TestDb.Connect(TestDb.MariaDb());
-            string t = "i20_ds_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string t = "bizapp_ds_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             provider.ExecuteNonQuery("CREATE TABLE " + t + " (region VARCHAR(20), qty INT)");
             try
             {

@@ -13,7 +13,7 @@ namespace Cymevio.Tests.BizApp
         public void DataSetReportsTheQuerysError()
         {
             var provider = TestDb.Connect(TestDb.PostgreSql());
-            string t = "i20_missing_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string t = "bizapp_missing_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             var ips = DataSetTests.NewProject();
             ips.AddFile("DataSets", "Broken.dset", DataSetTests.Text("#DataSetName: Broken\n#Name:Orders\nSELECT * FROM " + t + ";"), null, null);
             var item = new ProjectItem { Name = "Broken.dset", ModuleName = "DataSets", DbProvider = provider };

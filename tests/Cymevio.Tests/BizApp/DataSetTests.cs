@@ -55,13 +55,13 @@ namespace Cymevio.Tests.BizApp
         [Fact]
         public void AddedResourcesShowAndAreNotAddedTwice()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "t27a_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "resources_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string a = Path.Combine(dir, "a.txt"), b = Path.Combine(dir, "b.txt");
             File.WriteAllText(a, "a");
             File.WriteAllText(b, "b");
             var ps = new ProjectService(new AppInfo(), null);
-            ps.NewProject(Path.Combine(dir, "t27a.bizapp"), string.Empty);
+            ps.NewProject(Path.Combine(dir, "resources.bizapp"), string.Empty);
             var cmd = new Shell().Command(new ResourceModule(), null, "NewResource");
             cmd.ips = ps;
 

@@ -19,7 +19,7 @@ namespace Cymevio.Tests.BizApp
         public void SearchGivesTheRowsMatchingTheFilledInField(string engine)
         {
             var provider = TestDb.Connect(engine == "maria" ? TestDb.MariaDb() : TestDb.PostgreSql());
-            string t = "i20_form_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string t = "bizapp_form_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             provider.ExecuteNonQuery("CREATE TABLE " + t + " (id INT PRIMARY KEY, name VARCHAR(30))");
             try
             {

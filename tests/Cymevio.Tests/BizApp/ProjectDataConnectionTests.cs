@@ -24,7 +24,7 @@ namespace Cymevio.Tests.BizApp
         [Fact]
         public void ProjectDataConnectionsOpenTheProjectsDataFiles()
         {
-            string file = Path.Combine(Path.GetTempPath(), "i20_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            string file = Path.Combine(Path.GetTempPath(), "bizapp_" + Guid.NewGuid().ToString("N") + ".bizapp");
             var project = new ProjectService(new AppInfo { AddDefaultDataConnection = true }, null);
             project.NewProject(file, string.Empty);
             try

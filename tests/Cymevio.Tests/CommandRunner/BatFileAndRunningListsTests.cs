@@ -17,13 +17,13 @@ namespace Cymevio.Tests.CommandRunner
     // the modules cloned as the shell binds them and the shell's project service.
     public class BatFileAndRunningListsTests : IDisposable
     {
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "i22_" + Guid.NewGuid().ToString("N"));
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "cmdrunner_" + Guid.NewGuid().ToString("N"));
         private readonly ProjectService ps = new ProjectService(new AppInfo(), null);
 
         public BatFileAndRunningListsTests()
         {
             Directory.CreateDirectory(dir);
-            ps.NewProject(Path.Combine(dir, "i22.cmdproj"), string.Empty);
+            ps.NewProject(Path.Combine(dir, "lists.cmdproj"), string.Empty);
         }
 
         public void Dispose()
@@ -92,7 +92,7 @@ namespace Cymevio.Tests.CommandRunner
         {
             var list = new ProcessDefinitionContainer();
             list.Items.Add(new ProcessDefinition { Process = "echo", Arguments = "run again" });
-            var first = new ProcessExecuter { Title = "i22.cmdlist" };
+            var first = new ProcessExecuter { Title = "again.cmdlist" };
             ProcessExecuterContainer.Instance.Items.Add(first);
             first.DoStart(list);
 

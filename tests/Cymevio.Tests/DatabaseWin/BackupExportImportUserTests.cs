@@ -99,7 +99,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void BackupFromTheModuleAndRestore(string engine)
         {
             var admin = Connected(engine == "maria" ? TestDb.MariaDb() : TestDb.PostgreSql());
-            var db = Unique("i19_bk_");
+            var db = Unique("backup_");
             admin.DbProvider.ExecuteCommand("CREATE DATABASE " + db);
             var cd = engine == "maria" ? TestDb.MariaDb() : TestDb.PostgreSql();
             cd.ConnectionString = cd.ConnectionString.Replace("cymevio_test", db);
@@ -136,7 +136,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void CsvWithHeaderImportsEveryRow(string engine, bool tableExists)
         {
             var cd = Connected(engine == "maria" ? TestDb.MariaDb() : TestDb.PostgreSql());
-            var table = Unique("t26b_csv_");
+            var table = Unique("import_csv_");
             var file = Path.Combine(Path.GetTempPath(), table + ".csv");
             File.WriteAllLines(file, new[] { "id,name,amount", "1,a,1.5", "2,b,2" });
             if (tableExists)
@@ -214,7 +214,7 @@ namespace Cymevio.Tests.DatabaseWin
         {
             WithSqliteTables((cd, tables) =>
             {
-                var file = Path.Combine(Path.GetTempPath(), Unique("i19_") + ".json");
+                var file = Path.Combine(Path.GetTempPath(), Unique("export_") + ".json");
                 try
                 {
                     ScriptExport(cd, "btnJsonFIleExport", tables, file);
@@ -235,7 +235,7 @@ namespace Cymevio.Tests.DatabaseWin
         {
             WithSqliteTables((cd, tables) =>
             {
-                var file = Path.Combine(Path.GetTempPath(), Unique("i19_") + ".sqlite");
+                var file = Path.Combine(Path.GetTempPath(), Unique("export_") + ".sqlite");
                 try
                 {
                     ScriptExport(cd, "SqliteFileExport", tables, file);
@@ -256,7 +256,7 @@ namespace Cymevio.Tests.DatabaseWin
         {
             WithSqliteTables((cd, tables) =>
             {
-                var file = Path.Combine(Path.GetTempPath(), Unique("i19_") + ".datapack");
+                var file = Path.Combine(Path.GetTempPath(), Unique("export_") + ".datapack");
                 try
                 {
                     var shell = new Shell();
@@ -288,7 +288,7 @@ namespace Cymevio.Tests.DatabaseWin
             if (engine == "mysql")
                 cd.ProviderType = ProviderType.MySQL; // the MySQL provider on the MariaDB server: its own form and manager
             Connected(cd);
-            var name = Unique("t26b_u_");
+            var name = Unique("user_");
             cd.DbProvider.ExecuteCommand($"CREATE USER {name} {(pg ? "WITH PASSWORD" : "IDENTIFIED BY")} 'p'");
             Action<string> edit = password =>
             {
@@ -338,7 +338,7 @@ namespace Cymevio.Tests.DatabaseWin
             var cd = TestDb.MariaDb();
             cd.ProviderType = ProviderType.MySQL;
             Connected(cd);
-            var name = Unique("m34k8_u_");
+            var name = Unique("dropuser_");
             cd.DbProvider.ExecuteCommand($"CREATE USER '{name}'@'localhost' IDENTIFIED BY 'p'");
             try
             {

@@ -86,7 +86,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void TableDesignerCreatesTheTable(string engine)
         {
             var cd = Connect(engine);
-            var name = Unique("i18_t");
+            var name = Unique("design_t");
             try
             {
                 var shell = new Shell();
@@ -114,8 +114,8 @@ namespace Cymevio.Tests.DatabaseWin
         public void NewFunctionOrTriggerIsCreatedInTheEditor(string engine, string kind)
         {
             var cd = Connect(engine);
-            var table = Unique("i18_t");
-            var name = Unique("i18_" + kind[0]);
+            var table = Unique("design_t");
+            var name = Unique("design_" + kind[0]);
             cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {table} (id INT)");
             try
             {
@@ -152,7 +152,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void DropRemovesTheColumnAndTheIndex(string engine)
         {
             var cd = Connect(engine);
-            var name = Unique("i18_t");
+            var name = Unique("design_t");
             cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT PRIMARY KEY, a INT, b INT)");
             cd.DbProvider.ExecuteNonQuery($"CREATE INDEX {name}_b ON {name} (b)");
             try
@@ -176,7 +176,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void DropRemovesThePostgreSqlTrigger()
         {
             var cd = Connect("pg");
-            var name = Unique("t26a_");
+            var name = Unique("drop_");
             cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT); CREATE FUNCTION {name}_f() RETURNS trigger AS 'BEGIN RETURN NEW; END' LANGUAGE plpgsql; " +
                 $"CREATE TRIGGER {name}_tr BEFORE INSERT ON {name} FOR EACH ROW EXECUTE PROCEDURE {name}_f()");
             try
@@ -200,7 +200,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void PostgreSqlCallPassesTheParameter(string kind)
         {
             var cd = Connect("pg");
-            var name = Unique("i18_" + kind[0]);
+            var name = Unique("design_" + kind[0]);
             cd.DbProvider.ExecuteNonQuery(kind == "procedure"
                 ? $"CREATE PROCEDURE {name}(INOUT n int) LANGUAGE plpgsql AS $$ BEGIN n := n * 2; END $$"
                 : $"CREATE FUNCTION {name}(n int) RETURNS int AS 'SELECT n * 2' LANGUAGE sql");
@@ -278,7 +278,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void SavedToolKeepsItsSql()
         {
             var cd = Connect("maria");
-            var file = Path.Combine(Path.GetTempPath(), Unique("i18_") + ".dmproj");
+            var file = Path.Combine(Path.GetTempPath(), Unique("design_") + ".dmproj");
             try
             {
                 var project = new ProjectService(new AppInfo(), null);
@@ -315,7 +315,7 @@ namespace Cymevio.Tests.DatabaseWin
         [Fact]
         public void SavedScriptReopensWithItsText()
         {
-            var file = Path.Combine(Path.GetTempPath(), Unique("i25a_") + ".dmproj");
+            var file = Path.Combine(Path.GetTempPath(), Unique("design_") + ".dmproj");
             try
             {
                 var project = new ProjectService(new AppInfo(), null);
@@ -343,7 +343,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void CodeFactoryWritesEachTablesFields()
         {
             var cd = Connect("pg");
-            var tables = new[] { Unique("i18_a"), Unique("i18_b") };
+            var tables = new[] { Unique("design_a"), Unique("design_b") };
             var dir = Path.Combine(Path.GetTempPath(), tables[0]);
             Directory.CreateDirectory(Path.Combine(dir, "tpl"));
             Directory.CreateDirectory(Path.Combine(dir, "out"));
@@ -384,7 +384,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void NewDiagramItemIsNamedWithItsExtension()
         {
             var cd = Connect("sqlite");
-            var file = Path.Combine(Path.GetTempPath(), Unique("i18_") + ".dmproj");
+            var file = Path.Combine(Path.GetTempPath(), Unique("design_") + ".dmproj");
             try
             {
                 var shell = new Shell { ActiveConnection = cd };
@@ -421,7 +421,7 @@ namespace Cymevio.Tests.DatabaseWin
             cd.ProviderType = ProviderType.MySQL;
             cd.ConnectionString = TestDb.MariaDb().ConnectionString;
             Assert.True(cd.Connect());
-            var name = Unique("m34k2_t");
+            var name = Unique("alter_t");
             cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT PRIMARY KEY, a INT NOT NULL DEFAULT 5, b INT)");
             try
             {
@@ -451,7 +451,7 @@ namespace Cymevio.Tests.DatabaseWin
         public void CreateWithEditorMakesTheSqliteFile()
         {
             var cd = Connect("sqlite");
-            var created = Path.Combine(Path.GetDirectoryName(cd.DbProvider.DataSource), Unique("i18_") + ".db");
+            var created = Path.Combine(Path.GetDirectoryName(cd.DbProvider.DataSource), Unique("design_") + ".db");
             try
             {
                 var shell = new Shell();

@@ -45,7 +45,7 @@ namespace Cymevio.Tests.DatabaseWin
         {
             var cmd = new Shell().Module((BaseModule)Activator.CreateInstance(moduleType), null).Commands
                 .SelectMany(c => c.SubCommands.Prepend(c)).First(c => c.Name == command);
-            string file = Path.Combine(Path.GetTempPath(), "i17_" + Guid.NewGuid().ToString("N") + ".dmproj");
+            string file = Path.Combine(Path.GetTempPath(), "newitem_" + Guid.NewGuid().ToString("N") + ".dmproj");
             var project = new ProjectService(new AppInfo(), null);
             project.NewProject(file, string.Empty);
             try
@@ -90,7 +90,7 @@ namespace Cymevio.Tests.DatabaseWin
         [InlineData(typeof(CSharpModule), "CSharpScriptNew", "Scripts\\CSharp")]
         public void NewScriptCommandTakesTheEmptyEntryOrAPickedTemplate(Type moduleType, string command, string subFolder)
         {
-            var shell = new Shell { SharedPath = Path.Combine(Path.GetTempPath(), "t302_" + Guid.NewGuid().ToString("N")) };
+            var shell = new Shell { SharedPath = Path.Combine(Path.GetTempPath(), "templates_" + Guid.NewGuid().ToString("N")) };
             var cmd = shell.Command((BaseModule)Activator.CreateInstance(moduleType), null, command);
             try
             {
@@ -122,7 +122,7 @@ namespace Cymevio.Tests.DatabaseWin
                         listed = list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToArray();
                         list.SelectedItems.Clear();
                         list.Items[list.Items.Count - 1].Selected = true;
-                        form.Controls.Find("tbName", true)[0].Text = "t302";
+                        form.Controls.Find("tbName", true)[0].Text = "greeting";
                         ((System.Windows.Forms.IButtonControl)form.Controls.Find("btnOK", true)[0]).PerformClick();
                     };
                     timer.Start();
@@ -131,7 +131,7 @@ namespace Cymevio.Tests.DatabaseWin
 
                     Assert.Equal(templates ? new[] { "Empty", "Hello" + cmd.FileExtension } : new[] { "Empty" }, listed);
                     Assert.False(cancelled);
-                    Assert.Equal(templates ? "print('t302')" : "", item.Data);
+                    Assert.Equal(templates ? "print('greeting')" : "", item.Data);
                 }
             }
             finally

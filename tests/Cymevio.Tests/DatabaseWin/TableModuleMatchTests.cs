@@ -17,7 +17,7 @@ namespace Cymevio.Tests.DatabaseWin
         {
             var cd = TestDb.MariaDb();
             Assert.True(cd.Connect());
-            string name = "i17_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string name = "match_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT)");
             try
             {

@@ -45,8 +45,8 @@ namespace Cymevio.Tests.DbLogic
         public void CsvQuotedFieldKeepsItsSeparator()
         {
             var p = Connect("pg");
-            var table = NewName("m34k7_ci_");
-            var file = Path.Combine(Path.GetTempPath(), NewName("m34k7_") + ".csv");
+            var table = NewName("dl_qci_");
+            var file = Path.Combine(Path.GetTempPath(), NewName("dl_qcsv_") + ".csv");
             File.WriteAllLines(file, new[] { "id,name,note", "1,'a,b','m'", "2,O'Brien,'n'" });
             CreateTable(p, table, false);
             try

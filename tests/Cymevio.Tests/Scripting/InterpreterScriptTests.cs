@@ -58,7 +58,7 @@ namespace Cymevio.Tests.Scripting
         [Fact]
         public void RScriptRunsWithThePathChosenInSettings()
         {
-            string file = Path.Combine(Path.GetTempPath(), "t27a_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            string file = Path.Combine(Path.GetTempPath(), "rscript_" + Guid.NewGuid().ToString("N") + ".bizapp");
             var ps = new ProjectService(new AppInfo(), null);
             ps.NewProject(file, string.Empty);
             var item = new ProjectItem { Name = "n.r", ModuleName = RModule.Module_Name, DataAsStream = DataSetTests.Text("write.csv(data.frame(n = 5), file=\"{Total}\", row.names = FALSE)") };

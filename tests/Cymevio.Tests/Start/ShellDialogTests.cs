@@ -37,7 +37,7 @@ namespace Cymevio.Tests.Start
         {
             var ai = new AppInfo { AppTitle = "BizApp Studio 2026", Version = "26.0.0.0126" };
             UnhandledExceptionDialog.SendExceptionClickEventArgs sent = null;
-            using (var ued = new UnhandledExceptionDialog(ai.AppTitle, new InvalidOperationException("i21 lost connection"), ai.AppTitle + " " + ai.Version, ""))
+            using (var ued = new UnhandledExceptionDialog(ai.AppTitle, new InvalidOperationException("lost connection"), ai.AppTitle + " " + ai.Version, ""))
             {
                 ued.OnSendExceptionClick += (o, a) => sent = a;
                 ued.Show();
@@ -48,7 +48,7 @@ namespace Cymevio.Tests.Start
             }
             Assert.NotNull(sent);
             Assert.Equal("BizApp Studio 2026: InvalidOperationException", sent.ExceptionTitle);
-            Assert.Contains("i21 lost connection", sent.ExceptionMsg);
+            Assert.Contains("lost connection", sent.ExceptionMsg);
         }
 
         /// <summary>
