@@ -45,7 +45,7 @@ namespace Cymevio.Tests.CommandRunner
             // AppCommandManager.ExecuteItem: the item is loaded with the command's data type, then OnClick.
             int count = ProcessExecuterContainer.Instance.Items.Count;
             Assert.True(ps.LoadItem(item, cmd.DataType));
-            Assert.True(cmd.OnClick(null, (object)item));
+            Assert.True(cmd.OnClick(null, item));
             ProcessExecuter pe = ProcessExecuterContainer.Instance.Items[count];
             DateTime until = DateTime.Now.AddSeconds(30);
             while (pe.Statuses.Any(s => s.State <= ProcessState.Running) && DateTime.Now < until)
