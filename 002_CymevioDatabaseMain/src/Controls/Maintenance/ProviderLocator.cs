@@ -7,7 +7,7 @@ namespace Cymevio.Database.Main.Controls.Maintenance
     /// </summary>
     public static class ProviderLocator
     {
-        public static DatabaseProvider ivPlPCyqb()
+        public static DatabaseProvider GetProvider()
         {
             return ProviderFactory.GetDefaultProvider();
         }

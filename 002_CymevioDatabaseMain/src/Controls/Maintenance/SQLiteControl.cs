@@ -80,12 +80,12 @@ namespace Cymevio.Database.Main.Controls.Maintenance
         private void but_IntegrityCheck(object sender, EventArgs e)
         {
             // Throws NullReferenceException if clicked before InitEditor has created maintenance.
-            this.maintenance.IntegrityCheck(ProviderLocator.ivPlPCyqb());
+            this.maintenance.IntegrityCheck(ProviderLocator.GetProvider());
         }
 
         private void but_VacuumDatabase(object sender, EventArgs e)
         {
-            this.maintenance.VacuumDatabase(ProviderLocator.ivPlPCyqb());
+            this.maintenance.VacuumDatabase(ProviderLocator.GetProvider());
         }
 
         public override void InitEditor(DatabaseProvider provider, Form parentForm, IFrameworkServiceProvider ifsp, object hint)
