@@ -53,9 +53,6 @@ namespace Cymevio.Scripting.Engine
         protected BaseLangParser queryParser;
         protected ExtensionEngine extensionEngine;
 
-        // The engines' name for the extension engine that runs "ext." statements.
-        protected ExtensionEngine i { get { return extensionEngine; } set { extensionEngine = value; } }
-
         public delegate void FinishedEventHandler(object source, string msg, Exception exp);
         public delegate void WorkEventHandler(object source, int step, string msg);
 

@@ -30,7 +30,7 @@ namespace Cymevio.Scripting.Engine
             this.projectService = projectService;
             this.mainService = mainService;
             this.queryParser = ParserFactory.GetSqlParser(provider);
-            this.i = new ExtensionEngine(projectService, this);
+            this.extensionEngine = new ExtensionEngine(projectService, this);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace Cymevio.Scripting.Engine
                             // The extension engine signals failure through the message flag, not
                             // an exception. A flagged statement is reported as Error but still
                             // counted as a success.
-                            qd.Value = this.i.Execute(provider, qd, qList, out message, out messageText);
+                            qd.Value = this.extensionEngine.Execute(provider, qd, qList, out message, out messageText);
                             watch.Stop();
                             if (qd.QueryType == QueryCommandType.Go)
                                 this.FireQueryResult(qd, QueryStatus.Completed, count, qd.Query, string.Empty, watch.ElapsedMilliseconds);
@@ -179,7 +179,7 @@ namespace Cymevio.Scripting.Engine
                         // Source statements store their result without timing and without a
                         // per-statement report, and they count as successes.
                         case QueryCommandType.Source:
-                            object messageo = this.i.Execute(provider, qd, qList, out message, out messageText);
+                            object messageo = this.extensionEngine.Execute(provider, qd, qList, out message, out messageText);
                             qd.Value = messageo;
                             break;
                         default:

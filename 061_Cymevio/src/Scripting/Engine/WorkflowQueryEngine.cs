@@ -135,7 +135,7 @@ namespace Cymevio.Scripting.Engine
                                 watch.Start();
                                 bool falied = false;
                                 string errorMessage = "";
-                                qd.Value = i.Execute(provider, qd, qList, out falied, out errorMessage);
+                                qd.Value = extensionEngine.Execute(provider, qd, qList, out falied, out errorMessage);
                                 watch.Stop();
                                 // Only a failed step raises an event from this branch; a step that
                                 // succeeds is counted silently.
@@ -175,7 +175,7 @@ namespace Cymevio.Scripting.Engine
                                     // step counts as a success unless Execute throws.
                                     bool falied = false;
                                     string errorMessage = "";
-                                    qd.Value = i.Execute(provider, qd, qList, out falied, out errorMessage);
+                                    qd.Value = extensionEngine.Execute(provider, qd, qList, out falied, out errorMessage);
                                 }
                             }
 
@@ -186,7 +186,7 @@ namespace Cymevio.Scripting.Engine
                             {
                                 // Failure output is discarded here as well; only an exception
                                 // thrown by Execute marks this step as erred.
-                                object result = i.Execute(provider, qd, qList, out bool falied, out string errorMessage);
+                                object result = extensionEngine.Execute(provider, qd, qList, out bool falied, out string errorMessage);
 
                                 qd.Value = result;
                             }

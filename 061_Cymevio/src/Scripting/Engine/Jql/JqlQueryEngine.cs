@@ -34,7 +34,7 @@ namespace Cymevio.Scripting.Engine.Jql {
 			// type below would fail inside the per-statement catch.
 			nosqlProvider = provider as NoSqlProvider;
 			queryParser = new JqlParser ();
-			i = new ExtensionEngine (projectService, this);
+			extensionEngine = new ExtensionEngine (projectService, this);
 		}
 
 		#region IQueryScriptEngine Members
@@ -149,7 +149,7 @@ namespace Cymevio.Scripting.Engine.Jql {
 							watch.Start ();
 							var errorFound = false;
 							var errorMsg = "";
-							var finalResult = i.Execute (provider, jQuery, queryList, out errorFound, out errorMsg);
+							var finalResult = extensionEngine.Execute (provider, jQuery, queryList, out errorFound, out errorMsg);
 							// A null result from the extension engine keeps whatever value the
 							// statement already held.
 							jQuery.Value = finalResult == null ? jQuery.Value : finalResult;
@@ -176,7 +176,7 @@ namespace Cymevio.Scripting.Engine.Jql {
 							// errorFound is ignored on this path; the statement is always reported
 							// as Finished and watch is never started, so the reported time is
 							// zero.
-							jQuery.Value = i.Execute (provider, jQuery, queryList, out errorFound, out errorMsg);
+							jQuery.Value = extensionEngine.Execute (provider, jQuery, queryList, out errorFound, out errorMsg);
 							FireResult (ds, jQuery, QueryStatus.Finished, index, jQuery.Query, jQuery.Name, watch.ElapsedMilliseconds);
 							break;
 
