@@ -76,7 +76,7 @@ namespace Cymevio.Database.Main
             // ExecuteScript get the item's own data source.
             pitem.DbProvider = ips.GetDbProvider(pitem.DataSource);
 
-            var objret = ScriptEngineFactory.CreateEngine(ScriptEngineType.AGENTSCRIPT, Cymevio.Language.Framework.Language.CSHARP, mainService, ips, pitem.DbProvider).ExecuteScript(pitem.DbProvider, dslist, val);
+            var objret = ScriptEngineFactory.CreateEngine(ScriptEngineType.CSharpCommon, Cymevio.Language.Framework.Language.CSHARP, mainService, ips, pitem.DbProvider).ExecuteScript(pitem.DbProvider, dslist, val);
 
             if (objret != null && objret.Errors.Count > 0)
             {

@@ -21,7 +21,7 @@ namespace Cymevio.Scripting.Engine.Editor
 			ScriptExtension = ".cs";
 
 			InitLanguage(Language.BaseCShartp);
-			InitScriptEngine(ScriptEngineType.BaseCSharp, Language.BaseCShartp, base.DbProvider, true);
+			InitScriptEngine(ScriptEngineType.CSharpCommon, Language.BaseCShartp, base.DbProvider, true);
 		}
 
 		public override void EndEditorInit()

@@ -32,7 +32,7 @@ namespace Cymevio.Scripting.Engine.Editor
             ModuleName = "CSharp";
             FileExtension = ".cs";
             // The engine uses the simple C# host; the last argument is a flag of the base class.
-            InitScriptEngine(ScriptEngineType.CSharpSimpleHost, Cymevio.Language.Framework.Language.CSharp, true);
+            InitScriptEngine(ScriptEngineType.CSharpCommon, Cymevio.Language.Framework.Language.CSharp, true);
         }
 
         public override void EndEditorInit()

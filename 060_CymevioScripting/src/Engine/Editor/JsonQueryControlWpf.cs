@@ -24,7 +24,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             FileExtension = ".jql";
             QueryBuilderType = "JQL";
-            InitScriptEngine(ScriptEngineType.JqlNetworkCommand, Cymevio.Language.Framework.Language.JsonQueryLang, true);
+            InitScriptEngine(ScriptEngineType.JQL, Cymevio.Language.Framework.Language.JsonQueryLang, true);
 
             Image imageCheck = new Image() { Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/JsonCheck16.png", UriKind.Relative)) };
             // Keeps the name btnSqlCheck so the inherited dispatcher routes it to the syntax

@@ -35,7 +35,7 @@ namespace Cymevio.Scripting.Engine.Editor
             ScriptName = "CSharp";
             ScriptExtension = ".cs";
             InitLanguage(Language.CSharp);
-            InitScriptEngine(ScriptEngineType.MongoDbLinqHost, Language.CSharp, DbProvider, false);
+            InitScriptEngine(ScriptEngineType.LinqToMongoDB, Language.CSharp, DbProvider, false);
 
             btnGenerate.Visible = false;
         }

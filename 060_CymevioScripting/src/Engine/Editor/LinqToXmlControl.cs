@@ -36,7 +36,7 @@ namespace Cymevio.Scripting.Engine.Editor
             // Unlike FileExtension, this has no leading dot.
             ScriptExtension = "cs";
             InitLanguage(Language.CSharp);
-            InitScriptEngine(ScriptEngineType.LinqXmlHost, Language.CSharp, DbProvider, true);
+            InitScriptEngine(ScriptEngineType.LinqToXml, Language.CSharp, DbProvider, true);
             btnGenerate.Visible = false;
         }
 

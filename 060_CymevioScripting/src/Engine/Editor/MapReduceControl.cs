@@ -35,7 +35,7 @@ namespace Cymevio.Scripting.Engine.Editor
             // No leading dot here, unlike FileExtension.
             ScriptExtension = "cs";
             InitLanguage(Language.CSharp);
-            InitScriptEngine(ScriptEngineType.MapReduceHost, Language.CSharp, DbProvider, true);
+            InitScriptEngine(ScriptEngineType.MongoDB, Language.CSharp, DbProvider, true);
             btnGenerate.Visible = false;
 		}
 

@@ -30,7 +30,7 @@ namespace Cymevio.Scripting.Engine.Editor
             // value given to the query builder.
             QueryBuilderType = "JSON";
 
-            InitScriptEngine(ScriptEngineType.MongoTextParser, Cymevio.Language.Framework.Language.ScriptLang, true);
+            InitScriptEngine(ScriptEngineType.MongoDB, Cymevio.Language.Framework.Language.ScriptLang, true);
 
             var btnSqlCheck = new Image();
             btnSqlCheck.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/JsonCheck16.png", UriKind.Relative));

@@ -45,7 +45,7 @@ namespace Cymevio.Scripting.Engine.Editor
 
             ModuleName = "CrossTab";
 
-            InitScriptEngine(ScriptEngineType.SqlQueryParser, Cymevio.Language.Framework.Language.SqlQueryLang, true);
+            InitScriptEngine(ScriptEngineType.Pivot, Cymevio.Language.Framework.Language.SqlQueryLang, true);
 
             var btnSqlCheck = new Image();
             btnSqlCheck.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/SqlCheck16.png", UriKind.Relative));

@@ -36,7 +36,7 @@ namespace Cymevio.Scripting.Engine.Editor
             FileFilter = "SQL (*.sql)|*.sql";
             FileExtension = ".sql";
             ModuleName = "SQL";
-            InitScriptEngine(ScriptEngineType.SqlNetworkCommand, Cymevio.Language.Framework.Language.Sql, true);
+            InitScriptEngine(ScriptEngineType.SQL, Cymevio.Language.Framework.Language.Sql, true);
 
             Image imageExplain = new Image() { Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/ExecutionPlanEstimated16.png", UriKind.Relative)) };
             AddCommand("btnSqlExplain", "Explain", imageExplain);

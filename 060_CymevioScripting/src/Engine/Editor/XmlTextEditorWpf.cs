@@ -30,7 +30,7 @@ namespace Cymevio.Scripting.Engine.Editor
             FileExtension = ".xml";
             QueryBuilderType = "XML";
 
-            InitScriptEngine(ScriptEngineType.XmlTextParser, Cymevio.Language.Framework.Language.ScriptLang, true);
+            InitScriptEngine(ScriptEngineType.LinqToXml, Cymevio.Language.Framework.Language.ScriptLang, true);
 
             var btnSqlCheck = new Image();
             btnSqlCheck.Source = new BitmapImage(new Uri("/Cymevio.Common.Utility;Component/Resources/JsonCheck16.png", UriKind.Relative));
