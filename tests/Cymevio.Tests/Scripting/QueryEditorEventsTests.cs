@@ -13,17 +13,17 @@ namespace Cymevio.Tests.Scripting
     public class QueryEditorEventsTests
     {
         /// <summary>
-        /// A script run by the engine its editor makes (SqlQueryControlWpf: SqlNetworkCommand; the JQL editor: JQL) reports
+        /// A script run by the engine its editor makes (SqlQueryControlWpf: SQL; the JQL editor: JQL) reports
         /// through the worker as the editor's handler (BaseNetScriptWorkControlWpf.backWorker_ProgressChanged) reads it: a
         /// statement result is a Query event, anything else carries the totals, which start with Start and end with Stop.
         /// </summary>
         [Theory]
-        [InlineData(ScriptEngineType.SqlNetworkCommand, "SELECT 1 AS a;\nSELECT 2 AS b;")]
-        [InlineData(ScriptEngineType.JqlNetworkCommand, "print(\"1\")\nprint(\"2\")")]
+        [InlineData(ScriptEngineType.SQL, "SELECT 1 AS a;\nSELECT 2 AS b;")]
+        [InlineData(ScriptEngineType.JQL, "print(\"1\")\nprint(\"2\")")]
         public void ResultsAndTotalsReachTheEditorsHandler(ScriptEngineType type, string script)
         {
             var provider = TestDb.Connect(TestDb.Sqlite());
-            var engine = ScriptEngineFactory.CreateEngine(type, type == ScriptEngineType.SqlNetworkCommand ? Language.Sql : Language.Jql, null, null, provider);
+            var engine = ScriptEngineFactory.CreateEngine(type, type == ScriptEngineType.SQL ? Language.Sql : Language.Jql, null, null, provider);
             var results = new List<BaseQueryInfo>();
             var totals = new List<QueryProcessStatus>();
             engine.ExecuteWorker.ProgressChanged += (s, e) =>
