@@ -24,9 +24,5 @@ namespace Cymevio.Scripting.Engine
         Workflow,
         GraphQL,
         None,
-        // Names 060's editors use for the engine they run on.
-        SqlNetworkCommand = SQL, JqlNetworkCommand = JQL, SqlQueryParser = Pivot, MongoTextParser = MongoDB,
-        CSharpSimpleHost = CSharpCommon, BaseCSharp = CSharpCommon, LinqXmlHost = LinqToXml, XmlTextParser = LinqToXml,
-        MongoDbLinqHost = LinqToMongoDB, MapReduceHost = MongoDB, AGENTSCRIPT = CSharpCommon,
     }
 }
