@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Reuses the SQL editor's commands and dispatcher; only the buttons added here appear, so
     /// explain, format and query builder are absent.

@@ -13,7 +13,6 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// MongoDB query editor for .jql files, built on the SQL editor's command handling.
     /// </summary>

@@ -18,7 +18,6 @@ using Cymevio.Scripting.Extensions;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// Crosstab SQL editor for .ctsql files. It adds syntax check, format, query builder, extension
     /// list and help commands to the base editor.

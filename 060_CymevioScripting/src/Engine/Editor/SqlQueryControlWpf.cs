@@ -21,7 +21,6 @@ using System.Windows.Media.Imaging;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     public class SqlQueryControlWpf : BaseNetScriptWorkControlWpf 
     {
         internal LanguageManager langManager ;

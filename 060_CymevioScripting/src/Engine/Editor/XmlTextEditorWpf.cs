@@ -14,7 +14,6 @@ using Cymevio.Scripting.Framework;
 
 namespace Cymevio.Scripting.Engine.Editor
 {
-    using Language = Cymevio.Language.Framework.Language;
     /// <summary>
     /// XML editor that reuses the SQL editor's command handling but uses the XML parser and a
     /// JSON-check icon for the syntax check.

@@ -1,6 +1,5 @@
 namespace Cymevio.Database.Shared.Win.DataView
 {
-    using Language = Cymevio.Language.Framework.Language;
     using System;
     using System.Collections.Generic;
     using System.Data;
