@@ -90,8 +90,7 @@ namespace Cymevio.Database.Query.Editor
         {
             if (provider == null)
                 return;
-            string code = GetEngine().FormatScript(TextEditor.TextContent);
-            TextEditor.SetContent(code);
+            TextEditor.SetContent(GetEngine().FormatScript(TextEditor.TextContent));
         }
 
         private void btnQeryBuilder_Click(object sender, EventArgs e)

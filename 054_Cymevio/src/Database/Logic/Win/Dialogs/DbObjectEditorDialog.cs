@@ -17,8 +17,7 @@ namespace Cymevio.Database.Logic.Win.Dialogs
     {
         public static void Show(IFrameworkServiceProvider ifsp, ConnectionData connection, DbObjectType dbObjectType)
         {
-            DatabaseProvider provider = connection.DbProvider;
-            Show(ifsp, connection, "New " + dbObjectType, provider.GetCreateObjectString(dbObjectType));
+            Show(ifsp, connection, "New " + dbObjectType, connection.DbProvider.GetCreateObjectString(dbObjectType));
         }
 
         // A new object of the type (e.g. "Topic") from the template given.
