@@ -133,7 +133,7 @@ namespace Cymevio.Business.Logic
         /// </summary>
         public T GetSettings<T>() where T : class
         {
-            return Activator.CreateInstance<T>() as T;
+            return Activator.CreateInstance<T>();
         }
 
         public string GetTemplatePath(QueryType qtype, string dboName)

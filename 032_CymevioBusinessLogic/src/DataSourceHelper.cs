@@ -99,7 +99,7 @@ namespace Cymevio.Business.Logic
             string module = "";
             foreach (DbObject dbo in items)
             {
-                DbObject dboq = dbo as DbObject;
+                DbObject dboq = dbo;
 
                 if (dboq != null)
                 {

@@ -82,8 +82,8 @@ namespace Cymevio.App.Shell.Controls
     /// </summary>
     public override void InitControl(BaseModule module, ConnectionData cd, Form parent, IDockContainerItem docItem, Common.Framework.Services.IFrameworkServiceProvider ifsp, ProjectItem pitem, object hint)
     {
-      // cast the parent, for later use
-      mainFrame = parent as Form;
+      // keep the parent, for later use
+      mainFrame = parent;
 
       // initialize base class members
       this.InitBaseControl(parent, cd, docItem, ifsp, pitem, hint);

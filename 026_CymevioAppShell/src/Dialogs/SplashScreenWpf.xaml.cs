@@ -28,7 +28,7 @@ namespace Cymevio.App.Shell.Dialogs
             this.InitializeComponent();
             // Binding to itself makes the XAML bindings read ProductName, CompanyName, Info and
             // LicenseInfo, so the defaults show only in this constructor.
-            this.DataContext = (object)this;
+            this.DataContext = this;
         }
 
         public SplashScreenWpf(AppInfo ai)

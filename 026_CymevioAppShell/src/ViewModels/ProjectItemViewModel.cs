@@ -39,7 +39,7 @@ namespace Cymevio.App.Shell.ViewModels
             {
                 foreach (BaseAppCommand cmd in module.Commands)
                 {
-                    BaseAppCommand cmd1 = cmd as BaseAppCommand;
+                    BaseAppCommand cmd1 = cmd;
 
                     // The lambda captures this item and module, so each menu entry runs the
                     // command against this item.

@@ -644,7 +644,7 @@ namespace Cymevio.Scripting.Extensions
                 }
                 else if (isModifying)
                 {
-                    val = ((PropertyInfo)prop).GetValue(val, null);
+                    val = prop.GetValue(val, null);
                 }
 
             }
