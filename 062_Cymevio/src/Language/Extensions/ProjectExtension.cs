@@ -53,8 +53,7 @@ namespace Cymevio.Language.Extensions
         public List<DataSet> Execute(string moduleName, string projectItemName, Dictionary<string, string> paramsDic)
         {
             var output = "";
-            var list = ProjectService.ExecuteItem(moduleName, projectItemName, paramsDic, out output);
-            return list;
+            return ProjectService.ExecuteItem(moduleName, projectItemName, paramsDic, out output);
         }
 
 
@@ -67,8 +66,7 @@ namespace Cymevio.Language.Extensions
         public object ExecuteItemAsObject(string moduleName, string projectItemName, Dictionary<string, string> paramsDic)
         {
             var output = "";
-            var obj = ProjectService.ExecuteItemAsObj(moduleName, projectItemName, paramsDic, out output);
-            return obj;
+            return ProjectService.ExecuteItemAsObj(moduleName, projectItemName, paramsDic, out output);
         }
 
 

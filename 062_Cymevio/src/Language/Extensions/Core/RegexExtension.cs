@@ -45,8 +45,7 @@ namespace Cymevio.Language.Extensions.Core
         private int WordCount(string word, string text)
         {
             var regex = new Regex($"\\b{word}\\b", RegexOptions.IgnoreCase);
-            var c = regex.Matches(text).Count;
-            return c;
+            return regex.Matches(text).Count;
         }
     }
 }
