@@ -41,11 +41,11 @@ namespace Cymevio.App.Shell.Dialogs
             this.Title = dbo.DbObjectType.FirstName() + ":" + dbo.DisplayName;
             // Falls back in order: Properties, PropertiesData, PropertiesTable, then dbo itself.
             // The grid therefore always gets a non-null object.
-            propertyGrid.SelectedObject = dbo.Properties ?? dbo.Properties;
+            propertyGrid.SelectedObject = dbo.Properties;
             if (propertyGrid.SelectedObject == null)
-                propertyGrid.SelectedObject = dbo.PropertiesData ?? dbo.PropertiesData;
+                propertyGrid.SelectedObject = dbo.PropertiesData;
             if (propertyGrid.SelectedObject == null)
-                propertyGrid.SelectedObject = dbo.PropertiesTable ?? dbo.PropertiesTable;
+                propertyGrid.SelectedObject = dbo.PropertiesTable;
             if (propertyGrid.SelectedObject == null)
                 propertyGrid.SelectedObject = propertyGrid.SelectedObject ?? dbo;
             // Only schema objects get a designer tab per sub-category. Other objects show just the

@@ -240,7 +240,7 @@ namespace Cymevio.Database.Provider.Controls.Connection
                     editor = new TextBox();
                     break;
             }
-            editor.Left = field.Kind == FieldKind.Check ? editorLeft : editorLeft;
+            editor.Left = editorLeft;
             editor.Top = nextTop;
             editor.Width = editorWidth;
             editor.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
