@@ -22,7 +22,7 @@ namespace Cymevio.App.Shell.Logic
         }
 
         /// <summary>
-        /// In its own XML namespace: its base (053's BaseSettings) and ProjectConfig's (040's) share the type name.
+        /// In its own XML namespace: its base (Cymevio.Database.Shared.Settings.BaseSettings) and ProjectConfig's (Cymevio.Common.Framework.Data.BaseSettings) share the type name.
         /// </summary>
         [XmlElement(Namespace = "urn:cymevio:general-settings")]
         public GeneralSettings GeneralSettings { get; set; } = new GeneralSettings();

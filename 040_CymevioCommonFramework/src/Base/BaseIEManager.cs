@@ -14,7 +14,7 @@ namespace Cymevio.Common.Framework.Base
             Finished = 2,
             Error = 3,
             Cancel = 4,
-            // Names the import and export managers (049/053) use.
+            // Names the import and export managers use.
             ActionStarting = Started, IN_PROGRESS = Continue, Processing = Continue, Progessing = Continue, Updating = Continue,
             COMPLETED = Finished, Complete = Finished, Failed = Error, Inconsistent = Error, ActionNotSupported = Error,
             Canceled = Cancel, Cancelled = Cancel
