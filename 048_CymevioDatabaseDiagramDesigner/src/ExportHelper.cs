@@ -22,7 +22,7 @@ namespace Cymevio.Database.DiagramDesigner
             renderTargetBitmap.Render(target);
             var pngBitmapEncoder = new PngBitmapEncoder();
             pngBitmapEncoder.Frames.Add(BitmapFrame.Create(renderTargetBitmap));
-            pngBitmapEncoder.Save((Stream)memoryStream);
+            pngBitmapEncoder.Save(memoryStream);
             memoryStream.Position = 0L;
             return memoryStream;
         }
@@ -40,7 +40,7 @@ namespace Cymevio.Database.DiagramDesigner
             renderTargetBitmap.Render(target);
             var pngBitmapEncoder = new PngBitmapEncoder();
             pngBitmapEncoder.Frames.Add(BitmapFrame.Create(renderTargetBitmap));
-            pngBitmapEncoder.Save((Stream)memoryStream);
+            pngBitmapEncoder.Save(memoryStream);
             memoryStream.Position = 0L;
             return memoryStream;
         }

@@ -67,16 +67,16 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
         protected override void _VisualizeItem(bool designMode)
         {
-            ((Control)this.TextLabel).Font = this.txtItem.Font;
+            this.TextLabel.Font = this.txtItem.Font;
             this.TextLabel.TextAlignment = this.txtItem.TextAlignment;
             this.TextLabel.WordWrap = this.txtItem.TextWrap;
-            ((Control)this.TextLabel).ForeColor = this.txtItem.ForeColor;
+            this.TextLabel.ForeColor = this.txtItem.ForeColor;
             // Content is rendered with the current request parameters before it is shown, so
             // placeholders are filled on every visualize call.
             this.textRenderer.Content = this.txtItem.Content;
             this.textRenderer.Render(this.ids, ids.GetPrameters());
-            ((Control)this.TextLabel).Text = this.textRenderer.ContentRendered;
-            ((Control)this.TextLabel).Refresh();
+            this.TextLabel.Text = this.textRenderer.ContentRendered;
+            this.TextLabel.Refresh();
         }
 
 

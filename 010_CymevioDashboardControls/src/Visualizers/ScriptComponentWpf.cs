@@ -67,7 +67,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
                 var ds = Cymevio.Board.Core.Logic.ScriptEngineFactory.GetScriptEngine(comp.ModuleName, comp.Name, this.exePath, this.ifsp);
 
-                var result = ((Cymevio.Scripting.Engine.BaseScriptEngine)ds).ExecuteScriptSynch(null, null, dslist, txt, null);
+                var result = ds.ExecuteScriptSynch(null, null, dslist, txt, null);
                 this.itemsView.ClearItems();
 
 

@@ -138,7 +138,7 @@ namespace Cymevio.Database.Logic.Import
         {
             if (reg.dataType == QueryDataType.SqlRow)
             {
-                BaseQueryInfo item = ((BaseQueryInfo)reg);
+                BaseQueryInfo item = reg;
                 if (item.QueryStatus == QueryStatus.Error)
                 {
                 log.WriteToBuffer("------------------------------------------------------------------------------\n");

@@ -138,7 +138,7 @@ namespace Cymevio.Database.Logic.Report
                 dr[1] = a.Name;
                 dr[2] = "TABLE";
                 dr[3] = a.Schema;
-                dr[4] = ((DbSchemaObject)a).Catalog;
+                dr[4] = a.Catalog;
                 dr[5] = a.Definition;
                 // Print is true for All or Tables. When only columns, indexes or triggers are
                 // asked for, the table rows are still written so the children have parents.
@@ -223,7 +223,7 @@ namespace Cymevio.Database.Logic.Report
                     dr[1] = v.Name;
                     dr[2] = "VIEW";
                     dr[3] = v.Schema;
-                    dr[4] = ((DbSchemaObject)v).Catalog;
+                    dr[4] = v.Catalog;
                     dr[5] = v.Definition;
                     databaseTable.Rows.Add(dr);
 
@@ -242,7 +242,7 @@ namespace Cymevio.Database.Logic.Report
                     dr[1] = a.Name;
                     dr[2] = "PROCEDURE";
                     dr[3] = a.Schema;
-                    dr[4] = ((DbSchemaObject)a).Catalog;
+                    dr[4] = a.Catalog;
                     dr[5] = a.Definition;
                     databaseTable.Rows.Add(dr);
                 }

@@ -81,7 +81,7 @@ namespace Cymevio.Business.Table.Controls
                 this.MergeRowHeadersOnScroll(false, grap, this.gridPen, this.brush);
                 this.MergeColumnsAllCellsOnScroll(false, grap, this.gridPen, this.brush);
             }
-            base.OnScroll((ScrollEventArgs)e);
+            base.OnScroll(e);
         }
 
 

@@ -52,9 +52,8 @@ public class PowerViewViewer : BaseWorkControl
 
         edit = false;
 
-        // Casting to object compares the reference, bypassing any == overload. The grid is already
-        // initialised above, so only loading is skipped.
-        if ( (object)provider == null )
+        // The grid is already initialised above, so only loading is skipped.
+        if ( provider == null )
         {
             ims.ShowErrorDialog("Database connection is required");
             return;

@@ -118,7 +118,7 @@ namespace Cymevio.Database.Logic.Win
 
             if (cd != null)
             {
-                this.lbInfo.Image = (Image)cd.Image16;
+                this.lbInfo.Image = cd.Image16;
                 this.lbInfo.Text = cd.Provider.CurrentDatabaseName + "-" + cd.ConnectionName;
             }
             // The hint has to be a DiagramData. The Name and FilePath reads below dereference it.

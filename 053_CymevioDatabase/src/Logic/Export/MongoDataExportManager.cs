@@ -87,7 +87,7 @@ namespace Cymevio.Database.Logic.Export
                 DataTree tree = options.ObjectDataToExport;
                 // Slices the current page again by PagingCount, so each slice is written to its
                 // own file.
-                Dictionary<int, int> computedSteps = provider.ComputeSelectStepsAsLong(((List<object>)tree.Items).Count, options.PagingCount);
+                Dictionary<int, int> computedSteps = provider.ComputeSelectStepsAsLong(tree.Items.Count, options.PagingCount);
                 // total is the page count times the slices in this page, and is passed to
                 // GetFilePath.
                 int total = options.SliceCount * computedSteps.Count;
@@ -111,12 +111,12 @@ namespace Cymevio.Database.Logic.Export
                     backWorker.ReportProgress(10, string.Format("Exporting Collection '{0}' data from {1} to {2}...", tree.TableName, start, count));
                     var filepath = GetFilePath(actualPath, options, start, count, total);
                     backWorker.ReportProgress(20, "Exporting Collection to file://" + filepath.Replace(" ", "%20") + "");
-                    List<object> subItems = Cymevio.Database.Provider.Util.SqlUtil.SliceList((List<object>)tree.Items, start, count);
+                    List<object> subItems = Cymevio.Database.Provider.Util.SqlUtil.SliceList(tree.Items, start, count);
                     // HTML and JSON engines take the raw documents; every other type first
                     // converts the slice to a DataTable.
                     if (options.ExportType == DataExportType.Html || options.ExportType == DataExportType.JSON)
                     {
-                        export.StartDataExport((object)options.ObjectDataToExport, filepath, options.Encoding);
+                        export.StartDataExport(options.ObjectDataToExport, filepath, options.Encoding);
                         backWorker.ReportProgress(30, string.Format("Exporting Collection '{0}'...%30", tree.TableName));
                         export.DoExport(export, options.ExportType, tree.TableName, subItems, start, count, options.WriteHeader, options.NullValue);
                     }

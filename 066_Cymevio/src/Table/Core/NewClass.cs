@@ -241,7 +241,7 @@ namespace Cymevio.Table.Core
                     DataColumn currentColumn = table.Columns[column];
                     // Columns that have a matching entry in Columns are formatted through it. Data
                     // columns without a definition get a plain encoded cell.
-                    BaseStyle definition = this.Columns[currentColumn.ColumnName] as BaseStyle;
+                    BaseStyle definition = this.Columns[currentColumn.ColumnName];
 
                     if (definition != null)
                     {

@@ -28,7 +28,7 @@ namespace Cymevio.Dashboard.Designer
     public override void CreateComponentData(Guid id)
     {
       this.ComponentData = new ParameterDComponent();
-      ((CoreComponent) this.ComponentData).Id = id;
+      this.ComponentData.Id = id;
     }
   }
 }

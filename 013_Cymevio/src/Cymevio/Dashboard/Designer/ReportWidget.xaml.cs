@@ -24,7 +24,7 @@ namespace Cymevio.Dashboard.Designer
     public override void CreateComponentData(Guid id)
     {
       this.ComponentData = new ReportDComponent();
-      ((CoreComponent) this.ComponentData).Id = id;
+      this.ComponentData.Id = id;
     }
   }
 }

@@ -30,29 +30,29 @@ namespace Cymevio.Dashboard.Designer
       // The items are displayed in the order they are added, so each figure sits directly above
       // its caption.
       TextDComponent textDcomponent1 = new TextDComponent();
-      ((CoreComponent) textDcomponent1).CreateNewGuid();
-      ((TextComponent) textDcomponent1).FontSize = 48f;
-      ((TextComponent) textDcomponent1).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent1).Content = "789";
-      ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent1);
+      textDcomponent1.CreateNewGuid();
+      textDcomponent1.FontSize = 48f;
+      textDcomponent1.HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      textDcomponent1.Content = "789";
+      textBoxDcomponent.Items.Add(textDcomponent1);
       TextDComponent textDcomponent2 = new TextDComponent();
-      ((CoreComponent) textDcomponent2).CreateNewGuid();
-      ((TextComponent) textDcomponent2).FontSize = 16f;
-      ((TextComponent) textDcomponent2).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent2).Content = "LOREM IPSUM";
-      ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent2);
+      textDcomponent2.CreateNewGuid();
+      textDcomponent2.FontSize = 16f;
+      textDcomponent2.HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      textDcomponent2.Content = "LOREM IPSUM";
+      textBoxDcomponent.Items.Add(textDcomponent2);
       TextDComponent textDcomponent3 = new TextDComponent();
-      ((CoreComponent) textDcomponent3).CreateNewGuid();
-      ((TextComponent) textDcomponent3).FontSize = 48f;
-      ((TextComponent) textDcomponent3).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent3).Content = "246";
-      ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent3);
+      textDcomponent3.CreateNewGuid();
+      textDcomponent3.FontSize = 48f;
+      textDcomponent3.HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      textDcomponent3.Content = "246";
+      textBoxDcomponent.Items.Add(textDcomponent3);
       TextDComponent textDcomponent4 = new TextDComponent();
-      ((CoreComponent) textDcomponent4).CreateNewGuid();
-      ((TextComponent) textDcomponent4).FontSize = 16f;
-      ((TextComponent) textDcomponent4).HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
-      ((BaseDComponent) textDcomponent4).Content = "LOREM IPSUM";
-      ((TextBoxComponent) textBoxDcomponent).Items.Add(textDcomponent4);
+      textDcomponent4.CreateNewGuid();
+      textDcomponent4.FontSize = 16f;
+      textDcomponent4.HorizontalAlignment = Cymevio.Dashboard.Core.Style.HorizontalAlignment.Center;
+      textDcomponent4.Content = "LOREM IPSUM";
+      textBoxDcomponent.Items.Add(textDcomponent4);
       // The widget data is assigned only after all four items are in place.
       this.ComponentData = textBoxDcomponent;
     }

@@ -26,7 +26,7 @@ namespace Cymevio.Dashboard.Designer
     public override void CreateComponentData(Guid id)
     {
       this.ComponentData = new TextDComponent();
-      ((CoreComponent) this.ComponentData).Id = id;
+      this.ComponentData.Id = id;
     }
   }
 }

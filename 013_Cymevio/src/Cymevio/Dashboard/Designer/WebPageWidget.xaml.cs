@@ -25,7 +25,7 @@ namespace Cymevio.Dashboard.Designer
     public override void CreateComponentData(Guid id)
     {
       this.ComponentData = new WebDComponent();
-      ((CoreComponent) this.ComponentData).Id = id;
+      this.ComponentData.Id = id;
     }
   }
 }

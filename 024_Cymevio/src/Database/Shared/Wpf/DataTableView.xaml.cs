@@ -47,7 +47,7 @@ namespace Cymevio.Database.Shared.Wpf
 		{
 			MemoryStream memStream = new MemoryStream();
 			JpegBitmapEncoder encoder = new JpegBitmapEncoder();
-			encoder.Frames.Add(BitmapFrame.Create(imageC as BitmapSource));
+			encoder.Frames.Add(BitmapFrame.Create(imageC));
 			encoder.Save(memStream);
 			return memStream.GetBuffer();
 		}

@@ -358,7 +358,7 @@ namespace Cymevio.Database.Engine.Csv
                 var bIsNumeric = true;
                 foreach (DataRow row in tempTable.Rows)
                 {
-                    var val = ((DataRow)row)[col].ToString();
+                    var val = row[col].ToString();
                     if (val == string.Empty)
                         continue;
                     // Only integer text such as "-42" counts as numeric; "3.5" or "1e3" makes the

@@ -65,7 +65,7 @@ public static class GenericProxies
             }
         }
 
-        return (T)clientConfig.InBoundSerializerAdapter.Deserialize<T>(resultString);
+        return clientConfig.InBoundSerializerAdapter.Deserialize<T>(resultString);
     }
 
     public static WebResponse ReceiveData(HttpWebRequest request, ClientConfiguration clientConfig)

@@ -145,9 +145,7 @@ namespace Cymevio.Database.Logic.Win.Host
         private void btnReport_Click(object sender, EventArgs e)
         {
             DataSet ds = new DataSet();
-            // The result is cast to DataTable, so any other return type throws here before the
-            // report opens.
-            var dataT = (DataTable)serverManager.GetProcessList();
+            var dataT = serverManager.GetProcessList();
             dataT = Cymevio.Common.Util.DataTableUtil.ConvertDataTable(dataT);
             // A DataTable can belong to only one DataSet, and adding one that already has a set
             // throws.

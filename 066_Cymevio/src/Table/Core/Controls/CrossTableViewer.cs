@@ -136,7 +136,7 @@ namespace Cymevio.Table.Core.Controls
                 isExcelInstalled = AbstractDataGridViewExporter.IsExcelInstalled;
                 if (isExcelInstalled)
                 {
-                    ((AbstractDataGridViewExporter)new DataGridViewExporter(this.dataGrid, true)).ToExcel().IsApplicationVisible = true;
+                    new DataGridViewExporter(this.dataGrid, true).ToExcel().IsApplicationVisible = true;
                 }
             }
             catch (Exception ex)

@@ -78,7 +78,7 @@ namespace Cymevio.Table.Core.Controls
                 object icon = item.GetAsImage();
                 WpfControl.ListViewItem lv = new WpfControl.ListViewItem();
                 lv.Tag = item;
-                (lv as WpfControl.ListViewItem).Content = item.ToString();
+                lv.Content = item.ToString();
                 lvConditions.Items.Add(lv);
             }
 
@@ -86,7 +86,7 @@ namespace Cymevio.Table.Core.Controls
             {
                 WpfControl.ListViewItem lv = new WpfControl.ListViewItem();
                 lv.Tag = item;
-                (lv as WpfControl.ListViewItem).Content = item.ToString();
+                lv.Content = item.ToString();
                 lvFooters.Items.Add(lv);
             }
 

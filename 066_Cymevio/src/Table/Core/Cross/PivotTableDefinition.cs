@@ -181,7 +181,7 @@ namespace Cymevio.Table.Core.Cross
         
         public static PivotTableDefinition Deserialize(Stream data)
         {
-            return (PivotTableDefinition)SerializationUtility.DeserializeXml<PivotTableDefinition>(data);
+            return SerializationUtility.DeserializeXml<PivotTableDefinition>(data);
         }
 
         string IFileInfo.Name

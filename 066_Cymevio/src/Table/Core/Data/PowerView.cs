@@ -131,12 +131,12 @@ namespace Cymevio.Table.Core.Data
 
                     for (int j = 0; j < this.Columns.Count; j++)
                     {
-                        ColumnInfo columnHeader = (ColumnInfo)this.Columns[j];
+                        ColumnInfo columnHeader = this.Columns[j];
 
                         DataColumn column = table.Columns[columnHeader.ColumnName];
                         if (column != null)
                         {
-                            Cymevio.Common.Style.BaseStyle style = Columns[column.ColumnName] as Cymevio.Common.Style.BaseStyle;
+                            Cymevio.Common.Style.BaseStyle style = Columns[column.ColumnName];
 
 
                             object obj = row[column];

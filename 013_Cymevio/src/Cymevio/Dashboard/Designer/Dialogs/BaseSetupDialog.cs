@@ -144,7 +144,7 @@ namespace Cymevio.Dashboard.Designer.Dialogs
         public override void InitData(BaseDComponent comp)
         {
             base.InitData(comp);
-            ShowItems((IList)((ParameterDComponent)comp).Items, typeof(Core.Parameters.ParameterItem));
+            ShowItems(((ParameterDComponent)comp).Items, typeof(Core.Parameters.ParameterItem));
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
@@ -170,7 +170,7 @@ namespace Cymevio.Dashboard.Designer.Dialogs
         public override void InitData(BaseDComponent comp)
         {
             base.InitData(comp);
-            ShowItems((IList)((TextBoxComponent)comp).Items, typeof(TextDComponent));
+            ShowItems(((TextBoxComponent)comp).Items, typeof(TextDComponent));
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
