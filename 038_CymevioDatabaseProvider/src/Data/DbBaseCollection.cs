@@ -94,8 +94,7 @@ namespace Cymevio.Database.Provider.Data
         {
             // Returns a snapshot, so later changes to this collection do not show in the returned
             // list.
-            var ret = new List<T>(this.ToArray());
-            return ret;
+            return new List<T>(this.ToArray());
         }
 
         /// <summary>

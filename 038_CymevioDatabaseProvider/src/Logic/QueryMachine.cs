@@ -24,8 +24,7 @@ namespace Cymevio.Database.Provider.Logic
         public List<QueryItem> ParseQuery(string query)
         {
             var qp = new QueryParser();
-            var queryItems = qp.ParseQuery(query);
-            return queryItems;
+            return qp.ParseQuery(query);
         }
 
         /// <summary>

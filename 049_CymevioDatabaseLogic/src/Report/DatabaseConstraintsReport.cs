@@ -18,8 +18,7 @@ namespace Cymevio.Database.Logic.Report
 
         public override DataSet GetReportDataSet(DatabaseProvider provider, object hintobj)
         {
-            DataSet ds = new DataSet("DatabaseConstrains");
-            return ds;
+            return new DataSet("DatabaseConstrains");
         }
     }
 }

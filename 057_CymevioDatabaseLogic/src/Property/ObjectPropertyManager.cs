@@ -134,8 +134,7 @@ namespace Cymevio.Database.Logic.Property
             {
                 case ProviderType.MySQL:
 
-                    MySQLServerPropertyContainer mySQLServerContaienr = new MySQLServerPropertyContainer();
-                    return mySQLServerContaienr;
+                    return new MySQLServerPropertyContainer();
                 default:            
                     return null;
             }
@@ -177,8 +176,7 @@ namespace Cymevio.Database.Logic.Property
             switch (provider.ProviderType)
             {
                 case ProviderType.MySQL:
-                    MySQLViewPropertyContainer mySQLViewContainer = new MySQLViewPropertyContainer(tableName);                   
-                    return mySQLViewContainer;
+                    return new MySQLViewPropertyContainer(tableName);                   
 
                 case ProviderType.SQLite:
                     SQLiteViewPropertyContainer sqliteViewCainer = new SQLiteViewPropertyContainer(tableName);
@@ -204,8 +202,7 @@ namespace Cymevio.Database.Logic.Property
             switch (provider.ProviderType)
             {
                 case ProviderType.MySQL:
-                    MySQLTriggerPropertyContainer mySQLTriggerContainer = new MySQLTriggerPropertyContainer(tableName);
-                    return mySQLTriggerContainer;
+                    return new MySQLTriggerPropertyContainer(tableName);
 
                 case ProviderType.SQLite:
                     SQLiteTriggerPropertyContainer sqliteTriggerCainer = new SQLiteTriggerPropertyContainer(tableName);

@@ -65,8 +65,7 @@ namespace Cymevio.Database.Logic.Backup
         /// <returns>XML stream</returns>
         public Stream Serialize()
         {
-            Stream ser = SerializationUtility.SerializeXml<SchemaInfo>(this);
-            return ser;
+            return SerializationUtility.SerializeXml<SchemaInfo>(this);
 
         }
         /// <summary>
@@ -159,8 +158,7 @@ namespace Cymevio.Database.Logic.Backup
         /// <returns>XML stream</returns>
         public Stream Serialize()
         {
-            Stream stream = SerializationUtility.SerializeXml<MetaInfo>(this);
-            return stream;
+            return SerializationUtility.SerializeXml<MetaInfo>(this);
 
 
         }
@@ -171,8 +169,7 @@ namespace Cymevio.Database.Logic.Backup
         /// <returns></returns>
         public static MetaInfo Deserialize(Stream stream)
         {
-            MetaInfo obj = SerializationUtility.DeserializeXml<MetaInfo>(stream);
-            return obj;
+            return SerializationUtility.DeserializeXml<MetaInfo>(stream);
 
 
         }

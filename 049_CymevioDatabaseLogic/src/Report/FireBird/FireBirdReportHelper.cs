@@ -35,8 +35,7 @@ namespace Cymevio.Database.Logic.Report.FireBird
             string key = fieldName + "#" + fieldType;
             if (cacheList.ContainsKey(key))
             {
-                string val = cacheList[key];
-                return val;
+                return cacheList[key];
             }
 
             // RDB$TYPES values are compared after trimming, since the stored names are padded with

@@ -360,13 +360,11 @@ namespace Cymevio.Database.Enterprise.Search
 
             if (sd.FullSearch)
             {
-                DataTable resultData = engine.FullSearch(data, sd);
-                return resultData;
+                return engine.FullSearch(data, sd);
             }
             else
             {
-                DataTable resultData = engine.Search(data, sd);
-                return resultData;
+                return engine.Search(data, sd);
             }
         }
 

@@ -43,8 +43,7 @@ namespace Cymevio.Database.Logic.Report.FireBird
             string key = fieldName + "#" + fieldType;
             if (cacheList.ContainsKey(key))
             {
-                string val = cacheList[key];
-                return val;
+                return cacheList[key];
             }
             foreach (DataRow dr in typeTable.Rows)
             {

@@ -22,8 +22,7 @@ namespace Cymevio.Common.Data.Editor
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Wraps the edited check state back into a BsonBoolean for the document.
-            BsonValue bsonValue = BsonBoolean.Create(value);
-            return bsonValue;
+            return BsonBoolean.Create(value);
         }
 
         #endregion

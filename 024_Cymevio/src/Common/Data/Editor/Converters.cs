@@ -30,8 +30,7 @@ namespace Cymevio.Common.Data.Editor
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            BsonValue bsonV = new BsonTimestamp(System.Convert.ToInt32(value, culture), 0);
-            return bsonV;
+            return new BsonTimestamp(System.Convert.ToInt32(value, culture), 0);
         }
 
     }
@@ -55,8 +54,7 @@ namespace Cymevio.Common.Data.Editor
         {
             double actualWidth = (double)value;
             // With ActualWidth 800 at depth 2, this gives 800 - (420 + 2 * 25) = 330.
-            double fixedWidth = actualWidth - (420 + CurrentDepth * 25);
-            return fixedWidth;
+            return actualWidth - (420 + CurrentDepth * 25);
         }
 
         public int GetDepth(TreeView item)
@@ -77,8 +75,7 @@ namespace Cymevio.Common.Data.Editor
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            BsonValue bsonV = BsonDouble.Create(value);
-            return bsonV;
+            return BsonDouble.Create(value);
         }
     }
 
@@ -151,8 +148,7 @@ namespace Cymevio.Common.Data.Editor
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            BsonValue bsonV = BsonString.Create(value);
-            return bsonV;
+            return BsonString.Create(value);
         }
 
     }
@@ -181,8 +177,7 @@ namespace Cymevio.Common.Data.Editor
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            BsonValue bsonV = BsonDouble.Create(value);
-            return bsonV;
+            return BsonDouble.Create(value);
         }
     }
 

@@ -16,8 +16,7 @@ namespace Cymevio.Common.Data.Editor
             // The stored value must be a BsonDateTime; any other value makes this cast throw.
             var bdt = (BsonDateTime)value;
             // BSON dates are held in UTC, so they are shifted to local time for display.
-            var v = bdt.ToLocalTime();
-            return v;
+            return bdt.ToLocalTime();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -29,8 +28,7 @@ namespace Cymevio.Common.Data.Editor
             }
             else
             {
-                BsonValue bsonDateTime = BsonDateTime.Create(value);
-                return bsonDateTime;
+                return BsonDateTime.Create(value);
             }
         }
 

@@ -22,8 +22,7 @@ namespace Cymevio.Common.Data.Editor
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Wraps the edited value back into a BsonDouble for storage in the document.
-            BsonValue bsonValue = BsonDouble.Create(value);
-            return bsonValue;
+            return BsonDouble.Create(value);
         }
 
         #endregion

@@ -22,8 +22,7 @@ namespace Cymevio.Common.Data.Editor
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Wraps the edited value back into a BsonInt32 for storage in the document.
-            BsonValue bsonValue = BsonInt32.Create(value);
-            return bsonValue;
+            return BsonInt32.Create(value);
         }
 
         #endregion

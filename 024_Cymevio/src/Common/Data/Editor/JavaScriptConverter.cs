@@ -22,8 +22,7 @@ namespace Cymevio.Common.Data.Editor
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The edited text is turned back into a BsonJavaScript value for the document.
-            BsonJavaScript bsonValue = BsonJavaScript.Create(value);
-            return bsonValue;
+            return BsonJavaScript.Create(value);
         }
 
         #endregion

@@ -27,8 +27,7 @@ namespace Cymevio.Common.Data.Editor
 		{
 			double actualWidth = (double)value;
 			// At 20 per level, an 800-wide tree at depth 3 gives 800 - 60 = 740.
-			double fixedWidth = actualWidth - (CurrentDepth * 20);
-			return fixedWidth;
+			return actualWidth - (CurrentDepth * 20);
 		}
 
 		public int GetDepth(TreeView item)
@@ -49,8 +48,7 @@ namespace Cymevio.Common.Data.Editor
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			BsonValue bsonV = BsonDouble.Create(value);
-			return bsonV;
+			return BsonDouble.Create(value);
 		}
 	}
 }

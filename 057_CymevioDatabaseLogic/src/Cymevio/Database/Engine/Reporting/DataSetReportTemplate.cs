@@ -407,8 +407,7 @@ namespace Cymevio.Database.Engine.Reporting
 		public MemoryStream GeReportStream(String reportTitle, bool addTitle)
 		{
 			byte[] byteArray = Encoding.UTF8.GetBytes(this.GetReportString(reportTitle, addTitle));
-			MemoryStream stream = new MemoryStream(byteArray);
-			return stream;
+			return new MemoryStream(byteArray);
 		}
 
 		/// <summary>
