@@ -33,7 +33,7 @@ namespace Cymevio.Database.Logic.Backup
         /// Standard Serializeable constructor
         /// </summary>
         public DataItem() { }
-        // 043's constructor: the item's object name and its file in the zip folder.
+        // The item's object name and its file in the zip folder.
         public DataItem(string name, string fileName, string folder) { Name = name; FilePath = folder + "/" + fileName; }
         /// <summary>
         /// Constructor that accepts primary property values

@@ -2,7 +2,7 @@ using System;
 
 namespace Cymevio.Database.Logic.CodeFactory
 {
-    // The Java service is 057's JavapCodeService under the name CodeServiceFactory uses.
+    // The Java service: JavapCodeService under the name CodeServiceFactory uses.
     public class JavaCodeService : JavapCodeService
     {
     }

@@ -7,10 +7,10 @@ using Ionic.Zip;
 
 namespace Cymevio.Database.Logic.Import
 {
-    // 043's overload: runs a .sql/.jql data file statement by statement (DELIMITER aware).
+    // Script backups: a .sql/.jql data file runs statement by statement (DELIMITER aware).
     public partial class BackupImportManager
     {
-        // The backup dialog's backups (043's SqlBackupService) hold schema and data scripts, whatever the
+        // The backup dialog's backups (SqlBackupService) hold schema and data scripts, whatever the
         // engine; only a MetaInfo of type File names an engine backup file inside the zip.
         private bool IsScriptBackup(string backupFile)
         {

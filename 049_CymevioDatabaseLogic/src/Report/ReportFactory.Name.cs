@@ -10,7 +10,7 @@ using Cymevio.Database.Logic.Report.SQLServer;
 
 namespace Cymevio.Database.Logic.Report
 {
-    // 057's lookup by report name.
+    // Lookup by report name.
     public partial class ReportFactory
     {
         public static ReportData GetReport(ProviderType providerType, String reportName)

@@ -4,7 +4,7 @@ using Stimulsoft.Report;
 
 namespace Cymevio.Database.Reporting
 {
-    // 008's WinForms overloads: render and show the report modally over a Form.
+    // WinForms overloads: render and show the report modally over a Form.
     public partial class ReportManager
     {
         public void ViewReport(BaseReport br, DataSet dataSet, Form parent, string masterTable)

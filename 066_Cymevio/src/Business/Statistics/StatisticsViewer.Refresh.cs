@@ -3,7 +3,7 @@ namespace Cymevio.Business.Statistics
     public partial class StatisticsViewer
     {
         /// <summary>
-        /// Recomputes the statistics of the table last bound (035's viewer refreshed this way).
+        /// Recomputes the statistics of the table last bound.
         /// </summary>
         public void BindData()
         {

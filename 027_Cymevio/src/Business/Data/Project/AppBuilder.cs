@@ -83,9 +83,8 @@ namespace Cymevio.Business.Data.Project
             files.Add(appPath + "DevComponents.DotNetBar2.dll");
             files.Add("System.Data.Linq.dll");
             files.Add("System.Runtime.Serialization.dll");
-            // The old Database.Provider, Business.Data/Framework, App.Shell, Database.Core/Shared(.Win)
-            // and Common.Utility DLLs are all in Cymevio.Common.Framework; Dashboard.Win's dialogs in
-            // Cymevio.Dashboard.Main.
+            // Cymevio.Common.Framework holds the provider, data, framework, shell, core and shared
+            // classes; Cymevio.Dashboard.Main the dashboard dialogs.
             files.Add(appPath + "Cymevio.Common.Framework.dll");
             files.Add(appPath + "Cymevio.Dashboard.Main.dll");
             
