@@ -36,7 +36,7 @@ namespace Cymevio.Database.Logic.Export
         SQL,
         JQL,
         None,
-        // Names the callers use (DataExportEngine.2.cs, 054 dialogs, MongoDataExportManager).
+        // Names the callers use (DataExportHelper.cs, 054 dialogs, MongoDataExportManager).
         XMLDB, Custom, Excel = MSExcel2003, Excel2007 = MSExcel, ExcelXml = MSExcelXml, Word2007 = MSWord, PowerPoint2007 = MSPowerPoint,
         OpenOfficeCalc = OOCalc, OpenOfficeWriter = OOWriter, Html = HTML, Xml = XML, Json = JSON, Sql = SQL, Jql = JQL,
         AccessDatabase = MSAccess, SQLiteDatabase = SQLite, Csv = CSV, Document = PDF
