@@ -212,7 +212,7 @@ namespace Cymevio.Database.Provider
             else if (dbo != null)
             {
                 // Rows with the table's own columns, typed apart from them (a CSV gives every value as a string), take its column types;
-                // rows that don't fit the table are saved as they are and refused as before.
+                // rows that don't fit the table are saved as they are, and the database refuses them.
                 var typed = ExecuteQuery("SELECT * FROM " + FullQualifiedName(dbo.Schema, dbo.Name) + " WHERE 1 = 0");
                 if (typed.Columns.Count == table.Columns.Count && table.Columns.Cast<DataColumn>().All(c => typed.Columns.Contains(c.ColumnName))
                     && table.Columns.Cast<DataColumn>().Any(c => typed.Columns[c.ColumnName].DataType != c.DataType))

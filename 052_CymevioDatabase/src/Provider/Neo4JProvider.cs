@@ -161,8 +161,8 @@ namespace Cymevio.Database.Provider
 		/// <returns></returns>
 		public ISession CreateSession()
 		{
-			// Unlike the other session calls in this class, this one targets CurrentDatabaseName;
-			// the others use the driver's default database.
+			// The session targets CurrentDatabaseName; only LoadDatabaseList uses the driver's
+			// default database.
 			var session = this._driver.Session(o => o.WithDatabase(CurrentDatabaseName));
 			return session;
 		}
