@@ -613,7 +613,7 @@ namespace Cymevio.Database.Provider
             var dbColumns = helper.ParseTableText(columnSql);
             foreach (var col in dbColumns)
             {
-                var dr = (DataRowEx)dataTableEx.NewRow();
+                var dr = dataTableEx.NewRow();
                 dr["Primary Key"] = col.IsPrimaryKey;
                 dr["Name"] = col.Name;
                 dr["Type"] = col.ColumnTypeName;
