@@ -136,8 +136,7 @@ internal class ODataClient : RestClient
     {
         // The parser gives the resource path, or the table name when no resource was given.
         var sqlString = ((ODataSelectCommandParser)sqlo).ToODataQuery(connInfo.Source);
-        var t = openDataClient.FindEntriesAsDataTable(tableName, sqlString);
-        return t;
+        return openDataClient.FindEntriesAsDataTable(tableName, sqlString);
     }
 
     /// <summary>

@@ -151,8 +151,7 @@ namespace Cymevio.Database.Provider
             string cmd2 = GetSelectCmd(cmd, 0, 100);
 
             DataTableEx dtSchema = new DataTableEx(tableName);
-            var g = ExecuteQuery(dtSchema, tableName, cmd2, null);
-            return g;
+            return ExecuteQuery(dtSchema, tableName, cmd2, null);
 
         }
 
@@ -203,8 +202,7 @@ namespace Cymevio.Database.Provider
                 fullName = jqlInsert.ObjectName;
             }
             var ir = adb.Collection(fullName).Insert(jo);
-            var tr = ir.ToJson();
-            return tr;
+            return ir.ToJson();
         }
 
         public override string ExecuteInsert(string tableName, string json)
@@ -214,8 +212,7 @@ namespace Cymevio.Database.Provider
 
             IDocumentCollection cln = adb.Collection(fullName);
             var irx = cln.Insert(d);
-            string sx = irx.ToJson();
-            return sx;
+            return irx.ToJson();
         }
 
         public override string ExecuteUpdate(string tableName, string json)
@@ -226,9 +223,7 @@ namespace Cymevio.Database.Provider
             dynamic d = JObject.Parse(json);
             dynamic ir =  cln.Update(d);
 
-            string sx = ir.ToJson();
-            var k = sx;
-            return k;
+            return ir.ToJson();
         }
 
         public override DataTree ExecuteQueryAsDataTree(DbObject dbo, int start, int count)
@@ -277,8 +272,7 @@ namespace Cymevio.Database.Provider
             dynamic d = JObject.Parse(json);
 
             dynamic ir = cln.Insert(d);
-            string ss = ir.ToString();
-            return ss;
+            return ir.ToString();
         }
 
         public override DataTable ExecuteQuery(List<BaseQueryInfo> queryList, DataTable resultdt, string tabName, string cmd, DbParameter[] parameters)
@@ -294,8 +288,7 @@ namespace Cymevio.Database.Provider
         public override DataTree ExecuteQueryAsDataTree(JsonQueryData jqd)
         {
             ICursor<dynamic> result = adb.CreateStatement<dynamic>(jqd.FullQuery, null);
-            var qads = GetQueryResultAsDataTree(result, jqd.CollName);
-            return qads;
+            return GetQueryResultAsDataTree(result, jqd.CollName);
         }
 
         #region Utility methods
@@ -317,8 +310,7 @@ namespace Cymevio.Database.Provider
             // left unfilled.
             if (jlist.Count == 0)
             {
-                DataTableEx ddt = new DataTableEx();
-                return ddt;
+                return new DataTableEx();
             }
 
             // Only the first item decides the conversion. Scalar results such as counts go through
@@ -356,8 +348,7 @@ namespace Cymevio.Database.Provider
             // long.Parse throw.
             foreach (dynamic v in result)
             {
-                long k = long.Parse(v.ToString());
-                return k;
+                return long.Parse(v.ToString());
 
             }
             return 0;
@@ -372,8 +363,7 @@ namespace Cymevio.Database.Provider
 
         public override string GetSelectCmd(string schema, string tableName, DbObject dbo, bool useCheckedColumns)
         {
-            string cmd = "FOR doc IN " + tableName + " RETURN doc";
-            return cmd;
+            return "FOR doc IN " + tableName + " RETURN doc";
         }
 
         public override string GetSelectCmd(string sqlCmd, int offset, int count)
@@ -383,8 +373,7 @@ namespace Cymevio.Database.Provider
             // The match is case-sensitive, so a query written with lowercase "return" gets no
             // limit. For example, "FOR doc IN `c` RETURN doc" with offset 1 and count 100 becomes
             // "FOR doc IN `c` LIMIT 1,100 RETURN doc".
-            string cmdx = sqlCmd.Replace("RETURN", limit + " RETURN");
-            return cmdx;
+            return sqlCmd.Replace("RETURN", limit + " RETURN");
         }
 
         internal override void _GetCustomDbObjects(DbObjectCategory dboCat, DbObjectType dboType, DbObjectContainer parentdbo)

@@ -219,8 +219,7 @@ namespace Cymevio.Database.Provider
                 var request = new Couchbase.N1QL.QueryRequest(countQuery);
                 var resp = bucket.Query<dynamic>(request);
                 // COUNT(*) returns a single row, so its "size" field holds the total.
-                var count = resp.Rows[0]["size"];
-                return count;
+                return resp.Rows[0]["size"];
             }
         }
         public override DataTree ExecuteQueryAsDataTree(DbObject dbo, int start, int count)

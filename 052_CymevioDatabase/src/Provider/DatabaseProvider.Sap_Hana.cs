@@ -67,8 +67,7 @@ namespace Cymevio.Database.Provider
 
         public override DbDataAdapter CreateAdapter()
         {
-            HanaDataAdapter adapter = new HanaDataAdapter();
-            return adapter;
+            return new HanaDataAdapter();
         }
 
         public override DbDataAdapter CreateAdapter(string sqlCmd)
@@ -341,8 +340,7 @@ namespace Cymevio.Database.Provider
         {
             // The object name is joined to the query as is, so it must be a plain catalog view
             // name, as the trimmed entries from GetInformationSchema are.
-            var dt = ExecuteQuery("select * from sys." + dbo.Name);
-            return dt;
+            return ExecuteQuery("select * from sys." + dbo.Name);
         }
         #endregion Read
 
@@ -477,8 +475,7 @@ namespace Cymevio.Database.Provider
 
         public override string GetSampleQuery()
         {
-            string text = "--Sample  Query" + Environment.NewLine;
-            return text;
+            return "--Sample  Query" + Environment.NewLine;
         }
 
         public override List<DbObjectType> GetDbObjectTypes()

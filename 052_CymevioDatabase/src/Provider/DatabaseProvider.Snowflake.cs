@@ -189,8 +189,7 @@ namespace Cymevio.Database.Provider
 
         public override DbDataAdapter CreateAdapter()
         {
-            SnowflakeDbDataAdapter adapter = new SnowflakeDbDataAdapter();
-            return adapter;
+            return new SnowflakeDbDataAdapter();
         }
 
         public override DbDataAdapter CreateAdapter(string sqlCmd)
@@ -198,8 +197,7 @@ namespace Cymevio.Database.Provider
 
             // The adapter gets the command text and the provider's connection directly instead of
             // a command from CreateCommand.
-            SnowflakeDbDataAdapter adapter = new SnowflakeDbDataAdapter(sqlCmd, _connection);
-            return adapter;
+            return new SnowflakeDbDataAdapter(sqlCmd, _connection);
         }
 
         public override IDbCommand CreateCommand(string sqlCmd)
@@ -221,8 +219,7 @@ namespace Cymevio.Database.Provider
         public override DbParameter CreateParameter(string paraName, string dbType, int size)
         {
             // Size is ignored; the type name is mapped through GetSFDataType below.
-            var para = new SnowflakeDbParameter(paraName, GetSFDataType(dbType));
-            return para;
+            return new SnowflakeDbParameter(paraName, GetSFDataType(dbType));
         }
 
         public override DbParameter CreateParameter(string paramName, object value)
@@ -264,8 +261,7 @@ namespace Cymevio.Database.Provider
 
         public override string GetSampleQuery()
         {
-            string text = "--Sample Snowflake Query" + Environment.NewLine;
-            return text;
+            return "--Sample Snowflake Query" + Environment.NewLine;
         }
 
         public override List<DbObjectType> GetDbObjectTypes()

@@ -170,8 +170,7 @@ namespace Cymevio.Database.Provider
 
 		public override DbDataAdapter CreateAdapter()
 		{
-			Exasol.EXADataProvider.EXADataAdapter adapter = new Exasol.EXADataProvider.EXADataAdapter();
-			return adapter;
+			return new Exasol.EXADataProvider.EXADataAdapter();
 		}
 
 		public override DbDataAdapter CreateAdapter(string sqlCmd)
@@ -202,14 +201,12 @@ namespace Cymevio.Database.Provider
 		{
 			// size is ignored; the type name is mapped through GetSFDataType, which turns anything
 			// it does not know into String.
-			Exasol.EXADataProvider.EXAParameter para = new Exasol.EXADataProvider.EXAParameter { ParameterName = paraName, DbType = GetSFDataType(dbType)};
-			return para;
+			return new Exasol.EXADataProvider.EXAParameter { ParameterName = paraName, DbType = GetSFDataType(dbType)};
 		}
 
 		public override DbParameter CreateParameter(string paramName, object value)
 		{
-			Exasol.EXADataProvider.EXAParameter para = new Exasol.EXADataProvider.EXAParameter();
-			return para;
+			return new Exasol.EXADataProvider.EXAParameter();
 		}
 
 		/// <summary>

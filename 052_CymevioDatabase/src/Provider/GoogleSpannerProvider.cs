@@ -518,8 +518,7 @@ namespace Cymevio.Database.Provider
         {
             var str = string.Format("select * from sqlite_master where type='index'and tbl_name='{0}'", (tableName ?? string.Empty).Replace("'", "''"));
 
-            var dataTable = ExecuteQuery(str);
-            return dataTable;
+            return ExecuteQuery(str);
         }
 
         internal override void LoadViewList(DBase dbData, bool refresh)

@@ -90,8 +90,7 @@ namespace Cymevio.Database.Provider
 			// text refers to $limit; otherwise the server ignores it.
 			IDictionary<string, object> keyValuePairs = new Dictionary<string, object>() { { "limit", 1000 } };
 			IResult run = session.Run(cmd, keyValuePairs);
-			DataTable dt = GetResult(resultdt, run);
-			return dt;
+			return GetResult(resultdt, run);
 		}
 
 		/// <summary>
@@ -163,8 +162,7 @@ namespace Cymevio.Database.Provider
 		{
 			// The session targets CurrentDatabaseName; only LoadDatabaseList uses the driver's
 			// default database.
-			var session = this._driver.Session(o => o.WithDatabase(CurrentDatabaseName));
-			return session;
+			return this._driver.Session(o => o.WithDatabase(CurrentDatabaseName));
 		}
 
 		/// <summary>
@@ -174,15 +172,13 @@ namespace Cymevio.Database.Provider
 		public async Task<IResultSummary> RunAndConsumeAsync(IAsyncSession session, string query, object parameters)
 		{
 			var result = await session.RunAsync(query, parameters).ConfigureAwait(false);
-			var resp = await result.ConsumeAsync().ConfigureAwait(false);
-			return resp;
+			return await result.ConsumeAsync().ConfigureAwait(false);
 		}
 
 		public async Task<IResultSummary> RunAndConsumeAsync(IAsyncSession session, string query, IDictionary<string, object> parameters)
 		{
 			var result = await session.RunAsync(query, parameters).ConfigureAwait(false);
-			var resp = await result.ConsumeAsync().ConfigureAwait(false);
-			return resp;
+			return await result.ConsumeAsync().ConfigureAwait(false);
 		}
 
 		public override void Disconnect()

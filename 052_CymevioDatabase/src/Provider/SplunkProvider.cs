@@ -237,8 +237,7 @@ namespace Cymevio.Database.Provider
         /// </summary>
         public override string GetSelectCmd(string sqlCmd, int start, int count)
         {
-            var strSql = string.Format("{0} RETURN m LIMIT {2} offset {1} ", sqlCmd, start,count);
-            return strSql;
+            return string.Format("{0} RETURN m LIMIT {2} offset {1} ", sqlCmd, start,count);
         }
 
         /// <summary>

@@ -392,8 +392,7 @@ namespace Cymevio.Database.Provider.Amozon
             attribValue.N = "123";
             request.KeyConditionExpression = "Id = :Id";
             request.ExpressionAttributeValues.Add(":Id", attribValue);
-            string data = Newtonsoft.Json.JsonConvert.SerializeObject(request,Formatting.Indented);
-            return data;
+            return Newtonsoft.Json.JsonConvert.SerializeObject(request,Formatting.Indented);
         }
 
         public override string GetJQLSampleQuery()

@@ -255,8 +255,7 @@ namespace Cymevio.Database.Provider.Data.Client
                 {
                     // Invoke wraps exceptions thrown by the target method in
                     // TargetInvocationException.
-                    var call = method.Invoke(this.CurrentServiceInstance, args);
-                    return call;
+                    return method.Invoke(this.CurrentServiceInstance, args);
                 }
             }
             if (this.ThriftClient)
