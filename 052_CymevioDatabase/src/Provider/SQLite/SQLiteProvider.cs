@@ -172,8 +172,7 @@ namespace Cymevio.Database.Provider.SQLite
             InternConnect(builder.ToString());
             ForceConnectionOpen = keepOpen;
             ConnectionString = builder.ToString();
-            var db = Host[DbObjectType.Database][dbName] as DBase;
-            CurrentDatabase = db ?? new DBase(dbName, this);
+            CurrentDatabase = Host[DbObjectType.Database][dbName] as DBase ?? new DBase(dbName, this);
             if (keepOpen)
                 OpenConnection();
         }
