@@ -44,7 +44,7 @@ namespace Cymevio.Database.Provider.Connection
         public override void Init(string conStr)
         {
             base.Init(conStr);
-            References = Cymevio.Database.Provider.Util.SqlUtil.GetValue("References", Cymevio.Database.Provider.Util.SqlUtil.SplitToTokens(conStr))
+            References = SqlUtil.GetValue("References", SqlUtil.SplitToTokens(conStr))
                 .Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Trim()).Where(r => r.Length > 0).ToList();
         }
 
