@@ -16,9 +16,9 @@ namespace Cymevio.Database.Parser
         static readonly Regex cellRx = new Regex(@"<(th|td)[^>]*>(.*?)</\1>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex tagRx = new Regex(@"<[^>]+>", RegexOptions.Singleline);
 
-        public void Convert(DataTable result, string outterString)
+        public void Convert(DataTable result, string html)
         {
-            Match table = tableRx.Match(outterString ?? string.Empty);
+            Match table = tableRx.Match(html ?? string.Empty);
             if (!table.Success)
                 return;
             foreach (Match row in rowRx.Matches(table.Groups[1].Value))
