@@ -164,7 +164,7 @@ namespace Cymevio.Tests.DatabaseWin
                 File.WriteAllLines(file, new[] { "id,product,price", "20,c,3" });
                 Assert.Contains("Total:1 Success:0 Failed:1", import());
                 Assert.Equal(2L, Convert.ToInt64(cd.DbProvider.ExecuteQuery($"SELECT COUNT(*) FROM {table}").Rows[0][0]));
-                // The error it had before the CSV's strings took the table's column types.
+                // Saved as the CSV's own string table, the same rows fail on the column the table lacks.
                 var csv = new DataTable(table);
                 foreach (var c in new[] { "id", "product", "price" })
                     csv.Columns.Add(c);
