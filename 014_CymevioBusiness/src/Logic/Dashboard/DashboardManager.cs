@@ -28,16 +28,18 @@ namespace Cymevio.Business.Logic.Dashboard
         public void DesignDashboard(IProjectService ips, IFrameworkServiceProvider ifsp, ProjectItem pitem, bool edit)
         {
             // Data is parsed from the stream only when it is not already an NDashboard and the
-            // stream is non-empty.
+            // stream is non-empty; a new item with an empty stream gets an empty dashboard.
             if (pitem.Data == null || pitem.Data.GetType() != typeof(NDashboard))
             {
                 if (pitem.DataAsStream != null && pitem.DataAsStream.Length > 0)
                 {
                     pitem.Data = NDashboard.Load(pitem.DataAsStream);
                 }
+                else
+                {
+                    pitem.Data = new NDashboard();
+                }
             }
-            // If Data was null and the stream was empty, dboard is null here and setting Name
-            // throws before the try block is entered.
             var dboard = (NDashboard)pitem.Data;
             // The item name becomes the dashboard name and is also used later as the save key.
             dboard.Name = pitem.Name;
