@@ -104,7 +104,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
                 string errMsg = string.Empty;
                 DataProvider dp = new DataProvider();
                 Dictionary<string, string> parameters = ids.GetPrameters();
-                DataSet ds = new DataSet();
+                DataSet ds = ids.GetDataSet(comp.Name != string.Empty ? comp.Name : projItem.DataSource, parameters, designMode);
 
                 if (errMsg.Length > 0)
                     throw new Exception(errMsg);
