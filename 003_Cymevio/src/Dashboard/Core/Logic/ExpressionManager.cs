@@ -12,9 +12,7 @@ namespace Cymevio.Dashboard.Core.Logic
         /// </summary>
         public static string RunExpression(IDashboardService ids, IProjectService ips, DatabaseProvider provider, string text)
         {
-            // The context always gets a null data provider, so the Ds function fails on a null
-            // reference when called from here.
-            DataProvider dp = null;
+            DataProvider dp = new DataProvider();
 
             Cymevio.Language.Expression.Expression exp
                 = new Cymevio.Language.Expression.Expression(text, new DashboardExpressionContext(dp, ips, provider));
