@@ -44,21 +44,22 @@ namespace Cymevio.Database.Backup.Logic
 
                 var p = new ProcessHelper();
 
-                // The two templates differ only in --no-data. {4} is the database and {5} the
+                // The two templates differ only in --no-data. {3} is the database and {4} the
                 // result file. With -B the dump includes CREATE DATABASE and USE, -e writes
-                // multi-row inserts, and --force continues past errors.
-                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --password={3} --force --triggers --events --skip-comments --verbose --no-data --result-file=""{5}"" -e {4}";
-                var parameters = @"-C -B --host={0} --port={1} --user={2} --password={3} --force --triggers --events --skip-comments --verbose --result-file=""{5}"" -e {4}";
+                // multi-row inserts, and --force continues past errors. The password is handed to
+                // ProcessHelper, which passes it in MYSQL_PWD instead of on the command line.
+                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --force --triggers --events --skip-comments --verbose --no-data --result-file=""{4}"" -e {3}";
+                var parameters = @"-C -B --host={0} --port={1} --user={2} --force --triggers --events --skip-comments --verbose --result-file=""{4}"" -e {3}";
                 // The first run writes schema only to tempSchemaFile, and the second writes the full
                 // dump to filePath.
-                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), tempSchemaFile);
-                var parameters2 = string.Format(parameters, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(backupDbName), filePath);
+                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(backupDbName), tempSchemaFile);
+                var parameters2 = string.Format(parameters, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(backupDbName), filePath);
 
                 // The executable runs from tempDir, which is also passed as its working directory.
                 var exec = Path.Combine(tempDir, "mysqldump.exe");
 
-                p.StartProcess(dblog, exec, parameters1, "", tempDir);
-                p.StartProcess(dblog, exec, parameters2, "", tempDir);
+                p.StartProcess(dblog, exec, parameters1, builder.Password, tempDir);
+                p.StartProcess(dblog, exec, parameters2, builder.Password, tempDir);
             }
             finally
             {
@@ -80,12 +81,12 @@ namespace Cymevio.Database.Backup.Logic
 
                 // The \. command is the mysql client's source command, so the file is executed as
                 // a script against the target database.
-                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --password={3} --force {4} --database={4} -e ""\. {5}""";
-                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(builder.Password), QuoteArg(targetDbName), filePath);
+                var parameters0 = @"-C -B --host={0} --port={1} --user={2} --force {3} --database={3} -e ""\. {4}""";
+                var parameters1 = string.Format(parameters0, builder.Server, builder.Port, QuoteArg(builder.UserID), QuoteArg(targetDbName), filePath);
 
                 var exec = Path.Combine(tempDir, "mysql.exe");
 
-                p.StartProcess(dblog, exec, parameters1, "", tempDir);
+                p.StartProcess(dblog, exec, parameters1, builder.Password, tempDir);
             }
             finally
             {
