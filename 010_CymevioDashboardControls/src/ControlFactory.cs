@@ -3,6 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.ComponentModel;
 
@@ -140,6 +141,7 @@ namespace Cymevio.Dashboard.Controls
         {
             Stream st = File.Open(fileName, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new FormFileBinder();
             try
             {
                 CBFormCtrlItem cbcs = (CBFormCtrlItem)bf.Deserialize(st);
@@ -157,7 +159,29 @@ namespace Cymevio.Dashboard.Controls
             }
         }
 
+        /// <summary>
+        /// Binds only the types SerializeForm2File writes: the form items with their tables and lists, plain values,
+        /// and the drawing and WinForms types of control properties, but not an ActiveX control's state, which reads
+        /// a stream of its own.
+        /// </summary>
+        private sealed class FormFileBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsFormValue(type))
+                    throw new SerializationException("Type not allowed in a form file: " + typeName);
+                return type;
+            }
 
-
+            private static bool IsFormValue(Type type)
+            {
+                if (type.IsArray)
+                    return IsFormValue(type.GetElementType());
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                    || type == typeof(TimeSpan) || type == typeof(Hashtable) || type == typeof(ArrayList) || type.Assembly == typeof(ControlFactory).Assembly
+                    || (type.Assembly == typeof(System.Drawing.Color).Assembly || type.Assembly == typeof(Control).Assembly) && type != typeof(AxHost.State);
+            }
+        }
     }
 }

@@ -7,6 +7,7 @@ namespace Cymevio.Business.App.Win.Controls
     using System.Drawing.Design;
     using System.IO;
     using System.Reflection;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Windows.Forms;
     using Cymevio.Business.App.Win.Dialogs;
@@ -362,6 +363,7 @@ namespace Cymevio.Business.App.Win.Controls
 
             Stream stream = File.Open(fileName, FileMode.Open);
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new FormFileBinder();
             try
             {
                 CBFormCtrlItem item = (CBFormCtrlItem)bf.Deserialize(stream);
@@ -376,6 +378,31 @@ namespace Cymevio.Business.App.Win.Controls
             finally
             {
                 stream.Close();
+            }
+        }
+
+        /// <summary>
+        /// Binds only the types SerializeForm2File writes: the form items with their tables and lists, plain values,
+        /// and the drawing and WinForms types of control properties, but not an ActiveX control's state, which reads
+        /// a stream of its own.
+        /// </summary>
+        private sealed class FormFileBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsFormValue(type))
+                    throw new SerializationException("Type not allowed in a form file: " + typeName);
+                return type;
+            }
+
+            private static bool IsFormValue(Type type)
+            {
+                if (type.IsArray)
+                    return IsFormValue(type.GetElementType());
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                    || type == typeof(TimeSpan) || type == typeof(Hashtable) || type == typeof(ArrayList) || type.Assembly == typeof(ControlFactory).Assembly
+                    || (type.Assembly == typeof(System.Drawing.Color).Assembly || type.Assembly == typeof(Control).Assembly) && type != typeof(AxHost.State);
             }
         }
     }
