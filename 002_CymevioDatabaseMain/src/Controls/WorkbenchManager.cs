@@ -341,9 +341,9 @@ namespace Cymevio.Database.Main.Controls
         }
 
         /// <summary>
-        /// Returns true only when the user cancels, meaning the close should stop. Returns false
-        /// when there is nothing to save, when the document was saved, when the user declined to
-        /// save, or when the save dialog returned no path. A null editor or an unchanged document
+        /// Returns true when the user cancels, or when the save dialog returned no path, meaning
+        /// the close should stop. Returns false when there is nothing to save, when the document
+        /// was saved, or when the user declined to save. A null editor or an unchanged document
         /// skips the prompt.
         /// </summary>
         public bool SaveQueryDocument(DockContainerItem item, string editorName)
@@ -378,15 +378,15 @@ namespace Cymevio.Database.Main.Controls
                 else if (editorName.Equals(Names.ProcFuncQueryBuilder))
                     path = Common.Gui.GuiUtil.SaveFile(Names.AppName, "Query Files (*.json)|*.json");
 
-                // An empty path leaves ContentChanged set, but the tab still closes, because the
-                // method returns false.
+                // An empty path leaves ContentChanged set, and the tab stays open, because the
+                // method returns true.
                 if (path.Length > 0)
                 {
                     Common.IO.FileUtility.SaveFile(path, queryEditor.QueryText);
                     queryEditor.ContentChanged = false;
                 }
                 else
-                    return false;
+                    return true;
             }
             else if (dr == System.Windows.Forms.DialogResult.No)
             {
