@@ -74,13 +74,13 @@ namespace Cymevio.Database.Main.Dialogs
             if (isUpdated)
             {
                 updateButton.Visible = true;
-                updateStatus.Text = "Latest version installed.";
+                updateStatus.Text = "You do not have the latest version.";
                 versionLabel.Text = "You have " + currentVersion.ToString() + " the latest version was " + onlineVersion.ToString();
             }
             else
             {
                 updateButton.Visible = false;
-                updateStatus.Text = "You do not have the latest version.";
+                updateStatus.Text = "Latest version installed.";
             }
 
             // Unsubscribing drops the manager's reference to this form. Each click of the check
