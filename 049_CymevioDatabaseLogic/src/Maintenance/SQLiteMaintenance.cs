@@ -1,3 +1,5 @@
+using System.Data;
+using System.Linq;
 using Cymevio.Database.Provider;
 using Cymevio.Common.Framework.Services;
 
@@ -22,10 +24,13 @@ namespace Cymevio.Database.Logic.Maintenance {
 
         public void IntegrityCheck(DatabaseProvider provider) {
             try {
-                // Only execution failures reach the catch. Problems the check reports as rows are
-                // not read, so the success dialog shows regardless.
-                provider.ExecuteCommand("pragma integrity_check");
-                messageService.ShowInfoDialog("Integrity check was successfully");
+                // The check returns the single row "ok" when it finds nothing, else one row per
+                // problem, which is shown as an error.
+                DataTable result = provider.ExecuteQuery("pragma integrity_check");
+                if (result.Rows.Count == 1 && "ok".Equals(result.Rows[0][0]))
+                    messageService.ShowInfoDialog("Integrity check was successfully");
+                else
+                    messageService.ShowErrorDialog(string.Join("\n", result.Rows.Cast<DataRow>().Select(r => r[0])));
             } catch ( System.Exception ex ) {
                 messageService.ShowErrorDialog( ex );
 

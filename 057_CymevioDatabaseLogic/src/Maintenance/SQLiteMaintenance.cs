@@ -1,6 +1,8 @@
 namespace Cymevio.Database.Logic.Maintenance
 {
     using System;
+    using System.Data;
+    using System.Linq;
     using Database.Provider;
     using Cymevio.Framework.Services;
     using Cymevio.Common.Framework.Services;
@@ -61,8 +63,11 @@ namespace Cymevio.Database.Logic.Maintenance
             // whether the check succeeded.
             try
             {
-                provider.ExecuteCommand("pragma integrity_check");
-                messageService.ShowInfoDialog("Integrity check was successfully");
+                DataTable result = provider.ExecuteQuery("pragma integrity_check");
+                if (result.Rows.Count == 1 && "ok".Equals(result.Rows[0][0]))
+                    messageService.ShowInfoDialog("Integrity check was successfully");
+                else
+                    messageService.ShowErrorDialog(string.Join("\n", result.Rows.Cast<DataRow>().Select(r => r[0])));
             }
             catch (Exception ex)
             {
