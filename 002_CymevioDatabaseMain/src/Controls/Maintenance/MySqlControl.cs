@@ -165,7 +165,7 @@ namespace Cymevio.Database.Main.Controls.Maintenance {
             this._selectNoneButton.Name = "_selectNoneButton";
             this._selectNoneButton.Size = new System.Drawing.Size(86, 23);
             this._selectNoneButton.TabIndex = 5;
-            this._selectNoneButton.Text = "Select None";
+            this._selectNoneButton.Text = "Repair";
             this._selectNoneButton.Click += new System.EventHandler(this._selectNoneButton_Click);
             // 
             // _analyzeButton
