@@ -42,6 +42,30 @@ namespace Cymevio.Tests.DbLogic
             }
         }
 
+        [Fact]
+        public void TableToCsvFile()
+        {
+            var p = Connect("maria");
+            var table = NewName("dl_csv_");
+            var file = Path.Combine(Path.GetTempPath(), table + ".csv");
+            CreateTable(p, table);
+            try
+            {
+                // As DataExportDialog.ExportData sets them for a file target.
+                var options = new DataExportOptions { ExportType = DataExportType.CSV, WriteHeader = true,
+                    Tables = new List<DbObject> { Table(p, table) }, FilePath = file };
+                var manager = ExportManagerService.GetExportManager(p, false);
+                var error = Wait<Exception>(done => { manager.OnExportFinishedEvent += (s, m, e) => done(e); manager.ExportData(p, options); });
+                Assert.Null(error);
+                Assert.Equal("2;semi;colon, \"q\" it's;x", File.ReadAllLines(file)[2]);
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                File.Delete(file);
+            }
+        }
+
         [Theory]
         [InlineData(ExportFileFormat.JSON_FILE)]
         [InlineData(ExportFileFormat.XML_FILE)]

@@ -196,6 +196,7 @@ namespace Cymevio.Database.Logic.Export
             ExportThreadInfo etinfo = new ExportThreadInfo();
             etinfo.provider = provider;
             etinfo.options = options;
+            etinfo.DboToExport = options.Tables.Count > 0 ? options.Tables[0] : null;
 
             this.backWorker.RunWorkerAsync(etinfo);
         }
