@@ -97,8 +97,11 @@ namespace Cymevio.Database.Search
             var newtable = table.Clone();
             newtable.BeginLoadData();
 
-            SearchCondition sc = null;
+            SearchCondition sc = sd.Conditions.Count == 1 ? sd.Conditions[0] : null;
             ConditionGroup gruppeData = null;
+            for (int i = 1; i < sd.Conditions.Count; i++)
+                gruppeData = new ConditionGroup { GroupLeftClause = gruppeData, SingleLeftClause = sd.Conditions[i - 1],
+                    GroupOperator = sd.Conditions[i].GroupOperator, SingleRightClause = sd.Conditions[i] };
 
             foreach (DataRow row in table.Rows)
             {

@@ -72,6 +72,24 @@ namespace Cymevio.Tests.DbLogic
         }
 
         [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SearchConditions(bool chained)
+        {
+            var table = new DataTable();
+            table.Columns.Add("name");
+            table.Columns.Add("note");
+            table.Rows.Add("plain", "x");
+            table.Rows.Add("colon", "x");
+            table.Rows.Add("colon", "y");
+            var sd = new SearchDefinition();
+            sd.Conditions.Add(new SearchCondition { FieldName = "name", FieldType = typeof(string), Operator = SearchOperator.Equals, SearchValueAsText = "colon" });
+            if (chained)
+                sd.Conditions.Add(new SearchCondition { FieldName = "note", FieldType = typeof(string), Operator = SearchOperator.Equals, SearchValueAsText = "x", GroupOperator = AndOrOperator.And });
+            Assert.Equal(chained ? 1 : 2, new SearchEngine().Search(table, sd).Rows.Count);
+        }
+
+        [Theory]
         [InlineData(SearchOperator.DateTimeEarlier, 2019, true)]
         [InlineData(SearchOperator.DateTimeEarlier, 2021, false)]
         [InlineData(SearchOperator.DateTimeLater, 2021, true)]
