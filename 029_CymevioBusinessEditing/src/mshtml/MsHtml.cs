@@ -30,6 +30,8 @@ namespace mshtml
     [Guid("332C4425-26CB-11D0-B483-00C04FD90119"), ComImport, TypeIdentifier]
     public interface IHTMLDocument2 : IHTMLDocument
     {
+        // Holds the 63 vtable slots before execCommand, Script through queryCommandValue.
+        void _VtblGap1_63();
         /// <summary>
         /// Runs an editing command on the document; showUI defaults to false and value may be left
         /// out.
