@@ -93,7 +93,7 @@ namespace Cymevio.Scripting.Octave
     {
       string content = this.ips.GetFileContent(pitem.ModuleName, pitem.Name);
       List<DataSet> existingDataSets = this.DataSetProvider.GetDataSetList(pitem, pitem.DataSource, paramsDic);
-      InterpreterScriptEngine interpreterScriptEngine = new InterpreterScriptEngine("", this.ifsp, (InterpreterScriptRenderer) new OctaveScriptRenderer());
+      InterpreterScriptEngine interpreterScriptEngine = new InterpreterScriptEngine(ScriptingGuiHelper.GetExepath(this.ifsp, this.ims, Module_Name, ""), this.ifsp, (InterpreterScriptRenderer) new OctaveScriptRenderer());
       return new List<DataSet>()
       {
         (DataSet) interpreterScriptEngine.ExecuteScriptSynch((DatabaseProvider) null, (DataSet) null, existingDataSets, content).ResultDataSet

@@ -90,7 +90,7 @@ namespace Cymevio.Scripting.Octave
              var dslist= DataSetProvider.GetDataSetList(pitem, pitem.DataSource, paramsDic, ref dataSource);
             OctaveScriptRenderer renderer = new OctaveScriptRenderer();
             // A fresh renderer per run, so its per-run state starts empty each time.
-            var engine = new Scripting.Engine.Interpreter.InterpreterScriptEngine("", ifsp, renderer);
+            var engine = new Scripting.Engine.Interpreter.InterpreterScriptEngine(Scripting.Controls.ScriptingGuiHelper.GetExepath(ifsp, ims, Module_Name, ""), ifsp, renderer);
             
             var result = engine.ExecuteScriptSynch(null, null, dslist, data);
             return new List<System.Data.DataSet>(new System.Data.DataSet[] { result.ResultDataSet });
