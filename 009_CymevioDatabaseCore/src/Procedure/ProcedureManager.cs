@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Cymevio.Common.Framework.Base;
 using Cymevio.Common.Framework.Services;
 using Cymevio.Database.Objects;
@@ -74,12 +75,13 @@ namespace Cymevio.Database.Core.Procedure
         }
 
         /// <summary>
-        /// Replaces every "CREATE" and breaks after every comma, including any inside the routine
-        /// body or string literals, not just the header.
+        /// Replaces the first "CREATE" and breaks after every comma outside string literals and
+        /// line comments.
         /// </summary>
         public string GetProcedureCode(DatabaseProvider provider, DbProcedure procData)
         {
-            return procData.Definition.Replace("CREATE", "ALTER").Replace(",", ",\n");
+            string code = new Regex("CREATE").Replace(procData.Definition, "ALTER", 1);
+            return Regex.Replace(code, "'[^']*'|--[^\n]*|,", m => m.Value == "," ? ",\n" : m.Value);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Cymevio.Common.Framework.Base;
 using Cymevio.Framework.Services;
 using Cymevio.Common.Framework.Services;
@@ -79,9 +80,11 @@ namespace Cymevio.Database.Core.Database.Procedure
 
         public string GetProcedureCode(DatabaseProvider provider, Provider.Data.Database.ProcedureData procData)
         {
-            // Every "CREATE" becomes "ALTER" (case-sensitive), and each comma gets a line break,
-            // e.g. "CREATE PROCEDURE p(a int, b int)" becomes "ALTER PROCEDURE p(a int,\n b int)".
-            string code = procData.Definition.Replace("CREATE", "ALTER").Replace(",", ",\n");
+            // The first "CREATE" becomes "ALTER" (case-sensitive), and each comma outside string
+            // literals and line comments gets a line break, e.g. "CREATE PROCEDURE p(a int, b int)"
+            // becomes "ALTER PROCEDURE p(a int,\n b int)".
+            string code = new Regex("CREATE").Replace(procData.Definition, "ALTER", 1);
+            code = Regex.Replace(code, "'[^']*'|--[^\n]*|,", m => m.Value == "," ? ",\n" : m.Value);
 
             return code;
         }
