@@ -92,8 +92,8 @@ namespace Cymevio.Business.Data.Project
         }
 
         /// <summary>
-        /// The source must keep its assembly attributes and the using directive that follows them
-        /// compiling, and must define Cymevio.App.Browser.Program to match /main.
+        /// The source keeps its using directives ahead of its assembly attributes, as C# requires,
+        /// and must define Cymevio.App.Browser.Program to match /main.
         /// </summary>
         [XmlIgnore]
         public string mainCode2 = @"
@@ -110,6 +110,7 @@ using Cymevio.Common.Framework;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Resources;
+using Cymevio.Common.Framework.Services;
 
 [assembly: AssemblyCompany(""Cymevio Software"")]
 [assembly: AssemblyCopyright(""Copyright © 2007-2016 Cymevio Software. All rights reserved."")]
@@ -123,8 +124,6 @@ using System.Resources;
 [assembly: AssemblyVersion(""1.0.0.0"")]
 [assembly: AssemblyFileVersion(""1.0.0.0"")]
 [assembly: NeutralResourcesLanguageAttribute(""en"")]
-
-using Cymevio.Common.Framework.Services;
 
 namespace Cymevio.App.Browser
 {
