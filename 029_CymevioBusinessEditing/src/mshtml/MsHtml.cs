@@ -13,12 +13,16 @@ namespace mshtml
     [Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier, ComImport]
     public interface IHTMLDocument3
     {
+        // Holds the 3 vtable slots before documentElement, releaseCapture through createTextNode.
+        void _VtblGap1_3();
         /// <summary>
         /// Root element of the document; its outerHTML holds the whole page, including the values
         /// typed into the form.
         /// </summary>
         [DispId(1075)]
         IHTMLElement documentElement { [DispId(1075), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        // Holds the 36 vtable slots after documentElement, uniqueID through getElementById.
+        void _VtblGap2_36();
         /// <summary>
         /// Returns every element with the given tag name, such as "input", "select" or "textarea".
         /// </summary>
@@ -53,20 +57,25 @@ namespace mshtml
     [Guid("3050F1FF-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier, ComImport]
     public interface IHTMLElement
     {
+        // Holds the vtable slot of setAttribute.
+        void _VtblGap1_1();
         /// <summary>
         /// lFlags defaults to 0, so callers may pass just the attribute name.
         /// </summary>
         [DispId(-2147417610), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Struct)]
         object getAttribute([In, MarshalAs(UnmanagedType.BStr)] string strAttributeName, [In] int lFlags=0);
+        // Holds the 52 vtable slots after getAttribute, removeAttribute through innerText.
+        void _VtblGap2_52();
 
+        // The setter comes first, as put_outerHTML precedes get_outerHTML in the vtable.
         [DispId(-2147417084)]
         string outerHTML
         {
-            [DispId(-2147417084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)]
-            get;
             [DispId(-2147417084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             [param: In, MarshalAs(UnmanagedType.BStr)]
             set;
+            [DispId(-2147417084), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)]
+            get;
         }
     }
 
@@ -76,6 +85,8 @@ namespace mshtml
     [DefaultMember("item"), Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier, ComImport]
     public interface IHTMLElementCollection : IEnumerable
     {
+        // Holds the 3 vtable slots before _newEnum, toString and length.
+        void _VtblGap1_3();
         /// <summary>
         /// The custom marshaler turns the COM enumerator into an IEnumerator, so foreach works over
         /// the collection.
