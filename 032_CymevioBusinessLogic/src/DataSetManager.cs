@@ -104,6 +104,7 @@ namespace Cymevio.Business.Logic
                 {
                     script = sr.ReadToEnd();
                 }
+                Dictionary<string, string> sqlParams = new Dictionary<string, string>();
                 if (paramsDic != null)
                 {
                     foreach (string key in paramsDic.Keys)
@@ -111,8 +112,12 @@ namespace Cymevio.Business.Logic
                         string newKey = key;
                         if (!newKey.StartsWith("@"))
                             newKey = "@" + key;
-                        if (script.Contains(newKey))
+                        // SQL takes the values as command parameters; the NoSQL engines take none,
+                        // so their scripts get the values written in.
+                        if (script.Contains(newKey) && pitem.DbProvider is NoSqlProvider)
                             script = script.Replace(newKey, paramsDic[key]);
+                        else if (script.Contains(newKey))
+                            sqlParams[newKey] = paramsDic[key];
                     }
                 }
                 dataSetEngine.Parse(script);
@@ -127,7 +132,7 @@ namespace Cymevio.Business.Logic
                 
                 string engineError = string.Empty;
                 scriptEngine.ExecuteWorker.ProgressChanged += (s, e) => { var qi = e.UserState as BaseQueryInfo; if (qi != null && qi.QueryStatus == Cymevio.Database.Query.QueryStatus.Error) engineError += " " + qi.Description; };
-                scriptEngine.ExecuteScriptSynch(pitem.DbProvider,dsList, paramsDic, script, null);
+                scriptEngine.ExecuteScriptSynch(pitem.DbProvider,dsList, sqlParams, script, null);
                 errorMsg += engineError;
 
                 dataSetEngine.BuildRelations(customDs, dataSetEngine.Relations);

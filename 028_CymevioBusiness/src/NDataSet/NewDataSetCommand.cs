@@ -89,7 +89,7 @@ namespace Cymevio.Business.NDataSet
             ProjectItem pi = (ProjectItem)obj;
             StringBuilder sq = new StringBuilder();
             sq.AppendLine("-- You can define one or more data source queries to build a result dataset.");
-            sq.AppendLine("-- Use '@' Key char to add a parameter to query. Example: select * from categories where @CategoryID ");
+            sq.AppendLine("-- Use '@' Key char to add a parameter to query. Example: select * from categories where CategoryID = @CategoryID ");
             // Template layout: comment lines, a #DataSetName header, a blank line, then a #Name
             // line before each query.
             sq.AppendLine("#DataSetName: MainDataSet");

@@ -42,7 +42,7 @@ namespace Cymevio.Business.Query
             // blank line before the first named query.
             var sb = new StringBuilder();
             sb.AppendLine("-- You can define one or more data source queries to build a result dataset.");
-            sb.AppendLine("-- Use '@' Key char to add a parameter to query. Example: select * from categories where @CategoryID ");
+            sb.AppendLine("-- Use '@' Key char to add a parameter to query. Example: select * from categories where CategoryID = @CategoryID ");
             sb.AppendLine("#DataSetName: MainDataSet");
             sb.AppendLine();
 

@@ -51,6 +51,32 @@ namespace Cymevio.Tests.BizApp
             }
         }
 
+        /// <summary>A value passed for a data set's @name reaches its query as that value.</summary>
+        [Fact]
+        public void DataSetTakesParameterValues()
+        {
+            var provider = TestDb.Connect(TestDb.MariaDb());
+            string t = "ds_" + Guid.NewGuid().ToString("N");
+            provider.ExecuteNonQuery("CREATE TABLE " + t + " (id INT, region VARCHAR(20))");
+            try
+            {
+                provider.ExecuteNonQuery("INSERT INTO " + t + " VALUES (1, 'North'), (2, 'South')");
+                var ips = NewProject();
+                ips.AddFile("DataSets", "Sales.dset", Text("#DataSetName: Sales\n#Name:Orders\nSELECT * FROM " + t + " WHERE region = @region;"), null, null);
+                var item = new ProjectItem { Name = "Sales.dset", ModuleName = "DataSets", DbProvider = provider };
+
+                string err;
+                DataSet ds = new DataSetManager(null, ips).GetDataSet(ips, item, new System.Collections.Generic.Dictionary<string, string> { { "region", "South" } }, false, out err);
+
+                Assert.Equal("", err);
+                Assert.Equal(new object[] { 2 }, ds.Tables["Orders"].Rows.Cast<DataRow>().Select(r => r["id"]));
+            }
+            finally
+            {
+                provider.ExecuteNonQuery("DROP TABLE " + t);
+            }
+        }
+
         /// <summary>Files added by the Resources module's New command show in its list; the same file again is refused.</summary>
         [Fact]
         public void AddedResourcesShowAndAreNotAddedTwice()

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Linq;
 
 namespace Cymevio.Scripting.Engine
 {
@@ -114,7 +115,7 @@ namespace Cymevio.Scripting.Engine
                     {
                         case QueryCommandType.Query:
                             watch.Start();
-                            System.Data.DataTable resultTable = this.ExecuteQuery(_tempProvider, qList, null, qd);
+                            System.Data.DataTable resultTable = this.ExecuteQuery(_tempProvider, qList, null, qd, paramsDic);
                             watch.Stop();
 
                             // The raw table is kept in Value and the AfterQuery table in Value2.
@@ -266,11 +267,13 @@ namespace Cymevio.Scripting.Engine
 
         }
 
-        private DataTable ExecuteQuery(DatabaseProvider _provider, List<BaseQueryInfo> qList, DataTableEx resultTable, BaseQueryInfo qd)
+        private DataTable ExecuteQuery(DatabaseProvider _provider, List<BaseQueryInfo> qList, DataTableEx resultTable, BaseQueryInfo qd, Dictionary<string, string> paramsDic)
         {
             // Applies default parameter values to this statement's text before it runs.
             string fullSqlText = SetDefaultParameterValues(qd.Query, qList);
-            return this.provider.ExecuteQuery(qList, resultTable, qd.Name, fullSqlText, (DbParameter[])null);
+            // The named values (@name) this statement uses go with it as command parameters.
+            DbParameter[] parameters = paramsDic?.Where(p => fullSqlText.Contains(p.Key)).Select(p => this.provider.CreateParameter(p.Key, p.Value)).ToArray();
+            return this.provider.ExecuteQuery(qList, resultTable, qd.Name, fullSqlText, parameters);
         }
 
         private DatabaseProvider OpenInternalProvider()
