@@ -25,7 +25,7 @@ namespace Cymevio.Business.Statistics
             {
                return new DataTable(sta.Name);
             }
-            DataTable table = provider.ExecuteQuery(sta.Name, sta.SourceQuery);
+            DataTable table = provider.ExecuteQuery(sta.Name, sta.SourceQuery != string.Empty ? sta.SourceQuery : "select * from " + sta.SourceTable);
             DataTable newTable = new DataTable(sta.Name);
             newTable.BeginInit();
             DataColumn column = new DataColumn("Field", typeof(string));
