@@ -208,8 +208,10 @@ namespace Cymevio.Database.Main.Dialogs
 						lvItem.SubItems[2].Text = cdEdit.HostName;
 						lvItem.SubItems[3].Text = cdEdit.Comment;
 					}
-					else
-						cdEdit = cd;
+					else if( cd != null )
+						foreach( var p in typeof( ConnectionData ).GetProperties( System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly ) )
+							if( p.CanWrite )
+								p.SetValue( cdEdit, p.GetValue( cd ) );
 				}
 			}
 			finally

@@ -3,6 +3,7 @@ using Cymevio.Common.Controls.Database;
 using Cymevio.Database.Objects.Connection;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Provider.Controls;
@@ -38,11 +39,13 @@ namespace Cymevio.Business.Framework.Connection
             var oldData = (data.DeepClone()) as ConnectionData;
             frm.EditData(data, 0);
             frm.ShowDialog();
-            // Assigning oldData changes only the local parameter. The caller's object keeps any
-            // changes made by the dialog, including those made by Test Connection.
+            // The values from before the dialog are copied back into the caller's object, which
+            // also undoes what Test Connection wrote into it.
             if (frm.DialogResult == false && oldData!=null) // reset
             {
-                data = oldData;
+                foreach (var p in typeof(ConnectionData).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    if (p.CanWrite)
+                        p.SetValue(data, p.GetValue(oldData));
             }
         }
         private void RemoveConnection()
