@@ -109,7 +109,7 @@ namespace Cymevio.Database.Logic.Win.Controls
                 w = pw.XmlWriter;
                 // The three WriteEndElement calls below close TextBlock, StackPanel and FixedPage,
                 // in reverse order of opening.
-                w.WriteStartElement("FixedPage");
+                w.WriteStartElement("FixedPage", "http://schemas.microsoft.com/xps/2005/06");
                 w.WriteAttributeString("xmlns", "http://schemas.microsoft.com/xps/2005/06");
                 w.WriteStartElement("StackPanel");
                 w.WriteAttributeString("Margin", "20");
