@@ -25,7 +25,7 @@ namespace Cymevio.Tests.BizApp
 
         public static Stream Text(string s) => new MemoryStream(Encoding.UTF8.GetBytes(s));
 
-        /// <summary>A .dset of the DataSets module run as the shell's data set provider runs it (DataSetManager).</summary>
+        /// <summary>A .dset of the DataSets module run as the shell's data set provider runs it (DataSetManager), with a parameter value.</summary>
         [Fact]
         public void DataSetFromQuery()
         {
@@ -36,40 +36,16 @@ namespace Cymevio.Tests.BizApp
             {
                 provider.ExecuteNonQuery("INSERT INTO " + t + " VALUES (1, 'North'), (2, 'South')");
                 var ips = NewProject();
-                ips.AddFile("DataSets", "Sales.dset", Text("#DataSetName: Sales\n#Name:Orders\nSELECT * FROM " + t + " ORDER BY id;"), null, null);
-                var item = new ProjectItem { Name = "Sales.dset", ModuleName = "DataSets", DbProvider = provider };
-
-                string err;
-                DataSet ds = new DataSetManager(null, ips).GetDataSet(ips, item, null, false, out err);
-
-                Assert.Equal("", err);
-                Assert.Equal(new object[] { "North", "South" }, new[] { ds.Tables["Orders"].Rows[0]["region"], ds.Tables["Orders"].Rows[1]["region"] });
-            }
-            finally
-            {
-                provider.ExecuteNonQuery("DROP TABLE " + t);
-            }
-        }
-
-        /// <summary>A value passed for a data set's @name reaches its query as that value.</summary>
-        [Fact]
-        public void DataSetTakesParameterValues()
-        {
-            var provider = TestDb.Connect(TestDb.MariaDb());
-            string t = "ds_" + Guid.NewGuid().ToString("N");
-            provider.ExecuteNonQuery("CREATE TABLE " + t + " (id INT, region VARCHAR(20))");
-            try
-            {
-                provider.ExecuteNonQuery("INSERT INTO " + t + " VALUES (1, 'North'), (2, 'South')");
-                var ips = NewProject();
-                ips.AddFile("DataSets", "Sales.dset", Text("#DataSetName: Sales\n#Name:Orders\nSELECT * FROM " + t + " WHERE region = @region;"), null, null);
+                ips.AddFile("DataSets", "Sales.dset", Text("#DataSetName: Sales\n#Name:Orders\nSELECT * FROM " + t + " ORDER BY id;\n#Name:South\nSELECT * FROM " + t + " WHERE region = @region;"), null, null);
                 var item = new ProjectItem { Name = "Sales.dset", ModuleName = "DataSets", DbProvider = provider };
 
                 string err;
                 DataSet ds = new DataSetManager(null, ips).GetDataSet(ips, item, new System.Collections.Generic.Dictionary<string, string> { { "region", "South" } }, false, out err);
 
                 Assert.Equal("", err);
-                Assert.Equal(new object[] { 2 }, ds.Tables["Orders"].Rows.Cast<DataRow>().Select(r => r["id"]));
+                Assert.Equal(new object[] { "North", "South" }, new[] { ds.Tables["Orders"].Rows[0]["region"], ds.Tables["Orders"].Rows[1]["region"] });
+                // A value passed for @name reaches its query as that value.
+                Assert.Equal(new object[] { 2 }, ds.Tables["South"].Rows.Cast<DataRow>().Select(r => r["id"]));
             }
             finally
             {
