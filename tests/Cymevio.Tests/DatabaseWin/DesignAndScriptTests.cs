@@ -109,6 +109,24 @@ namespace Cymevio.Tests.DatabaseWin
         }
 
         [Theory]
+        [InlineData(true)]
+        public void TableDesignerKeepsTheUniqueFlag(bool autoIncrement)
+        {
+            var provider = ProviderFactory.CreateProvider(ProviderType.SQLite);
+            provider.SupportUniqueColumn = true;
+            provider.SupportAutoIncrement = autoIncrement;
+            using (var form = new TableSetupForm("t", null, provider) { CanCreateTable = false })
+            {
+                form.Show();
+                Click(form, "btnAdd");
+                All(form).OfType<Forms.DataGridView>().Single().Rows[0].Cells["uniqueColumn"].Value = true;
+                All(form).Single(c => c.Name == "tbTableName").Text = "t";
+                Click(form, "btnApply");
+                Assert.True(form.newDbTable.Columns.OfType<DbColumn>().Single().Unique);
+            }
+        }
+
+        [Theory]
         [InlineData("pg", "function")]
         [InlineData("maria", "trigger")]
         public void NewFunctionOrTriggerIsCreatedInTheEditor(string engine, string kind)

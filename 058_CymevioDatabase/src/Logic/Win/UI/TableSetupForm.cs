@@ -334,6 +334,11 @@ namespace Cymevio.Database.Logic.Win.UI
             this.autoIncrement.Name = "autoIncrement";
             this.autoIncrement.Width = 95;
 
+            this.uniqueColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.uniqueColumn.HeaderText = "Unique?";
+            this.uniqueColumn.Name = "uniqueColumn";
+            this.uniqueColumn.Width = 60;
+
             this.tableDataGridView.ColumnHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.Single;
             this.tableDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.tableDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.columnPrimaryKey, this.columnName, this.columnType, this.columnNotNull, this.defaultValue });
@@ -343,6 +348,11 @@ namespace Cymevio.Database.Logic.Win.UI
             if (this.provider.SupportAutoIncrement)
             {
                 this.tableDataGridView.Columns.Add(this.autoIncrement);
+            }
+            // The unique column follows, for providers that support it, as AddNewColumn's cells do.
+            if (this.provider.SupportUniqueColumn)
+            {
+                this.tableDataGridView.Columns.Add(this.uniqueColumn);
             }
 
             this.ResumeLayout(false);
