@@ -110,6 +110,7 @@ namespace Cymevio.Tests.DatabaseWin
 
         [Theory]
         [InlineData(true)]
+        [InlineData(false)]
         public void TableDesignerKeepsTheUniqueFlag(bool autoIncrement)
         {
             var provider = ProviderFactory.CreateProvider(ProviderType.SQLite);

@@ -680,7 +680,8 @@ namespace Cymevio.Database.Logic.Win.UI
 
                 if (provider.SupportUniqueColumn)
                 {
-                    cell = row.Cells[6];
+                    // Cell 5 when there is no auto-increment cell before it.
+                    cell = row.Cells[provider.SupportAutoIncrement ? 6 : 5];
                     if (cell.Value != null)
                     {
                         newCol.Unique = (bool)cell.Value;
