@@ -166,14 +166,18 @@ namespace Cymevio.Scripting.Engine
                             bool message = false;
                             string messageText = "";
                             // The extension engine signals failure through the message flag, not
-                            // an exception. A flagged statement is reported as Error but still
-                            // counted as a success.
+                            // an exception. A flagged statement is reported as Error and counted
+                            // as a failure.
                             qd.Value = this.extensionEngine.Execute(provider, qd, qList, out message, out messageText);
                             watch.Stop();
                             if (qd.QueryType == QueryCommandType.Go)
                                 this.FireQueryResult(qd, QueryStatus.Completed, count, qd.Query, string.Empty, watch.ElapsedMilliseconds);
                             else if (message)
+                            {
                                 this.FireQueryResult(qd, QueryStatus.Error, count, qd.Query, messageText, watch.ElapsedMilliseconds);
+                                failureCount++;
+                                continue;
+                            }
                             else
                                 this.FireQueryResult(qd, QueryStatus.Completed, count, qd.Query, string.Empty, watch.ElapsedMilliseconds);
                             break;

@@ -137,12 +137,16 @@ namespace Cymevio.Scripting.Engine
                                 string errorMessage = "";
                                 qd.Value = extensionEngine.Execute(provider, qd, qList, out falied, out errorMessage);
                                 watch.Stop();
-                                // Only a failed step raises an event from this branch; a step that
-                                // succeeds is counted silently.
+                                // Only a failed step raises an event from this branch and is counted
+                                // as an error; a step that succeeds is counted silently.
                                 if (qd.QueryType == QueryCommandType.ExtUssdCommand)
                                     FireQueryResult(qd, QueryStatus.Finished, counter, qd.Query, string.Empty, watch.ElapsedMilliseconds);
                                 else if (falied)
+                                {
                                     FireQueryResult(qd, QueryStatus.Error, counter, qd.Query, errorMessage, watch.ElapsedMilliseconds);
+                                    noOfErrors++;
+                                    continue;
+                                }
                             }
                             break;
                         // An extension command hands control to the case that matches its

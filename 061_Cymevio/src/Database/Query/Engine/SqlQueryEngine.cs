@@ -144,8 +144,12 @@ namespace Cymevio.Database.Query.Engine
                                 else
                                 {
                                     if (hasError)
+                                    {
                                         FireQueryResult(qd, QueryStatus.Error, count, qd.Query, desc, null,
                                                         watch.ElapsedMilliseconds);
+                                        error++;
+                                        continue;
+                                    }
                                     else
                                         FireQueryResult(qd, QueryStatus.Success, count, qd.Query, string.Empty, null,
                                                         watch.ElapsedMilliseconds);
