@@ -112,6 +112,13 @@ namespace Cymevio.Tests.Scripting
             Assert.IsType<WorkflowQueryEngine>(ScriptEngineFactory.CreateEngine("load.wfl", null, null, TestDb.Connect(TestDb.Sqlite())));
         }
 
+        [Fact]
+        public void TypeWithNoEngineOfItsOwnGetsTheSqlEngine()
+        {
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.LinqToSql, Language.Sql, null, null, ProviderFactory.CreateProvider(ProviderType.SQLServer));
+            Assert.IsType<SqlQueryEngine>(engine);
+        }
+
         [Theory]
         [InlineData("SELECT 'a;b' AS x; SELECT 2", "SELECT 'a;b' AS x|SELECT 2")]
         [InlineData("SELECT 'it''s; here';\nSELECT \"q;x\"", "SELECT 'it''s; here'|SELECT \"q;x\"")]

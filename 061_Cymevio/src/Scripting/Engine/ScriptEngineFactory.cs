@@ -90,8 +90,8 @@ namespace Cymevio.Scripting.Engine
             if (provider is MongoProvider)
                return new MongoQueryEngine(mainService, projectService, provider);
             IScriptEngine engine = null;
-            // Types with no case leave engine null, so the next line throws
-            // NullReferenceException.
+            // Types with no case, None among them, get a plain SQL engine, as in the
+            // three-argument overload.
             switch(setype)
             {
                 case ScriptEngineType.LinqToMongoDB:
@@ -139,6 +139,9 @@ namespace Cymevio.Scripting.Engine
                     break;
                 case ScriptEngineType.GraphQL:
                     engine = new GraphQLQueryEngine(mainService, projectService, provider);
+                    break;
+                default:
+                    engine = new SqlQueryEngine(mainService, projectService, provider);
                     break;
 
 
