@@ -285,10 +285,10 @@ namespace Cymevio.Database.Logic.Import
             finally
             {
                 provider.ForceCloseConnection();
+                // Also run when an exception is thrown, so a cancelled or failed run still writes
+                // its buffered errors and summary and disposes the log.
+                BulkImportFinished();
             }
-            // This is skipped when an exception is thrown, so a cancelled run writes no summary
-            // and leaves the log undisposed.
-            BulkImportFinished();
         }
 
         /// <summary>

@@ -98,5 +98,22 @@ INSERT INTO {table}
                 File.Delete(file + ".log");
             }
         }
+
+        [Fact]
+        public void BulkSqlFailureStillWritesTheSummary()
+        {
+            var log = Path.Combine(Path.GetTempPath(), NewName("dl_bsi_") + ".log");
+            try
+            {
+                // The script is missing, so reading it throws inside the import.
+                var manager = new BulkSqlImportManager(log, Connect("sqlite"));
+                Wait<string>(done => { manager.OnEIEventFinished += (s, m) => done(m); manager.DoImportData(log + ".sql", 10); });
+                Assert.Contains("SQL Import Summary Report", File.ReadAllText(log));
+            }
+            finally
+            {
+                File.Delete(log);
+            }
+        }
     }
 }
