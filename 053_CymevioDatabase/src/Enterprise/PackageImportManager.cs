@@ -67,13 +67,13 @@ namespace Cymevio.Database.Enterprise
         }
 
         /// <summary>
-        /// The log is flushed on every message so it stays current during a long import; this needs
-        /// a log, so an empty log path fails here.
+        /// The log is flushed on every message so it stays current during a long import; with an
+        /// empty log path there is no log and nothing is written.
         /// </summary>
         void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            log.WriteLine( (string)e.UserState );
-            log.FlushToFile();
+            log?.WriteLine( (string)e.UserState );
+            log?.FlushToFile();
             FireEvent(e.ProgressPercentage, (string)e.UserState, Status.Progessing);
         }
 
@@ -170,9 +170,9 @@ namespace Cymevio.Database.Enterprise
                         List<string> fileList = fileDic[tableName];
                         if (error.Length > 0)
                         {
-                            log.WriteLine(error);
+                            log?.WriteLine(error);
                         }
-                        log.FlushToFile();
+                        log?.FlushToFile();
 
                         // Per-table counts, also passed by ref across every page file so they add
                         // up over the whole table.
@@ -209,12 +209,12 @@ namespace Cymevio.Database.Enterprise
 
                                 if (error.Length > 0)
                                 {
-                                    log.WriteLine(error);
+                                    log?.WriteLine(error);
                                 }
                             }
                         }
 
-                        log.FlushToFile();
+                        log?.FlushToFile();
                         this.success += success;
                         this.error += errorCount;
                         long tableTotal = success + errorCount;
@@ -226,7 +226,7 @@ namespace Cymevio.Database.Enterprise
                     i++;
 
                 }
-                log.FlushToFile();
+                log?.FlushToFile();
             }
             finally
             {
@@ -234,8 +234,8 @@ namespace Cymevio.Database.Enterprise
                 // Deletes the files collected in fileList, such as the extracted table-definition
                 // files.
                 DeleteFiles();
-                log.WriteLine(error);
-                log.FlushToFile();
+                log?.WriteLine(error);
+                log?.FlushToFile();
             }
         }
 
@@ -266,7 +266,7 @@ namespace Cymevio.Database.Enterprise
             {
                 // The failure is logged and false is returned, so the caller can skip this table
                 // rather than stop the import.
-                log.WriteLine("Could not create table:" + tableName + " Reason:" + x.Message);
+                log?.WriteLine("Could not create table:" + tableName + " Reason:" + x.Message);
                 tableIsCreated = false;
                 return false;
             }

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using Cymevio.Common.Framework.Base;
+using Cymevio.Database.Enterprise;
+using Cymevio.Database.Enterprise.Package;
 using Cymevio.Database.Logic.Import;
 using Cymevio.Scripting.Engine;
 using Xunit;
@@ -113,6 +117,24 @@ INSERT INTO {table}
             finally
             {
                 File.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void PackageWithoutLogFinishes()
+        {
+            var zip = Path.Combine(Path.GetTempPath(), NewName("dl_pi_") + ".zip");
+            new PackageManager().AddFile(zip, "METAINFO", "<?xml version=\"1.0\"?>\n<MetaInfo></MetaInfo>");
+            try
+            {
+                // An empty log path means no log file.
+                var manager = new PackageImportManager("");
+                var status = Wait<BaseIEManager.Status>(done => { manager.OnEvent += (s, step, m, st) => { if (st != BaseIEManager.Status.Progessing) done(st); }; manager.ImportData(Connect("sqlite"), zip, new Dictionary<string, string>(), null, 10); });
+                Assert.Equal(BaseIEManager.Status.Finished, status);
+            }
+            finally
+            {
+                File.Delete(zip);
             }
         }
     }
