@@ -565,6 +565,7 @@ namespace Cymevio.Business.Logic
             catch (Exception exp)
             {
                 OnConnectionError(exp, newProvider);
+                cd.DbProvider = null;
                 cd.IsConnected = false;
                 return false;
             }
@@ -579,8 +580,6 @@ namespace Cymevio.Business.Logic
                 provider.Dispose();
                 provider.Disconnect();
             }
-
-            throw exp;
         }
 
         public void Disconnect(DatabaseProvider provider)

@@ -58,5 +58,16 @@ namespace Cymevio.Tests.BizApp
                 File.Delete(file);
             }
         }
+
+        /// <summary>A connection the server refuses: the project's Connect reports false and keeps no provider.</summary>
+        [Fact]
+        public void FailedConnectionReturnsFalse()
+        {
+            var cd = TestDb.MariaDb();
+            cd.ConnectionString = cd.ConnectionString.Replace("Port=3306", "Port=1");
+            Assert.False(DataSetTests.NewProject().Connect(cd));
+            Assert.False(cd.IsConnected);
+            Assert.Null(cd.DbProvider);
+        }
     }
 }
