@@ -69,6 +69,8 @@ namespace Cymevio.Dashboard.Controls.Visualizers
         public void ShowError(Exception exp)
         {
             StopProgress();
+            if (ComponentVisualizer != null)
+                ComponentVisualizer.OnError(exp);
         }
         #endregion
 

@@ -60,6 +60,26 @@ namespace Cymevio.Tests.BizApp
             }
         }
 
+        /// <summary>
+        /// A WinForms widget whose drawing fails hands the exception to the frame around it (ComponentVisualizerWpf
+        /// shows it), as the WPF widgets do.
+        /// </summary>
+        [Fact]
+        public void WinFormsWidgetShowsItsErrorInItsFrame()
+        {
+            var thrown = new InvalidOperationException("no data");
+            object shown = null;
+            new FailingWidget(thrown) { ComponentVisualizer = Fake<Cymevio.Dashboard.Controls.IComponentVisualizer>.Of((m, a) => { if (m == "OnError") shown = a[0]; return null; }) }.VisualizeItem();
+            Assert.Same(thrown, shown);
+        }
+
+        class FailingWidget : Cymevio.Dashboard.Controls.Visualizers.BaseComponent
+        {
+            private readonly Exception exp;
+            public FailingWidget(Exception exp) { this.exp = exp; }
+            protected override void _VisualizeItem(bool designMode) { throw exp; }
+        }
+
         static Type[] Types(Assembly assembly)
         {
             try { return assembly.GetTypes(); }
