@@ -34,6 +34,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
         public override void InitControl(IDashboardService dbService, IProjectService ips, IMainService mainService,
             IFrameworkServiceProvider ifsp, BaseDComponent comp)
         {
+            base.InitControl(dbService, ips, mainService, ifsp, comp);
         }
 
         protected override void _VisualizeItem(bool designMode)
@@ -43,7 +44,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
             if (!designMode)
             {
-                mediaElement.Source = new Uri("https://www.youtube.com/watch?v=Tw7loQMPyJs");
+                mediaElement.Source = new Uri(GetParameterValues(((MediaComponent)comp).Source));
                 mediaElement.Play();
             }
         }

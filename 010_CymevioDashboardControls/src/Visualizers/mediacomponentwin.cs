@@ -74,7 +74,7 @@ namespace Cymevio.Dashboard.Controls.Visualizers
 
                 StartProgress();
                 ShowInfo("Loading...", 10);
-
+                imgBox.Source = new Uri(GetParameterValues(imgitem.Source));
                 ShowInfo("Loading...", 90);
 
             }
