@@ -77,6 +77,29 @@ namespace Cymevio.Tests.Provider
         }
 
         /// <summary>
+        /// A query that names its table with an alias reads that table.
+        /// </summary>
+        [Fact]
+        public void QueryWithTableAliasReadsTheTable()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "alias_" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<shop><items><id>1</id></items><items><id>2</id></items></shop>");
+            var cd = ConnectionData.NewConnectionData();
+            cd.ProviderType = ProviderType.XML;
+            cd.ConnectionString = "Source=" + file + ";";
+            try
+            {
+                Assert.Same(cd, ProviderJobTests.ConnectAsTheShell(cd));
+                Assert.Equal(2, cd.DbProvider.ExecuteQuery("SELECT * FROM items AS i").Rows.Count);
+            }
+            finally
+            {
+                cd.DbProvider.Disconnect();
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
         /// An XML database set to keep its schema in its own file: read as plain XML while there is no .xsd, then
         /// (data and .xsd written as Save writes them) with the column types from the .xsd.
         /// </summary>

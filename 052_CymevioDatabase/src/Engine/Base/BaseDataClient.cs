@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Xml;
 using Cymevio.Common.XmlClient;
@@ -250,9 +251,9 @@ using Cymevio.Database.Provider;
                 //remove all alias names
                 if (name.IndexOf("AS", StringComparison.OrdinalIgnoreCase) != -1)
                 {
-                    // Keeps the text before the first "AS" in the full name, trimmed, and appends
-                    // "s"; for example "Order AS o" becomes "Orders".
-                    name = tableName.Split(new string[] {"AS"}, StringSplitOptions.RemoveEmptyEntries)[0].Trim() + "s";
+                    // Keeps the last dotted part before " AS ", trimmed; for example "dbo.Orders AS o"
+                    // becomes "Orders".
+                    name = Regex.Split(name, @"\s+AS\s+", RegexOptions.IgnoreCase)[0].Trim();
                 }
 
                 // The full name without quotes is tried first, then the last dotted part.
