@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Cymevio.Business.Data.Base;
 using Cymevio.Business.Framework;
 using Cymevio.Business.Reporting.Logic;
 using Cymevio.Business.Reporting.Module;
+using Cymevio.Database.Engine.Reporting;
 using Stimulsoft.Base.Drawing;
 using Stimulsoft.Report;
 using Stimulsoft.Report.Components;
@@ -59,6 +62,23 @@ namespace Cymevio.Tests.BizApp
         public void ExportFormatFromFileName(string file, StiExportFormat format)
         {
             Assert.Equal(format, ReportUtility.GetExportFormat(file));
+        }
+
+        /// <summary>A report definition built from a data set of two tables: each table item reads the fields of its own data set.</summary>
+        [Fact]
+        public void DataSetReportDeclaresTheFieldsOfEveryTable()
+        {
+            var ds = new DataSet("shop");
+            ds.Tables.Add("items").Columns.Add("id");
+            ds.Tables.Add("orders").Columns.Add("total");
+            var rdl = XDocument.Parse(new DataSetReportTemplate(ds).GetReportString("Shop", false));
+            var ns = rdl.Root.Name.Namespace;
+            foreach (var table in rdl.Descendants(ns + "Table"))
+            {
+                var dataSet = rdl.Descendants(ns + "DataSet").Single(d => (string)d.Attribute("Name") == (string)table.Element(ns + "DataSetName"));
+                var fields = dataSet.Descendants(ns + "Field").Select(f => "=Fields!" + (string)f.Attribute("Name") + ".Value");
+                Assert.Subset(new HashSet<string>(fields), new HashSet<string>(table.Descendants(ns + "Value").Select(v => v.Value).Where(v => v.StartsWith("=Fields!"))));
+            }
         }
     }
 }

@@ -9,10 +9,10 @@ using System.Globalization;
 namespace Cymevio.Database.Engine.Reporting
 {
 	/// <summary>
-	/// Builds an RDLC report definition from a DataSet. Fields are declared from Tables[0] only,
-	/// but every table in the set gets its own Table item. Color setters keep only the ARGB value,
-	/// so ColorTranslator.ToHtml writes "#RRGGBB" instead of a color name; for example, Color.Red
-	/// becomes "#FF0000".
+	/// Builds an RDLC report definition from a DataSet. Every table in the set gets its own
+	/// DataSet, named after the table and declaring its columns as Fields, and its own Table item.
+	/// Color setters keep only the ARGB value, so ColorTranslator.ToHtml writes "#RRGGBB" instead
+	/// of a color name; for example, Color.Red becomes "#FF0000".
 	/// </summary>
 	public class DataSetReportTemplate : ReportDocument
 	{
@@ -461,45 +461,49 @@ namespace Cymevio.Database.Engine.Reporting
 				#region Data Set
 				xmlWriter.WriteStartElement("DataSets");
 				{
-					xmlWriter.WriteStartElement("DataSet");
+					// One DataSet per table, named after it; each Table item names its own.
+					foreach (DataTable table in this.dataSet.Tables)
 					{
-						xmlWriter.WriteAttributeString("Name", null, dataSet.DataSetName);
-
-					#region Sql statement
-					xmlWriter.WriteStartElement("Query");
-					{
-						xmlWriter.WriteElementString("DataSourceName", dataSet.DataSetName);
-						xmlWriter.WriteElementString("CommandType", "Text");
-						xmlWriter.WriteElementString("CommandText", "testest");
-						xmlWriter.WriteElementString("Timeout", "60");
-					}
-					xmlWriter.WriteEndElement(); // end Query
-					#endregion //Sql statement
-
-
-					#region Columns
-					{
-						xmlWriter.WriteStartElement("Fields");
+						xmlWriter.WriteStartElement("DataSet");
 						{
-							// Field names must equal the column names, because detail cells refer
-							// to them as =Fields!<ColumnName>.Value.
-							for (int i = 0; i < colCount; i++)
-							{
-								xmlWriter.WriteStartElement("Field");
-								{
-									xmlWriter.WriteAttributeString("Name", null, dataTable.Columns[i].ColumnName);
-									xmlWriter.WriteElementString("DataField", null, dataTable.Columns[i].ColumnName);
-								}
-								xmlWriter.WriteEndElement(); // end Field
-							}
+							xmlWriter.WriteAttributeString("Name", null, table.TableName);
+
+						#region Sql statement
+						xmlWriter.WriteStartElement("Query");
+						{
+							xmlWriter.WriteElementString("DataSourceName", dataSet.DataSetName);
+							xmlWriter.WriteElementString("CommandType", "Text");
+							xmlWriter.WriteElementString("CommandText", "testest");
+							xmlWriter.WriteElementString("Timeout", "60");
 						}
-						xmlWriter.WriteEndElement(); // end Fields
-					}
-					#endregion //Columns
+						xmlWriter.WriteEndElement(); // end Query
+						#endregion //Sql statement
 
 
+						#region Columns
+						{
+							xmlWriter.WriteStartElement("Fields");
+							{
+								// Field names must equal the column names, because detail cells refer
+								// to them as =Fields!<ColumnName>.Value.
+								for (int i = 0; i < table.Columns.Count; i++)
+								{
+									xmlWriter.WriteStartElement("Field");
+									{
+										xmlWriter.WriteAttributeString("Name", null, table.Columns[i].ColumnName);
+										xmlWriter.WriteElementString("DataField", null, table.Columns[i].ColumnName);
+									}
+									xmlWriter.WriteEndElement(); // end Field
+								}
+							}
+							xmlWriter.WriteEndElement(); // end Fields
+						}
+						#endregion //Columns
+
+
+						}
+						xmlWriter.WriteEndElement(); // end DataSet
 					}
-					xmlWriter.WriteEndElement(); // end DataSet
 				}
 				xmlWriter.WriteEndElement(); // end DataSets
 				#endregion //Data Set
@@ -564,6 +568,7 @@ namespace Cymevio.Database.Engine.Reporting
 			int colCount = data.Columns.Count;
 			xmlWriter.WriteStartElement("", "Table", null);
 			xmlWriter.WriteAttributeString("Name", "table1" + data.TableName);
+			xmlWriter.WriteElementString("DataSetName", data.TableName);
 
 			#region Footer
  			xmlWriter.WriteStartElement("", "Footer", null);
