@@ -19,7 +19,7 @@ namespace Cymevio.Database.Engine.Reporting
 		private DataSet dataSet;
 		private string reportPath = @"C:\Reports\";
 		private String _reportName = "Default.rdlc";
-		private String[] headers = null;
+		private String[] headers = new String[0];
 		#region Report Style
 
 		#region ColorStyle
