@@ -161,7 +161,6 @@ namespace Cymevio.Common.Framework.Compress
 
 			public void UpdateFile(string zipFilePath, string filePath, string directory)
 			{
-				string f = GetFileName(directory, filePath);
 				using (ZipFile zip = new ZipFile(zipFilePath,Encoding.UTF8))
 				{
 					if (UsePassword)
@@ -169,8 +168,8 @@ namespace Cymevio.Common.Framework.Compress
 
 					// The archive is saved even when the file does not exist on disk, which leaves
 					// it unchanged.
-					if (File.Exists(f))
-						zip.UpdateFile(f, directory);
+					if (File.Exists(filePath))
+						zip.UpdateFile(filePath, directory);
 					zip.Save();
 				}
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Cymevio.Common.Framework.Compress;
 using Cymevio.Database.Backup.Logic;
 using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Logic.Import;
@@ -58,6 +59,26 @@ namespace Cymevio.Tests.DbLogic
             new PostgreSQLBackupService().BackupDatabase(p, log, new BackupExportSettings(), file, true, NewName("missing_"));
             Assert.Contains(log.Errors, m => m.Contains("pg_dump exited with code 1"));
             File.Delete(file);
+        }
+
+        /// <summary>The zip the backup managers write through puts a file from disk into a folder of the archive.</summary>
+        [Fact]
+        public void ZipUpdatesAFileIntoAFolder()
+        {
+            var zipFile = Path.Combine(Path.GetTempPath(), NewName("dl_zip_") + ".zip");
+            var file = Path.Combine(Path.GetTempPath(), NewName("dl_zip_") + ".txt");
+            File.WriteAllText(file, "x");
+            try
+            {
+                var zip = new IonicZip();
+                zip.UpdateFile(zipFile, file, "data");
+                Assert.Equal(new[] { "data/" + Path.GetFileName(file) }, zip.GetFiles(zipFile, "data"));
+            }
+            finally
+            {
+                File.Delete(zipFile);
+                File.Delete(file);
+            }
         }
 
         private class ToolLog : IDbLogService
