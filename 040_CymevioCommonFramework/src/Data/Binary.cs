@@ -270,7 +270,7 @@ namespace Cymevio.Common.Framework.Data
 			/// <summary>
 			/// User defined subtype. May be general data as well.
 			/// </summary>
-			UserDefined = 80
+			UserDefined = 0x80
 		}
 	}
 }

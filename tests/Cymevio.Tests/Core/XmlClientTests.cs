@@ -1,3 +1,4 @@
+using Cymevio.Common.Framework.Data;
 using Cymevio.Common.XmlClient;
 using Xunit;
 
@@ -21,6 +22,12 @@ namespace Cymevio.Tests.Core
             var parser = new ParseInsertSql("INSERT INTO t (a,b,c) VALUES ('x, y',2,concat('p','q'))");
 
             Assert.Equal("{'a':'x, y','b':2,'c':concat('p','q')}", parser.ToJson(false));
+        }
+
+        [Fact]
+        public void UserDefinedBinaryHasTheBsonSubtypeCode()
+        {
+            Assert.Equal("{ \"$binary\": \"AQ==\", \"$type\" : 128 }", new Binary(new byte[] { 1 }, Binary.BinarySubtype.UserDefined).ToString());
         }
 
         [Fact]
