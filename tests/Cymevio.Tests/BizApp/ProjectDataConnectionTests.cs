@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Cymevio.App.Shell.Logic;
 using Cymevio.Business.Data.Base;
+using Cymevio.Business.Data.Project;
 using Cymevio.Business.DataSet;
 using Cymevio.Business.Logic;
 using Cymevio.Database.Base;
@@ -68,6 +69,16 @@ namespace Cymevio.Tests.BizApp
             Assert.False(DataSetTests.NewProject().Connect(cd));
             Assert.False(cd.IsConnected);
             Assert.Null(cd.DbProvider);
+        }
+
+        /// <summary>
+        /// A viewer app whose source does not compile is not built, and BuildApp tells its caller so.
+        /// </summary>
+        [Fact]
+        public void BuildAppReportsACompileError()
+        {
+            var builder = new AppBuilder { mainCode2 = "not C#" };
+            Assert.ThrowsAny<Exception>(() => builder.BuildApp(null, "BrokenApp"));
         }
     }
 }

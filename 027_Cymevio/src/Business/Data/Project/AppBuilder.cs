@@ -15,7 +15,7 @@ namespace Cymevio.Business.Data.Project
         public const string compilerVersion = "v4.0";
         /// <summary>
         /// The filter argument is not read here. Any failure, whether a compile error or a failed
-        /// launch, is caught and discarded below, so the caller never learns that it failed.
+        /// launch, is passed on to the caller.
         /// </summary>
         public void BuildApp(string filter, string ProjectName)
         {
@@ -60,7 +60,7 @@ namespace Cymevio.Business.Data.Project
             }
             catch (Exception) 
             { 
-            
+                throw;
             }
         }
 
