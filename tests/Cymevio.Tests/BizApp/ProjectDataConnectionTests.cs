@@ -80,5 +80,16 @@ namespace Cymevio.Tests.BizApp
             var builder = new AppBuilder { mainCode2 = "not C#" };
             Assert.ThrowsAny<Exception>(() => builder.BuildApp(null, "BrokenApp"));
         }
+
+        /// <summary>
+        /// The viewer app is written beside the assemblies it references, whatever drives the machine has.
+        /// </summary>
+        [Fact]
+        public void BuildAppWritesTheAppBesideItsAssemblies()
+        {
+            var builder = new AppBuilder { mainCode2 = "namespace Cymevio.App.Browser { static class Program { static void Main() { } } }" };
+            builder.BuildApp(null, "EmptyApp");
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(typeof(AppBuilder).Assembly.Location), "EmptyApp.exe")));
+        }
     }
 }

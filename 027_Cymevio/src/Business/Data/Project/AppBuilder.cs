@@ -35,9 +35,9 @@ namespace Cymevio.Business.Data.Project
                 compilerParams.GenerateExecutable = true;
                 compilerParams.IncludeDebugInformation = false;
                 
-                // The output path is fixed, so the directory must exist and be writable, and
-                // ProjectName must form a valid file name.
-                compilerParams.OutputAssembly = @"D:\Net\Cymevio Software\Bin\" + ProjectName + ".exe";
+                // The exe is written beside this assembly, where the assemblies it references sit, so
+                // that directory must be writable, and ProjectName must form a valid file name.
+                compilerParams.OutputAssembly = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.GetType().Assembly.Location), ProjectName + ".exe");
                 
                 List<string> usedAssemblies = this.InitAssemblies();
                 compilerParams.ReferencedAssemblies.AddRange(usedAssemblies.ToArray()); 
