@@ -130,13 +130,16 @@ namespace Cymevio.Business.Reporting
             {
                 bool cancel = true;
                 progBarManager.StatusInfo(10, "Loading Report...");
-                // A stream is loaded only in edit mode; otherwise the designer keeps its own state
-                // and the table list is read from that.
+                // A report is loaded only in edit mode, from the item's stream or else from
+                // reportFile; otherwise the designer keeps its own state and the table list is read
+                // from that.
                 if (item.DataAsStream != null)
                 {
                     if (edit)
                         repDesigner.LoadReport(item.Name, item.DataAsStream);
                 }
+                else if (edit)
+                    repDesigner.LoadReport(reportFile);
 
                 // A list supplied by the caller skips reading the tables from the report.
                 if (tableList==null)
