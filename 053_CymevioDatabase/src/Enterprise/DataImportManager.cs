@@ -123,8 +123,8 @@ namespace Cymevio.Database.Enterprise
                 // Runs on return, cancel or exception so the target connection is always closed
                 // and the log flushed.
                 targetProvider.ForceCloseConnection();
-                log.WriteLine(error);
-                log.FlushToFile();
+                log?.WriteLine(error);
+                log?.FlushToFile();
             }
         }
 

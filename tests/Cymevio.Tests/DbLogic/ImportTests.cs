@@ -4,6 +4,7 @@ using Cymevio.Common.Framework.Base;
 using Cymevio.Database.Enterprise;
 using Cymevio.Database.Enterprise.Package;
 using Cymevio.Database.Logic.Import;
+using Cymevio.Database.Objects;
 using Cymevio.Scripting.Engine;
 using Xunit;
 
@@ -136,6 +137,15 @@ INSERT INTO {table}
             {
                 File.Delete(zip);
             }
+        }
+
+        [Fact]
+        public void TablesWithoutLogFinish()
+        {
+            // An empty log path means no log file; no tables leaves only the run's finish.
+            var manager = new DataImportManager("");
+            var status = Wait<BaseIEManager.Status>(done => { manager.OnEvent += (s, step, m, st) => { if (st != BaseIEManager.Status.Progessing) done(st); }; manager.ImportData(Connect("sqlite"), TestDb.Sqlite(), new Dictionary<DbObject, DbObject>(), null, 10); });
+            Assert.Equal(BaseIEManager.Status.Finished, status);
         }
     }
 }
