@@ -49,8 +49,8 @@ namespace Cymevio.Database.Enterprise
         private BackgroundWorker importWorker;
 
         /// <summary>
-        /// An empty log path turns off log creation; the progress and finish handlers still write
-        /// to the log.
+        /// An empty log path turns off log creation; the progress and finish handlers then skip
+        /// the log.
         /// </summary>
         public DataImportManager(string log)
         {
@@ -256,11 +256,11 @@ namespace Cymevio.Database.Enterprise
 
         /// <summary>
         /// Runs on the thread that started the worker; every progress message is also written to
-        /// the log.
+        /// the log, if there is one.
         /// </summary>
         void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            log.WriteLine(e.UserState.ToString());
+            log?.WriteLine(e.UserState.ToString());
             FireEvent(e.ProgressPercentage, (string)e.UserState, Status.Progessing);
         }
 

@@ -147,5 +147,21 @@ INSERT INTO {table}
             var status = Wait<BaseIEManager.Status>(done => { manager.OnEvent += (s, step, m, st) => { if (st != BaseIEManager.Status.Progessing) done(st); }; manager.ImportData(Connect("sqlite"), TestDb.Sqlite(), new Dictionary<DbObject, DbObject>(), null, 10); });
             Assert.Equal(BaseIEManager.Status.Finished, status);
         }
+
+        [Fact]
+        public void TableWithoutLogIsCopied()
+        {
+            var cd = TestDb.Sqlite();
+            var source = TestDb.Connect(cd);
+            var target = Connect("sqlite");
+            var table = NewName("dl_di_");
+            CreateTable(source, table);
+            CreateTable(target, table, false);
+            // As DataImportDialog2 pairs them, with no log file.
+            var manager = new DataImportManager("");
+            var status = Wait<BaseIEManager.Status>(done => { manager.OnEvent += (s, step, m, st) => { if (st != BaseIEManager.Status.Progessing) done(st); }; manager.ImportData(target, cd, new Dictionary<DbObject, DbObject> { { Table(source, table), Table(target, table) } }, null, 10); });
+            Assert.Equal(BaseIEManager.Status.Finished, status);
+            Assert.Equal(2, target.ExecuteQuery($"SELECT id FROM {table}").Rows.Count);
+        }
     }
 }
