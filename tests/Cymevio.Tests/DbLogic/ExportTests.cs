@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Objects;
+using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Settings;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -62,6 +63,29 @@ namespace Cymevio.Tests.DbLogic
             finally
             {
                 p.ExecuteNonQuery("DROP TABLE " + table);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TreeTableToJsonFile()
+        {
+            var p = Connect("sqlite");
+            // A provider that reads its tables as data trees.
+            p.DataFormat = DataFormat.Tree;
+            var table = NewName("dl_tj_");
+            var file = Path.Combine(Path.GetTempPath(), table + ".json");
+            CreateTable(p, table);
+            try
+            {
+                var options = new DataExportOptions { ExportType = DataExportType.JSON, Tables = new List<DbObject> { Table(p, table) }, FilePath = file };
+                var manager = ExportManagerService.GetExportManager(p, false);
+                var error = Wait<Exception>(done => { manager.OnExportFinishedEvent += (s, m, e) => done(e); manager.ExportData(p, options); });
+                Assert.Null(error);
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
                 File.Delete(file);
             }
         }

@@ -360,22 +360,22 @@ namespace Cymevio.Database.Logic.Export
 
             if (options.MultipleExport)
             {
-                filePath = Path.Combine(options.FolderPath, options.DataToExport.TableName)
+                filePath = Path.Combine(options.FolderPath, dataTree.TableName)
                     + "." + DataExportHelper.GetExportFileExtension(options.ExportType);
             }
             try
             {
-                int totalExports1 = options.ObjectDataToExport.Items.Count;
+                int totalExports1 = dataTree.Items.Count;
 
                 backWorker.ReportProgress(10, 
-                    string.Format("Exporting '{0}' data from {1} to {2}", options.DataToExport.TableName, 1, totalExports1));
+                    string.Format("Exporting '{0}' data from {1} to {2}", dataTree.TableName, 1, totalExports1));
 
-                string sPath = this.GetFilePath(filePath, options, 1, totalExports1, totalExports1);
+                string sPath = this.GetFilePath(filePath, options, 1, totalExports1, options.SliceCount);
                 backWorker.ReportProgress(30, "Exporting to file://" + sPath.Replace(" ", "%20"));
-                
-                export.DoExport(options.ObjectDataToExport);
+                export.StartDataExport(dataTree, sPath, options.Encoding);
+                export.DoExport(dataTree);
                 export.CloseFile();
-                backWorker.ReportProgress(100, "Exporting " + options.DataToExport.TableName + "...100%");
+                backWorker.ReportProgress(100, "Exporting " + dataTree.TableName + "...100%");
 
                 export.MergeFiles(new List<string>());
             }
