@@ -415,8 +415,8 @@ namespace Cymevio.Database.Logic.Export
                         var str = string.Format(@"VALUES ({0}, {1}),", d[dataTree.KeyField], d.ToString());
                         sb.AppendLine(str);
                     }
-                    sb.Remove(sb.Length - 1, 1);
-                    sb.AppendLine(");");
+                    sb.Remove(sb.Length - (Environment.NewLine.Length + 1), Environment.NewLine.Length + 1);
+                    sb.AppendLine(";");
                     exportEngine.WriteLine(sb.ToString());
                     exportEngine.WriteToFile();
                 }
