@@ -433,7 +433,7 @@ namespace Cymevio.Database.Logic.Export
                         var str = string.Format(@"{0},", d.ToString(), dbo.QualifiedName);
                         sb.AppendLine(str);
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    sb.Remove(sb.Length - (Environment.NewLine.Length + 1), Environment.NewLine.Length + 1);
                     sb.AppendLine(");");
                     exportEngine.WriteLine(sb.ToString());
                     exportEngine.WriteToFile();
