@@ -417,7 +417,8 @@ namespace Cymevio.Database.Logic.Export
                     }
                     sb.Remove(sb.Length - (Environment.NewLine.Length + 1), Environment.NewLine.Length + 1);
                     sb.AppendLine(";");
-                    exportEngine.WriteLine(sb.ToString());
+                    if (count > 0)
+                        exportEngine.WriteLine(sb.ToString());
                     exportEngine.WriteToFile();
                 }
                 else if (provider.ProviderType == ProviderType.FaunaDb)
@@ -435,7 +436,8 @@ namespace Cymevio.Database.Logic.Export
                     }
                     sb.Remove(sb.Length - (Environment.NewLine.Length + 1), Environment.NewLine.Length + 1);
                     sb.AppendLine(");");
-                    exportEngine.WriteLine(sb.ToString());
+                    if (count > 0)
+                        exportEngine.WriteLine(sb.ToString());
                     exportEngine.WriteToFile();
                 }
                 else
