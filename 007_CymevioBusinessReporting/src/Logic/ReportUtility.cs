@@ -204,7 +204,7 @@ namespace Cymevio.Business.Reporting.Logic
         /// Accepts a bare token or a path and uses the text after the last dot, compared
         /// case-insensitively. "out\report.PDF" and ".pdf" both give "pdf". With no dot,
         /// LastIndexOf returns -1 and the whole string is used. Only the tokens listed here are
-        /// recognised, so "jpg" and "xls" throw.
+        /// recognised; any other throws.
         /// </summary>
         public static StiExportFormat GetExportFormat(string expFormat)
         {
@@ -221,6 +221,10 @@ namespace Cymevio.Business.Reporting.Logic
             {
                 return StiExportFormat.Excel2007;
             }
+            else if (expFile.Equals("xls", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Excel;
+            }
             else if (expFile.Equals("Xml", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.Xml;
@@ -233,7 +237,7 @@ namespace Cymevio.Business.Reporting.Logic
             {
                 return StiExportFormat.ImageGif;
             }
-            else if (expFile.Equals("jpeg", StringComparison.OrdinalIgnoreCase))
+            else if (expFile.Equals("jpeg", StringComparison.OrdinalIgnoreCase) || expFile.Equals("jpg", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.ImageJpeg;
             }
@@ -264,6 +268,22 @@ namespace Cymevio.Business.Reporting.Logic
             else if (expFile.Equals("xps", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.Xps;
+            }
+            else if (expFile.Equals("csv", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Csv;
+            }
+            else if (expFile.Equals("tif", StringComparison.OrdinalIgnoreCase) || expFile.Equals("tiff", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.ImageTiff;
+            }
+            else if (expFile.Equals("pptx", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Ppt2007;
+            }
+            else if (expFile.Equals("svg", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.ImageSvg;
             }
 
             throw new Exception("Could not detect the export format from:" + expFile);

@@ -59,6 +59,10 @@ namespace Cymevio.Tests.BizApp
         [InlineData("sales.report.xlsx", StiExportFormat.Excel2007)]
         [InlineData("docx", StiExportFormat.Word2007)]
         [InlineData(".html5", StiExportFormat.Html5)]
+        [InlineData("photo.jpg", StiExportFormat.ImageJpeg)]
+        [InlineData("sheet.xls", StiExportFormat.Excel)]
+        [InlineData("rows.csv", StiExportFormat.Csv)]
+        [InlineData("scan.tif", StiExportFormat.ImageTiff)]
         public void ExportFormatFromFileName(string file, StiExportFormat format)
         {
             Assert.Equal(format, ReportUtility.GetExportFormat(file));

@@ -7,7 +7,9 @@ using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Objects;
 using Cymevio.Database.Provider;
 using Cymevio.Database.Shared.Settings;
+using Cymevio.Database.Shared.Logic.Export;
 using Newtonsoft.Json.Linq;
+using Stimulsoft.Report;
 using Xunit;
 
 namespace Cymevio.Tests.DbLogic
@@ -88,6 +90,17 @@ namespace Cymevio.Tests.DbLogic
             {
                 File.Delete(file);
             }
+        }
+
+        /// <summary>The report export format is read from the file name's extension.</summary>
+        [Theory]
+        [InlineData("photo.jpg", StiExportFormat.ImageJpeg)]
+        [InlineData("sheet.xls", StiExportFormat.Excel)]
+        [InlineData("rows.csv", StiExportFormat.Csv)]
+        [InlineData("scan.tif", StiExportFormat.ImageTiff)]
+        public void DocumentFormatFromFileName(string file, StiExportFormat format)
+        {
+            Assert.Equal(format, DocumentUtility.GetExportFormat(file));
         }
 
         [Theory]

@@ -325,6 +325,11 @@ namespace Cymevio.Database.Shared.Logic.Export
                 return StiExportFormat.Excel2007;
             }
 
+            if (settingName.Equals("xls", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Excel;
+            }
+
             if (settingName.Equals("Xml", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.Xml;
@@ -340,9 +345,8 @@ namespace Cymevio.Database.Shared.Logic.Export
                 return StiExportFormat.ImageGif;
             }
 
-            // Only "jpeg" is recognised; ".jpg", ".xls", ".csv" and ".tif" reach the exception
-            // below.
-            if (settingName.Equals("jpeg", StringComparison.OrdinalIgnoreCase))
+            // "jpg" is the common spelling of the same format.
+            if (settingName.Equals("jpeg", StringComparison.OrdinalIgnoreCase) || settingName.Equals("jpg", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.ImageJpeg;
             }
@@ -380,6 +384,26 @@ namespace Cymevio.Database.Shared.Logic.Export
             if (settingName.Equals("xps", StringComparison.OrdinalIgnoreCase))
             {
                 return StiExportFormat.Xps;
+            }
+
+            if (settingName.Equals("csv", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Csv;
+            }
+
+            if (settingName.Equals("tif", StringComparison.OrdinalIgnoreCase) || settingName.Equals("tiff", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.ImageTiff;
+            }
+
+            if (settingName.Equals("pptx", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.Ppt2007;
+            }
+
+            if (settingName.Equals("svg", StringComparison.OrdinalIgnoreCase))
+            {
+                return StiExportFormat.ImageSvg;
             }
 
             // Unrecognised extensions throw rather than default, unlike the overload taking
