@@ -576,7 +576,12 @@ namespace Cymevio.Database.Logic.Win.UI
                 }
 
                 CreateDataTable();
-                Close();
+                // A failed check, a failed create or alter, or a declined alter leaves the
+                // dialog open with the user's design; only a success sets DialogResult.
+                if (DialogResult == DialogResult.OK)
+                {
+                    Close();
+                }
             }
             catch (Exception ex)
             {
