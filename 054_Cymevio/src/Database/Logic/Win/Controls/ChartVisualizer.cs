@@ -501,7 +501,8 @@ namespace Cymevio.Database.Logic.Win.Controls
 				if (sd.ShowDialog()==System.Windows.Forms.DialogResult.OK){
                     ChartImageFormat format=ChartImageFormat.Bmp;
                     // The format is chosen from the name's ending, case-sensitively. Endings not
-                    // listed, including upper-case ones, are saved as BMP.
+                    // listed, including upper-case ones, are saved as BMP. The chart can't write
+                    // SVG, so that ending is refused instead of getting BMP data.
                     if (sd.FileName.EndsWith("bmp")) 
                         format=ChartImageFormat.Bmp;
                     else if (sd.FileName.EndsWith("jpg"))
@@ -514,6 +515,8 @@ namespace Cymevio.Database.Logic.Win.Controls
                         format=ChartImageFormat.Png;
                     else if (sd.FileName.EndsWith("tif"))
                         format=ChartImageFormat.Tiff;
+                    else if (sd.FileName.EndsWith("svg"))
+                        throw new NotSupportedException("The chart can't be saved as SVG.");
 					chart1.SaveImage(sd.FileName, format);
                 }
 			}
