@@ -70,7 +70,8 @@ namespace Charting.Templates
             series.ShadowColor = Color.Transparent;
             series.ChartArea = "Default";
             series.Color = Color.FromArgb(65, 140, 240);
-            series.Legend = "Legend2";
+            // The preview chart has no legend, so the series names none.
+            series.Legend = string.Empty;
             Chart.Series.Add(series);
             return GetChart(Chart);
         }
