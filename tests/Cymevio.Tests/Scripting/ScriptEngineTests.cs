@@ -138,6 +138,18 @@ namespace Cymevio.Tests.Scripting
             Assert.EndsWith("ORDER BY color;", text.TrimEnd());
         }
 
+        class CoreSplit : Cymevio.Database.Core.SQL.SqlParser { public int End(string s) => IndexOf(s, 0); }
+        class ProviderSplit : Cymevio.Database.Provider.Parser.SqlParser { public int End(string s) => IndexOf(s, 0); }
+        class ScriptSplit : Cymevio.Scripting.Engine.Sql.SqlParser { public int End(string s) => IndexOf(s, 0); }
+
+        // The three SQL parsers' statement end (IsSqlDelimiter): an UPDATE ends at the ';' before an EXEC.
+        [Fact]
+        public void UpdateEndsAtSemicolonBeforeExec()
+        {
+            const string script = "UPDATE t SET a = 1; EXEC p;";
+            Assert.Equal(new[] { 18, 18, 18 }, new[] { new CoreSplit().End(script), new ProviderSplit().End(script), new ScriptSplit().End(script) });
+        }
+
         [Fact]
         public void InsertWithCommaInTextBecomesOneDocument()
         {

@@ -542,7 +542,11 @@ namespace Cymevio.Database.Core.SQL
                     qstr.StartsWith(grant, StringComparison.OrdinalIgnoreCase) ||
                     qstr.StartsWith(revoke, StringComparison.OrdinalIgnoreCase) ||
                     qstr.StartsWith(alter, StringComparison.OrdinalIgnoreCase) ||
-                    qstr.StartsWith(trigger, StringComparison.OrdinalIgnoreCase))
+                    qstr.StartsWith(trigger, StringComparison.OrdinalIgnoreCase) ||
+                    qstr.StartsWith(delete, StringComparison.OrdinalIgnoreCase) ||
+                    qstr.StartsWith(merge, StringComparison.OrdinalIgnoreCase) ||
+                    qstr.StartsWith(execute, StringComparison.OrdinalIgnoreCase) ||
+                    qstr.StartsWith(WITH, StringComparison.OrdinalIgnoreCase))
                     return true;
             }
             return false;

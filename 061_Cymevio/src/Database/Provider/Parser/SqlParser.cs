@@ -512,7 +512,8 @@ namespace Cymevio.Database.Provider.Parser
                 if (newStr.StartsWith(insert, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(select, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(create, StringComparison.OrdinalIgnoreCase)
                      || newStr.StartsWith(update, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(drop, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(commit, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(grant, StringComparison.OrdinalIgnoreCase)
                      || newStr.StartsWith(revoke, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(alter, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(trigger, StringComparison.OrdinalIgnoreCase)
-                     || newStr.StartsWith(delete, StringComparison.OrdinalIgnoreCase))
+                     || newStr.StartsWith(delete, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(merge, StringComparison.OrdinalIgnoreCase) || newStr.StartsWith(execute, StringComparison.OrdinalIgnoreCase)
+                     || newStr.StartsWith(WITH, StringComparison.OrdinalIgnoreCase))
                     return true;
             }
             return false;

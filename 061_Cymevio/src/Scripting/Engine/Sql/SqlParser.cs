@@ -550,7 +550,10 @@ namespace Cymevio.Scripting.Engine.Sql
 				||c4.StartsWith(revoke,StringComparison.OrdinalIgnoreCase)
 				||c4.StartsWith(alter,StringComparison.OrdinalIgnoreCase)
 				||c4.StartsWith(trigger,StringComparison.OrdinalIgnoreCase)
-				||c4.StartsWith(delete,StringComparison.OrdinalIgnoreCase))
+				||c4.StartsWith(delete,StringComparison.OrdinalIgnoreCase)
+				||c4.StartsWith(merge,StringComparison.OrdinalIgnoreCase)
+				||c4.StartsWith(execute,StringComparison.OrdinalIgnoreCase)
+				||c4.StartsWith(WITH,StringComparison.OrdinalIgnoreCase))
 				return true;
 
 			return false;
