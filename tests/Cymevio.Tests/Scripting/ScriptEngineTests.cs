@@ -112,6 +112,31 @@ namespace Cymevio.Tests.Scripting
             Assert.IsType<WorkflowQueryEngine>(ScriptEngineFactory.CreateEngine("load.wfl", null, null, TestDb.Connect(TestDb.Sqlite())));
         }
 
+        class StepParser : BaseLangParser
+        {
+            public override List<BaseQueryInfo> ParseQuery(string sqlText, ProviderType pt) => new List<BaseQueryInfo>
+            {
+                new BaseQueryInfo { QueryType = QueryCommandType.ExtUssdCommand, Query = "noext.Run" },
+                new BaseQueryInfo { QueryType = QueryCommandType.ExtUssdCommand, SubQueryInfo = new BaseQueryInfo { QueryType = QueryCommandType.ExtCommandName, Query = "noext.Run" } },
+            };
+        }
+
+        class StepWorkflow : WorkflowQueryEngine
+        {
+            public StepWorkflow() : base(null, null, null) { queryParser = new StepParser(); }
+        }
+
+        // A workflow's extension commands whose extension reports failure through its flag (WorkflowQueryEngine).
+        [Fact]
+        public void FailedExtensionCommandsCountAsErrors()
+        {
+            IScriptEngine engine = new StepWorkflow();
+            var results = Results(engine);
+            engine.ExecuteScriptSynch(null, null, null, "noext.Run", null);
+            var total = results.Last().TotalInfo;
+            Assert.Equal(new[] { 2, 0, 2 }, new[] { total.TotalCounter, total.SuccessCounter, total.ErrorCounter });
+        }
+
         [Fact]
         public void TypeWithNoEngineOfItsOwnGetsTheSqlEngine()
         {

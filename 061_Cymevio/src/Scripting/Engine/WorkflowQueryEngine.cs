@@ -175,11 +175,17 @@ namespace Cymevio.Scripting.Engine
                                 }
                                 else
                                 {
-                                    // Any failure flag reported in this path is ignored, so the
-                                    // step counts as a success unless Execute throws.
+                                    // A failure flag reported in this path counts the step as an
+                                    // error, as a thrown exception does.
                                     bool falied = false;
                                     string errorMessage = "";
                                     qd.Value = extensionEngine.Execute(provider, qd, qList, out falied, out errorMessage);
+                                    if (falied)
+                                    {
+                                        FireQueryResult(qd, QueryStatus.Error, counter, qd.Query, errorMessage, watch.ElapsedMilliseconds);
+                                        noOfErrors++;
+                                        continue;
+                                    }
                                 }
                             }
 
@@ -188,11 +194,17 @@ namespace Cymevio.Scripting.Engine
                             break;
                         case QueryCommandType.ExtCommandName:
                             {
-                                // Failure output is discarded here as well; only an exception
-                                // thrown by Execute marks this step as erred.
+                                // A failure flag reported here counts the step as an error as
+                                // well.
                                 object result = extensionEngine.Execute(provider, qd, qList, out bool falied, out string errorMessage);
 
                                 qd.Value = result;
+                                if (falied)
+                                {
+                                    FireQueryResult(qd, QueryStatus.Error, counter, qd.Query, errorMessage, watch.ElapsedMilliseconds);
+                                    noOfErrors++;
+                                    continue;
+                                }
                             }
                             break;
                         default:
