@@ -100,6 +100,21 @@ namespace Cymevio.Tests.Provider
         }
 
         /// <summary>
+        /// The ClickHouse connection editor's user name reaches the connection string.
+        /// </summary>
+        [Fact]
+        public void ClickHouseConnectionStringKeepsTheUser()
+        {
+            var info = ProviderFactory.GetConnectionString(ProviderType.ClickHouse);
+            info.Host = "127.0.0.1";
+            info.Port = "8123";
+            info.Database = "x";
+            info.Username = "reader";
+            info.Password = "p";
+            Assert.Contains("username=reader", info.ToString(), StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// An XML database set to keep its schema in its own file: read as plain XML while there is no .xsd, then
         /// (data and .xsd written as Save writes them) with the column types from the .xsd.
         /// </summary>

@@ -34,9 +34,10 @@ namespace Cymevio.Database.Objects.Connection
         public override string ToString()
         {
             // Fills the builder from the shared base properties each time, so changes made
-            // directly on the builder to these four fields are overwritten.
+            // directly on the builder to these five fields are overwritten.
             ConnStrBuilder.Host = Host;
             ConnStrBuilder.Database = Database;
+            ConnStrBuilder.Username = Username;
             ConnStrBuilder.Password = Password;
 
             // Port must be a whole number from 0 to 65535; empty or non-numeric text throws.
