@@ -201,7 +201,9 @@ namespace Cymevio.Database.Provider
             using (var bucket = cluster.OpenBucket(CurrentDatabaseName))
             {
                 dynamic jobj = JObject.Parse(json);
-                var result = bucket.Upsert(jobj);
+                // The document is written under the key in its "id" field, the field the tree
+                // keys items by.
+                var result = bucket.Upsert(new Dictionary<string, dynamic> { { (string)jobj["id"], jobj } });
                 string r = result.ToString();
                 foreach (var item in result)
                 {
