@@ -399,8 +399,10 @@ namespace Cymevio.Database.Provider.Data.Client
                 compParams.ReferencedAssemblies.Add(r);
             }
 
-            // The language is always C#, even when the files end in ".vb" or ".fs".
-            var provider = this.GetCodeProvider(ScriptLanguage.CSharp);
+            // The language follows the extension the constructor matched: ".vb" is Visual Basic,
+            // ".fs" is F#, anything else C#.
+            var ext = Path.GetExtension(sourceFiles[sourceFiles.Length - 1]).ToLowerInvariant();
+            var provider = this.GetCodeProvider(ext == ".vb" ? ScriptLanguage.VBNet : ext == ".fs" ? ScriptLanguage.FSharp : ScriptLanguage.CSharp);
 
             try
             {
@@ -474,6 +476,10 @@ namespace Cymevio.Database.Provider.Data.Client
             else if (lang == ScriptLanguage.VBNet)
             {
                 return new Microsoft.VisualBasic.VBCodeProvider(pars);
+            }
+            else if (lang == ScriptLanguage.FSharp)
+            {
+                return new Microsoft.FSharp.Compiler.CodeDom.FSharpCodeProvider();
             }
 
             throw new Exception("Requires new CodeProvider...");
