@@ -114,16 +114,16 @@ namespace Cymevio.Database.Provider
                             insertQuery.Clear();
                             insertQuery.Append(sb);
                             insertQuery.Append(" values (");
+                            objCmd.Parameters.Clear();
                             foreach (DataColumn col1 in sourceData.Columns)
                             {
-                                // Every value is written as a quoted string literal, whatever the
-                                // column type. DBNull turns into '' rather than NULL.
-                                var s = row[col1.ColumnName].ToString();
-                                // Doubling single quotes keeps a value inside its literal. For
-                                // example, O'Brien becomes 'O''Brien'.
-                                s = s.Replace("'", "''");
+                                // Every value is a parameter typed from its column's .NET type
+                                // (STRING where Spanner has no match). DBNull stays NULL.
+                                var p = "@p" + objCmd.Parameters.Count;
+                                var type = SpannerDbType.FromClrType(col1.DataType);
+                                objCmd.Parameters.Add(p, type == SpannerDbType.Unspecified ? SpannerDbType.String : type, row[col1.ColumnName]);
 
-                                insertQuery.Append("'" + s + "',");
+                                insertQuery.Append(p + ",");
                             }
                             // Removes the comma after the last value before closing the list.
                             insertQuery.Remove(insertQuery.Length - 1, 1);
@@ -469,11 +469,13 @@ namespace Cymevio.Database.Provider
             return new SpannerParameter(paraName, dbType, null);
         }
         /// <summary>
-        /// Always typed as String, whatever the runtime type of value.
+        /// Typed from the runtime type of value; String for null, DBNull and types Spanner has no
+        /// match for.
         /// </summary>
         public override DbParameter CreateParameter(string paraName, object value)
         {
-            return new SpannerParameter(paraName, SpannerDbType.String, value);
+            var type = value == null || value is DBNull ? SpannerDbType.Unspecified : SpannerDbType.FromClrType(value.GetType());
+            return new SpannerParameter(paraName, type == SpannerDbType.Unspecified ? SpannerDbType.String : type, value);
         }
 
 

@@ -115,6 +115,17 @@ namespace Cymevio.Tests.Provider
         }
 
         /// <summary>
+        /// A Spanner value given for an insert keeps its type, since Spanner takes no string for a
+        /// number column.
+        /// </summary>
+        [Fact]
+        public void SpannerParameterKeepsTheValueType()
+        {
+            var provider = ProviderFactory.CreateProvider(ProviderType.GoogleSpanner);
+            Assert.Equal(DbType.Int64, provider.CreateParameter("@p0", (object)5).DbType);
+        }
+
+        /// <summary>
         /// An XML database set to keep its schema in its own file: read as plain XML while there is no .xsd, then
         /// (data and .xsd written as Save writes them) with the column types from the .xsd.
         /// </summary>
