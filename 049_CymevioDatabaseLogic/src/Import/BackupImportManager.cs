@@ -276,6 +276,7 @@ namespace Cymevio.Database.Logic.Import
 
             backWorker.ReportProgress(20, "Backup restore continue...");
 
+            string currentDBName = null;
             try
             {
                 // Engines with a native backup restore straight from the supplied file, with no
@@ -371,6 +372,11 @@ namespace Cymevio.Database.Logic.Import
                             }
 
                             //Second, drop objects.
+                            if (!string.IsNullOrEmpty(targetDBName))
+                            {
+                                currentDBName = provider.CurrentDatabaseName;
+                                provider.ChangeDatabase(targetDBName);
+                            }
                             provider.ForceOpenConnection();
                             // On SQLite the drop-and-recreate pass is skipped and only the data is
                             // inserted.
@@ -438,6 +444,8 @@ namespace Cymevio.Database.Logic.Import
                 // The connection is always closed, including on branches that never opened it
                 // through ForceOpenConnection.
                 provider.ForceCloseConnection();
+                if (currentDBName != null)
+                    provider.ChangeDatabase(currentDBName);
                 try
                 {
                     // Failure to delete the temp folder is ignored so that it cannot hide the

@@ -33,6 +33,29 @@ namespace Cymevio.Tests.DbLogic
             });
         }
 
+        /// <summary>The restore dialog's target database: the backup goes into the database named there.</summary>
+        [Fact]
+        public void RestoreGoesIntoTheTargetDatabase()
+        {
+            WithDatabase("maria", (p, file) =>
+            {
+                var backup = new BackupExportManager();
+                Assert.Null(Wait<Exception>(done => { backup.OnExportFinishedEvent += (s, m, e) => done(e); backup.BackupDatabase(p, p.CurrentDatabaseName, new BackupExportSettings { FilePath = file }); }));
+                var target = NewName("dl_bk_");
+                p.ExecuteNonQuery("CREATE DATABASE " + target);
+                try
+                {
+                    var restore = new BackupImportManager(file + ".log", p);
+                    Wait<string>(done => { restore.OnEIEventFinished += (s, m) => done(m); restore.DoImportData(file, target, 10); });
+                    Assert.Equal(2, Convert.ToInt32(p.ExecuteQuery("SELECT COUNT(*) FROM " + target + ".items").Rows[0][0]));
+                }
+                finally
+                {
+                    p.ExecuteNonQuery("DROP DATABASE " + target);
+                }
+            });
+        }
+
         /// <summary>043's engine services that run the server's own tools (mysqldump and mysql, pg_dump and pg_restore).</summary>
         [Theory]
         [InlineData("maria")]

@@ -167,10 +167,16 @@ namespace Cymevio.Database.Logic.Import
             
             //create DB service
             Cymevio.Database.Backup.Logic.DbBackupServiceFactory.CreateService(dbProvider);
+            string currentDBName = null;
             try
             {                
                 string schemaFile = SchemaInfo.SchemaFolder + "/" + SchemaInfo.SchemaInfoFile;
                 SchemaInfo schemaInfo = SchemaInfo.Deserialize(Cymevio.Database.Backup.Logic.ZipHelper.ExtractFile(backupFile, schemaFile));
+                if (!string.IsNullOrEmpty(targetDBName))
+                {
+                    currentDBName = dbProvider.CurrentDatabaseName;
+                    dbProvider.ChangeDatabase(targetDBName);
+                }
                 dbProvider.ForceOpenConnection();
                 
                 //Restore Schema Items
@@ -228,6 +234,8 @@ namespace Cymevio.Database.Logic.Import
                 // schema info cannot be read. The final progress report and the summary are
                 // written in every case.
                 dbProvider.ForceCloseConnection();
+                if (currentDBName != null)
+                    dbProvider.ChangeDatabase(currentDBName);
                 //remove the temp folder
                 try
                 {
