@@ -76,7 +76,7 @@ namespace Cymevio.Database.Monitoring.Data
         }
 
         /// <summary>
-        /// Use this constructor when UseParentData will be set. That setter reads
+        /// Use this constructor when UseParentData will be set to true. That setter then reads
         /// MonitorGroup.DataManager, so MonitorGroup must be assigned first or the setter throws a
         /// NullReferenceException.
         /// </summary>
@@ -181,9 +181,10 @@ namespace Cymevio.Database.Monitoring.Data
             set
             {
                 _useParentData = value;
-                // Any assignment, true or false, replaces this item's DataManager with the
-                // group's. After that, GetData calls through this item go to the shared manager.
-                dataManager = MonitorGroup.DataManager;
+                // Setting true replaces this item's DataManager with the group's. After that,
+                // GetData calls through this item go to the shared manager.
+                if (value)
+                    dataManager = MonitorGroup.DataManager;
             }
         }
 

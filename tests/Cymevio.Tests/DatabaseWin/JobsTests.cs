@@ -250,6 +250,14 @@ namespace Cymevio.Tests.DatabaseWin
         }
 
         [Fact]
+        public void MonitorItemKeepsItsOwnDataManagerWithoutParentData()
+        {
+            var group = new MonitorData();
+            var item = new MonitorSubData(group) { UseParentData = false };
+            Assert.NotSame(group.DataManager, item.DataManager);
+        }
+
+        [Fact]
         public void MonitorTableRefreshesAfterAFailedFetch()
         {
             WithSqliteTable((cd, name) =>
