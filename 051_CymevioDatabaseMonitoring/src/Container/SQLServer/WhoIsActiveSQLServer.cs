@@ -21,7 +21,7 @@ namespace Cymevio.Database.Monitoring.Container.SQLServer
 DECLARE @start_time DATETIME, @end_time DATETIME
 DECLARE @filter_state INT, @filter_spid INT
 
-SELECT @filter_state = 0, @filter_spid = 0
+SELECT @filter_state = 0, @filter_spid = 0, @start_time = GETDATE()
 
 DECLARE @BatchType INT
 
