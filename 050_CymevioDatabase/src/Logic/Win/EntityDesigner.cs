@@ -123,7 +123,7 @@ namespace Cymevio.Database.Logic.Win
             }
             // The hint has to be a DiagramData. The Name and FilePath reads below dereference it.
             diaInfo = (DiagramData)hint;
-            _tableManager = new TableManager(cd.Provider,ims);
+            _tableManager = new TableManager(provider,ims);
             // Tables added to the database later are drawn with no parent. Removals are not
             // reflected.
             provider.CurrentDatabase[DbObjectType.Table].OnItemAdded += EntityDesigner_OnItemAdded;
