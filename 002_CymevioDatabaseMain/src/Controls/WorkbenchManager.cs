@@ -567,8 +567,11 @@ namespace Cymevio.Database.Main.Controls
 
                     mainBar.CloseDockTab(dockItem);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    // A failed save keeps the app open with the changes, like a Cancel.
+                    System.Windows.Forms.MessageBox.Show(ex.Message, dockItem.Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    return true;
                 }
             }
 
