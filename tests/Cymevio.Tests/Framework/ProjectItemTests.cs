@@ -53,6 +53,28 @@ namespace Cymevio.Tests.Framework
             File.Delete(file);
         }
 
+        /// <summary>Renaming an entry the project archive does not hold reports the failure.</summary>
+        [Fact]
+        public void RenamingAMissingEntryFails()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            var files = new Cymevio.Business.Logic.Project.ProjectFileManager();
+            files.NewProject(file);
+            Assert.ThrowsAny<Exception>(() => files.RenameFile("Scripts", "a.sql", "b.sql"));
+            File.Delete(file);
+        }
+
+        /// <summary>The same for the BizApp project's zip file manager.</summary>
+        [Fact]
+        public void RenamingAMissingZipEntryFails()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".bizapp");
+            var files = new Cymevio.Business.Framework.Project.ZipFileManager("test");
+            files.NewProject(file);
+            Assert.ThrowsAny<Exception>(() => files.RenameFile("Scripts", "a.sql", "b.sql"));
+            File.Delete(file);
+        }
+
         /// <summary>
         /// A file saved by folder and path goes into the archive (listed as an item, except a
         /// preview) or, for a path on disk, into that file.

@@ -720,7 +720,7 @@ namespace Cymevio.Business.Framework.Project
 
 		/// <summary>
 		/// Renames the entry in place. If the save fails, it retries once with a tick-count prefix,
-		/// for example "638000000000000000_a.xml", and ignores a second failure.
+		/// for example "638000000000000000_a.xml", and throws a second failure.
 		/// </summary>
 		public void RenameFile(string folder, string oldName, string newName)
 		{
@@ -756,7 +756,7 @@ namespace Cymevio.Business.Framework.Project
                         item.FileName = newFileName;
                         project.Save();
                     }
-                    catch { }
+                    catch { throw; }
                 }
 				
 			}

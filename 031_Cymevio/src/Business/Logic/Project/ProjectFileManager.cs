@@ -559,13 +559,14 @@ namespace Cymevio.Business.Logic.Project
                     {
                         // If the save fails, the method retries with a tick-count prefix, for
                         // example "Scripts\638000000000000000_a.sql". A second failure is
-                        // swallowed, so a rename can end with another name or not happen at all.
+                        // passed on to the caller.
                         nnme = folder + ZipDirSepChar + DateTime.Now.Ticks + "_" + newName;
                         ex.FileName = nnme;
                         zf.Save();
                     }
                     catch
                     {
+                        throw;
                     }
                 }
             }
