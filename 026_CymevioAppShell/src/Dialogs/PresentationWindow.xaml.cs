@@ -124,12 +124,12 @@ namespace Cymevio.App.Shell.Dialogs
         }
 
         /// <summary>
-        /// A single selection runs the item as well, so a double click also runs it again through
-        /// the handler above.
+        /// A selection made with the keyboard runs the item as well; one made with the mouse is
+        /// left to the double-click handler above, so a double click runs it once.
         /// </summary>
         private void lvItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (lvItems.SelectedItem == null)
+            if (lvItems.SelectedItem == null || Mouse.LeftButton == MouseButtonState.Pressed)
             {
                 return;
             }
