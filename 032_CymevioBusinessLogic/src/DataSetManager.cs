@@ -191,7 +191,10 @@ namespace Cymevio.Business.Logic
                     item.DbProvider = ips.GetDbProvider(item.DataSource);
 
                 string errMsg = "";
-                return GetDataSet(ips, item, paramsDic, false, out errMsg);
+                DataSet ds = GetDataSet(ips, item, paramsDic, false, out errMsg);
+                if (errMsg.Length > 0)
+                    throw new InvalidOperationException(errMsg.Trim());
+                return ds;
             }
 
             return null;
@@ -228,6 +231,8 @@ namespace Cymevio.Business.Logic
                     string partFileName = line;
                     DataSourcePath path = ParseDataSource(partFileName);
                     List<DataSet> dsTemp = ips.ExecuteItem(path.moduleName, path.itemName, paramsDic, out errMsg);
+                    if (dsTemp == null)
+                        throw new InvalidOperationException(errMsg);
                     foreach (DataSet ds in dsTemp)
                     {
                         ds.Locale = System.Globalization.CultureInfo.InvariantCulture;

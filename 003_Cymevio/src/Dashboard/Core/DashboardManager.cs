@@ -283,8 +283,8 @@ namespace Cymevio.Dashboard.Core
                     ds = dsetMan.GetDataSet(dsName, paramsDic);
                 }
 
-                // A null result is cached too, so a failed load is not retried until ClearCache
-                // runs.
+                // A null result is cached too, so a load that gives none is not retried until
+                // ClearCache runs; a failed load throws and is not cached.
                 dataSetCache.Add(dsName, ds);
             }
 
