@@ -62,7 +62,7 @@ namespace Cymevio.Database.Main
 		}
 
         /// <summary>
-        /// Opening a project item passes it straight to the data view.
+        /// Opening a project item passes it to the data view, which reads the topic it names.
         /// </summary>
         public override void Execute(ProjectItem item)
         {
@@ -136,9 +136,9 @@ namespace Cymevio.Database.Main
 
 		public override bool OnClick(object sender, object obj)
 		{
-			var dbTopic = obj as DbTopic;
-		    // Loads at most 500 records for the data view; a selection that is not a DbTopic makes
-		    // dbTopic null here.
+			var dbTopic = obj as DbTopic ?? new DbTopic(((DbObject)obj).Schema, ((DbObject)obj).Name, Connection.DbProvider);
+		    // Loads at most 500 records for the data view; a selection that is not a DbTopic (a
+		    // project item) names a topic of this connection.
 		    var dd = dbTopic.SelectData(500);
 			mainService.AddWorkbenchControl<TableDataView>(Connection, SmallIcon, dbTopic.Name, dbTopic.Name, true, null, dd);
 			return true;

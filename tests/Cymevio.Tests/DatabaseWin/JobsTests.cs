@@ -84,6 +84,19 @@ namespace Cymevio.Tests.DatabaseWin
             });
         }
 
+        /// <summary>A topic opened as an item (the module's Execute) shows its records; a SQLite table stands in for the CymevioMongo topic.</summary>
+        [Fact]
+        public void TopicItemShowsItsRecords()
+        {
+            WithSqliteTable((cd, name) =>
+            {
+                var shell = new Shell();
+                shell.Module(new TopicsModule(), cd).Execute(new ProjectItem { Name = name });
+                var view = Assert.IsType<TableDataView>(shell.Opened.Single());
+                Assert.Equal(2, view.Grid.Rows.Count);
+            });
+        }
+
         [Fact]
         public void SearchFindsTheMatchingRow()
         {
