@@ -48,6 +48,26 @@ namespace Cymevio.Tests.Scripting
             }
         }
 
+        // A PostgreSQL function body between $$ keeps its inner semicolons (BaseLangParser, PostgreParser).
+        [Fact]
+        public void PostgreSqlFunctionBodyIsOneStatement()
+        {
+            var provider = TestDb.Connect(TestDb.PostgreSql());
+            string fn = "f_" + Guid.NewGuid().ToString("N");
+            try
+            {
+                var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, provider);
+                var ds = new DataSet();
+                engine.ExecuteScriptSynch(provider, new List<DataSet> { ds }, null,
+                    $"CREATE FUNCTION {fn}() RETURNS int AS $$ BEGIN RETURN 7; END; $$ LANGUAGE plpgsql;\nSELECT {fn}();", null);
+                Assert.Equal("7", Cell(ds.Tables[0]));
+            }
+            finally
+            {
+                provider.ExecuteNonQuery($"DROP FUNCTION IF EXISTS {fn}()");
+            }
+        }
+
         [Fact]
         public void CSharpScriptRunsOverDataSet()
         {

@@ -45,6 +45,12 @@ namespace Cymevio.Database.Objects
         /// </summary>
         private bool unterminated;
 
+        /// <summary>
+        /// Set by dialects (PostgreSQL) where $$ ... $$ and $tag$ ... $tag$ quote text, such as a
+        /// function body.
+        /// </summary>
+        protected bool dollarQuotes;
+
         public virtual void Cancel()
         {
             cancelled = true;
@@ -138,6 +144,21 @@ namespace Cymevio.Database.Objects
                 }
                 unterminated = true;
                 return text.Length;
+            }
+            if (c == '$' && dollarQuotes && (i == 0 || !IsWordChar(text[i - 1])))
+            {
+                int j = i + 1;
+                while (j < text.Length && (char.IsLetterOrDigit(text[j]) || text[j] == '_'))
+                    j++;
+                // A tag does not start with a digit, so $1 stays a parameter.
+                if (j < text.Length && text[j] == '$' && (j == i + 1 || !char.IsDigit(text[i + 1])))
+                {
+                    var tag = text.Substring(i, j + 1 - i);
+                    int end = text.IndexOf(tag, j + 1, StringComparison.Ordinal);
+                    if (end < 0)
+                        unterminated = true;
+                    return end < 0 ? text.Length : end + tag.Length;
+                }
             }
             if (c == '[')
             {

@@ -17,6 +17,7 @@ namespace Cymevio.Database.Core.SQL
             // These tokens close a procedure or function body; "plpgsql;" ends a body declared
             // with that language.
             procedureEndTokens = new[] { "plpgsql;", "END;", "END" };
+            dollarQuotes = true;
         }
 
         /// <summary>

@@ -19,6 +19,7 @@ namespace Cymevio.Scripting.Engine.Sql
         {
             // The 'plpgsql;' token closes a function whose body is followed by LANGUAGE plpgsql.
             this.procedureEndTokens = new string[] { "plpgsql;", "END;", "END" };
+            this.dollarQuotes = true;
         }
 
         /// <summary>
