@@ -105,6 +105,17 @@ namespace Cymevio.Tests.Scripting
             Assert.Equal(new[] { 2, 1, 1 }, new[] { total.TotalCounter, total.SuccessCounter, total.ErrorCounter });
         }
 
+        // The SQL parser's statement types (Scripting SqlParser.ParseCommand): an unclosed comment at the end.
+        [Fact]
+        public void SqlScriptEndingInUnclosedCommentRunsItsStatements()
+        {
+            var provider = TestDb.Connect(TestDb.Sqlite());
+            var engine = ScriptEngineFactory.CreateEngine(ScriptEngineType.None, null, null, provider);
+            var ds = new DataSet();
+            engine.ExecuteScriptSynch(provider, new List<DataSet> { ds }, null, "SELECT 5; /* the rest", null);
+            Assert.Equal("5", Cell(ds.Tables[0]));
+        }
+
         [Fact]
         public void CSharpCompileErrorIsReported()
         {

@@ -409,7 +409,9 @@ namespace Cymevio.Scripting.Engine.Sql
 			// the statement stays as one token.
 			string[] sqlTokens=query.Split(spaceChar,20,StringSplitOptions.RemoveEmptyEntries);
 		
-			// An empty query gives no tokens, and sqlTokens[0] then throws.
+			// An empty query (an unterminated comment) gives no tokens and keeps the type Parse
+			// gave it.
+			if(sqlTokens.Length==0) return;
 			string firstToken=sqlTokens[0];
 			// INSERT must match the whole word, while the other keywords only have to start the
 			// token, so "SELECT*" still counts as a query.
