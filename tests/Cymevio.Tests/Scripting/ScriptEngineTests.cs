@@ -194,6 +194,14 @@ namespace Cymevio.Tests.Scripting
             Assert.EndsWith("ORDER BY color;", text.TrimEnd());
         }
 
+        // The SQL shell's engine (061 Database/Query/Engine) on a PostgreSQL connection keeps a $$ function body whole.
+        [Fact]
+        public void SqlShellKeepsPostgreSqlFunctionBodyWhole()
+        {
+            var engine = new Cymevio.Database.Query.Engine.SqlQueryEngine(ProviderFactory.CreateProvider(ProviderType.PostgreSQL));
+            Assert.Single(engine.ParseQuery("CREATE FUNCTION f() RETURNS int AS $$ BEGIN RETURN 1; END; $$ LANGUAGE plpgsql;"));
+        }
+
         class CoreSplit : Cymevio.Database.Core.SQL.SqlParser { public int End(string s) => IndexOf(s, 0); }
         class ProviderSplit : Cymevio.Database.Provider.Parser.SqlParser { public int End(string s) => IndexOf(s, 0); }
         class ScriptSplit : Cymevio.Scripting.Engine.Sql.SqlParser { public int End(string s) => IndexOf(s, 0); }

@@ -14,6 +14,7 @@ namespace Cymevio.Database.Core.SQL
 			{
 				case ProviderType.MSMySql:
 					return new MySqlParser();
+				case ProviderType.PostgreSQL:
 				case ProviderType.NPgsql:
 					return new PostgreParser();
 				case ProviderType.OracleClient:
