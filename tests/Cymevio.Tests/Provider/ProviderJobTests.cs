@@ -265,5 +265,22 @@ namespace Cymevio.Tests.Provider
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        /// <summary>
+        /// The MySQL database info from a table of sizes holds the total size and the table count.
+        /// </summary>
+        [Fact]
+        public void MySqlDatabaseInfoKeepsSizeAndTableCount()
+        {
+            var sizes = new DataTable();
+            sizes.Columns.Add("DataSize");
+            sizes.Columns.Add("IndexSize");
+            sizes.Rows.Add("1024", "512");
+            sizes.Rows.Add("512", DBNull.Value);
+            var dbi = new Cymevio.Database.Provider.MySQL.MySQLDatabase("shop", null);
+            Cymevio.Database.Provider.Util.DbUtil.GetMySQLDatabaseInfo(sizes, dbi);
+            Assert.Equal("2 KB", dbi.Size);
+            Assert.Equal(2, dbi.TableCount);
+        }
     }
 }

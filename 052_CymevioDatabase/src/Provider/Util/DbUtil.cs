@@ -73,6 +73,9 @@ namespace Cymevio.Database.Provider.Util
 
                 tblCnt++;
             }
+
+            dbi.Size = FormatUtils.FileSizeToString(dataSz + indexSz);
+            dbi.TableCount = tblCnt;
         }
 
         public static long GetDatabaseSize(string databasePath)
