@@ -143,8 +143,15 @@ namespace Cymevio.Database.Core.Table
                                 else if (!colNew.IsPrimaryKey && colCurrent.IsPrimaryKey)
                                 {
                                     // Drops the table's whole primary key, not just this column's
-                                    // part of it.
+                                    // part of it. PostgreSQL, SQL Server and Firebird have no DROP
+                                    // PRIMARY KEY, so there the key's constraint is looked up and
+                                    // dropped by its name.
                                     string pKeyQuery = "ALTER TABLE " + newDbTable.QualifiedName + " DROP PRIMARY KEY";
+                                    string pKeyNameQuery = provider.ProviderType == ProviderType.PostgreSQL ? "SELECT conname FROM pg_constraint WHERE contype = 'p' AND conrelid = CAST(@table AS regclass)"
+                                        : provider.ProviderType == ProviderType.SQLServer ? "SELECT name FROM sysobjects WHERE xtype = 'PK' AND parent_obj = OBJECT_ID(@table)"
+                                        : provider.ProviderType == ProviderType.Firebird ? "SELECT TRIM(RDB$CONSTRAINT_NAME) FROM RDB$RELATION_CONSTRAINTS WHERE RDB$CONSTRAINT_TYPE = 'PRIMARY KEY' AND RDB$RELATION_NAME = @table" : null;
+                                    if (pKeyNameQuery != null)
+                                        pKeyQuery = "ALTER TABLE " + newDbTable.QualifiedName + " DROP CONSTRAINT " + provider.QuoteObjectName(provider.ExecuteQuery(null, "pkey", pKeyNameQuery, new[] { provider.CreateParameter("@table", provider.ProviderType == ProviderType.Firebird ? newDbTable.Name : newDbTable.QualifiedName) }).Rows[0][0].ToString());
                                     provider.ExecuteNonQuery(pKeyQuery);
                                 }
                             }

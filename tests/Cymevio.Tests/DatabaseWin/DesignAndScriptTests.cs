@@ -466,6 +466,33 @@ namespace Cymevio.Tests.DatabaseWin
             }
         }
 
+        /// <summary>
+        /// The table designer's alter on PostgreSQL, with the primary-key mark taken off a column, drops the key.
+        /// </summary>
+        [Fact]
+        public void AlterDropsThePrimaryKeyOnPostgreSql()
+        {
+            var cd = Connect("pg");
+            var name = Unique("alter_pk");
+            cd.DbProvider.ExecuteNonQuery($"CREATE TABLE {name} (id INT PRIMARY KEY)");
+            try
+            {
+                var current = new DbTable("public", name, cd.DbProvider);
+                var changed = new DbTable("public", name, cd.DbProvider);
+                current.Columns.Add(new DbColumn(current) { Name = "id", ColumnTypeName = "integer", NotNull = true, IsPrimaryKey = true });
+                changed.Columns.Add(new DbColumn(changed) { Name = "id", ColumnTypeName = "integer", NotNull = true });
+                // Under Mono no IMessageService can exist: the closing message then fails, so the table tells.
+                var manager = new Cymevio.Database.Core.Table.TableManager(cd.DbProvider, null);
+                Assert.Throws<NullReferenceException>(() => manager.AlterTable(current, changed));
+                Assert.Equal(0L, Convert.ToInt64(cd.DbProvider.ExecuteScaler($"SELECT COUNT(*) FROM pg_constraint WHERE contype = 'p' AND conrelid = '{name}'::regclass")));
+            }
+            finally
+            {
+                cd.DbProvider.ExecuteNonQuery($"DROP TABLE IF EXISTS {name}");
+                Close(cd);
+            }
+        }
+
         [Fact]
         public void CreateWithEditorMakesTheSqliteFile()
         {

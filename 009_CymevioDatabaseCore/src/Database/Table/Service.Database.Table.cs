@@ -167,7 +167,9 @@ namespace Cymevio.Database.Core.Database.Table
                             }
 
                             // The key is built on this single column. Dropping uses DROP PRIMARY
-                            // KEY with no constraint name.
+                            // KEY with no constraint name, except on PostgreSQL, SQL Server and
+                            // Firebird, which lack it: there the key's constraint is looked up and
+                            // dropped by its name.
                             if (cid.IsPrimaryKey && !currentcid.IsPrimaryKey)
                             {
                                 var sql = "ALTER TABLE " + newTableData.Name+ " ADD PRIMARY KEY (" + cid.Name + ")";
@@ -176,6 +178,11 @@ namespace Cymevio.Database.Core.Database.Table
                             else if (!cid.IsPrimaryKey && currentcid.IsPrimaryKey)
                             {
                                 var sql = "ALTER TABLE " + newTableData.Name + " DROP PRIMARY KEY";
+                                var keyNameSql = provider.ProviderType == ProviderType.PostgreSQL ? "SELECT conname FROM pg_constraint WHERE contype = 'p' AND conrelid = CAST(@table AS regclass)"
+                                    : provider.ProviderType == ProviderType.SQLServer || provider.ProviderType == ProviderType.MsSql2000 ? "SELECT name FROM sysobjects WHERE xtype = 'PK' AND parent_obj = OBJECT_ID(@table)"
+                                    : provider.ProviderType == ProviderType.Firebird ? "SELECT TRIM(RDB$CONSTRAINT_NAME) FROM RDB$RELATION_CONSTRAINTS WHERE RDB$CONSTRAINT_TYPE = 'PRIMARY KEY' AND RDB$RELATION_NAME = @table" : null;
+                                if (keyNameSql != null)
+                                    sql = "ALTER TABLE " + newTableData.Name + " DROP CONSTRAINT " + provider.QuoteObjectName(provider.ExecuteQuery(null, "pkey", keyNameSql, new[] { provider.CreateParameter("@table", newTableData.Name) }).Rows[0][0].ToString());
                                 provider.ExecuteCommand(sql);
                             }
                         }
