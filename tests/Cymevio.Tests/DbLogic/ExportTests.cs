@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using Cymevio.Database.Logic.Export;
 using Cymevio.Database.Objects;
@@ -151,6 +152,30 @@ namespace Cymevio.Tests.DbLogic
                     Assert.Equal("semi;colon, \"q\" it's", t.Rows[1][0]);
                     Assert.Equal(DBNull.Value, t.Rows[0][1]);
                 }
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE " + table);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void XmlScriptNamesTheEncodingItIsWrittenIn()
+        {
+            var p = Connect("pg");
+            var table = NewName("dl_xenc_");
+            var file = Path.Combine(Path.GetTempPath(), table + ".xml");
+            CreateTable(p, table, false);
+            p.ExecuteNonQuery($"INSERT INTO {table} (id, name) VALUES (1, 'caf\u00e9')");
+            try
+            {
+                var settings = new ScriptExportSettings { ExportFormat = ExportFileFormat.XML_FILE, FilePath = file, ExportData = true,
+                    XmlDataExport = true, ExportType = DataExportType.Xml, Encoding = Encoding.GetEncoding("iso-8859-1") };
+                var manager = new ScriptExportManager(p);
+                var error = Wait<Exception>(done => { manager.OnExportFinishedEvent += (s, m, e) => done(e); manager.ExportScript(p.CurrentDatabaseName, new List<DbObject> { Table(p, table) }, settings); });
+                Assert.Null(error);
+                Assert.Equal("caf\u00e9", (string)XDocument.Load(file).Root.Element(table).Element("name"));
             }
             finally
             {

@@ -335,7 +335,7 @@ namespace Cymevio.Database.Logic.Export
                 exportEngine.WriteLine("{");
             else if (settings.XmlDataExport)
             {
-                exportEngine.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\" ?>");
+                exportEngine.WriteLine("<?xml version=\"1.0\" encoding=\"" + exportEngine.textWriter.Encoding.WebName + "\" ?>");
                 exportEngine.WriteLine("<Document>");
             }
 

@@ -29,7 +29,7 @@ namespace Cymevio.Database.Enterprise.Export.Data.Xml
             // The root element is named from the table, so WriteFooter closes it correctly only
             // after WriteHeader has run.
             ParentName = dataSource.TableName + "Data";
-            textWriter.Write(@"<?xml version=""1.0"" encoding=""UTF-8""?>" + "\n");
+            textWriter.Write(@"<?xml version=""1.0"" encoding=""" + textWriter.Encoding.WebName + @"""?>" + "\n");
             textWriter.Write("<" + ParentName + ">\n");
             if (writeHeader)
             {
