@@ -70,6 +70,28 @@ namespace Cymevio.Tests.DbLogic
         }
 
         [Fact]
+        public void CsvDoubledEncloserIsReadAsOne()
+        {
+            var p = Connect("pg");
+            var table = NewName("dl_dci_");
+            var file = Path.Combine(Path.GetTempPath(), NewName("dl_dcsv_") + ".csv");
+            File.WriteAllLines(file, new[] { "id,name,note", "1,'it''s','m'" });
+            CreateTable(p, table, false);
+            try
+            {
+                var parameters = new CsvImportParameters { Files = new[] { file }, Provider = p, TableName = table, hasHeaders = true, fieldSeperator = ',', logPath = file + ".log" };
+                var manager = new CsvImportManager();
+                Wait<string>(done => { manager.OnEIEvent += (s, step, m) => { if (m.StartsWith("Total:")) done(m); }; manager.ImportData(parameters); });
+                Assert.Equal("it's", p.ExecuteQuery($"SELECT name FROM {table}").Rows[0][0]);
+            }
+            finally
+            {
+                p.ExecuteNonQuery("DROP TABLE IF EXISTS " + table);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SqlScriptIntoTable()
         {
             var p = Connect("maria");

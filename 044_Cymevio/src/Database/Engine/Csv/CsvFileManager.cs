@@ -526,10 +526,10 @@ namespace Cymevio.Database.Engine.Csv
                     continue;
                 }
 
-                // Only leading and trailing quote characters are removed, and doubled quotes
-                // inside a field are kept.
-                valStr = valStr.TrimStart(quote);
-                valStr = valStr.TrimEnd(quote);
+                // A field enclosed in quotes loses one quote at each end, and each doubled quote
+                // inside it becomes one, e.g. 'it''s' gives it's.
+                if (valStr.Length > 1 && valStr[0] == quote && valStr[valStr.Length - 1] == quote)
+                    valStr = valStr.Substring(1, valStr.Length - 2).Replace(new string(quote, 2), quote.ToString());
 
                 if (valStr.Length == 0)
                 {
