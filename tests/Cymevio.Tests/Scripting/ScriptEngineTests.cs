@@ -239,5 +239,19 @@ namespace Cymevio.Tests.Scripting
             Assert.Equal("a", Cell((DataTable)DataTableExtension.ReadFromXml("T", file)));
             File.Delete(file);
         }
+
+        [Fact]
+        public void TableWrittenToCsvKeepsTheSeparatorInAValue()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "cymevio_" + Guid.NewGuid().ToString("N") + ".csv");
+            var table = new DataTable("T");
+            table.Columns.Add("name");
+            table.Columns.Add("note");
+            table.Rows.Add("a,b", "c");
+            DataTableExtension.WriteToCsv(table, file);
+            var read = new Cymevio.Database.Engine.Csv.CsvFileManager().ReadCsv(file, "utf-8", 1, 0, true, ',', '"');
+            Assert.Equal(new object[] { "a,b", "c" }, read.Rows[0].ItemArray);
+            File.Delete(file);
+        }
     }
 }

@@ -690,11 +690,13 @@ namespace Cymevio.Database.Engine.Csv
                                 if (dec != '.')
                                     value = value.Replace('.', dec);
 
-                            // Embedded newlines become spaces so a value cannot span lines; values
-                            // are otherwise written as they are.
+                            // Embedded newlines become spaces so a value cannot span lines. A value
+                            // is enclosed with the encloser doubled inside it; with no encloser, one
+                            // holding the separator or '"' is enclosed in '"', e.g. a,b gives "a,b".
                             value = value.Length > 0 ? value.Replace(Environment.NewLine, " ") : value;
+                            var enc = encloser.Length == 0 && (value.Contains(seperator) || value.Contains("\"")) ? "\"" : encloser;
 
-                            sw.Write(encloser + value + encloser);
+                            sw.Write(enc + (enc.Length > 0 ? value.Replace(enc, enc + enc) : value) + enc);
                         }
 
                         sw.Write(i == table.Columns.Count - 1 ? Environment.NewLine : seperator);
@@ -724,9 +726,10 @@ namespace Cymevio.Database.Engine.Csv
             {
                 foreach (var item in row.ItemArray)
                 {
-                    // Each field is followed by a separator, and the last one is then turned into
-                    // a newline. This depends on the row having at least one item.
-                    sb.Append(quote.ToString() + item + quote.ToString() + seperator.ToString());
+                    // Each field is enclosed, with the quote doubled inside it, and followed by a
+                    // separator; the last one is then turned into a newline. This depends on the
+                    // row having at least one item.
+                    sb.Append(quote.ToString() + (item + "").Replace(quote.ToString(), new string(quote, 2)) + quote.ToString() + seperator.ToString());
                 }
 
                 sb.Replace(seperator.ToString(), Environment.NewLine, sb.Length - 1, 1);
