@@ -319,8 +319,8 @@ namespace Cymevio.Database.Provider.Amozon
         }
 
         /// <summary>
-        /// Each top-level field of the BSON body is stored as a string attribute built from its
-        /// ToString text, whatever its BSON type.
+        /// Each top-level field of the BSON body is stored as a number, boolean or null attribute
+        /// when it is one, otherwise as a string attribute built from its ToString text.
         /// </summary>
         public override string ExecuteJQLInsert(string name, string jqlstr)
         {
@@ -331,8 +331,13 @@ namespace Cymevio.Database.Provider.Amozon
             int cnt = 0;
             foreach (var item in document)
             {
-                string itemvalue = document[item.Name].ToString();
-                reqdata.Add(item.Name, new AttributeValue(itemvalue));
+                BsonValue itemvalue = document[item.Name];
+                AttributeValue attvalue = new AttributeValue();
+                if (itemvalue.IsNumeric) attvalue.N = itemvalue.ToString();
+                else if (itemvalue.IsBoolean) attvalue.BOOL = itemvalue.AsBoolean;
+                else if (itemvalue.IsBsonNull) attvalue.NULL = true;
+                else attvalue.S = itemvalue.ToString();
+                reqdata.Add(item.Name, attvalue);
                 cnt++;
             };
             // An empty name falls back to the object name parsed from the insert statement.
