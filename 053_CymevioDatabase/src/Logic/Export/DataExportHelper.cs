@@ -17,7 +17,9 @@ namespace Cymevio.Database.Logic.Export
         public DataExportOptions options;
     }
 
-#if false // older-API engine nothing creates; XmlDataExportEngine (Enterprise.Export.Data.Xml) writes XML
+#if false // older-API engine nothing creates: it overrides CellParentStart/CellParentEnd(string) and calls a one-argument
+          // XmlDBValueFormatter constructor and a 5-argument FormatValue, which DataExportEngine and BaseValueFormatter
+          // no longer have; XmlDataExportEngine (Enterprise.Export.Data.Xml) writes XML
     /// <summary>
     /// Writes table data as XML, with the rows wrapped in a NewDataSet element after the schema.
     /// </summary>
@@ -45,7 +47,7 @@ namespace Cymevio.Database.Logic.Export
             int idx = schemaAsString.IndexOf("?>");
             schemaAsString = schemaAsString.Insert(idx + 2, "\n<" + ParentName + ">");
 
-            writer.Write(schemaAsString);
+            textWriter.Write(schemaAsString);
             File.Delete(tempFileName);
             base.WriteHeader(dataSource, columns, writeHeader);
         }
@@ -53,7 +55,7 @@ namespace Cymevio.Database.Logic.Export
         public override void WriteFooter(DataTable dataTable)
         {
             // Closes the root element opened in WriteHeader.
-            writer.Write("</" + ParentName + ">\n");
+            textWriter.Write("</" + ParentName + ">\n");
             base.WriteFooter(dataTable);
         }
 
@@ -64,18 +66,18 @@ namespace Cymevio.Database.Logic.Export
             // written.
             if (str.Length > 0)
             {
-                writer.Write(" <" + tag + ">" + str + "</" + tag + ">\n");
+                textWriter.Write(" <" + tag + ">" + str + "</" + tag + ">\n");
             }
         }
 
         public override void CellParentStart(string tag)
         {
-            writer.Write("<" + tag + ">\n");
+            textWriter.Write("<" + tag + ">\n");
         }
 
         public override void CellParentEnd(string tag)
         {
-            writer.Write("</" + tag + ">\n");
+            textWriter.Write("</" + tag + ">\n");
         }
     }
 
